@@ -1,0 +1,11 @@
+namespace BestHTTP
+{
+    /// <summary>
+    /// Two members only: a read-only IsClosed and a parameterless HandleEvents.
+    /// </summary>
+    public interface IProtocol
+    {
+        bool IsClosed { get; }
+        void HandleEvents();
+    }
+}

@@ -1,0 +1,4 @@
+public static class InstallSourceAttributes
+{
+    public const string SOURCE = "source";
+}

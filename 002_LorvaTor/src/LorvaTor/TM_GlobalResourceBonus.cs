@@ -1,0 +1,11 @@
+using System;
+
+namespace LorvaTor
+{
+    [Serializable]
+    public class TM_GlobalResourceBonus
+    {
+        public int          ResourceValue;
+        public EBonusType   BonusType;
+    }
+}

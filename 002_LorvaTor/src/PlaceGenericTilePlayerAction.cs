@@ -1,0 +1,18 @@
+using RentaBex.PlayReal.Game.Domain.GameData;
+using RentaBex.PlayReal.Game.Domain.GameState;
+using RentaBex.PlayReal.Game.Domain.GameState.Events;
+using RentaBex.PlayReal.Game.Motor.Action;
+using LorvaTor;
+using LorvaTor.Sound;
+
+/// <summary>
+/// Tile placement with no extra behaviour beyond the base class.
+/// </summary>
+public class PlaceGenericTilePlayerAction : PlaceTilePlayerAction
+{
+    public PlaceGenericTilePlayerAction(int aPlayerID, AddTileAction aAddTileAction)
+        :base(aPlayerID, aAddTileAction)
+    {
+       
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+public class PlayerStartActionPhaseArgs : EventArgs
+{
+    public TM_Player CurrentPlayer;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RequestedPlayerService
+{
+	public int PlayerID { get; set; }
+}

@@ -171,7 +171,7 @@ public class ActionChoicePlayerAction : PlayerAction
 
 	public override GameActionEvent CreateActionEventSpecific()
 	{
-		GameActionEvent actionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EPlayerActionEvent.Action);
+		GameActionEvent actionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.ActionChoice);
 
 		return actionEvent;
 	}

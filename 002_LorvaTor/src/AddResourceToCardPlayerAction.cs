@@ -2,7 +2,8 @@ using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using DG.Tweening;
 using Eppy;
 using LorvaTor;
-using System;
+using Action = System.Action;
+using Math = System.Math;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,7 +13,7 @@ using UnityEngine;
 /// </summary>
 public class AddResourceToCardPlayerAction: PlayerAction
 {
-	private ECardResourceTarget m_CardResourceTarget = ECardResourceTarget.None;
+	private ECardResourceTarget m_CardResourceTarget = ECardResourceTarget.ThisCard;
 	private int m_Amount = 0;
 	private int m_MinimumAmountNeeded = 1;
 	private int m_CardID = 0;
@@ -438,7 +439,7 @@ public class AddResourceToCardPlayerAction: PlayerAction
 
 	public override GameActionEvent CreateActionEventSpecific()
 	{
-		GameActionEvent actionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EPlayerActionEvent.CardResourceChange);
+		GameActionEvent actionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.AddResourceToCard);
 
 		return actionEvent;
 	}

@@ -34,7 +34,7 @@ public class AddTemporaryDiscountPlayerAction : PlayerAction
 
 	public override GameActionEvent CreateActionEventSpecific()
 	{
-		GameActionEvent actionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EPlayerActionEvent.TemporaryDiscount)
+		GameActionEvent actionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.AddTemporaryDiscount)
 		{
 			Quantity = m_Amount,
 			TemporaryDiscountType = (int) m_TemporaryDiscountType

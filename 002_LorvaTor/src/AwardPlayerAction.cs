@@ -213,7 +213,7 @@ public class AwardPlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        GameActionEvent aGameActionEvent = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int) EGameActionType.AcquireAward);
+        GameActionEvent aGameActionEvent = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int) EActionType.Award);
         aGameActionEvent.Achievement = new AchievementEventParam(1, (int) AwardType);
         return aGameActionEvent;
     }

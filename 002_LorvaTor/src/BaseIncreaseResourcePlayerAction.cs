@@ -110,7 +110,7 @@ public abstract class BaseIncreaseResourcePlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        return new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int) EGameActionType.IncreaseResource) {ResourceInfo = new ResourceInformation((int) ResourceType, IsProdResource)};
+        return new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int) EActionType.IncreaseResource) {ResourceInfo = new ResourceInformation((int) ResourceType, IsProdResource)};
     }
 
     public override bool RequireInputToCompleteAction(GameActionEvent aGameActionEvent)

@@ -100,7 +100,7 @@ public class BlueCardPlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        GameActionEvent aGameActionEvent = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int) EGameActionType.BlueCardPlayed);
+        GameActionEvent aGameActionEvent = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int) EActionType.BlueCard);
         aGameActionEvent.Cards.Add(CardID);
         return aGameActionEvent;
     }

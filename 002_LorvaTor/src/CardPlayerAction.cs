@@ -99,7 +99,7 @@ public class CardPlayerAction : PlayerAction
             // A flat VP effect is played as a child action now; any scaled effect (by tag, tile,
             // card resource and so on) is only kept for AI scoring and is added to the victory
             // point bank when the card resolves.
-            if (CardData.VictoryPointEffect.VPEffect == ECardVPEffect.None)
+            if (CardData.VictoryPointEffect.VPEffect == ECardVPEffect.Static)
             {
                 PlayerAction playerAction = CardData.VictoryPointEffect.CreatePlayerAction(playerActionCreationArgs);
                 AddChildAction(playerAction);
@@ -429,7 +429,7 @@ public class CardPlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        return new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EGameActionEventType.PlayerCardAction)
+        return new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.PlayCard)
         {
             Cards = new List<int>() { CardData.CardId }
         };

@@ -110,7 +110,7 @@ public class ConvertAnyResourcePlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        return new GameActionEvent(PlayerID, LorvaTor.MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EGameActionEventType.PlayerModifyResourceAmount)
+        return new GameActionEvent(PlayerID, LorvaTor.MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.ConvertAnyResource)
         {
             ResourceInfo = new ResourceInformation()
         };

@@ -151,7 +151,7 @@ public static class DebugInitGameCheats
         serverConnection.CreateGame("DebugGame", startingPlayerOrder, true /* asymetrique */, 1 /* asymflags */, 1 /* mode matchmaking */, false /* autostart */, 1800 /* "PlayerTurnTimeLimit" */, string.Empty /* "GameVariant" */, null /* "GameInfo" */, false /* "IsChallenge" */, false /* "IsZHero" */);
     }
 
-    private static Player CreatePlayer(com.daysofwonder.Player aDowPlayer, int aPlayerPos, EAgentType aAgentType, EPlayerPresence aPresence, string aName = "")
+    private static Player CreatePlayer(com.zenmerix.Player aDowPlayer, int aPlayerPos, EAgentType aAgentType, EPlayerPresence aPresence, string aName = "")
     {
         // Color bank positions are zero-based, player positions one-based.
         EPlayerColor colorType = MonoSingleton<GameManager>.Instance.DataSet.ColorBank.GetPlayerColorTypeAt(aPlayerPos - 1);

@@ -68,7 +68,7 @@ public class DrawAndSelectCardsPlayerAction : PlayerAction
 		CardSelectionScreen.InitializationData lData = new CardSelectionScreen.InitializationData()
 		{
 			AvailableCards = m_CardsToDraw,
-			State = m_IsFree ? (m_CanTakeCard ? ESelectCardsState.LookFreeKeep : ESelectCardsState.LookFreeDiscard) : ESelectCardsState.PayToKeep,
+			State = m_IsFree ? (m_CanTakeCard ? ESelectCardsState.SelectCards : ESelectCardsState.ViewOnly) : ESelectCardsState.BuyCards,
 			OnCardsSelectedCallback = OnCardsSelected,
 			PlayerBoardData = lGameData.GetPlayerBoardData(PlayerID),
 			Agent = lHuman,

@@ -9,8 +9,8 @@ public class EndActionPhaseCondition : EndMultiTurnPhaseCondition<GameActionEven
 {
     protected override bool IsEndPhaseEvent(GameActionEvent aPhaseEvent)
     {
-        return aPhaseEvent.ActionType == GameActionEvent.EGameActionType.GA_FINISH_TURN
-               && aPhaseEvent.TurnEndType == GameActionEvent.EGameActionType.GA_END_PASS;
+        return aPhaseEvent.ActionType == (int)EActionType.EndTurn
+               && aPhaseEvent.TurnEndType == (int)EEndTurnType.Pass;
     }
 
     protected override void AttachListeners()

@@ -12,7 +12,7 @@ public class ActionEndTurnEventCondition : EndTurnEventCondition<GameActionEvent
 {
     public override bool IsEndTurnEvent(GameActionEvent aInput)
     {
-        return aInput.ActionType == GameActionEvent.EGameActionType.GA_FINISH_TURN;
+        return aInput.ActionType == (int)EActionType.EndTurn;
     }
 }
 

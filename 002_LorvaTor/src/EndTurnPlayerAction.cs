@@ -34,14 +34,14 @@ public class EndTurnPlayerAction : PlayerAction
 
 		if(lGameInfo.IsSoloModeGame())
 		{
-			lGameActionEvent.TurnEndType = (int)ETurnEndType.PassTurn;
+			lGameActionEvent.TurnEndType = (int)EEndTurnType.Pass;
 		}
 		else
 		{
 			// Ending before using any action this turn is recorded as a pass; otherwise it is
 			// recorded as a normal end of turn.
 			lGameActionEvent.TurnEndType = (lPlayer.NbActionsLeft == GameManager.Instance.DataSet.MaxNbActionPerTurn) ?
-			(int)ETurnEndType.PassTurn : (int)ETurnEndType.EndTurn;
+			(int)EEndTurnType.Pass : (int)EEndTurnType.EndTurn;
 		}
 
 		return lGameActionEvent;

@@ -21,7 +21,7 @@ public static class GameActionEventExtension
         }
     }
 
-    public static int GetResourceToSpend(this GameActionEvent aGameActionEvent, EResourceType aResourceType, bool aIsProduction)
+    public static int GetResourceToSpend(this GameActionEvent aGameActionEvent, EResourceType aResourceType, bool aIsProduction = false)
     {
         ResourceInformation lResourceToSpend = ResourceHelper.GetResource(aGameActionEvent.ResourcesToSpend, aResourceType, aIsProduction);
         // A missing resource entry counts as zero.

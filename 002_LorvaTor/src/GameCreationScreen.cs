@@ -910,7 +910,7 @@ public class GameCreationScreen : BaseScreen
     }
 
     /// <summary>
-    /// A nonzero IsDraftVariantGame picks the CORPORATE state machine for each mode: online,
+    /// A nonzero IsDraftVariantGame picks the draft state machine for each mode: online,
     /// pass-and-play or solo.
     /// </summary>
     private static EStateMachine GetStateMachineIDFromGameConfiguration(GameCreationData aCreationData, OnlineGameParameters aGameParameters, TM_GameInfo aGameInfo)
@@ -919,17 +919,17 @@ public class GameCreationScreen : BaseScreen
 
         if (aCreationData.IsOnline)
         {
-            lStateMachineID = aGameParameters.IsDraftVariantGame == 0 ? EStateMachine.ONLINE : EStateMachine.CORPORATE_ONLINE;
+            lStateMachineID = aGameParameters.IsDraftVariantGame == 0 ? EStateMachine.OnlineStandard : EStateMachine.OnlineStandardDraft;
         }
         else
         {
             if (aGameInfo.IsPassAndPlayGame())
             {
-                lStateMachineID = aGameParameters.IsDraftVariantGame == 0 ? EStateMachine.OFFLINE_PASS_AND_PLAY : EStateMachine.CORPORATE_OFFLINE_PASS_AND_PLAY;
+                lStateMachineID = aGameParameters.IsDraftVariantGame == 0 ? EStateMachine.PassAndPlayStandard : EStateMachine.PassAndPlayDraft;
             }
             else
             {
-                lStateMachineID = aGameParameters.IsDraftVariantGame == 0 ? EStateMachine.VANILLA_SOLO : EStateMachine.CORPORATE_SOLO;
+                lStateMachineID = aGameParameters.IsDraftVariantGame == 0 ? EStateMachine.OfflineStandard : EStateMachine.OfflineStandardDraft;
             }
         }
         return lStateMachineID;

@@ -86,6 +86,9 @@ public enum EActionType
     StealResource,
     DiscardCardFromHand,
     NitrogenRichAsteroid,
+    // Read by the player log; no action writes these yet.
+    SpecialStatus,
+    PropertyChangeAtTurnStart,
 }
 
 /// <summary>

@@ -882,7 +882,7 @@ public class HUDScreen : BaseScreen
     private void OnGameActionEventHandled(GameActionEvent aEvent)
     {
         // ActionType and TurnEndType are ints on the event and are cast to their enums here.
-        if (aEvent.ActionType == (int)EGameActionType.EndTurn)
+        if (aEvent.ActionType == (int)EActionType.EndTurn)
         {
             HUD_PlayerTab playerTab = PlayerTabs.GetHudPlayer(aEvent.PlayerLocalID);
             playerTab.HandleEndTurnAction((EEndTurnType)aEvent.TurnEndType);

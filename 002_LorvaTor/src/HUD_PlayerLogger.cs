@@ -70,10 +70,10 @@ public class HUD_PlayerLogger : MonoBehaviour
     {
         // Consecutive actions by the same player go into one element; a new player, or a previous
         // Pass, starts a new element.
-        var actionPassed = aGameActionEvent.ActionType == (int)EActionType.Pass;
+        var actionPassed = aGameActionEvent.ActionType == (int)EActionType.EndTurn;
 
         // A Pass that also ends the turn by passing is not logged.
-        if (actionPassed && aGameActionEvent.TurnEndType == (int)ETurnEndType.Pass)
+        if (actionPassed && aGameActionEvent.TurnEndType == (int)EEndTurnType.Pass)
         {
             // This is a pass action ending the players turn, but this is not the first time the player has passed. We don't want to log this.
             return;
@@ -87,7 +87,7 @@ public class HUD_PlayerLogger : MonoBehaviour
             {
                 // After a logged Pass, the same player's next action opens a new element rather
                 // than adding to the old one.
-                if (loggerElement.m_ActionPlayedLog.Last().Value.GameActionEvent.ActionType != (int)EActionType.Pass )
+                if (loggerElement.m_ActionPlayedLog.Last().Value.GameActionEvent.ActionType != (int)EActionType.EndTurn )
                 {
                     // If we don't have a count for the new pass action, we do that, but if we are between two actions, we add a new element
                     // And we don't want to log more than 1 pass action started by a turnEndType == Pass (2 actions a turn)

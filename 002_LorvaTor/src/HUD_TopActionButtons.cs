@@ -32,7 +32,7 @@ public class HUD_TopActionButtons : MonoBehaviour
             // Iterates backwards so RemoveAt does not skip the next element.
             for (int i = ActionButtons.Count - 1; i >= 0; i--)
             {
-                if (ActionButtons[i].GetActionType() != EActionType.Project)
+                if (ActionButtons[i].GetActionType() != EActionType.StandardProject)
                 {
                     ActionButtons[i].gameObject.SetActive(false);
                     // Removed buttons are left out of later enable, select and hide calls.

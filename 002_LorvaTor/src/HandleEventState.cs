@@ -126,7 +126,7 @@ public abstract class HandleEventState<TEvent> : HandleEventState
         }
 
         // Clears only the handling bit and leaves any other status flags as they were.
-        _EventProvider.CurrentStatus &= ~TM_EventProvider.EStatus.HandlingCurrentEvent;
+        _EventProvider.CurrentStatus &= ~TM_EventProvider.EStatus.ToHandle;
         // Recorded against the current generation, taken at the time of completion.
         m_HandledEventHistory.RegisterHandledEvent(_EventProvider.CurrentEvent, _GameData.GenerationLevel);
 

@@ -1,4 +1,4 @@
-using System;
+using Action = System.Action;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
@@ -52,7 +52,7 @@ public class HorseRace : MonoBehaviour
     private Action m_RaceCallback;
     private Action m_ReorderCallback;
 
-    public Action<EScoreType> OnStartAnimationType;
+    public System.Action<EScoreType> OnStartAnimationType;
 
     /// <summary>
     /// Copies the list so the caller's list is untouched. Consumes the first scoring category from

@@ -53,7 +53,7 @@ public class IncreaseVictoryPointPlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        return new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.IncreaseVictoryPoint)
+        return new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.IncreaseVictoryPoints)
         {
             Quantity = IncreaseAmount
         };

@@ -43,7 +43,7 @@ public class LastPlantConversionPlayerAction : PlayerAction
     public override GameActionEvent CreateActionEventSpecific()
     {
         var plantCost = GameManager.Instance.Game.GetPlayerConversionCost( PlayerID , EResourceType.Plant );
-        GameActionEvent actionEvent = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.FinalPlantConversion);
+        GameActionEvent actionEvent = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.Conversion);
         return actionEvent;
     }
 

@@ -6,12 +6,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using LorvaTor.EltaVio;
 using LorvaTor.ScreenModule;
-using com.daysofwonder;
+using com.zenmerix;
 using UnityEngine.SceneManagement;
 using TMPro;
 using LorvaTor.Localization;
 using LorvaTor.LoggerModule;
-using com.daysofwonder.async;
+using com.zenmerix.async;
 using Logger = LorvaTor.LoggerModule.Logger;
 
 /// <summary>
@@ -119,7 +119,7 @@ public class MatchmakingScreen : BaseScreen
         string gameName = LocalizationInterface.GetLocalizedText("Menus/Users_Game");
         // Each "%" in the localized text is replaced by the connected player's name.
         gameName = gameName.Replace("%", NordadexManager.Instance.ServerConnection.Persistence.ConnectedPlayer.name);
-        gameInfo.CurrentStateMachineID = aGameParams.IsDraftVariantGame == 0 ? EStateMachine.Online : EStateMachine.OnlineWithDraftVariant;
+        gameInfo.CurrentStateMachineID = aGameParams.IsDraftVariantGame == 0 ? EStateMachine.OnlineStandard : EStateMachine.OnlineStandardDraft;
         // Karma and rank minimums become 0 when their filter is off or the game is unranked.
         NordadexManager.Instance.ServerConnection.CreateGame(gameName, seatPlayerOrder, false, aGameParams.UseKarma ? aGameParams.MinimumKarma : 0, Convert.ToBoolean(aGameParams.IsRankedGame) ? aGameParams.MinimumRank : 0, Convert.ToBoolean(aGameParams.IsRankedGame), aGameParams.GameTime, string.Empty, null, false, true);
         Logger.Log("Managed to create game", ELogType.Online);

@@ -1,4 +1,4 @@
-using com.daysofwonder.@async;
+using com.zenmerix.@async;
 using System.Collections;
 using System.Collections.Generic;
 using LorvaTor;
@@ -160,7 +160,7 @@ public class MatchmakingWorker : MonoBehaviour
         OnlineGameParameters settings = MonoSingleton<ApplicationManager>.Instance.Configuration.OnlineGameParameters;
         settings.GameName = OnlineGameParameters.GetSafeGameName(settings.GameName);
 
-        gameInfo.CurrentStateMachineID = settings.IsDraftVariantGame  == 0 ? EStateMachine.MC_SetUpGameAndPlayer : EStateMachine.REG_SetUpGameAndPlayer;
+        gameInfo.CurrentStateMachineID = settings.IsDraftVariantGame  == 0 ? EStateMachine.OnlineStandard : EStateMachine.OnlineStandardDraft;
 
         Logger.Log("Send server game create", ELogType.Online);
         // Send create command

@@ -51,7 +51,7 @@ public class MigrateSaveTo_4 : MigrateSaveTo_Abstract
 		int numberOfHumanPlayers = 0;
 		foreach (LocalGameSavePlayerInfo playerInfo in aPlayers)
 		{
-			if (playerInfo.AgentType == EAgentType.Humain)
+			if (playerInfo.AgentType == EAgentType.Human)
 			{
 				numberOfHumanPlayers++;
 			}

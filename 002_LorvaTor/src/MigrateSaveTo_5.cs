@@ -12,8 +12,8 @@ public class MigrateSaveTo_5 : MigrateSaveTo_Abstract
 		{
 			IEvent iEvent = events[i];
 			GameActionEvent gameActionEvent = iEvent as GameActionEvent;
-			// Every NoDiscount action gets int.MaxValue as its ID string, e.g. "2147483647".
-			if (gameActionEvent != null && gameActionEvent.ActionType == (int)EActionType.NoDiscount)
+			// Every EndTurn action gets the end-turn action ID, int.MaxValue, as its ID string, e.g. "2147483647".
+			if (gameActionEvent != null && gameActionEvent.ActionType == (int)EActionType.EndTurn)
 			{
 				gameActionEvent.GameActionID = int.MaxValue.ToString();
 			}

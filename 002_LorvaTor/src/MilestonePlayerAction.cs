@@ -68,8 +68,8 @@ public class MilestonePlayerAction : PlayerAction
     /// </summary>
     private bool IsPurchased()
     {
-        Tuple<EMilestoneType, int>[] lAchievements = MonoSingleton<GameManager>.Instance.Game.GameData.MilestonesData.GetAchievements();
-        foreach (Tuple<EMilestoneType, int> lAchievement in lAchievements)
+        Eppy.Tuple<EMilestoneType, int>[] lAchievements = MonoSingleton<GameManager>.Instance.Game.GameData.MilestonesData.GetAchievements();
+        foreach (Eppy.Tuple<EMilestoneType, int> lAchievement in lAchievements)
         {
             if (lAchievement != null && lAchievement.Item1 == MilestoneType)
             {
@@ -101,7 +101,7 @@ public class MilestonePlayerAction : PlayerAction
         lValue += (3 - MonoSingleton<GameManager>.Instance.Game.GameData.MilestonesData.AvailableNumberOfAchievements()) * m_PlayerDynamicValues.MilestonesPurchasedUrgency;
         TM_Player lPlayer = MonoSingleton<GameManager>.Instance.Game.GameInfo.GetPlayerWithLocalId(PlayerID);
         // Only Brutal or higher AI weighs how many opponents could also take this milestone.
-        if (lPlayer.AIAgent.AILevel >= EAILevel.Brutal)
+        if (lPlayer.AIAgent.AILevel >= EAILevel.Hard)
         {
             int lNbPlayerCanPurchase = 0;
             foreach(int lPlayerID in MonoSingleton<GameManager>.Instance.Game.GameInfo.GetPlayersLocalIDs())
@@ -125,8 +125,8 @@ public class MilestonePlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        GameActionEvent lGameActionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionEventType.Milestone);
-        lGameActionEvent.Achievement = new AchievementEventParam((int)EActionEventType.Milestone, (int)MilestoneType);
+        GameActionEvent lGameActionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.Milestone);
+        lGameActionEvent.Achievement = new AchievementEventParam((int)EAchievementCategory.Milestone, (int)MilestoneType);
         return lGameActionEvent;
     }
 

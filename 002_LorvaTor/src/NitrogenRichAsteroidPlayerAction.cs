@@ -38,7 +38,7 @@ public class NitrogenRichAsteroidPlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        GameActionEvent lGameActionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionEventType.PlaceNitrogen);
+        GameActionEvent lGameActionEvent = new GameActionEvent(PlayerID, MonoSingleton<GameManager>.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.NitrogenRichAsteroid);
        
         return lGameActionEvent;
     }

@@ -21,7 +21,7 @@ public class OnTilePlacedPassiveEffect : PlayerPassiveEffect
     {
         // The placement bonus feeds AI valuation only. It is skipped at AI level below 2 or when
         // no tile type is set.
-        if ((int)MonoSingleton<GameManager>.Instance.Game.GameInfo.GetPlayerWithLocalId(PlayerID).AIAgent.AILevel >= 2 && m_EffectData.TileType != EGridTileType.None)
+        if ((int)MonoSingleton<GameManager>.Instance.Game.GameInfo.GetPlayerWithLocalId(PlayerID).AIAgent.AILevel >= 2 && m_EffectData.TileType != EGridTileType.Normal)
         {
             m_PlayerBoardData.PlayerDynamicValues.IncrementTilePlacementBonusByTileType(m_EffectData.TileType, m_EffectData.TilePlacedBonusModifier.BonusValue);
         }

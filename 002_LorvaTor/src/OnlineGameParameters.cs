@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Eppy;
 
 using RentaBex.PlayReal.Plugin.Domain.GameState;
 using Newtonsoft.Json;

@@ -8,7 +8,7 @@ public class PlayerLoggerController
         // Every action goes into the log menu, even those not shown as a live description below.
         MonoSingleton<GameManager>.Instance.Game.HUD.GameOptions.PlayerLoggerMenu.LogGameActionEvent(aActionToLog);
 
-        if (aActionToLog.ActionType == EGameActionEventType.PropertyChangeAtTurnStart)
+        if (aActionToLog.ActionType == (int)EActionType.PropertyChangeAtTurnStart)
         {
             return; //These events will be displayed at the beginning of next player's turn
         }

@@ -34,13 +34,13 @@ public static class RandomExtension
     {
         System.Random clone = new System.Random();
         System.Type t = typeof(System.Random);
-        // Copies the private generator state by reflection; it depends on these field names
-        // existing in the runtime's Random.
-        FieldInfo fieldInfo = t.GetField("inext", BindingFlags.Instance | BindingFlags.NonPublic);
+        // Copies the private generator state by reflection, under the field names of Mono's
+        // Random (the runtime the game runs on).
+        FieldInfo fieldInfo = t.GetField("_inext", BindingFlags.Instance | BindingFlags.NonPublic);
         fieldInfo.SetValue(clone, fieldInfo.GetValue(aSelf));
-        fieldInfo = t.GetField("inextp", BindingFlags.Instance | BindingFlags.NonPublic);
+        fieldInfo = t.GetField("_inextp", BindingFlags.Instance | BindingFlags.NonPublic);
         fieldInfo.SetValue(clone, fieldInfo.GetValue(aSelf));
-        fieldInfo = t.GetField("SeedArray", BindingFlags.Instance | BindingFlags.NonPublic);
+        fieldInfo = t.GetField("_seedArray", BindingFlags.Instance | BindingFlags.NonPublic);
         int[] values = (int[])fieldInfo.GetValue(aSelf);
         // The seed array is copied so that the two generators do not share state.
         fieldInfo.SetValue(clone, values.Clone());

@@ -28,8 +28,8 @@ public class RequestActionPlayerChangeState : RequestPlayerChangeState
         {
             GameActionEvent gameEvent = gameEvents[idx];
 
-            if( gameEvent.ActionType == EGameActionType.EndTurn &&
-                gameEvent.TurnEndType == ETurnEndType.Pass )
+            if( gameEvent.ActionType == (int)EActionType.EndTurn &&
+                gameEvent.TurnEndType == (int)EEndTurnType.Pass )
             {
                 playersPassed.Add( gameEvent.PlayerLocalID );
             }

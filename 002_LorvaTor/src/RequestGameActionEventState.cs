@@ -62,7 +62,7 @@ public class RequestGameActionEventState : RequestInputState<GameActionEvent>
                 GameActionEvent gameAction = (GameActionEvent)eventInHistory;
 
                 // ...and the record is an end turn event where the player passed then they will no longer be able to play any actions this turn
-                if( gameAction.ActionType == EGameActionType.EndTurn )
+                if( gameAction.ActionType == (int)EActionType.EndTurn )
                 {
                     return 0;
                 }

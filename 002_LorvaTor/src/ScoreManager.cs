@@ -118,7 +118,7 @@ public class ScoreManager
 
     private PlayerScoreData CalculatePlayerScore(TM_PlayerBoardData aPlayerBoardData)
     {
-        LoggerModule.Logger.Log("CalculatePlayerScore of player : " + aPlayerBoardData.PlayerLocalID, Color.green);
+        LorvaTor.LoggerModule.Logger.Log("CalculatePlayerScore of player : " + aPlayerBoardData.PlayerLocalID, Color.green);
         PlayerScoreData         playerScore     = new PlayerScoreData(aPlayerBoardData.PlayerLocalID);
         // Terraforming rating is the base of the running total. Cities, greeneries, milestones,
         // awards and card points are added to it in turn.

@@ -63,7 +63,7 @@ public class SellCardsPlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        var event1 = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EPlayerActionType.SELL_CARDS) {Cards = new List<int>()};
+        var event1 = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.SellCards) {Cards = new List<int>()};
         return event1;
     }
 

@@ -31,7 +31,7 @@ using LorvaTor.Utils;
 using System;
 using UnityEngine.Analytics;
 using UnityEngine.Assertions;
-using com.daysofwonder;
+using com.zenmerix;
 
 public class ServerBrowserFilterScreen : BaseScreen
 {

@@ -21,8 +21,8 @@ using LorvaTor.Utils;
 using UnityEngine.Analytics;
 using UnityEngine.Assertions;
 using UnityEngine.UI;
-using com.daysofwonder;
-using com.daysofwonder.async;
+using com.zenmerix;
+using com.zenmerix.async;
 using GameDTO;
 
 public class ServerBrowserScreen : BaseScreen
@@ -126,11 +126,11 @@ public class ServerBrowserScreen : BaseScreen
     private void PopulateGameList()
     {
         ServerConnectionHandler serverConnectionHandler = NordadexManager.Instance.ServerConnection;
-        List<com.daysofwonder.async.GameDetails> dowGames = serverConnectionHandler.GameList;
+        List<com.zenmerix.async.GameDetails> dowGames = serverConnectionHandler.GameList;
         
         LorvaTor.LoggerModule.Logger.Log("Received gamelist [total of " + dowGames.Count + "]", ELogType.Online);
 
-        foreach (com.daysofwonder.async.GameDetails dowGame in dowGames)
+        foreach (com.zenmerix.async.GameDetails dowGame in dowGames)
         {
             GameConfigurationData gameConfigurationData = ByteConverter.ByteArrayToObject<GameConfigurationData>(dowGame.configuration.data);
             if (gameConfigurationData.GameSaveVersion < MonoSingleton<SaveGameManager>.Instance.GameSaveVersioning.CurrentSaveVersion)
@@ -177,7 +177,7 @@ public class ServerBrowserScreen : BaseScreen
         }
     }
 
-    private bool IsInFilters(com.daysofwonder.async.GameDetails aGameDetails)
+    private bool IsInFilters(com.zenmerix.async.GameDetails aGameDetails)
     {
         if (m_Filter == null)
         {
@@ -248,7 +248,7 @@ public class ServerBrowserScreen : BaseScreen
 
     #region Events handling
 
-    private void OnClickGameInfo(com.daysofwonder.async.GameDetails aGameDetails)
+    private void OnClickGameInfo(com.zenmerix.async.GameDetails aGameDetails)
     {
         // Amplitude: prepare for table or lobby stop
         m_HasJustJoinedGame = true;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LorvaTor.StateMachine;
 using UnityEngine;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using GameState = RentaBex.PlayReal.Plugin.Domain.GameState.GameState;
 using IEvent = RentaBex.PlayReal.Plugin.Domain.GameState.IEvent;
 using LorvaTor.Extensions;
 /// <summary>

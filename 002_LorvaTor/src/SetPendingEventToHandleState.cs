@@ -4,7 +4,6 @@ using LorvaTor.StateMachine;
 using UnityEngine;
 using UnityEngine.UI;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using GameState = RentaBex.PlayReal.Plugin.Domain.GameState.GameState;
 using IEvent = RentaBex.PlayReal.Plugin.Domain.GameState.IEvent;
 
 /// <summary>

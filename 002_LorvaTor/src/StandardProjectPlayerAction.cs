@@ -85,7 +85,7 @@ public class StandardProjectPlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        var event1 = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EPlayerActionType.STANDARD_PROJECTS) { StandardProjectType = (int)StandardProjectType };
+        var event1 = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.StandardProject) { StandardProjectType = (int)StandardProjectType };
         return event1;
     }
 

@@ -254,7 +254,7 @@ public class StealResourcePlayerAction : PlayerAction
 
     public override GameActionEvent CreateActionEventSpecific()
     {
-        var event1 = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EPlayerActionType.MONITORING_STATION_STEAL_BACK_PROD);
+        var event1 = new GameActionEvent(PlayerID, GameManager.Instance.Game.GameInfo.UserAllowedToPlayLocalID, (int)EActionType.StealResource);
         return event1;
     }
 

@@ -311,7 +311,7 @@ public class TM_GameBoardData : BaseData
 		return tileSlots;
 	}
 
-    public List<TM_GridSlotTileData> GetAvailableCitySlots(int aPlayerID)
+    public List<TM_GridSlotTileData> GetAvailableCitySlots(int aPlayerID = -1)
     {
         List<TM_GridSlotTileData> tileSlots = GetAvailableLandSlots(aPlayerID).GetSlotsWithoutAdjacentTile(GridTileTypeHelper.CityTileTypes).ToList();
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using com.daysofwonder.async;
+using com.zenmerix.async;
 using LorvaTor;
 using LorvaTor.EltaVio;
 using UnityEngine;
@@ -145,7 +145,7 @@ public class TM_GameInfo : GameInfo
     /// <param name="aPlayerPos">Position of the Player in the match (1 to 6)</param>
     /// <param name="aAgentType">Type of Agent controlling the player</param>
     /// <returns>The Player instance created (null if it failed)</returns>
-    public override Player CreatePlayer(com.daysofwonder.Player aDowPlayer, int aPlayerPos, EAgentType aAgentType,
+    public override Player CreatePlayer(com.zenmerix.Player aDowPlayer, int aPlayerPos, EAgentType aAgentType,
         EPlayerPresence aPresence, string aName = "")
     {
         EPlayerColor t_Color = MonoSingleton<GameManager>.Instance.DataSet.ColorBank.GetPlayerColorTypeAt(aPlayerPos - 1);
@@ -161,7 +161,7 @@ public class TM_GameInfo : GameInfo
     /// <param name="aPlayerPos">Position of the Player in the match (1 to 6)</param>
     /// <param name="aAILevel">Level of the AI controlling this player</param>
     /// <returns>The Player instance created(null if it failed)</returns>
-    public Player CreateAIPlayer(com.daysofwonder.Player aDowPlayer, int aPlayerPos, EAILevel aAILevel,
+    public Player CreateAIPlayer(com.zenmerix.Player aDowPlayer, int aPlayerPos, EAILevel aAILevel,
         EPlayerPresence aPresence, string aName = "")
     {
         EPlayerColor t_Color = MonoSingleton<GameManager>.Instance.DataSet.ColorBank.GetPlayerColorTypeAt(aPlayerPos - 1);

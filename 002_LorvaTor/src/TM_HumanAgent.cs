@@ -103,7 +103,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 				// Heat the player chose to spend is merged into the action's spend list before the
 				// action is submitted. This uses the same pattern as the milestone, award and card
 				// paths.
-				ResourceHelper.AddOrUpdate(standardProjectPlayerAction.GetActionEvent().ResourcesToSpend, EResourceType.Heat, aIsUsedByCard: false, aNumHeatResources);
+				ResourceHelper.AddOrUpdate(standardProjectPlayerAction.GetActionEvent().ResourcesToSpend, EResourceType.Heat, aIsProd: false, aNumHeatResources);
 				InvokeSelectActionCallback(standardProjectPlayerAction);
 				// The sell-patents screen opens after the action is submitted, so the card choice
 				// follows the action selection.
@@ -169,7 +169,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 			YesButtonCallback = delegate
 			{
 				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aStatusBar: false);
-				ResourceHelper.AddOrUpdate(achievementPlayerAction.GetActionEvent().ResourcesToSpend, EResourceType.Heat, aIsUsedByCard: false, aNumHeatResources);
+				ResourceHelper.AddOrUpdate(achievementPlayerAction.GetActionEvent().ResourcesToSpend, EResourceType.Heat, aIsProd: false, aNumHeatResources);
 				InvokeSelectActionCallback(achievementPlayerAction);
 			},
 			NoButtonCallback = delegate
@@ -207,7 +207,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 			YesButtonCallback = delegate
 			{
 				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aStatusBar: false);
-				ResourceHelper.AddOrUpdate(achievementPlayerAction.GetActionEvent().ResourcesToSpend, EResourceType.Heat, aIsUsedByCard: false, aNumHeatResources);
+				ResourceHelper.AddOrUpdate(achievementPlayerAction.GetActionEvent().ResourcesToSpend, EResourceType.Heat, aIsProd: false, aNumHeatResources);
 				InvokeSelectActionCallback(achievementPlayerAction);
 			},
 			NoButtonCallback = delegate
@@ -314,9 +314,9 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 					{
 						ConvertResourcePlayerAction convertAction = (ConvertResourcePlayerAction)aBlueCardAction.ChildActions[i];
 						List<ResourceInformation> resourcesToSpend = convertAction.GetActionEvent().ResourcesToSpend;
-						ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Steel, aIsUsedByCard: false, aNumSteelResources);
-						ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Titanium, aIsUsedByCard: false, aNumTitaniumResources);
-						ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Heat, aIsUsedByCard: false, aNumHeatResources);
+						ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Steel, aIsProd: false, aNumSteelResources);
+						ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Titanium, aIsProd: false, aNumTitaniumResources);
+						ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Heat, aIsProd: false, aNumHeatResources);
 					}
 				}
 				InvokeSelectActionCallback(aBlueCardAction);
@@ -340,9 +340,9 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 			{
 				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aStatusBar: false);
 				List<ResourceInformation> resourcesToSpend = cardPlayerAction.GetActionEvent().ResourcesToSpend;
-				ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Steel, aIsUsedByCard: false, aNumSteelResources);
-				ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Titanium, aIsUsedByCard: false, aNumTitaniumResources);
-				ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Heat, aIsUsedByCard: false, aNumHeatResources);
+				ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Steel, aIsProd: false, aNumSteelResources);
+				ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Titanium, aIsProd: false, aNumTitaniumResources);
+				ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Heat, aIsProd: false, aNumHeatResources);
 				InvokeSelectActionCallback(cardPlayerAction);
 			},
 			NoButtonCallback = delegate

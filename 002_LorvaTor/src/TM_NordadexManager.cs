@@ -135,7 +135,7 @@ public class TM_NordadexManager : NordadexManager
             return;
 
         // Clocks are requested only when the action ends the turn, not for every action.
-        if (aInput.TurnEndType == TurnEndType.EndTurn)
+        if (aInput.TurnEndType == (int)EEndTurnType.EndTurn)
         {
             lServerConnection.GetClocksRequest(lGameInfo.GameID);
         }

@@ -53,7 +53,7 @@ public class TM_Player : Player, IDisposable, IServiceUser
 
 	private bool m_IsDisposed = false;
 
-	public TM_Player(com.daysofwonder.Player aPlayer, LorvaTor.EltaVio.EPlayerPresence aPlayerPresence, EPlayerColor aColor, string aName = "") : base(aPlayer, aPlayerPresence, aName)
+	public TM_Player(com.zenmerix.Player aPlayer, LorvaTor.EltaVio.EPlayerPresence aPlayerPresence, EPlayerColor aColor, string aName = "") : base(aPlayer, aPlayerPresence, aName)
 	{
 		PlayerColor = aColor;
 

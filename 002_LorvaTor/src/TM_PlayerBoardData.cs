@@ -332,7 +332,7 @@ public class TM_PlayerBoardData : BaseData
         }
     }
 
-    public void AddResourceToCard(int aCardID, EResourceType aResourceType, int aAmount)
+    public void AddResourceToCard(int aCardID, EResourceType aResourceType, int aAmount = 0)
     {
         Eppy.Tuple<EResourceType, int> playedCardInformation;
 

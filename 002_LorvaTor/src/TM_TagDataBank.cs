@@ -118,7 +118,7 @@ public class TM_TagDataBank : BaseData
         }
     }
 
-    public void IncreaseTagQuantity(ETagType aTagType, int aQuantity)
+    public void IncreaseTagQuantity(ETagType aTagType, int aQuantity = 1)
     {
         // The count never drops below zero: 2 plus -5 gives 0, not -3.
         TagQuantities[aTagType] = Mathf.Max(0, TagQuantities[aTagType] + aQuantity);

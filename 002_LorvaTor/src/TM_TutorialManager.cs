@@ -174,7 +174,7 @@ public class TM_TutorialManager : TutorialManager
             //exit
             ExitTutoGame();
             //close tuto-game
-            MonoSingleton<GameManager>.Instance.Game.QuitGame(cancelMatchmaking: false, screenToReturnTo: EScreen.BackgroundScreen);
+            MonoSingleton<GameManager>.Instance.Game.QuitGame(aIsForfeit: false, aScreenToGoTo: EScreen.BackgroundScreen);
 
             ScreenManager screenManager = MonoSingleton<ScreenManager>.Instance;
             // Returns to the lesson list if the player came from it, otherwise to the main menu.
@@ -204,7 +204,7 @@ public class TM_TutorialManager : TutorialManager
                     //exit
                     ExitTutoGame();
                     //close tuto-game
-                    MonoSingleton<GameManager>.Instance.Game.QuitGame(cancelMatchmaking: false,screenToReturnTo: EScreen.NONE);
+                    MonoSingleton<GameManager>.Instance.Game.QuitGame(aIsForfeit: false, aScreenToGoTo: (EScreen)(-1));
                     //Open next Tuto
                     SelectTutorial(CurrentTutorialIndex + 1);
                     LaunchTutorialGame();

@@ -5,6 +5,8 @@ using UnityEngine;
 using LorvaTor;
 using LorvaTor.EltaVio;
 using LorvaTor.ScreenModule;
+using Audio = LorvaTor.Audio;
+using LoggerModule = LorvaTor.LoggerModule;
 
 /// <summary>
 /// Owns one game session: services, game data, board, HUD, score manager and game flow. It also
@@ -230,7 +232,7 @@ public class TM_Game : MonoBehaviour, IServiceProvider
     /// Stops the flow before any server or save calls. An online forfeit also puts the game on the
     /// ignore list, an offline forfeit deletes the local save, and an offline leave keeps it.
     /// </summary>
-    public void QuitGame(bool aIsForfeit, EScreen aScreenToGoTo = EScreen.BackgroundScreen)
+    public void QuitGame(bool aIsForfeit = false, EScreen aScreenToGoTo = EScreen.BackgroundScreen)
     {
         GameFlow.Stop();
 
@@ -352,7 +354,7 @@ public class TM_Game : MonoBehaviour, IServiceProvider
 
     public TM_Game GetCurrentGame() { return this; }
 
-    public EltaVio.TM_ServerConnectionHandler GetServerConnectionHandler() { return TM_NordadexManager.Instance.ServerConnection; }
+    public TM_ServerConnectionHandler GetServerConnectionHandler() { return TM_NordadexManager.Instance.ServerConnection; }
 
     public OnlineSynchronizationService GetOnlineSynchronization() { return m_OnlineSynchronizationService; }
 

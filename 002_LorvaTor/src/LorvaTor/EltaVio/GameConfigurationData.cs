@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using com.daysofwonder.async;
+using com.zenmerix.async;
 using UnityEngine;
 using Logger = LorvaTor.LoggerModule.Logger;
 

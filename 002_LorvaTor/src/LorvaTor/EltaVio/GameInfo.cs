@@ -6,7 +6,7 @@ namespace LorvaTor.EltaVio
 
     using RentaBex.PlayReal.Plugin.Domain.GameState;
 
-    using com.daysofwonder.@async;
+    using com.zenmerix.@async;
 
     using Newtonsoft.Json;
 
@@ -251,7 +251,7 @@ namespace LorvaTor.EltaVio
 
         public bool IsAsynchronousGame()
         {
-            com.daysofwonder.IGameDetails currentGame = MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.CurrentGameDetails;
+            com.zenmerix.IGameDetails currentGame = MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.CurrentGameDetails;
             return (currentGame != null && currentGame.configuration.game_mode == GameConfiguration.GameMode.Asynchronous);
         }
 
@@ -315,7 +315,7 @@ namespace LorvaTor.EltaVio
         #region Player Element
 
         //Sync Game Initialization
-        public void OnPlayerOnlineJoin( com.daysofwonder.Player aDowPlayer )
+        public void OnPlayerOnlineJoin( com.zenmerix.Player aDowPlayer )
         {
             Player freePlayerHuman = this.GetNextFreePlayerHuman();
 
@@ -330,7 +330,7 @@ namespace LorvaTor.EltaVio
             freePlayerHuman.DowPlayer = aDowPlayer;
         }
 
-        public void OnPlayerOnlineLeave( com.daysofwonder.Player aDowPlayer )
+        public void OnPlayerOnlineLeave( com.zenmerix.Player aDowPlayer )
         {
             Player aPlayer = GetPlayerWithWwwId( aDowPlayer.w_w_w_id );
             if ( aPlayer != null )
@@ -342,12 +342,12 @@ namespace LorvaTor.EltaVio
         }
 
         /// All funcs in our context are calls to Add
-        public virtual Player CreatePlayer(com.daysofwonder.Player aDowPlayer, EAgentType aAgentType, EPlayerPresence aPresence, string aName = "")
+        public virtual Player CreatePlayer(com.zenmerix.Player aDowPlayer, EAgentType aAgentType, EPlayerPresence aPresence, string aName = "")
         {
             return this.CreatePlayer( aDowPlayer, this.GetNextFreePlayerPos(), aAgentType, aPresence, aName);
         }
 
-        public virtual Player CreatePlayer( com.daysofwonder.Player aDowPlayer, int aPlayerPos, EAgentType aAgentType, EPlayerPresence aPresence, string aName = "" )
+        public virtual Player CreatePlayer( com.zenmerix.Player aDowPlayer, int aPlayerPos, EAgentType aAgentType, EPlayerPresence aPresence, string aName = "" )
         {
             return this.AddPlayer( new Player( aDowPlayer, aPresence, aName ), aPlayerPos, aAgentType);
         }
@@ -386,7 +386,7 @@ namespace LorvaTor.EltaVio
             this._Players.Remove( aPlayerPos );
         }
 
-        public virtual void RemovePlayer( com.daysofwonder.Player aDowPlayer )
+        public virtual void RemovePlayer( com.zenmerix.Player aDowPlayer )
         {
             RemovePlayer( GetPlayerPosWithWwwId( aDowPlayer.w_w_w_id ) );
         }
@@ -534,7 +534,7 @@ namespace LorvaTor.EltaVio
                 this.GameState.Base = aServerConnectionHandler.DeserializeProtoBufData<RentaBex.PlayReal.Plugin.Domain.GameState.GameStateBase>( aGameData.data );
 
             //Re-Add Players
-            foreach ( com.daysofwonder.Player aDowPlayer in aGameData.players )
+            foreach ( com.zenmerix.Player aDowPlayer in aGameData.players )
             {
                 EAgentType aAgentType = EAgentType.Human;
                 EPlayerPresence aPlayerPresence = EPlayerPresence.Absent;

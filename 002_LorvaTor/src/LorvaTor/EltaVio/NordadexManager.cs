@@ -191,7 +191,7 @@ namespace LorvaTor.EltaVio
         /// An avatar with an empty image name is skipped; the image name is appended to the avatar
         /// base URL.
         /// </summary>
-        public void FetchPlayerAvatar(com.daysofwonder.Player aPlayer)
+        public void FetchPlayerAvatar(com.zenmerix.Player aPlayer)
         {
             if (aPlayer == null
                 || aPlayer.avatar == null
@@ -228,7 +228,7 @@ namespace LorvaTor.EltaVio
             StartCoroutine(DownloadPlayerAvatar(urlLoad, aImageName.EndsWith("gif", StringComparison.OrdinalIgnoreCase), aPlayerWWWId, aDownloadedImageCallback));
         }
 
-        public void FetchPlayerAvatar(com.daysofwonder.Player aPlayer, Action<Sprite> aDownloadedImageCallback)
+        public void FetchPlayerAvatar(com.zenmerix.Player aPlayer, Action<Sprite> aDownloadedImageCallback)
         {
             if (aPlayer == null)
             {

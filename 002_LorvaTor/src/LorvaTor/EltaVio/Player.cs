@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RentaBex.PlayReal.Plugin.Domain.Games.IncaTempleOfDath.GameFlow;
-using com.daysofwonder.@async;
+using com.zenmerix.@async;
 using UnityEngine;
 
 
@@ -16,7 +16,7 @@ namespace LorvaTor.EltaVio
 
         private BaseAgent m_Agent;
 
-        private com.daysofwonder.Player	m_DowPlayer;
+        private com.zenmerix.Player	m_DowPlayer;
 
         private EPlayerPresence m_Presence;
 
@@ -48,7 +48,7 @@ namespace LorvaTor.EltaVio
             }
         }
 
-        public com.daysofwonder.Player DowPlayer
+        public com.zenmerix.Player DowPlayer
         {
             get { return m_DowPlayer; }
             set
@@ -274,7 +274,7 @@ namespace LorvaTor.EltaVio
 
         #region methods
 
-        public Player( com.daysofwonder.Player	aPlayer, EPlayerPresence aPlayerPresence, string aName = "" )
+        public Player( com.zenmerix.Player	aPlayer, EPlayerPresence aPlayerPresence, string aName = "" )
         {
             // Name is set first and DowPlayer second, because Name falls back to the stored name
             // only while there is no online player.

@@ -16,13 +16,13 @@ using RentaBex.PlayReal.Game.Domain.Message;
 using RentaBex.PlayReal.Plugin.Domain.Message;
 using RentaBex.PlayReal.Plugin.Domain.GameState;
 
-using com.daysofwonder.async;
+using com.zenmerix.async;
 
 using LorvaTor.LoggerModule;
 using LorvaTor.ScreenModule;
 using LorvaTor.Localization;
 
-using ErrorCode = com.daysofwonder.async.ErrorCode;
+using ErrorCode = com.zenmerix.async.ErrorCode;
 using Logger = LorvaTor.LoggerModule.Logger;
 
 namespace LorvaTor.EltaVio
@@ -81,8 +81,8 @@ namespace LorvaTor.EltaVio
         public event Action GameListReceivedEvent;
         public event Action StartedGameListReceivedEvent;
         public event Action PlayerInMainLobbyListReceivedEvent;
-        public event Action<com.daysofwonder.Player> PlayerJoinedEvent;
-        public event Action<com.daysofwonder.Player> PlayerLeavedEvent;
+        public event Action<com.zenmerix.Player> PlayerJoinedEvent;
+        public event Action<com.zenmerix.Player> PlayerLeavedEvent;
 		
 		public event Action<GameForfeitedRequest> PlayerForfeitedEvent;
         public event Action<PlayerReplacedRequest> PlayerReplacedEvent;
@@ -266,11 +266,11 @@ namespace LorvaTor.EltaVio
             return (Persistence.CurrentGameDetails != null);
         }
 
-        private com.daysofwonder.Player GetPlayer(int aWwwId)
+        private com.zenmerix.Player GetPlayer(int aWwwId)
         {
             for (int i = 0; i < Persistence.CurrentGameDetails.players.Count; ++i)
             {
-                com.daysofwonder.Player player = Persistence.CurrentGameDetails.players[i];
+                com.zenmerix.Player player = Persistence.CurrentGameDetails.players[i];
                 if (player.w_w_w_id != aWwwId) continue;
 
                 return player;
@@ -1029,7 +1029,7 @@ namespace LorvaTor.EltaVio
                 // filled.
                 for (int i = 0; i < Persistence.CurrentGameDetails.configuration.max_players; i++)
                 {
-                    com.daysofwonder.Player dowPlayer = null;
+                    com.zenmerix.Player dowPlayer = null;
                     if (i < Persistence.CurrentGameDetails.players.Count)
                     {
                         dowPlayer = Persistence.CurrentGameDetails.players[i];
@@ -1046,7 +1046,7 @@ namespace LorvaTor.EltaVio
 
         }
 
-        private void TriggerPlayerJoinedEvent(com.daysofwonder.Player aPlayer)
+        private void TriggerPlayerJoinedEvent(com.zenmerix.Player aPlayer)
         {
             GameInfo.OnPlayerOnlineJoin(aPlayer);
 
@@ -1079,7 +1079,7 @@ namespace LorvaTor.EltaVio
             }
         }
 
-        private void TriggerPlayerLeavedEvent(com.daysofwonder.Player aPlayer)
+        private void TriggerPlayerLeavedEvent(com.zenmerix.Player aPlayer)
         {
             GameInfo.OnPlayerOnlineLeave(aPlayer);
 

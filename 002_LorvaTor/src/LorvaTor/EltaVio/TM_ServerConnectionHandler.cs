@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using DowGamesAsync = com.daysofwonder.async;
+using DowGamesAsync = com.zenmerix.async;
 
 namespace LorvaTor.EltaVio
 {

@@ -15,7 +15,7 @@ namespace LorvaTor.TutorialModule
 		private void OnGameStateEventHandled(GameActionEvent aHandledEvent)
 		{
 			// Both the pass-turn action and the player must match; other game actions are ignored.
-			if (aHandledEvent.ActionType == GameActionEventType.PassTurn && aHandledEvent.PlayerLocalID == PlayerLocalID)
+			if (aHandledEvent.ActionType == (int)EActionType.EndTurn && aHandledEvent.PlayerLocalID == PlayerLocalID)
 			{
 				IsSatisfied = true;
 			}

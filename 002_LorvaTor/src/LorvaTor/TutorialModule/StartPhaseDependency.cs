@@ -25,7 +25,7 @@ namespace LorvaTor.TutorialModule
 			EStateMachine vStateType = MonoSingleton<GameManager>.Instance.Game.GameFlow.CurrentPhase;
 			// Case-insensitive name match. NONE never matches, even if the configured name is
 			// "none".
-			return vStateType != EStateMachine.NONE && vStateType.ToString().ToLower() == m_StateTypeName.ToLower();
+			return vStateType != EStateMachine.None && vStateType.ToString().ToLower() == m_StateTypeName.ToLower();
 		}
 	}
 }

@@ -6,7 +6,7 @@ using System;
 using TorsaNix.Web;
 using System.Collections.Generic;
 using LorvaTor.SaveModule;
-using com.daysofwonder;
+using com.zenmerix;
 
 /// <summary>
 /// Wraps the TorsaNix REST endpoints. Login runs in three steps: start the user-details request,

@@ -28,6 +28,25 @@ namespace DG.Tweening
 		InQuint,
 		OutQuint,
 		InOutQuint,
+		InExpo,
+		OutExpo,
+		InOutExpo,
+		InCirc,
+		OutCirc,
+		InOutCirc,
+		InElastic,
+		OutElastic,
+		InOutElastic,
+		InBack,
+		OutBack,
+		InOutBack,
+		InBounce,
+		OutBounce,
+		InOutBounce,
+		Flash,
+		InFlash,
+		OutFlash,
+		InOutFlash,
 	}
 
 	public enum LoopType
@@ -433,7 +452,7 @@ namespace DG.Tweening
 	}
 
 	/// <summary>
-	/// The ease curves (power curves and sine).
+	/// The ease curves (power curves and sine; the others run linear).
 	/// </summary>
 	internal static class EaseCurve
 	{
@@ -452,8 +471,10 @@ namespace DG.Tweening
 				case Ease.InSine: return 1f - (float)Math.Cos(aTime * Math.PI / 2);
 				case Ease.OutSine: return (float)Math.Sin(aTime * Math.PI / 2);
 				case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * aTime) - 1f);
-				case Ease.Linear:
-				case Ease.Unset: return aTime;
+			}
+			if (aEase < Ease.InQuad || aEase > Ease.InOutQuint)
+			{
+				return aTime;
 			}
 			int lKind = ((int)aEase - (int)Ease.InQuad) % 3;
 			int lPower = 2 + ((int)aEase - (int)Ease.InQuad) / 3;

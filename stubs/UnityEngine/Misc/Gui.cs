@@ -36,11 +36,6 @@ namespace UnityEngine
 	{
 		public string text { get; set; }
 
-		public static bool isSupported
-		{
-			get { return false; }
-		}
-
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
 		{
 			return new TouchScreenKeyboard { text = text };

@@ -1,7 +1,4 @@
 // Part of the stand-in of the game engine: parts of namespaces that game files import (navigation, asserts, analytics).
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine.AI
 {
 	/// <summary>
@@ -43,7 +40,5 @@ namespace UnityEngine.Analytics
 	public static class Analytics
 	{
 		public static bool enabled { get; set; }
-
-		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData) { }
 	}
 }

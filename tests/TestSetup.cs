@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in keeps its world in statics: tests run one at a time.
+[ assembly: CollectionBehavior( DisableTestParallelization = true ) ]
+
+namespace Tests
+{
+	/// <summary>
+	/// Base of the tests: a clean engine world and a fresh data folder for each test.
+	/// </summary>
+	public abstract class EngineTest : IDisposable
+	{
+		protected readonly string m_DataPath;
+
+		protected EngineTest()
+		{
+			m_DataPath = Path.Combine( Path.GetTempPath(), "lorvator-tests-" + Guid.NewGuid().ToString( "N" ) );
+			Directory.CreateDirectory( m_DataPath );
+			Environment.SetEnvironmentVariable( "LORVATOR_DATA_PATH", m_DataPath );
+			EngineLoop.Reset();
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.Reset();
+			try { Directory.Delete( m_DataPath, true ); } catch ( IOException ) { }
+		}
+	}
+}

@@ -47,9 +47,9 @@ public sealed partial class SoldeLix : TypeModel {
     				value = created;
     			}
     			number = reader.ReadInt32();
-    			// The integer is cast to the enum without a range check, so a value not defined in
-    			// ActionType is kept as-is rather than rejected.
-    			value.ActionType = ((global::RentaBex.PlayReal.Game.Domain.GameState.Events.ActionType)number);
+    			// The action type is kept as the int the class holds, so a value not defined in
+    			// EActionType is kept as-is rather than rejected.
+    			value.ActionType = number;
     			continue;
     		}
     		if (field == 4) {
@@ -80,7 +80,7 @@ public sealed partial class SoldeLix : TypeModel {
     				value = created;
     			}
     			number = reader.ReadInt32();
-    			value.TurnEndType = ((global::RentaBex.PlayReal.Game.Domain.GameState.Events.TurnEndType)number);
+    			value.TurnEndType = number;
     			continue;
     		}
     		if (field == 6) {
@@ -177,7 +177,7 @@ public sealed partial class SoldeLix : TypeModel {
     				value = created;
     			}
     			number = reader.ReadInt32();
-    			value.StandardProjectType = ((global::RentaBex.PlayReal.Game.Domain.GameState.Events.StandardProjectType)number);
+    			value.StandardProjectType = number;
     			continue;
     		}
     		if (field == 10) {
@@ -187,7 +187,7 @@ public sealed partial class SoldeLix : TypeModel {
     				value = created;
     			}
     			number = reader.ReadInt32();
-    			value.ConversionType = ((global::RentaBex.PlayReal.Game.Domain.GameState.Events.ConversionType)number);
+    			value.ConversionType = number;
     			continue;
     		}
     		if (field == 11) {
@@ -207,7 +207,7 @@ public sealed partial class SoldeLix : TypeModel {
     				value = created;
     			}
     			number = reader.ReadInt32();
-    			value.GlobalParameterType = ((global::RentaBex.PlayReal.Plugin.Domain.GameState.GlobalParameterType)number);
+    			value.GlobalParameterType = number;
     			continue;
     		}
     		if (field == 13) {
@@ -234,7 +234,7 @@ public sealed partial class SoldeLix : TypeModel {
     				value = created;
     			}
     			number = reader.ReadInt32();
-    			value.TagType = ((global::RentaBex.PlayReal.Plugin.Domain.GameState.TagType)number);
+    			value.TagType = number;
     			continue;
     		}
     		if (field == 15) {
@@ -356,7 +356,7 @@ public sealed partial class SoldeLix : TypeModel {
     				value = created;
     			}
     			number = reader.ReadInt32();
-    			value.TemporaryDiscountType = ((global::RentaBex.PlayReal.Game.Domain.GameState.Events.TemporaryDiscountType)number);
+    			value.TemporaryDiscountType = number;
     			continue;
     		}
     		if (field == 23) {
@@ -486,7 +486,7 @@ public sealed partial class SoldeLix : TypeModel {
     		global::ProtoBuf.ProtoWriter.WriteInt32(proxyPlayerLocalId, writer);
     	}
     	int lastPlayingPlayerLocalId = value.LastPlayingPlayerLocalID;
-    	if (lastPlayingPlayerLocalId != 0) {
+    	if (lastPlayingPlayerLocalId != -1) {
     		global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
     		global::ProtoBuf.ProtoWriter.WriteInt32(lastPlayingPlayerLocalId, writer);
     	}
@@ -701,9 +701,8 @@ public sealed partial class SoldeLix : TypeModel {
     		}
     	}
     	int corporation = value.Corporation;
-    	// A Corporation of 0 is omitted and reads back as the default, so 0 cannot be told apart
-    	// from unset.
-    	if (corporation != 0) {
+    	// The unset Corporation, -1, is omitted and reads back as the class's default.
+    	if (corporation != -1) {
     		global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
     		global::ProtoBuf.ProtoWriter.WriteInt32(corporation, writer);
     	}

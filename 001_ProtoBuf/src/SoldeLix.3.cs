@@ -6,7 +6,7 @@ public sealed partial class SoldeLix : ProtoBuf.Meta.TypeModel
 	/// the type the key maps to, or the cast in that case throws InvalidCastException before
 	/// anything is read.
 	/// </summary>
-	protected internal object Deserialize(int key, object value, ProtoBuf.ProtoReader source)
+	protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader source)
 	{
 		// Keys 0 to 245 each map to exactly one type, with no gaps and no duplicates. Changing
 		// which type a key maps to changes how every stream passed with that key is read, so keys
@@ -282,10 +282,9 @@ public sealed partial class SoldeLix : ProtoBuf.Meta.TypeModel
 			case 243: return Read((global::com.zenmerix.async.AutomatchGameData.Value)value, source);
 			case 244: return _244(value, source);
 			case 245: return _245(value, source);
-			// Any key outside 0 to 245, negative values included, returns null instead of
-			// throwing. A null result can therefore mean an unknown key, and a caller that needs
-			// an object has to check for it.
-			default: return null;
+			// Any key outside 0 to 245, negative values included, is refused as protobuf-net's
+			// own model refuses a key it does not hold.
+			default: throw new global::System.ArgumentOutOfRangeException("key");
 		}
 	}
 	/// <summary>

@@ -271,6 +271,15 @@ public sealed partial class SoldeLix : TypeModel
         {typeof(global::com.zenmerix.async.AutomatchGameData.Requirement.Type), 245},
     };
     /// <summary>
+    /// Gives TypeModel the key of a type from knownTypes, or -1 when this model does not know the
+    /// type, so that TypeModel refuses it.
+    /// </summary>
+    protected override int GetKeyImpl(Type value)
+    {
+        int key;
+        return knownTypes.TryGetValue(value, out key) ? key : -1;
+    }
+    /// <summary>
     /// Enum reader for key 218. The boxed incoming value is unboxed to the enum type and handed to
     /// the typed Read overload. A null value stands for "no current value" and is replaced by
     /// default(Achievement.Type), the member with numeric value zero, so the overload always gets a

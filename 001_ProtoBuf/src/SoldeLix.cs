@@ -89,7 +89,7 @@ public sealed partial class SoldeLix : TypeModel
 				if (b.WireType == WireType.String)
 				{
 					SubItemToken token = ProtoReader.StartSubItem(b);
-					while (ProtoReader.HasSubValue(WireType.Varint, b))
+					while (ProtoReader.HasSubValue(WireType.Variant, b))
 					{
 						availableCards.Add(b.ReadInt32());
 					}
@@ -133,7 +133,7 @@ public sealed partial class SoldeLix : TypeModel
 				if (b.WireType == WireType.String)
 				{
 					SubItemToken token = ProtoReader.StartSubItem(b);
-					while (ProtoReader.HasSubValue(WireType.Varint, b))
+					while (ProtoReader.HasSubValue(WireType.Variant, b))
 					{
 						selectedCards.Add(b.ReadInt32());
 					}
@@ -183,14 +183,14 @@ public sealed partial class SoldeLix : TypeModel
 		int playerLocalID = a.PlayerLocalID;
 		if (playerLocalID != 0)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
 			ProtoWriter.WriteInt32(playerLocalID, b);
 		}
 		long time = a.Time;
 		if (time != 0L)
 		{
 			// The tag is (field << 3) | wire type, so field 2 as a varint is the single byte 16.
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
 			ProtoWriter.WriteInt64(time, b);
 		}
 		// Each position gets its own header (unpacked). Read accepts this and the packed form. An
@@ -201,14 +201,14 @@ public sealed partial class SoldeLix : TypeModel
 			List<int> list = greeneryTilePositions;
 			foreach (int item in list)
 			{
-				ProtoWriter.WriteFieldHeader(3, WireType.Varint, b);
+				ProtoWriter.WriteFieldHeader(3, WireType.Variant, b);
 				ProtoWriter.WriteInt32(item, b);
 			}
 		}
 		int proxyPlayerLocalID = a.ProxyPlayerLocalID;
 		if (proxyPlayerLocalID != 0)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, b);
 			ProtoWriter.WriteInt32(proxyPlayerLocalID, b);
 		}
 	}
@@ -276,7 +276,7 @@ public sealed partial class SoldeLix : TypeModel
 				if (b.WireType == WireType.String)
 				{
 					SubItemToken token = ProtoReader.StartSubItem(b);
-					while (ProtoReader.HasSubValue(WireType.Varint, b))
+					while (ProtoReader.HasSubValue(WireType.Variant, b))
 					{
 						greeneryTilePositions.Add(b.ReadInt32());
 					}
@@ -335,7 +335,7 @@ public sealed partial class SoldeLix : TypeModel
 		int playerLocalID = a.PlayerLocalID;
 		if (playerLocalID != 0)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
 			// A negative int32 is written as a 10-byte varint, so -1 costs ten bytes where 1 costs
 			// one.
 			ProtoWriter.WriteInt32(playerLocalID, b);
@@ -343,13 +343,13 @@ public sealed partial class SoldeLix : TypeModel
 		long time = a.Time;
 		if (time != 0L)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
 			ProtoWriter.WriteInt64(time, b);
 		}
 		int actionType = a.ActionType;
 		if (actionType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, b);
 			ProtoWriter.WriteInt32(actionType, b);
 		}
 		RentaBex.PlayReal.Plugin.Domain.GameState.AchievementEventParam achievement = a.Achievement;
@@ -366,7 +366,7 @@ public sealed partial class SoldeLix : TypeModel
 		int turnEndType = a.TurnEndType;
 		if (turnEndType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, b);
 			ProtoWriter.WriteInt32(turnEndType, b);
 		}
 		List<int> cards = a.Cards;
@@ -375,7 +375,7 @@ public sealed partial class SoldeLix : TypeModel
 			List<int> list = cards;
 			foreach (int item in list)
 			{
-				ProtoWriter.WriteFieldHeader(6, WireType.Varint, b);
+				ProtoWriter.WriteFieldHeader(6, WireType.Variant, b);
 				ProtoWriter.WriteInt32(item, b);
 			}
 		}
@@ -404,25 +404,25 @@ public sealed partial class SoldeLix : TypeModel
 		int standardProjectType = a.StandardProjectType;
 		if (standardProjectType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(9, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(9, WireType.Variant, b);
 			ProtoWriter.WriteInt32(standardProjectType, b);
 		}
 		int conversionType = a.ConversionType;
 		if (conversionType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(10, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(10, WireType.Variant, b);
 			ProtoWriter.WriteInt32(conversionType, b);
 		}
 		int quantity = a.Quantity;
 		if (quantity != 0)
 		{
-			ProtoWriter.WriteFieldHeader(11, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(11, WireType.Variant, b);
 			ProtoWriter.WriteInt32(quantity, b);
 		}
 		int globalParameterType = a.GlobalParameterType;
 		if (globalParameterType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(12, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(12, WireType.Variant, b);
 			ProtoWriter.WriteInt32(globalParameterType, b);
 		}
 		RentaBex.PlayReal.Plugin.Domain.GameState.ResourceInformation resourceInfo = a.ResourceInfo;
@@ -436,7 +436,7 @@ public sealed partial class SoldeLix : TypeModel
 		int tagType = a.TagType;
 		if (tagType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(14, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(14, WireType.Variant, b);
 			ProtoWriter.WriteInt32(tagType, b);
 		}
 		// Only null is skipped here, so an empty string is still written as field 15.
@@ -463,25 +463,25 @@ public sealed partial class SoldeLix : TypeModel
 		bool actionHasBeenHandled = a.ActionHasBeenHandled;
 		if (actionHasBeenHandled)
 		{
-			ProtoWriter.WriteFieldHeader(17, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(17, WireType.Variant, b);
 			ProtoWriter.WriteBoolean(actionHasBeenHandled, b);
 		}
 		int targetPlayerLocalID = a.TargetPlayerLocalID;
 		if (targetPlayerLocalID != 0)
 		{
-			ProtoWriter.WriteFieldHeader(18, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(18, WireType.Variant, b);
 			ProtoWriter.WriteInt32(targetPlayerLocalID, b);
 		}
 		bool keepStolenResource = a.KeepStolenResource;
 		if (keepStolenResource)
 		{
-			ProtoWriter.WriteFieldHeader(19, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(19, WireType.Variant, b);
 			ProtoWriter.WriteBoolean(keepStolenResource, b);
 		}
 		bool isCardFree = a.IsCardFree;
 		if (isCardFree)
 		{
-			ProtoWriter.WriteFieldHeader(20, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(20, WireType.Variant, b);
 			ProtoWriter.WriteBoolean(isCardFree, b);
 		}
 		List<int> chosenCards = a.ChosenCards;
@@ -490,20 +490,20 @@ public sealed partial class SoldeLix : TypeModel
 			List<int> list4 = chosenCards;
 			foreach (int item4 in list4)
 			{
-				ProtoWriter.WriteFieldHeader(21, WireType.Varint, b);
+				ProtoWriter.WriteFieldHeader(21, WireType.Variant, b);
 				ProtoWriter.WriteInt32(item4, b);
 			}
 		}
 		int temporaryDiscountType = a.TemporaryDiscountType;
 		if (temporaryDiscountType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(22, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(22, WireType.Variant, b);
 			ProtoWriter.WriteInt32(temporaryDiscountType, b);
 		}
 		int targetChildActionID = a.TargetChildActionID;
-		if (targetChildActionID != 0)
+		if (targetChildActionID != -1)
 		{
-			ProtoWriter.WriteFieldHeader(23, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(23, WireType.Variant, b);
 			ProtoWriter.WriteInt32(targetChildActionID, b);
 		}
 		List<int> victimsPlayerIDs = a.VictimsPlayerIDs;
@@ -512,7 +512,7 @@ public sealed partial class SoldeLix : TypeModel
 			List<int> list5 = victimsPlayerIDs;
 			foreach (int item5 in list5)
 			{
-				ProtoWriter.WriteFieldHeader(24, WireType.Varint, b);
+				ProtoWriter.WriteFieldHeader(24, WireType.Variant, b);
 				ProtoWriter.WriteInt32(item5, b);
 			}
 		}
@@ -535,7 +535,7 @@ public sealed partial class SoldeLix : TypeModel
 		int proxyPlayerLocalID = a.ProxyPlayerLocalID;
 		if (proxyPlayerLocalID != 0)
 		{
-			ProtoWriter.WriteFieldHeader(26, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(26, WireType.Variant, b);
 			ProtoWriter.WriteInt32(proxyPlayerLocalID, b);
 		}
 	}

@@ -1,14 +1,13 @@
 using System;
 using ProtoBuf.Meta;
 
-namespace ProtoBuf {
 	public sealed partial class SoldeLix : ProtoBuf.Meta.TypeModel {
 		/// <summary>
 		/// Writes value to dest using the type chosen by key. protobuf-net's TypeModel calls this
 		/// with the key it holds for the value's type, so key and value have to agree. If value is
 		/// of an unrelated type, the cast in the matching case throws InvalidCastException.
 		/// </summary>
-		protected internal override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest) {
+		protected override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest) {
 			// Keys run from 0 to 245 without gaps, and each reaches exactly one Write overload. A
 			// key outside that range matches no case, so the method returns with nothing written
 			// and no exception. The keys are positions in this model, not protobuf field numbers.
@@ -295,5 +294,3 @@ namespace ProtoBuf {
 			}
 		}
 	}
-
-}

@@ -40,8 +40,8 @@ public sealed partial class SoldeLix : TypeModel
 	}
 
 	/// <summary>
-	/// The numbered fields of a protocol class; an auto-property stands for its backing field.
-	/// A field with no number is refused, since writing the class would drop it.
+	/// The numbered fields of a protocol class and its base classes; an auto-property stands for
+	/// its backing field. A field with no number is refused, since writing the class would drop it.
 	/// </summary>
 	private static SortedList<int, FieldInfo> GetProtoFields(Type aType)
 	{
@@ -53,15 +53,18 @@ public sealed partial class SoldeLix : TypeModel
 				return fields;
 			}
 			fields = new SortedList<int, FieldInfo>();
-			foreach (FieldInfo field in aType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			for (Type type = aType; type != null && type != typeof(object); type = type.BaseType)
 			{
-				MemberInfo member = field.Name.StartsWith("<") ? (MemberInfo)aType.GetProperty(field.Name.Substring(1, field.Name.IndexOf('>') - 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : field;
-				ProtoMemberAttribute number = (ProtoMemberAttribute)Attribute.GetCustomAttribute(member, typeof(ProtoMemberAttribute));
-				if (number == null)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					throw new InvalidOperationException("SoldeLix: " + aType.FullName + "." + member.Name + " has no field number");
+					MemberInfo member = field.Name.StartsWith("<") ? (MemberInfo)type.GetProperty(field.Name.Substring(1, field.Name.IndexOf('>') - 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) : field;
+					ProtoMemberAttribute number = (ProtoMemberAttribute)Attribute.GetCustomAttribute(member, typeof(ProtoMemberAttribute));
+					if (number == null)
+					{
+						throw new InvalidOperationException("SoldeLix: " + type.FullName + "." + member.Name + " has no field number");
+					}
+					fields.Add(number.Tag, field);
 				}
-				fields.Add(number.Tag, field);
 			}
 			protoFields[aType] = fields;
 			return fields;
@@ -75,17 +78,13 @@ public sealed partial class SoldeLix : TypeModel
 	/// </summary>
 	private static void WriteFields(Type aType, object aValue, ProtoWriter aWriter)
 	{
-		bool isSubtype = false;
-		foreach (ProtoIncludeAttribute include in aType.GetCustomAttributes(typeof(ProtoIncludeAttribute), false))
+		ProtoIncludeAttribute[] includes = (ProtoIncludeAttribute[])aType.GetCustomAttributes(typeof(ProtoIncludeAttribute), false);
+		ProtoIncludeAttribute include = Array.Find(includes, x => x.KnownType == aValue.GetType()) ?? Array.Find(includes, x => x.KnownType.IsInstanceOfType(aValue));
+		if (include != null)
 		{
-			if (include.KnownType.IsInstanceOfType(aValue))
-			{
-				WriteValue(include.Tag, include.KnownType, aValue, aWriter);
-				isSubtype = true;
-				break;
-			}
+			WriteValue(include.Tag, include.KnownType, aValue, aWriter);
 		}
-		if (!isSubtype && aValue.GetType() != aType)
+		else if (aValue.GetType() != aType)
 		{
 			TypeModel.ThrowUnexpectedSubtype(aType, aValue.GetType());
 		}

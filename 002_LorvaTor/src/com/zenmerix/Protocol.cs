@@ -30,10 +30,11 @@ namespace com.zenmerix
 
 	/// <summary>
 	/// What every kind of game description holds: a lobby game (GameDetails) or a started game
-	/// (StatusReport). The include numbers let SoldeLix keep the concrete kind.
+	/// (StatusReport, itself a GameDetails). The include numbers let SoldeLix keep the concrete
+	/// kind; the most derived comes first.
 	/// </summary>
-	[ProtoInclude(1, typeof(com.zenmerix.async.GameDetails))]
 	[ProtoInclude(2, typeof(com.zenmerix.async.StatusReport))]
+	[ProtoInclude(1, typeof(com.zenmerix.async.GameDetails))]
 	public interface IGameDetails
 	{
 		long game_id { get; set; }

@@ -45,13 +45,11 @@ namespace com.zenmerix.async
 
 	/// <summary>
 	/// A started (or invitation) game as the server reports it: the lobby details plus its status,
-	/// turn, the players who forfeited, timed out or left, who plays next, and the game data.
+	/// turn, the players who forfeited, timed out or left, who plays next, and the game data. It
+	/// is a GameDetails, so a caller holding either kind as the current game can use it as one.
 	/// </summary>
-	public class StatusReport : com.zenmerix.IGameDetails
+	public class StatusReport : GameDetails
 	{
-		[ProtoMember(1)] public long game_id { get; set; }
-		[ProtoMember(2)] public GameConfiguration configuration { get; set; }
-		[ProtoMember(3)] public List<com.zenmerix.Player> players { get; set; } = new List<com.zenmerix.Player>();
 		[ProtoMember(4)] public GameStatus status;
 		[ProtoMember(5)] public int turn_id;
 		[ProtoMember(6)] public int turn_index;

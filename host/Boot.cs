@@ -1,0 +1,286 @@
+using System;
+using System.Collections;
+using System.IO;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+	/// <summary>
+	/// Builds in code what the game's scene and prefabs held, so the engine's frame loop can boot
+	/// the game: the launcher with its module list, the manager and screen templates and the data
+	/// assets. Tests call BuildScene too, then run frames.
+	/// </summary>
+	public static class Boot
+	{
+		#region Attributes
+
+		/// <summary>The modules in the order the boot needs them: class, and the template its singleton is made from.</summary>
+		private static readonly string[] MODULES =
+		{
+			"LorvaTor.LoggerModule.LoggerModule", "LorvaTor.VersionModule.VersionModule", "LorvaTor.SaveModule.SaveModule",
+			"LorvaTor.ScreenModule.ScreenModule", "AudioModule", "EltaVio", "LorvaTor.AchievementModule.AchievementModule",
+			"LorvaTor.TutorialModule.TutorialModule", "LorvaTor.ReporterModule.ReporterModule", "LorvaTor.SaveModule.DebugModule",
+		};
+
+		/// <summary>The settings events of the application manager and the handler each one calls.</summary>
+		private static readonly string[][] SETTING_EVENTS =
+		{
+			new[] { "SoundVolumeEvent", "OnSoundVolumeChange" },
+			new[] { "SoundVolumeReleaseEvent", "OnSoundVolumeChangeWhenRelease" },
+			new[] { "MusicVolumeEvent", "OnMusicVolumeChange" },
+			new[] { "MusicVolumeReleaseEvent", "OnMusicVolumeChangeWhenRelease" },
+			new[] { "DisableConfirmEvent", "OnDisableConfirmChange" },
+			new[] { "AutomaticallyEndTurnEvent", "OnAutomaticallyEndTurnChange" },
+			new[] { "EnablePlanetShiftEvent", "OnEnablePlanetShiftChange" },
+			new[] { "AnimationSpeedEvent", "OnAnimationSpeedChange" },
+		};
+
+		#endregion
+
+		#region Properties
+
+		/// <summary>The launcher object (destroyed by the game once the boot is done).</summary>
+		public static GameObject Launcher { get; private set; }
+
+		#endregion
+
+		#region Methods
+
+		/// <summary>
+		/// Builds the scene: data assets, templates, then the launcher, whose Start runs the boot on
+		/// the first frame. Call after EngineLoop.Reset.
+		/// </summary>
+		public static GameObject BuildScene()
+		{
+			SceneTable.Assets.Clear();
+			TemplateBuilder.CreateHolder();
+			LoadAssets();
+
+			// The screens and the screen manager.
+			ScriptableObject lScreenMap = ScreenMap();
+			Component lScreenManager = TemplateBuilder.Build( "ScreenManager", "LorvaTor.ScreenModule.ScreenManager" );
+			GameTypes.Set( lScreenManager, "ScreenMap", lScreenMap );
+			Component lSceneManager = TemplateBuilder.Build( "SceneManager", "LorvaTor.ScreenModule.SceneManager" );
+
+			// The modules, each with the template of its singleton.
+			var lConfig = (LorvaTor.App.AppConfig)TemplateBuilder.Asset( "LorvaTor.App.AppConfig", "AppConfig" );
+			foreach ( string lModuleClass in MODULES )
+			{
+				if ( GameTypes.Find( lModuleClass ) == null )
+				{
+					Console.Error.WriteLine( "host: module " + lModuleClass + " is not in the build" );
+					continue;
+				}
+				ScriptableObject lModule = TemplateBuilder.Asset( lModuleClass, lModuleClass.Substring( lModuleClass.LastIndexOf( '.' ) + 1 ) );
+				GameTypes.Set( lModule, "TypeName", lModule.name );
+				FillModule( lModule, lScreenManager, lSceneManager );
+				lConfig.ModuleNames.Add( lModule.name );
+				lConfig.Modules.Add( (LorvaTor.BaseModule)lModule );
+			}
+
+			// The scene itself: the event system, the first screen and the launcher.
+			new GameObject( "EventSystem" ).AddComponent<EventSystem>();
+			var lInitialScreen = new GameObject( "InitialScreen" );
+			TemplateBuilder.Child( lInitialScreen, "Camera" ).AddComponent<Camera>();
+
+			Launcher = new GameObject( "AppLauncher" );
+			Launcher.SetActive( false );
+			Component lLauncher = Launcher.AddComponent( GameTypes.Get( "LorvaTor.App.AppLauncher" ) );
+			GameTypes.Set( lLauncher, "AppConfig", lConfig );
+			GameTypes.Set( lLauncher, "InitialScreen", lInitialScreen );
+			GameTypes.Set( lLauncher, "ApplicationManagerPrefab", ApplicationManager()?.gameObject );
+			Launcher.SetActive( true );
+			return Launcher;
+		}
+
+		/// <summary>The data sets under 002_LorvaTor/Assets the boot needs, and the settings events.</summary>
+		private static void LoadAssets()
+		{
+			foreach ( string[] lEvent in SETTING_EVENTS )
+			{
+				if ( GameTypes.Find( "LorvaTor.Events.GameEvent" ) != null )
+				{
+					SceneTable.Assets[ lEvent[ 0 ] ] = TemplateBuilder.Asset( "LorvaTor.Events.GameEvent", lEvent[ 0 ] );
+				}
+			}
+			if ( GameTypes.Find( "LorvaTor.Variables.FloatVariableList" ) != null )
+			{
+				// Each speed is a FloatVariable asset; the list keeps them in the order the picker steps through.
+				JArray lSpeeds = JArray.Parse( File.ReadAllText( Path.Combine( Application.dataPath, "Variables", "AnimationSpeedList.json" ) ) );
+				ScriptableObject lList = TemplateBuilder.Asset( "LorvaTor.Variables.FloatVariableList", "AnimationSpeedList" );
+				var lItems = (IList)GameTypes.GetValue( lList, "List" );
+				foreach ( JObject lSpeed in lSpeeds )
+				{
+					lItems.Add( TemplateBuilder.Asset( "LorvaTor.Variables.FloatVariable", (string)lSpeed[ "name" ],
+						a => GameTypes.Set( a, "Value", (float)lSpeed[ "Value" ] ) ) );
+				}
+				SceneTable.Assets[ "AnimationSpeedList" ] = lList;
+			}
+		}
+
+		/// <summary>The screen map: every screen's template and layer.</summary>
+		private static ScriptableObject ScreenMap()
+		{
+			if ( GameTypes.Find( "LorvaTor.ScreenModule.ScreenMap" ) == null )
+			{
+				return null;
+			}
+			return TemplateBuilder.Asset( "LorvaTor.ScreenModule.ScreenMap", "ScreenMap", aMap =>
+			{
+				var lList = (IList)GameTypes.GetValue( aMap, "ScreenList" );
+				Type lElementType = GameTypes.Get( "LorvaTor.ScreenModule.ScreenElement" );
+				foreach ( string[] lScreen in SceneTable.Screens )
+				{
+					object lElement = Activator.CreateInstance( lElementType, GameTypes.Enum( "EScreen", lScreen[ 0 ] ) );
+					GameTypes.Set( lElement, "ScreenLayer", GameTypes.Enum( "EScreenLayer", lScreen[ 2 ] ) );
+					GameTypes.Set( lElement, "ScreenObj", ScreenTemplate( lScreen[ 0 ], lScreen[ 1 ] ) );
+					lList.Add( lElement );
+				}
+			} );
+		}
+
+		/// <summary>A screen's template: its class, filled by reflection, with the camera the transition renders.</summary>
+		private static GameObject ScreenTemplate( string aScreen, string aClass )
+		{
+			Component lScreen = TemplateBuilder.Build( aScreen, aClass );
+			if ( lScreen == null )
+			{
+				return null;
+			}
+			if ( lScreen.GetComponentInChildren<Camera>( true ) == null )
+			{
+				TemplateBuilder.Child( lScreen.gameObject, "Camera" ).AddComponent<Camera>();
+			}
+			return lScreen.gameObject;
+		}
+
+		/// <summary>Gives each module what its asset held: the singleton template and its settings.</summary>
+		private static void FillModule( ScriptableObject aModule, Component aScreenManager, Component aSceneManager )
+		{
+			switch ( aModule.name )
+			{
+				case "LoggerModule":
+					// Errors of every kind are logged; the masks pick which kinds.
+					GameTypes.Set( aModule, "LogMaskValue", System.Enum.ToObject( GameTypes.Get( "ELogType" ), 0 ) );
+					break;
+				case "VersionModule":
+					SetSingleton( aModule, TemplateBuilder.Build( "VersionManager", "LorvaTor.VersionModule.VersionManager" ) );
+					break;
+				case "SaveModule":
+					SetSingleton( aModule, TemplateBuilder.Build( "SaveManager", "LorvaTor.SaveModule.SaveManager" ) );
+					break;
+				case "ScreenModule":
+					SetSingleton( aModule, aScreenManager );
+					GameTypes.Set( aModule, "UseSceneManager", aSceneManager != null );
+					GameTypes.Set( aModule, "SceneManager", aSceneManager?.gameObject );
+					GameTypes.Set( aModule, "SceneMap", SceneMap() );
+					break;
+				case "AudioModule":
+					SetSingleton( aModule, TemplateBuilder.Build( "AudioController", "AudioController" ) );
+					break;
+				case "EltaVio":
+					Component lNordadex = TemplateBuilder.Build( "NordadexManager", "TM_NordadexManager" );
+					if ( lNordadex != null )
+					{
+						GameTypes.Set( lNordadex, "m_ConnectionStateMachine", ConnectionStateMachine() );
+					}
+					GameTypes.Set( aModule, "NordadexManagerPrefab", lNordadex?.gameObject );
+					break;
+				case "AchievementModule":
+					SetSingleton( aModule, TemplateBuilder.Build( "AchievementManager", "LorvaTor.AchievementModule.AchievementManager" ) );
+					break;
+				case "TutorialModule":
+					SetSingleton( aModule, TemplateBuilder.Build( "TutorialManager", "TM_TutorialManager" ) );
+					break;
+				case "ReporterModule":
+					Component lReporter = TemplateBuilder.Build( "ReporterPrefab", "Reporter" );
+					if ( lReporter != null )
+					{
+						Resources.Register( "ReporterPrefab", lReporter.gameObject );
+					}
+					break;
+				case "DebugModule":
+					// A release build: the debug screen is left out.
+					GameTypes.Set( aModule, "UseInDebugOnly", true );
+					break;
+			}
+		}
+
+		private static void SetSingleton( ScriptableObject aModule, Component aTemplate )
+		{
+			GameTypes.Set( aModule, "SingletonInstance", aTemplate?.gameObject );
+		}
+
+		/// <summary>The scene map: the game scene's name.</summary>
+		private static ScriptableObject SceneMap()
+		{
+			return TemplateBuilder.Asset( "LorvaTor.ScreenModule.SceneMap", "SceneMap", aMap =>
+			{
+				var lList = (IList)GameTypes.GetValue( aMap, "SceneList" );
+				object lElement = Activator.CreateInstance( GameTypes.Get( "LorvaTor.ScreenModule.SceneElement" ) );
+				GameTypes.Set( lElement, "SceneType", GameTypes.Enum( "EScene", "Gamescene" ) );
+				GameTypes.Set( lElement, "SceneName", "Gamescene" );
+				lList.Add( lElement );
+			} );
+		}
+
+		/// <summary>The sign-in's state machine: one idle state (the sign-in flow itself runs in the manager).</summary>
+		private static ScriptableObject ConnectionStateMachine()
+		{
+			if ( GameTypes.Find( "LorvaTor.StateMachine.SimpleStateMachine" ) == null )
+			{
+				return null;
+			}
+			ScriptableObject lIdle = TemplateBuilder.Asset( "LorvaTor.StateMachine.SimpleState", "Idle" );
+			return TemplateBuilder.Asset( "LorvaTor.StateMachine.SimpleStateMachine", "ConnectionStateMachine",
+				aMachine => ( (IList)GameTypes.GetValue( aMachine, "States" ) ).Add( lIdle ) );
+		}
+
+		/// <summary>
+		/// The application manager's template: its data assets, the manager templates it makes,
+		/// and one listener per settings event joined to its handler.
+		/// </summary>
+		private static Component ApplicationManager()
+		{
+			Component lManager = TemplateBuilder.Build( "ApplicationManager", "ApplicationManager" );
+			if ( lManager == null )
+			{
+				return null;
+			}
+			GameTypes.Set( lManager, "OnlineVersion", TemplateBuilder.Asset( "OnlineVersion", "OnlineVersion" ) );
+			GameTypes.Set( lManager, "m_AnimationSpeedList", SceneTable.Assets[ "AnimationSpeedList" ] );
+			GameTypes.Set( lManager, "GameManagerPrefab", TemplateBuilder.Build( "GameManager", "GameManager" ) );
+			GameTypes.Set( lManager, "AmplitudeManagerPrefab", AmplitudeManager() );
+			GameTypes.Set( lManager, "OneSignalManagerPrefab", TemplateBuilder.Build( "OneSignalManager", "OneSignalManager" ) );
+			GameTypes.Set( lManager, "SaveGamesManagerPrefab", TemplateBuilder.Build( "SaveGameManager", "SaveGameManager" ) );
+			Type lListenerType = GameTypes.Get( "LorvaTor.Events.GameEventListener" );
+			foreach ( string[] lEvent in SETTING_EVENTS )
+			{
+				GameTypes.Set( lManager, lEvent[ 0 ], SceneTable.Assets[ lEvent[ 0 ] ] );
+				GameObject lObj = TemplateBuilder.Child( lManager.gameObject, lEvent[ 0 ] + "Listener" );
+				Component lListener = TemplateBuilder.AddFilled( lObj, lListenerType, 1 );
+				GameTypes.Set( lListener, "Event", SceneTable.Assets[ lEvent[ 0 ] ] );
+				( (UnityEventBase)GameTypes.GetValue( lListener, "ResponseSenderArgs" ) ).AddPersistentListener( lManager, lEvent[ 1 ] );
+			}
+			return lManager;
+		}
+
+		/// <summary>The analytics manager's template, with the game's analytics manager beside it.</summary>
+		private static Component AmplitudeManager()
+		{
+			Component lManager = TemplateBuilder.Build( "AmplitudeManager", "AmplitudeManager" );
+			Type lGameManager = GameTypes.Find( "TM_AmplitudeManager" );
+			if ( lManager != null && lGameManager != null )
+			{
+				TemplateBuilder.AddFilled( lManager.gameObject, lGameManager, 0 );
+			}
+			return lManager;
+		}
+
+		#endregion
+	}
+}

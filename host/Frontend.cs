@@ -1,0 +1,402 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+	/// <summary>
+	/// The text front end: reads one command a line and does what a player's hand would do on the
+	/// shown screens (press a button, type in a field, press a key, tap a tile), running the frame
+	/// loop between commands and until the game quits.
+	/// </summary>
+	public class Frontend
+	{
+		#region Attributes
+
+		/// <summary>Simulated seconds run after each command, as a player takes between two actions.</summary>
+		public const float STEP_SECONDS = 1f;
+
+		/// <summary>The longest the boot may take before the commands are read.</summary>
+		public const float BOOT_SECONDS = 30f;
+
+		/// <summary>Messages the engine sends by itself, not a button's target.</summary>
+		private static readonly HashSet<string> ENGINE_MESSAGES = new HashSet<string>
+		{
+			"Awake", "Start", "Update", "LateUpdate", "FixedUpdate", "OnEnable", "OnDisable", "OnDestroy", "OnGUI",
+			"OnApplicationQuit", "OnApplicationPause", "OnApplicationFocus", "InitInfo", "OnFocus",
+		};
+
+		private readonly TextWriter m_Out;
+
+		#endregion
+
+		#region Methods
+
+		public Frontend( TextWriter aOut )
+		{
+			m_Out = aOut;
+		}
+
+		/// <summary>Runs the boot's frames, until the launcher is gone (its work done) or the time is out.</summary>
+		public void RunBoot()
+		{
+			EngineLoop.RunUntil( () => Boot.Launcher == null, BOOT_SECONDS );
+			EngineLoop.RunSeconds( STEP_SECONDS );
+		}
+
+		/// <summary>Reads and runs the commands until the input ends or the game quits.</summary>
+		public void Run( TextReader aIn )
+		{
+			string lLine;
+			while ( !EngineLoop.QuitRequested && ( lLine = aIn.ReadLine() ) != null )
+			{
+				lLine = lLine.Trim();
+				if ( lLine.Length == 0 || lLine.StartsWith( "#" ) )
+				{
+					continue;
+				}
+				m_Out.WriteLine( "> " + lLine );
+				try
+				{
+					Execute( lLine );
+				}
+				catch ( Exception e )
+				{
+					m_Out.WriteLine( "error: " + ( e is TargetInvocationException && e.InnerException != null ? e.InnerException : e ).Message );
+				}
+			}
+			m_Out.WriteLine( EngineLoop.QuitRequested ? "game quit" : "end of input" );
+		}
+
+		/// <summary>Runs one command, then a step of frames.</summary>
+		public void Execute( string aLine )
+		{
+			string[] lParts = aLine.Split( new[] { ' ' }, 2 );
+			string lRest = lParts.Length > 1 ? lParts[ 1 ].Trim() : string.Empty;
+			switch ( lParts[ 0 ] )
+			{
+				case "screens":
+					PrintScreens();
+					return;
+				case "press":
+					Press( lRest );
+					break;
+				case "type":
+					Type( lRest );
+					break;
+				case "key":
+					Input.PressKey( (KeyCode)System.Enum.Parse( typeof( KeyCode ), lRest, true ) );
+					break;
+				case "tap":
+					Tap( lRest );
+					break;
+				case "wait":
+					EngineLoop.RunSeconds( float.Parse( lRest, CultureInfo.InvariantCulture ) );
+					return;
+				case "quit":
+					// The window is closed: the game gets OnApplicationQuit and may cancel it.
+					Application.Quit();
+					break;
+				default:
+					throw new ArgumentException( "unknown command " + lParts[ 0 ] + " (screens, press, type, key, tap, wait, quit)" );
+			}
+			EngineLoop.RunSeconds( STEP_SECONDS );
+		}
+
+		#endregion
+
+		#region Screens
+
+		/// <summary>The shown (active) screens, top first: higher layer first, newer first within a layer.</summary>
+		public static List<MonoBehaviour> ShownScreens()
+		{
+			Type lManagerType = GameTypes.Find( "LorvaTor.ScreenModule.ScreenManager" );
+			Object lManager = lManagerType == null ? null : Object.FindObjectOfType( lManagerType );
+			if ( lManager == null )
+			{
+				return new List<MonoBehaviour>();
+			}
+			var lOrder = ( (IEnumerable)GameTypes.GetValue( lManager, "m_ShowedScreensOrder" ) ).Cast<MonoBehaviour>().ToList();
+			object lMap = GameTypes.GetValue( lManager, "ScreenMap" );
+			MethodInfo lGetElement = lMap.GetType().GetMethod( "GetScreenElement" );
+			return lOrder.Where( s => s != null && s.gameObject.activeInHierarchy )
+				.Select( ( s, i ) => new { Screen = s, Index = i, Layer = Layer( lGetElement, lMap, s ) } )
+				.OrderByDescending( x => x.Layer ).ThenByDescending( x => x.Index )
+				.Select( x => x.Screen ).ToList();
+		}
+
+		private static int Layer( MethodInfo aGetElement, object aMap, MonoBehaviour aScreen )
+		{
+			object lScreenId = aScreen.GetType().GetProperty( "ScreenEnumValue" ).GetValue( aScreen );
+			object lElement = aGetElement.Invoke( aMap, new[] { lScreenId } );
+			return Convert.ToInt32( GameTypes.GetValue( lElement, "ScreenLayer" ) );
+		}
+
+		/// <summary>Prints each shown screen with its visible texts, its buttons' methods and its fields a hand can set.</summary>
+		private void PrintScreens()
+		{
+			foreach ( MonoBehaviour lScreen in ShownScreens() )
+			{
+				object lId = lScreen.GetType().GetProperty( "ScreenEnumValue" ).GetValue( lScreen );
+				m_Out.WriteLine( lScreen.GetType().Name + " (" + lId + ")" );
+				foreach ( Component lText in lScreen.GetComponentsInChildren<Graphic>() )
+				{
+					string lValue = TextOf( lText );
+					if ( !string.IsNullOrEmpty( lValue ) )
+					{
+						m_Out.WriteLine( "  text " + lText.gameObject.name + ": " + lValue.Replace( "\n", " " ) );
+					}
+				}
+				PrintMethods( lScreen, lScreen.GetType().Name );
+				foreach ( MonoBehaviour lPart in lScreen.GetComponentsInChildren<MonoBehaviour>() )
+				{
+					if ( lPart != lScreen && lPart.GetType().Assembly == GameTypes.Game && !TemplateBuilder.IsScreen( lPart.GetType() ) )
+					{
+						PrintMethods( lPart, lPart.gameObject.name );
+					}
+				}
+				foreach ( Selectable lSelectable in lScreen.GetComponentsInChildren<Selectable>() )
+				{
+					string lValue = ValueOf( lSelectable );
+					if ( lValue != null || lSelectable is Button )
+					{
+						m_Out.WriteLine( "  " + lSelectable.GetType().Name.ToLowerInvariant() + " " + PathOf( lScreen, lSelectable ) +
+							( lValue != null ? " = " + lValue : "" ) + ( lSelectable.interactable ? "" : " (disabled)" ) );
+					}
+				}
+			}
+		}
+
+		private void PrintMethods( MonoBehaviour aTarget, string aName )
+		{
+			List<string> lMethods = ButtonMethods( aTarget.GetType() )
+				.Select( m => m.Name + "(" + string.Join( ", ", m.GetParameters().Select( p => p.ParameterType.Name ) ) + ")" )
+				.Distinct().ToList();
+			if ( lMethods.Count > 0 )
+			{
+				m_Out.WriteLine( "  " + ( aName == aTarget.GetType().Name ? aName : aName + " [" + aTarget.GetType().Name + "]" ) + ": " + string.Join( ", ", lMethods ) );
+			}
+		}
+
+		/// <summary>The public methods of the game's classes of the type that a button can call (void, plain arguments).</summary>
+		private static IEnumerable<MethodInfo> ButtonMethods( Type aType )
+		{
+			for ( Type lType = aType; lType != null && lType.Assembly == GameTypes.Game; lType = lType.BaseType )
+			{
+				foreach ( MethodInfo lMethod in lType.GetMethods( BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly ) )
+				{
+					if ( !lMethod.IsSpecialName && !lMethod.IsGenericMethodDefinition && lMethod.ReturnType == typeof( void )
+						&& !ENGINE_MESSAGES.Contains( lMethod.Name ) && lMethod.GetParameters().Length <= 1
+						&& lMethod.GetParameters().All( p => IsPlain( p.ParameterType ) ) )
+					{
+						yield return lMethod;
+					}
+				}
+			}
+		}
+
+		private static bool IsPlain( Type aType )
+		{
+			return aType == typeof( string ) || aType == typeof( int ) || aType == typeof( float ) || aType == typeof( bool ) || aType.IsEnum
+				|| typeof( Object ).IsAssignableFrom( aType );
+		}
+
+		private static string TextOf( Component aGraphic )
+		{
+			PropertyInfo lText = aGraphic.GetType().GetProperty( "text" );
+			return lText == null ? null : lText.GetValue( aGraphic ) as string;
+		}
+
+		private static string ValueOf( Selectable aSelectable )
+		{
+			switch ( aSelectable )
+			{
+				case Slider lSlider: return lSlider.value.ToString( CultureInfo.InvariantCulture );
+				case Toggle lToggle: return lToggle.isOn.ToString();
+				case InputField lInput: return "\"" + lInput.text + "\"";
+				case TMPro.TMP_InputField lTmpInput: return "\"" + lTmpInput.text + "\"";
+			}
+			return null;
+		}
+
+		/// <summary>Object names from the screen down to the component, dot-separated (the screen's own name left out).</summary>
+		private static string PathOf( Component aScreen, Component aPart )
+		{
+			var lNames = new List<string>();
+			for ( Transform lNode = aPart.transform; lNode != null && lNode != aScreen.transform; lNode = lNode.parent )
+			{
+				lNames.Insert( 0, lNode.gameObject.name );
+			}
+			return aScreen.GetType().Name + "." + string.Join( ".", lNames );
+		}
+
+		#endregion
+
+		#region Hands
+
+		/// <summary>
+		/// press Target.Member [args]: calls the public method on the shown screen of that class (or
+		/// a part of a shown screen, by its class or object name), as its button would; a member
+		/// naming a button (field or child object) clicks that button.
+		/// </summary>
+		private void Press( string aCommand )
+		{
+			SplitTarget( aCommand, out string lTarget, out string lMember, out string lArgs );
+			foreach ( MonoBehaviour lPart in Parts( lTarget ) )
+			{
+				MethodInfo lMethod = ButtonMethods( lPart.GetType() ).FirstOrDefault( m => m.Name == lMember
+					&& ( m.GetParameters().Length == 1 ) == ( lArgs.Length > 0 || m.GetParameters().Any( p => typeof( Object ).IsAssignableFrom( p.ParameterType ) ) ) );
+				if ( lMethod != null )
+				{
+					lMethod.Invoke( lPart, lMethod.GetParameters().Select( p => Argument( lPart, p.ParameterType, lArgs ) ).ToArray() );
+					return;
+				}
+				Button lButton = Member( lPart, lMember )?.GetComponent<Button>();
+				if ( lButton != null )
+				{
+					lButton.OnPointerClick( null );
+					return;
+				}
+			}
+			throw new ArgumentException( "no shown " + lTarget + " with a button " + lMember );
+		}
+
+		/// <summary>type Target.field text: sets the input field (or slider, toggle) as a hand would, then ends the edit.</summary>
+		private void Type( string aCommand )
+		{
+			SplitTarget( aCommand, out string lTarget, out string lMember, out string lText );
+			foreach ( MonoBehaviour lPart in Parts( lTarget ) )
+			{
+				GameObject lObj = Member( lPart, lMember );
+				if ( lObj == null )
+				{
+					continue;
+				}
+				if ( lObj.GetComponent<InputField>() is InputField lInput )
+				{
+					lInput.text = lText;
+					lInput.EndEdit();
+				}
+				else if ( lObj.GetComponent<TMPro.TMP_InputField>() is TMPro.TMP_InputField lTmpInput )
+				{
+					lTmpInput.text = lText;
+					lTmpInput.EndEdit();
+				}
+				else if ( lObj.GetComponent<Slider>() is Slider lSlider )
+				{
+					lSlider.value = float.Parse( lText, CultureInfo.InvariantCulture );
+				}
+				else if ( lObj.GetComponent<Toggle>() is Toggle lToggle )
+				{
+					lToggle.isOn = bool.Parse( lText );
+				}
+				else
+				{
+					continue;
+				}
+				return;
+			}
+			throw new ArgumentException( "no shown " + lTarget + " with an input " + lMember );
+		}
+
+		/// <summary>tap id: a touch on the board tile of that id, at its place on screen, read by the game's InputManager.</summary>
+		private void Tap( string aTileId )
+		{
+			Type lTileType = GameTypes.Get( "HexagonalBoardTile" );
+			foreach ( Component lTile in Object.FindObjectsOfType( lTileType ).Cast<Component>() )
+			{
+				object lId = lTileType.GetProperty( "ID" )?.GetValue( lTile ) ?? GameTypes.GetValue( lTile, "ID" ) ?? GameTypes.GetValue( lTile, "m_ID" );
+				if ( lId != null && lId.ToString() == aTileId )
+				{
+					Camera lCamera = Camera.main;
+					Vector3 lPoint = lCamera != null ? lCamera.WorldToScreenPoint( lTile.transform.position ) : lTile.transform.position;
+					Input.Tap( new Vector2( lPoint.x, lPoint.y ) );
+					return;
+				}
+			}
+			throw new ArgumentException( "no tile " + aTileId );
+		}
+
+		/// <summary>Splits "Target.Member args" (the target may hold dots: its last dot ends it).</summary>
+		private static void SplitTarget( string aCommand, out string aTarget, out string aMember, out string aArgs )
+		{
+			string[] lParts = aCommand.Split( new[] { ' ' }, 2 );
+			aArgs = lParts.Length > 1 ? lParts[ 1 ].Trim() : string.Empty;
+			int lDot = lParts[ 0 ].LastIndexOf( '.' );
+			if ( lDot <= 0 )
+			{
+				throw new ArgumentException( "expected Target.Member" );
+			}
+			aTarget = lParts[ 0 ].Substring( 0, lDot );
+			aMember = lParts[ 0 ].Substring( lDot + 1 );
+		}
+
+		/// <summary>
+		/// The shown screens of that class, top first, then the game parts of shown screens whose
+		/// class or object name (or dotted path under the screen) is the target.
+		/// </summary>
+		private static IEnumerable<MonoBehaviour> Parts( string aTarget )
+		{
+			List<MonoBehaviour> lScreens = ShownScreens();
+			foreach ( MonoBehaviour lScreen in lScreens.Where( s => s.GetType().Name == aTarget ) )
+			{
+				yield return lScreen;
+			}
+			foreach ( MonoBehaviour lScreen in lScreens )
+			{
+				foreach ( MonoBehaviour lPart in lScreen.GetComponentsInChildren<MonoBehaviour>() )
+				{
+					if ( lPart != lScreen && lPart.GetType().Assembly == GameTypes.Game
+						&& ( lPart.GetType().Name == aTarget || lPart.gameObject.name == aTarget || PathOf( lScreen, lPart ) == aTarget ) )
+					{
+						yield return lPart;
+					}
+				}
+			}
+		}
+
+		/// <summary>The object a member names: a field holding an object or component, else a child object of that name.</summary>
+		private static GameObject Member( MonoBehaviour aPart, string aMember )
+		{
+			object lValue = GameTypes.GetValue( aPart, aMember );
+			if ( lValue is GameObject lObj && lObj != null )
+			{
+				return lObj;
+			}
+			if ( lValue is Component lComponent && lComponent != null )
+			{
+				return lComponent.gameObject;
+			}
+			return aPart.GetComponentsInChildren<Transform>().FirstOrDefault( t => t.gameObject.name == aMember )?.gameObject;
+		}
+
+		/// <summary>A button's argument from its text: numbers, words, enum names; an object argument is the part's own component of that type.</summary>
+		private static object Argument( MonoBehaviour aPart, Type aType, string aText )
+		{
+			if ( typeof( Object ).IsAssignableFrom( aType ) )
+			{
+				return aText.Length > 0
+					? aPart.GetComponentsInChildren( aType ).Cast<Component>().FirstOrDefault( c => c.gameObject.name == aText )
+					: aPart.GetComponentInChildren( aType );
+			}
+			if ( aType == typeof( string ) )
+			{
+				return aText;
+			}
+			if ( aType.IsEnum )
+			{
+				return System.Enum.Parse( aType, aText, true );
+			}
+			return Convert.ChangeType( aText, aType, CultureInfo.InvariantCulture );
+		}
+
+		#endregion
+	}
+}

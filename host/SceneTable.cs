@@ -1,0 +1,303 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+	/// <summary>
+	/// What the scene and prefabs held that reflection cannot infer: the screen map, the component
+	/// a prefab's object field carries, list contents, popup presets, tabs, and the persistent
+	/// listeners that join one component to another. Buttons are not wired here: the front end's
+	/// press stands for them.
+	/// </summary>
+	public static class SceneTable
+	{
+		#region Screen map
+
+		/// <summary>Every screen: its EScreen name, its class and its layer.</summary>
+		public static readonly string[][] Screens =
+		{
+			new[] { "TransitionScreen", "TransitionScreen", "Transition" },
+			new[] { "GenericPopup", "GenericPopup", "Popup" },
+			new[] { "LoginScreen", "LoginScreen", "Main" },
+			new[] { "RegisterScreen", "RegisterScreen", "Main" },
+			new[] { "MainMenuScreen", "MainMenuScreen", "Main" },
+			new[] { "LoadingScreen", "LoadingScreen", "Transition" },
+			new[] { "GameCreationScreen", "GameCreationScreen", "Main" },
+			new[] { "HUDScreen", "HUDScreen", "HUD" },
+			new[] { "CorporationSelectionPopup", "CorporationSelectionPopup", "Popup" },
+			new[] { "ResultScreen", "ResultScreen", "Main" },
+			new[] { "ActionPopup", "ActionPopup", "Popup" },
+			new[] { "CardSelectionScreen", "CardSelectionScreen", "Popup" },
+			new[] { "SellPatentPopupScreen", "SellPatentPopupScreen", "Popup" },
+			new[] { "ViewPlayerCardsScreen", "ViewPlayerCardsScreen", "Popup" },
+			new[] { "ExpandPlayerCardsScreen", "ExpandPlayerCardsScreen", "Popup" },
+			new[] { "CardResourcesPopup", "CardResourcesPopup", "Popup" },
+			new[] { "CardTagsPopup", "CardTagsPopup", "Popup" },
+			new[] { "CardVictoryPointsPopup", "CardVictoryPointsPopup", "Popup" },
+			new[] { "CardActionsPopup", "CardActionsPopup", "Popup" },
+			new[] { "CardEffectsPopup", "CardEffectsPopup", "Popup" },
+			new[] { "ViewCorporationCardScreen", "ViewCorporationCardScreen", "Popup" },
+			new[] { "DebugScreen", "DebugScreen", "Debug" },
+			new[] { "ConsoleScreen", "ConsoleScreen", "Debug" },
+			new[] { "FreeCamScreen", "FreeCamScreen", "HUD" },
+			new[] { "LobbyScreen", "LobbyScreen", "Main" },
+			new[] { "ServerBrowserScreen", "ServerBrowserScreen", "Main" },
+			new[] { "MatchmakingScreen", "MatchmakingScreen", "Main" },
+			new[] { "ResumeGamesScreen", "ResumeGamesScreen", "Main" },
+			new[] { "PlayerCardResourceScreen", "PlayerCardResourceScreen", "Popup" },
+			new[] { "OpponentCardResourceScreen", "OpponentCardResourceScreen", "Popup" },
+			new[] { "CrossPromo", "CrossPromoView", "Popup" },
+			new[] { "BackgroundScreen", "BackgroundScreen", "Background" },
+			new[] { "OnlineScreen", "OnlineGameScreen", "Main" },
+			new[] { "LeaderboardScreen", "LeaderboardScreen", "Main" },
+			new[] { "OptionScreen", "OptionScreen", "Main" },
+			new[] { "SettingScreen", "SettingScreen", "Main" },
+			// The rules are a page of tabs, the credits the option screen's layout with the version.
+			new[] { "RuleScreen", "MultiTabScreen", "Main" },
+			new[] { "CreditScreen", "OptionScreen", "Main" },
+			new[] { "LegalScreen", "LegalScreen", "Main" },
+			new[] { "ChooseCardActionCardScreen", "ChooseCardActionCardScreen", "Popup" },
+			new[] { "StealResourceScreen", "StealResourceScreen", "Popup" },
+			new[] { "CopyProductionScreen", "CopyProductionScreen", "Popup" },
+			new[] { "ServerBrowserFilterScreen", "ServerBrowserFilterScreen", "Popup" },
+			new[] { "PlayerProfileScreen", "PlayerProfileScreen", "Main" },
+			new[] { "AchievementScreen", "AchievementScreen", "Main" },
+			new[] { "TutorialScreen", "TutorialScreen", "Tutorial" },
+			new[] { "ChatScreen", "ChatScreen", "Popup" },
+			new[] { "LEGACY_InGameChatScreen", "InGameChatScreen", "Popup" },
+			new[] { "InvitePopupScreen", "InvitePopupScreen", "Popup" },
+			new[] { "AchievementPopup", "AchievementPopup", "Popup" },
+			new[] { "RatingPopupScreen", "RatePopupScreen", "Popup" },
+			new[] { "BlackOverlay", "BlackOverlayScreen", "Popup" },
+			new[] { "GameOptionScreen", "GameOptionScreen", "Popup" },
+			new[] { "ShowOpponentCardScreen", "ShowOpponentCardScreen", "Popup" },
+			new[] { "ShowPlayerLogCardScreen", "ShowPlayerLogCardScreen", "Popup" },
+			new[] { "TutorialSelectionScreen", "TutorialSelectionScreen", "Main" },
+			new[] { "ChooseResourceToConvertCardScreen", "ChooseResourceToConvertCardScreen", "Popup" },
+			new[] { "ResetPasswordScreen", "ResetPasswordScreen", "Main" },
+		};
+
+		/// <summary>The rule pages (tabs of the rule screen).</summary>
+		private static readonly string[] RULE_TABS = { "Rules/Overview", "Rules/Turn", "Rules/Scoring" };
+
+		/// <summary>Object fields holding a button (the popup's default buttons).</summary>
+		private static readonly string[] BUTTON_OBJECTS =
+		{
+			"GenericPopup.DefaultCloseButton", "GenericPopup.DefaultYesButton", "GenericPopup.DefaultNoButton", "GenericPopup.DefaultOkButton",
+		};
+
+		#endregion
+
+		#region Attributes
+
+		/// <summary>The data assets by name (game events, variables), shared by every template.</summary>
+		public static readonly Dictionary<string, ScriptableObject> Assets = new Dictionary<string, ScriptableObject>();
+
+		#endregion
+
+		#region Hooks of the template builder
+
+		/// <summary>A value the table gives a field instead of the reflected child; false when it gives none.</summary>
+		public static bool FieldValue( Component aOwner, FieldInfo aField, out object aValue )
+		{
+			aValue = null;
+			string lKey = aField.DeclaringType.Name + "." + aField.Name;
+			if ( Array.IndexOf( BUTTON_OBJECTS, lKey ) >= 0 )
+			{
+				GameObject lButton = TemplateBuilder.Child( aOwner.gameObject, aField.Name );
+				lButton.AddComponent<Button>();
+				aValue = lButton;
+				return true;
+			}
+			switch ( lKey )
+			{
+				case "GenericPopup.GenericButtonPrefab":
+					aValue = ButtonTemplate( "GenericButton" );
+					return true;
+				case "GenericPopup.PresetData":
+					aValue = PopupPresets( aField.FieldType );
+					return true;
+				case "MultiTabScreen.m_AvailableTabs":
+					aValue = Tabs( aOwner, aField.FieldType.GetElementType() );
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>Runs before a component's fields are filled.</summary>
+		public static void BeforeFill( Component aComponent )
+		{
+		}
+
+		/// <summary>Adds what the prefab held beside the reflected fields.</summary>
+		public static void AfterFill( Component aComponent )
+		{
+			switch ( aComponent.GetType().Name )
+			{
+				case "BackgroundScreen":
+					// The intro: its events play the sounds, then hand over to the main menu.
+					aComponent.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController(
+						new AnimationClip( "AppBoot", 3.5f,
+							new AnimationEvent( 0f, "PlayIntroPad" ),
+							new AnimationEvent( 0.3f, "PlayPlanetPan" ),
+							new AnimationEvent( 1f, "PlaySplashText" ),
+							new AnimationEvent( 1.5f, "PlayTerraformingText" ),
+							new AnimationEvent( 2f, "PlayPlanetWhoosh" ),
+							new AnimationEvent( 2.5f, "PlayMenuReveal" ),
+							new AnimationEvent( 3f, "PlayMusic" ),
+							new AnimationEvent( 3f, "OnIntroComplete" ) ),
+						new AnimationClip( "Exit", 1f ) );
+					break;
+				case "SettingScreen":
+					SettingPanels( aComponent.gameObject );
+					break;
+			}
+		}
+
+		#endregion
+
+		#region Parts
+
+		/// <summary>A template of a button with a label (the popup's extra buttons).</summary>
+		private static GameObject ButtonTemplate( string aName )
+		{
+			GameObject lButton = TemplateBuilder.NewTemplate( aName );
+			lButton.AddComponent<Button>();
+			TemplateBuilder.Child( lButton, "Text" ).AddComponent<TextMeshProUGUI>();
+			return lButton;
+		}
+
+		/// <summary>One entry per popup preset: the default buttons it shows.</summary>
+		private static IList PopupPresets( Type aListType )
+		{
+			var lList = (IList)Activator.CreateInstance( aListType );
+			Type lEntryType = aListType.GetGenericArguments()[ 0 ];
+			Type lDataType = GameTypes.Get( "LorvaTor.ScreenModule.GenericPopupData" );
+			foreach ( string lPreset in System.Enum.GetNames( GameTypes.Get( "EGenericPopupPreset" ) ) )
+			{
+				object lData = Activator.CreateInstance( lDataType );
+				TemplateBuilder.FillPlain( lData );
+				GameTypes.Set( lData, "UseDefaultYesButton", lPreset.Contains( "Yes" ) );
+				GameTypes.Set( lData, "UseDefaultNoButton", lPreset.Contains( "No" ) && lPreset != "NoButtons" );
+				GameTypes.Set( lData, "UseDefaultCloseButton", lPreset.Contains( "Cancel" ) );
+				object lEntry = Activator.CreateInstance( lEntryType );
+				GameTypes.Set( lEntry, "Preset", GameTypes.Enum( "EGenericPopupPreset", lPreset ) );
+				GameTypes.Set( lEntry, "PopupData", lData );
+				lList.Add( lEntry );
+			}
+			return lList;
+		}
+
+		/// <summary>The tabs of a tab screen: a header button and a content page with its text.</summary>
+		private static Array Tabs( Component aOwner, Type aTabType )
+		{
+			Array lTabs = Array.CreateInstance( aTabType, RULE_TABS.Length );
+			for ( int i = 0; i < RULE_TABS.Length; i++ )
+			{
+				object lTab = Activator.CreateInstance( aTabType );
+				GameObject lHeader = TemplateBuilder.Child( aOwner.gameObject, "Tab" + i );
+				GameTypes.Set( lTab, "TabHeader", lHeader.AddComponent<Button>() );
+				GameObject lContent = TemplateBuilder.Child( aOwner.gameObject, "Page" + i );
+				Localized( lContent, RULE_TABS[ i ] );
+				GameTypes.Set( lTab, "Content", lContent );
+				lTabs.SetValue( lTab, i );
+			}
+			return lTabs;
+		}
+
+		/// <summary>A text localized by the game's localization component (its term set as in the prefab).</summary>
+		public static void Localized( GameObject aObj, string aTerm )
+		{
+			aObj.AddComponent<TextMeshProUGUI>();
+			Type lLocalize = GameTypes.Find( "I2.Loc.Localize" );
+			if ( lLocalize != null )
+			{
+				Component lComponent = aObj.AddComponent( lLocalize );
+				FieldInfo lField = GameTypes.Field( lLocalize, "Term" );
+				PropertyInfo lProperty = lLocalize.GetProperty( "Term" );
+				if ( lField != null )
+				{
+					lField.SetValue( lComponent, aTerm );
+				}
+				else
+				{
+					lProperty?.SetValue( lComponent, aTerm );
+				}
+			}
+		}
+
+		/// <summary>
+		/// The setting screen's panels: two volume sliders, three toggles and the animation speed
+		/// picker, each joined to its settings event.
+		/// </summary>
+		private static void SettingPanels( GameObject aScreen )
+		{
+			Slider( aScreen, "SoundVolume", "SoundVolumeEvent", "SoundVolumeReleaseEvent" );
+			Slider( aScreen, "MusicVolume", "MusicVolumeEvent", "MusicVolumeReleaseEvent" );
+			Toggle( aScreen, "DisableConfirm", "DisableConfirmEvent" );
+			Toggle( aScreen, "AutomaticallyEndTurn", "AutomaticallyEndTurnEvent" );
+			Toggle( aScreen, "EnablePlanetShift", "EnablePlanetShiftEvent" );
+			AnimationSpeed( aScreen );
+		}
+
+		private static void Slider( GameObject aScreen, string aName, string aEvent, string aReleaseEvent )
+		{
+			Type lPanelType = GameTypes.Find( "SliderSettingPanel" );
+			if ( lPanelType == null )
+			{
+				return;
+			}
+			GameObject lObj = TemplateBuilder.Child( aScreen, aName );
+			Component lPanel = lObj.AddComponent( lPanelType );
+			var lSlider = TemplateBuilder.Child( lObj, "m_Slider" ).AddComponent<UnityEngine.UI.Slider>();
+			lSlider.onValueChanged.AddPersistentListener( lPanel, "OnValueChanged" );
+			GameTypes.Set( lPanel, "m_Slider", lSlider );
+			GameTypes.Set( lPanel, "OnChangeEvent", Assets[ aEvent ] );
+			GameTypes.Set( lPanel, "OnChangeWhenReleasedEvent", Assets[ aReleaseEvent ] );
+		}
+
+		private static void Toggle( GameObject aScreen, string aName, string aEvent )
+		{
+			Type lPanelType = GameTypes.Find( "ToggleSettingPanel" );
+			if ( lPanelType == null )
+			{
+				return;
+			}
+			GameObject lObj = TemplateBuilder.Child( aScreen, aName );
+			Component lPanel = lObj.AddComponent( lPanelType );
+			GameTypes.Set( lPanel, "m_ToggleAnimator", TemplateBuilder.Child( lObj, "m_ToggleAnimator" ).AddComponent<Animator>() );
+			GameTypes.Set( lPanel, "OnChangeEvent", Assets[ aEvent ] );
+		}
+
+		private static void AnimationSpeed( GameObject aScreen )
+		{
+			Type lPanelType = GameTypes.Find( "AnimationSpeedSettingPanel" );
+			if ( lPanelType == null )
+			{
+				return;
+			}
+			GameObject lObj = TemplateBuilder.Child( aScreen, "AnimationSpeed" );
+			Component lPanel = TemplateBuilder.AddFilled( lObj, lPanelType, 1 );
+			var lList = (IList)GameTypes.GetValue( lPanel, "m_AnimationSpeedPanelList" );
+			foreach ( ScriptableObject lSpeed in (IEnumerable)GameTypes.GetValue( Assets[ "AnimationSpeedList" ], "List" ) )
+			{
+				GameObject lSpeedObj = TemplateBuilder.Child( lObj, lSpeed.name );
+				Component lSpeedPanel = lSpeedObj.AddComponent( GameTypes.Get( "HUD_AnimationSpeedPanel" ) );
+				GameTypes.Set( lSpeedPanel, "m_AnimationSpeedFactor", lSpeed );
+				lSpeedObj.AddComponent<TextMeshProUGUI>().text = lSpeed.name;
+				lList.Add( lSpeedPanel );
+			}
+			var lEvent = (UnityEventBase)GameTypes.GetValue( lPanel, "SettingsAnimationSpeedFactorChangedEvent" );
+			lEvent.AddPersistentListener( Assets[ "AnimationSpeedEvent" ], "Raise" );
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,237 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+	/// <summary>
+	/// Builds what the prefabs held: a template is an object under an inactive holder (so nothing
+	/// of it wakes up) carrying its class, whose serialized fields of component type are filled, by
+	/// reflection, with child objects carrying that component; SceneTable gives what reflection
+	/// cannot infer. Instantiate copies a template into a live object, as a prefab is copied.
+	/// </summary>
+	public static class TemplateBuilder
+	{
+		#region Attributes
+
+		/// <summary>How deep child components get their own fields filled.</summary>
+		private const int MAX_DEPTH = 2;
+
+		/// <summary>The inactive holder of every template (kept across scene loads).</summary>
+		private static Transform s_Holder;
+
+		#endregion
+
+		#region Methods
+
+		/// <summary>Makes the inactive holder the templates are put under.</summary>
+		public static void CreateHolder()
+		{
+			var lHolder = new GameObject( "Prefabs" );
+			lHolder.SetActive( false );
+			Object.DontDestroyOnLoad( lHolder );
+			s_Holder = lHolder.transform;
+		}
+
+		/// <summary>An empty template object.</summary>
+		public static GameObject NewTemplate( string aName )
+		{
+			var lObj = new GameObject( aName );
+			lObj.transform.SetParent( s_Holder, false );
+			return lObj;
+		}
+
+		/// <summary>A template carrying the class of that name, its fields filled; null when the class is not in the build.</summary>
+		public static Component Build( string aName, string aClassName )
+		{
+			Type lType = GameTypes.Find( aClassName );
+			if ( lType == null )
+			{
+				Console.Error.WriteLine( "host: no class " + aClassName + " in the build; template " + aName + " left out" );
+				return null;
+			}
+			GameObject lObj = NewTemplate( aName );
+			return AddFilled( lObj, lType, 0 );
+		}
+
+		/// <summary>Adds the component to the object and fills its serialized fields.</summary>
+		public static Component AddFilled( GameObject aObj, Type aType, int aDepth )
+		{
+			Component lComponent = aObj.GetComponent( aType ) ?? aObj.AddComponent( aType );
+			SceneTable.BeforeFill( lComponent );
+			Fill( lComponent, aDepth );
+			SceneTable.AfterFill( lComponent );
+			return lComponent;
+		}
+
+		/// <summary>An asset as the engine loads one: fields filled first, then Awake and OnEnable.</summary>
+		public static ScriptableObject Asset( string aClassName, string aName, Action<ScriptableObject> aFill = null )
+		{
+			return ScriptableObject.CreateLoaded( GameTypes.Get( aClassName ), aAsset =>
+			{
+				aAsset.name = aName;
+				FillPlain( aAsset );
+				aFill?.Invoke( aAsset );
+			} );
+		}
+
+		/// <summary>A child object of that name under the object.</summary>
+		public static GameObject Child( GameObject aParent, string aName )
+		{
+			var lChild = new GameObject( aName );
+			lChild.transform.SetParent( aParent.transform, false );
+			return lChild;
+		}
+
+		/// <summary>
+		/// Fills the serialized fields of the game classes of the component, from its class down to
+		/// the engine's: a field already set keeps its value.
+		/// </summary>
+		private static void Fill( Component aComponent, int aDepth )
+		{
+			foreach ( FieldInfo lField in SerializedFields( aComponent.GetType() ) )
+			{
+				object lValue = lField.GetValue( aComponent );
+				if ( lValue is Object lObject && lObject != null )
+				{
+					continue;
+				}
+				if ( SceneTable.FieldValue( aComponent, lField, out object lTableValue ) )
+				{
+					lField.SetValue( aComponent, lTableValue );
+					continue;
+				}
+				Type lFieldType = lField.FieldType;
+				if ( lFieldType == typeof( GameObject ) )
+				{
+					lField.SetValue( aComponent, Child( aComponent.gameObject, lField.Name ) );
+				}
+				else if ( typeof( Component ).IsAssignableFrom( lFieldType ) )
+				{
+					Component lChild = ChildComponent( aComponent, lField, aDepth );
+					if ( lChild != null )
+					{
+						lField.SetValue( aComponent, lChild );
+					}
+				}
+				else if ( lValue == null )
+				{
+					lField.SetValue( aComponent, NewPlain( lFieldType ) );
+				}
+			}
+		}
+
+		/// <summary>
+		/// The component a field of component type points at: a child named after the field
+		/// carrying it (an animator of a screen sits on the screen itself, where its clips' events
+		/// find the screen's methods). Singletons, screens and the component's own class are
+		/// prefabs of their own, left to the table.
+		/// </summary>
+		private static Component ChildComponent( Component aOwner, FieldInfo aField, int aDepth )
+		{
+			Type lType = aField.FieldType;
+			if ( lType == typeof( Transform ) || lType == typeof( RectTransform ) )
+			{
+				return Child( aOwner.gameObject, aField.Name ).transform;
+			}
+			if ( lType.IsAbstract || IsSingleton( lType ) || IsScreen( lType ) || lType.IsAssignableFrom( aOwner.GetType() ) )
+			{
+				return null;
+			}
+			if ( lType == typeof( Animator ) && IsScreen( aOwner.GetType() ) )
+			{
+				return aOwner.GetComponent<Animator>() ?? aOwner.gameObject.AddComponent<Animator>();
+			}
+			GameObject lChild = Child( aOwner.gameObject, aField.Name );
+			if ( aDepth >= MAX_DEPTH || lType.Assembly != GameTypes.Game )
+			{
+				return lChild.AddComponent( lType );
+			}
+			return AddFilled( lChild, lType, aDepth + 1 );
+		}
+
+		/// <summary>Fills the null plain fields (strings, lists, serializable classes) as the engine's deserializer does.</summary>
+		public static void FillPlain( object aTarget )
+		{
+			foreach ( FieldInfo lField in SerializedFields( aTarget.GetType() ) )
+			{
+				if ( lField.GetValue( aTarget ) == null && !typeof( Object ).IsAssignableFrom( lField.FieldType ) )
+				{
+					lField.SetValue( aTarget, NewPlain( lField.FieldType ) );
+				}
+			}
+		}
+
+		/// <summary>The empty value the engine gives a serialized field of that type, or null.</summary>
+		private static object NewPlain( Type aType )
+		{
+			if ( aType == typeof( string ) )
+			{
+				return string.Empty;
+			}
+			if ( aType.IsArray )
+			{
+				return Array.CreateInstance( aType.GetElementType(), 0 );
+			}
+			if ( aType.IsGenericType && aType.GetGenericTypeDefinition() == typeof( List<> ) )
+			{
+				return Activator.CreateInstance( aType );
+			}
+			if ( aType.IsClass && !aType.IsAbstract && aType.IsSerializable && !typeof( Object ).IsAssignableFrom( aType ) && !typeof( Delegate ).IsAssignableFrom( aType )
+				&& !( aType.Namespace ?? "" ).StartsWith( "System" ) && aType.GetConstructor( Type.EmptyTypes ) != null )
+			{
+				object lValue = Activator.CreateInstance( aType );
+				FillPlain( lValue );
+				return lValue;
+			}
+			return null;
+		}
+
+		/// <summary>The serialized fields (public or [SerializeField], not [NonSerialized]) of the game classes of the type.</summary>
+		public static IEnumerable<FieldInfo> SerializedFields( Type aType )
+		{
+			for ( Type lType = aType; lType != null && lType.Assembly == GameTypes.Game; lType = lType.BaseType )
+			{
+				foreach ( FieldInfo lField in lType.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
+				{
+					if ( !lField.IsNotSerialized && !lField.IsInitOnly && !typeof( Delegate ).IsAssignableFrom( lField.FieldType )
+						&& ( lField.IsPublic || lField.IsDefined( typeof( SerializeField ), true ) ) )
+					{
+						yield return lField;
+					}
+				}
+			}
+		}
+
+		/// <summary>True for a class deriving from MonoSingleton&lt;T&gt;.</summary>
+		public static bool IsSingleton( Type aType )
+		{
+			for ( Type lType = aType; lType != null; lType = lType.BaseType )
+			{
+				if ( lType.IsGenericType && lType.GetGenericTypeDefinition().Name.StartsWith( "MonoSingleton" ) )
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>True for a screen class (deriving from BaseScreen).</summary>
+		public static bool IsScreen( Type aType )
+		{
+			for ( Type lType = aType; lType != null; lType = lType.BaseType )
+			{
+				if ( lType.Name == "BaseScreen" )
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		#endregion
+	}
+}

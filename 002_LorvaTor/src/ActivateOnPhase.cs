@@ -1,4 +1,3 @@
-using GUtils;
 using LorvaTor;
 using UnityEngine;
 

@@ -2,12 +2,9 @@ using LorvaTor;
 using LorvaTor.Audio;
 using LorvaTor.Events;
 using LorvaTor.Localization;
-using LorvaTor.Utils;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LorvaTor.Augmentations;
-using LorvaTor.UI;
 using LorvaTor.Variables;
 using UnityEngine.UI;
 

@@ -5,7 +5,6 @@ using RentaBex.PlayReal.Plugin.Domain.GameState;
 using DG.Tweening;
 using Eppy;
 using LorvaTor;
-using LorvaTor.GridModule;
 using LorvaTor.Localization;
 using LorvaTor.ScreenModule;
 using UnityEngine;

@@ -9,7 +9,6 @@ using LorvaTor;
 using LorvaTor.Localization;
 using LorvaTor.ScreenModule;
 using DG.Tweening;
-using PlanetEditor;
 
 /// <summary>
 /// Large card view built on BaseCardPreview; adds the use/unavailable buttons, cost decrease,

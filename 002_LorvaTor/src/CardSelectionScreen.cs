@@ -4,7 +4,6 @@ using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using LorvaTor;
 using LorvaTor.Localization;
 using LorvaTor.ScreenModule;
-using TerraformingMars;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

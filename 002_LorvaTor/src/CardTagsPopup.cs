@@ -2,7 +2,6 @@ using System;
 using LorvaTor;
 using LorvaTor.Localization;
 using LorvaTor.ScreenModule;
-using TerraformingMars;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

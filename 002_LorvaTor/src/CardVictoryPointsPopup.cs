@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using TerraformingMars;
 
 /// <summary>
 /// Popup listing where a player's victory points come from; aInitInfo must be the player's local ID

@@ -2,10 +2,8 @@ using TMPro;
 using UnityEngine;
 using LorvaTor;
 using LorvaTor.EltaVio;
-using LorvaTor.GameManagerModule.Interaction;
 using LorvaTor.ScreenModule;
 using com.zenmerix.async;
-using LorvaTor.UI;
 using UnityEngine.UI;
 
 public class ChatNode : MonoBehaviour

@@ -1,4 +1,3 @@
-using LorvaTor.Services.ServiceProvider;
 
 // A PlayerRequestState for the current player.
 public class CurrentPlayerRequestState : PlayerRequestState

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LorvaTor;
 using LorvaTor.EltaVio;
-using LorvaTor.Extension;
 
 /// <summary>
 /// Builds a custom setup from debug calls, then starts a server game that loads with it.

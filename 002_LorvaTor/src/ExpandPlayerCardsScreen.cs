@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using LorvaTor;
 using LorvaTor.ScreenModule;
 using TMPro;
-using UI.Game_Hud.Hud_Screens.Popup_Screens.Board_Screens;
-using UI.Game_Hud.Hud_Screens.Popup_Screens.Card_Selection_Screen;
 using UnityEngine;
 using UnityEngine.UI;
 

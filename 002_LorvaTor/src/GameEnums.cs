@@ -512,8 +512,8 @@ public enum EPlayerColor
 /// </summary>
 internal enum EPlayerResult
 {
-    victory,
-    defeat,
+    Victory,
+    Defeat,
     draw,
 }
 

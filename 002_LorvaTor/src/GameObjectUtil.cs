@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static class GameObjectUtil
 {
-    public static void SetParentToLocalZero(Transform aChild, Transform aParent)
+    public static void SetParentToLocalZero(this Transform aChild, Transform aParent)
     {
         aChild.SetParent(aParent);
         aChild.localScale = Vector3.one;

@@ -36,7 +36,7 @@ public class HUDScreenManager
 	/// The HUD elements are pushed before the hide, so the state recorded is the one belonging to
 	/// the screen being closed.
 	/// </summary>
-	public void	HideScreen( EScreen aScreen, bool aAddToHistory, BaseScreen aScreenScript = null, List<EHudScreenElements> aHudScreenToAppearAboveOverlay = null )
+	public void	HideScreen( EScreen aScreen, bool aAddToHistory = false, BaseScreen aScreenScript = null, List<EHudScreenElements> aHudScreenToAppearAboveOverlay = null )
 	{
 		if ( aAddToHistory )
 		{
@@ -49,7 +49,7 @@ public class HUDScreenManager
 	}
 
 
-	public void	HideScreen( BaseScreen aScreenScript, bool aAddToHistory )
+	public void	HideScreen( BaseScreen aScreenScript, bool aAddToHistory = false )
 	{
 		if ( aAddToHistory )
 		{

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using LorvaTor;
 using LorvaTor.Audio;
-using LorvaTor.Extensions;
 using TMPro;
 using UnityEngine;
 

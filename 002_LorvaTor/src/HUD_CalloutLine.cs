@@ -3,7 +3,6 @@ using System.Collections;
 using DG.Tweening;
 using LorvaTor;
 using LorvaTor.Audio;
-using LorvaTor.Extensions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

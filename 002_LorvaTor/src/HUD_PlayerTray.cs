@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Scalable.UserInterface;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,10 +13,8 @@ using ScalableGameDTO.Action.PlayerAction;
 using Action = System.Action;
 using LorvaTor;
 using LorvaTor.ScreenModule;
-using LorvaTor.Modal;
 using LorvaTor.Audio;
 using LorvaTor.Localization;
-using Mercury.Data.Resources;
 
 #endregion
 
@@ -985,7 +982,7 @@ public class HUD_PlayerTray : MonoBehaviour
         EViewCardsScreenState screenState = BoardDataUtils.IsLocalHumanPlayer(m_PlayerData) ? EViewCardsScreenState.ViewUsedCards : EViewCardsScreenState.ViewPlayerUsedCards;
         // The card view is shown before card selection is hidden, and card selection is hidden
         // with the extra flag set.
-        ScreenManager.Instance.ShowScreen(EScreen.ViewPlayerCardsScreen, string.Empty, this.m_PlayerData.PlayerLocalID, screenState, this.m_PlayerData.UsedCards);
+        ScreenManager.Instance.ShowScreen(EScreen.ViewPlayerCardsScreen, string.Empty, new object[] { this.m_PlayerData.PlayerLocalID, screenState, this.m_PlayerData.UsedCards });
 
         if (ScreenManager.Instance.IsScreenShown(EScreen.CardSelectionScreen))
         {

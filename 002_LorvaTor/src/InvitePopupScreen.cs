@@ -5,7 +5,6 @@ using LorvaTor.ScreenModule;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using LorvaTor.DataSetModule.DataInDataSets.TextAtlasLocalization;
 
 
 /// <summary>

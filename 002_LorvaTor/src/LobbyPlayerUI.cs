@@ -2,7 +2,6 @@ using com.zenmerix;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using LorvaTor.ProfileModule.Avatar;
 
 public class LobbyPlayerUI : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using com.zenmerix;
 using LorvaTor;
 using LorvaTor.EltaVio;
 using LorvaTor.LoggerModule;
-using LorvaTor.Radar;
 using LorvaTor.ScreenModule;
 using System.Collections.Generic;
 using TMPro;

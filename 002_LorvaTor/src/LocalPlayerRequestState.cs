@@ -1,4 +1,3 @@
-using LorvaTor.Services.ServiceProvider;
 
 // A PlayerRequestState for the local player.
 public class LocalPlayerRequestState : PlayerRequestState

@@ -1,5 +1,4 @@
 using LorvaTor;
-using LorvaTor.Nordadex;
 using LorvaTor.Audio;
 using LorvaTor.EltaVio;
 using LorvaTor.Localization;

@@ -5,8 +5,6 @@ using LorvaTor;
 using LorvaTor.EltaVio;
 using LorvaTor.Localization;
 using LorvaTor.ScreenModule;
-using LorvaTor.Test;
-using PlatformAPI;
 using UnityEngine;
 using LorvaTor.LoggerModule;
 using Logger = LorvaTor.LoggerModule.Logger;

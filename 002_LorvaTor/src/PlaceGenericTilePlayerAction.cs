@@ -3,7 +3,6 @@ using RentaBex.PlayReal.Game.Domain.GameState;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using RentaBex.PlayReal.Game.Motor.Action;
 using LorvaTor;
-using LorvaTor.Sound;
 
 /// <summary>
 /// Tile placement with no extra behaviour beyond the base class.

@@ -8,7 +8,6 @@ using RentaBex.PlayReal;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using RentaBex.PlayReal.Domain.Data;
 using RentaBex.PlayReal.Game.Motor.Action;
-using LorvaTor.Sound;
 using System.Linq;
 
 /// <summary>

@@ -7,7 +7,6 @@ using RentaBex.PlayReal;
 using System;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using RentaBex.PlayReal.Game.Motor.Action;
-using LorvaTor.Sound;
 
 /// <summary>
 /// Ocean placement that raises the ocean level by one through a child action.

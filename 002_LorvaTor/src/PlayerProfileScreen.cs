@@ -4,7 +4,6 @@ using LorvaTor.Audio;
 using LorvaTor.EltaVio;
 using LorvaTor.LoggerModule;
 using LorvaTor.ScreenModule;
-using LorvaTor.Web;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,3 @@
-using LorvaTor.Services.ServiceProvider;
 using LorvaTor.StateMachine;
 
 // Abstract TM_StateMachine setting the player requested to play.

@@ -5,9 +5,7 @@ using DG.Tweening;
 using LorvaTor;
 using LorvaTor.Audio;
 using LorvaTor.Localization;
-using LorvaTor.Services.ServiceProvider;
 using LorvaTor.StateMachine;
-using LorvaTor.Unity;
 
 using UnityEngine;
 using UnityEngine.Serialization;

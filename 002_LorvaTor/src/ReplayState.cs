@@ -1,4 +1,3 @@
-using LorvaTor.Services.ServiceProvider;
 using LorvaTor.StateMachine;
 
 // TM_StateMachine used for handling replays.

@@ -43,7 +43,7 @@ public abstract class RequestInputState<TInput> : TM_StateMachine where TInput :
     /// Order matters: the default input is set as the current event with ToInput before
     /// RequestInput reads it back from _EventProvider.
     /// </summary>
-    protected override void BeginState( LorvaTor.Services.ServiceProvider.IServiceProvider aServiceProvider )
+    protected override void BeginState( IServiceProvider aServiceProvider )
     {
         base.BeginState( aServiceProvider );
 

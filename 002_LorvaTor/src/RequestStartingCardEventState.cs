@@ -16,7 +16,7 @@ public class RequestStartingCardEventState : RequestInputState<StartingCardEvent
     /// and corporation requests can use it. EndState copies the buffer back before base.EndState
     /// records it.
     /// </summary>
-    protected override void BeginState( LorvaTor.Services.ServiceProvider.IServiceProvider aServiceProvider )
+    protected override void BeginState( IServiceProvider aServiceProvider )
     {
         base.BeginState( aServiceProvider );
 

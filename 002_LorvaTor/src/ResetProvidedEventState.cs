@@ -1,4 +1,3 @@
-using LorvaTor.Services.ServiceProvider;
 using LorvaTor.StateMachine;
 
 // A StateMachine that resets the current event

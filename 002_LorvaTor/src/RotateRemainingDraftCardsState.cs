@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using LorvaTor.Services.ServiceProvider;
 using LorvaTor.StateMachine;
 
 // A USerializableState used to redistribute the remaining draft cards to all players.

@@ -1,7 +1,6 @@
 using RentaBex.PlayReal.Plugin.Domain.GameState;
 
 using LorvaTor;
-using LorvaTor.Services.ServiceProvider;
 using LorvaTor.StateMachine;
 
 // A USerializableState that saves the current event.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Domain.GameState;
 using LorvaTor;
 using UnityEngine;
 using LorvaTor.SaveModule;

@@ -5,7 +5,6 @@ using UnityEngine;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using GameState = RentaBex.PlayReal.Plugin.Domain.GameState.GameState;
 using IEvent = RentaBex.PlayReal.Plugin.Domain.GameState.IEvent;
-using LorvaTor.Extensions;
 /// <summary>
 /// Copies each player's selected draft cards into their available cards when the state begins;
 /// nothing runs in Update or End.

@@ -1,4 +1,3 @@
-using GUtils;
 using LorvaTor.StateMachine;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,7 +5,6 @@ using LorvaTor.ScreenModule;
 using UnityEngine;
 using UnityEngine.UI;  
 using LorvaTor.Audio;
-using LorvaTor.Managers;
 
 public class SettingScreen : BaseScreen
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using RentaBex.PlayReal.Game.Domain.Boards;
 
 using LorvaTor;
-using LorvaTor.Services.ServiceProvider;
 using LorvaTor.StateMachine;
 
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using GUtils;
 using LorvaTor.StateMachine;
 using UnityEngine;
 using RentaBex.PlayReal.Plugin.Domain.GameState;

@@ -1,6 +1,5 @@
 using System;
 using RentaBex.PlayReal.Plugin.Domain.GameState;
-using LorvaTor.ScriptExtension;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using EventHelpers;
 
 /// <summary>
 /// Snapshot of a bonus granted by a global parameter, built from a TM_GlobalResourceBonus and

@@ -1,5 +1,4 @@
 using System;
-using EventHelpers;
 using UnityEngine;
 
 /// <summary>

@@ -4,13 +4,9 @@ using System.Linq;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using RentaBex.PlayReal.Plugin.Domain.GameState;
 using LorvaTor;
-using LorvaTor.GameModule.GameState;
 using LorvaTor.InputModule;
 using LorvaTor.Localization;
-using LorvaTor.MiscModule;
-using LorvaTor.MiscModule.Sound;
 using LorvaTor.ScreenModule;
-using Travail_Prefabs.Culture.Scripts;
 using UnityEngine;
 
 public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent

@@ -59,7 +59,7 @@ public class TM_NordadexManager : NordadexManager
     protected override void Start()
     {
         base.Start();
-        ConnectionStateMachine.Begin();
+        ConnectionStateMachine.Begin(null);
         AttachListeners();
     }
 

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using App;
-using ApplicationController;
 using Eppy;
-using EventHelpers;
 using LorvaTor.LoggerModule;
 using UnityEngine;
 using Logger = LorvaTor.LoggerModule.Logger;

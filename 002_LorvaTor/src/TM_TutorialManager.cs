@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using LorvaTor;
 using LorvaTor.EltaVio;
 using LorvaTor.Localization;
-using LorvaTor.ReceptionModule;
 using LorvaTor.ScreenModule;
-using LorvaTor.SoundModule;
 using LorvaTor.TutorialModule;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -174,7 +172,7 @@ public class TM_TutorialManager : TutorialManager
             //exit
             ExitTutoGame();
             //close tuto-game
-            MonoSingleton<GameManager>.Instance.Game.QuitGame(cancelMatchmaking: false, screenToReturnTo: EScreen.BackgroundScreen);
+            MonoSingleton<GameManager>.Instance.Game.QuitGame(aIsForfeit: false, aScreenToGoTo: EScreen.BackgroundScreen);
 
             ScreenManager screenManager = MonoSingleton<ScreenManager>.Instance;
             // Returns to the lesson list if the player came from it, otherwise to the main menu.
@@ -204,7 +202,7 @@ public class TM_TutorialManager : TutorialManager
                     //exit
                     ExitTutoGame();
                     //close tuto-game
-                    MonoSingleton<GameManager>.Instance.Game.QuitGame(cancelMatchmaking: false,screenToReturnTo: EScreen.NONE);
+                    MonoSingleton<GameManager>.Instance.Game.QuitGame(aIsForfeit: false, aScreenToGoTo: (EScreen)(-1));
                     //Open next Tuto
                     SelectTutorial(CurrentTutorialIndex + 1);
                     LaunchTutorialGame();

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LorvaTor.ScreenModule;
-using LorvaTor.ReceptionModule;
 using LorvaTor.TutorialModule;
 using LorvaTor.LoggerModule;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LorvaTor.StateMachine;
-using GUtils;
 using IEvent = RentaBex.PlayReal.Plugin.Domain.GameState.IEvent;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using LorvaTor;
-using GUtils;
-using LorvaTor.BoardModule;
 using LorvaTor.InputModule;
 using LorvaTor.ScreenModule;
 using System.Collections;

@@ -1,8 +1,6 @@
 using LorvaTor;
 using LorvaTor.Localization;
 using LorvaTor.ScreenModule;
-using LorvaTor.SoundModule;
-using LorvaTor.TransitionModule;
 using LorvaTor.TutorialModule;
 using LorvaTor.LoggerModule;
 using TMPro;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GUtils;
 
 /// <summary>
 /// Tutorial data holding tile ids the AI may not use and the cards each player starts with.

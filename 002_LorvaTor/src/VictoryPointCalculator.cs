@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using RentaBex.PlayReal.Plugin.Domain.Party.ValueObjects;
-using Domain.GameState;
 
 /// <summary>
 /// Scores one card's victory-point effect for one player against the current board.

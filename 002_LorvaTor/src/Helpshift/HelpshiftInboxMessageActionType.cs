@@ -1,5 +1,4 @@
 using Helpshift;
-using SimpleJSON;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

@@ -366,7 +366,7 @@ namespace LorvaTor.ScreenModule
 		/// The key must already exist; the first instance is hidden when no script is given.
 		/// Screens flagged PreventScreenDestruction stay shown.
 		/// </summary>
-		public void HideScreen(EScreen aScreen, bool aAddToHistory, BaseScreen aScreenScript = null)
+		public void HideScreen(EScreen aScreen, bool aAddToHistory = false, BaseScreen aScreenScript = null)
 		{
 			List<BaseScreen> screenList = m_ScreenShown[aScreen];
 			if (screenList.Count == 0)
@@ -411,7 +411,7 @@ namespace LorvaTor.ScreenModule
 			m_ScreenShown[aScreen].Remove(currScreenScript);
 			m_ShowedScreensOrder.Remove(currScreenScript);
 		}
-		public void HideScreen(BaseScreen aScreenScript, bool aAddToHistory)
+		public void HideScreen(BaseScreen aScreenScript, bool aAddToHistory = false)
 		{
 			foreach (KeyValuePair<EScreen, List<BaseScreen>> screenValuePair in m_ScreenShown)
 			{
@@ -425,7 +425,7 @@ namespace LorvaTor.ScreenModule
 			}
 			Debug.LogWarning("Trying to Hide a screen not shown");
 		}
-        public void HideScreenIfShowed(EScreen aScreen, bool aAddToHistory, BaseScreen aScreenScript = null)
+        public void HideScreenIfShowed(EScreen aScreen, bool aAddToHistory = false, BaseScreen aScreenScript = null)
         {
             if (IsScreenShown(aScreen))
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GUtils;
 using UnityEngine;
 
 namespace LorvaTor.StateMachine

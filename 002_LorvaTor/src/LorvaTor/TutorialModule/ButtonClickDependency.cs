@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ExtensionMethods;
 using LorvaTor.ScreenModule;
 using UnityEngine;
 using UnityEngine.Events;

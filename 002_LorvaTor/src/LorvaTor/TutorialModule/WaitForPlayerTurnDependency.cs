@@ -1,6 +1,5 @@
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using System;
-using GUtils;
 
 namespace LorvaTor.TutorialModule
 {

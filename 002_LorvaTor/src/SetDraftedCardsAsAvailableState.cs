@@ -4,7 +4,6 @@ using LorvaTor.StateMachine;
 using UnityEngine;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using IEvent = RentaBex.PlayReal.Plugin.Domain.GameState.IEvent;
-using LorvaTor.Extensions;
 /// <summary>
 /// Copies each player's selected draft cards into their available cards when the state begins;
 /// nothing runs in Update or End.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RentaBex.PlayReal.Plugin.Domain.Games.IncaTempleOfDath.GameFlow;
 using com.zenmerix.@async;
 using UnityEngine;
 

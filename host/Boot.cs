@@ -87,9 +87,15 @@ namespace Host
 			var lInitialScreen = new GameObject( "InitialScreen" );
 			TemplateBuilder.Child( lInitialScreen, "Camera" ).AddComponent<Camera>();
 
+			Type lLauncherType = GameTypes.Find( "LorvaTor.App.AppLauncher" );
+			if ( lLauncherType == null )
+			{
+				Console.Error.WriteLine( "host: AppLauncher is not in the build; nothing boots" );
+				return null;
+			}
 			Launcher = new GameObject( "AppLauncher" );
 			Launcher.SetActive( false );
-			Component lLauncher = Launcher.AddComponent( GameTypes.Get( "LorvaTor.App.AppLauncher" ) );
+			Component lLauncher = Launcher.AddComponent( lLauncherType );
 			GameTypes.Set( lLauncher, "AppConfig", lConfig );
 			GameTypes.Set( lLauncher, "InitialScreen", lInitialScreen );
 			GameTypes.Set( lLauncher, "ApplicationManagerPrefab", ApplicationManager()?.gameObject );

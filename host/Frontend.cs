@@ -219,6 +219,7 @@ namespace Host
 			switch ( aSelectable )
 			{
 				case Slider lSlider: return lSlider.value.ToString( CultureInfo.InvariantCulture );
+				case Scrollbar lScrollbar: return lScrollbar.value.ToString( CultureInfo.InvariantCulture );
 				case Toggle lToggle: return lToggle.isOn.ToString();
 				case InputField lInput: return "\"" + lInput.text + "\"";
 				case TMPro.TMP_InputField lTmpInput: return "\"" + lTmpInput.text + "\"";
@@ -292,6 +293,10 @@ namespace Host
 				else if ( lObj.GetComponent<Slider>() is Slider lSlider )
 				{
 					lSlider.value = float.Parse( lText, CultureInfo.InvariantCulture );
+				}
+				else if ( lObj.GetComponent<Scrollbar>() is Scrollbar lScrollbar )
+				{
+					lScrollbar.value = float.Parse( lText, CultureInfo.InvariantCulture );
 				}
 				else if ( lObj.GetComponent<Toggle>() is Toggle lToggle )
 				{

@@ -158,6 +158,15 @@ namespace Host
 				case "SettingScreen":
 					SettingPanels( aComponent.gameObject );
 					break;
+				case "MainMenuScreen":
+					// The solo button's label, localized as the prefab's label was.
+					Localized( TemplateBuilder.Child( aComponent.gameObject, "SoloButtonLabel" ), "Menus/Solo" );
+					break;
+				case "LegalScreen":
+					// Scrolling a page loads its next lines.
+					( (Scrollbar)GameTypes.GetValue( aComponent, "TermsScrollbar" ) ).onValueChanged.AddPersistentListener( aComponent, "OnTermsScrollbarValueChanged" );
+					( (Scrollbar)GameTypes.GetValue( aComponent, "PrivacyPolicyScrollbar" ) ).onValueChanged.AddPersistentListener( aComponent, "OnPrivacyPolicyScrollbarValueChanged" );
+					break;
 			}
 		}
 

@@ -305,7 +305,7 @@ public class MainMenuScreen : BaseScreen
     {
         // A running web check blocks repeat presses; both callbacks clear the handle when it ends.
         if (openingMoreGamesPopup == null)
-            openingMoreGamesPopup = StartCoroutine(WebChecker.WebRequest(ShowMoreGamesPopup, ShowMoreGamesFailedPopup, "https://www.boardgames.example"));
+            openingMoreGamesPopup = StartCoroutine(WebChecker.WebRequest(ShowMoreGamesPopup, ShowMoreGamesFailedPopup, TorsaNix.Foundation.CoreApplication.Instance.NetworkParameters.PingUrl));
     }
 
     public void OnQuitButtonTrigger()

@@ -15,6 +15,6 @@ public class NordadexConfiguration : ScriptableObject
 
     public NetworkParameters NetworkParams
     {
-        get { return m_AndroidParams; }
+        get { return NetworkParameters.FromSettings(); }
     }
 }

@@ -158,6 +158,7 @@ public class TM_OnlineVersionChecker : OnlineVersionChecker
     private void Start()
     {
         // Runs in Start, so a request made before Start still uses the serialized key.
+        _BucketURL = TorsaNix.Foundation.CoreApplication.Instance.NetworkParameters.VersionFileBaseUrl;
         TM_CoreApplication thisApplication = TorsaNix.Foundation.CoreApplication.Instance as TM_CoreApplication;
         if(null == thisApplication)
         {

@@ -27,7 +27,7 @@ namespace LorvaTor.EltaVio
         public string ProjectSerializerName; // Name of the Serializer file
         public bool IsLoggingIn { get; protected set; }
         public Sprite DefaultAvatar;
-        private const string NORDADEX_AVATAR_URL = "http://www.daysofwonder.com/images/avatars/"; 
+        private static string NORDADEX_AVATAR_URL { get { return CoreApplication.Instance.NetworkParameters.AvatarBaseUrl; } }
 
         /// <summary>
         /// If we want to use AI as human player, this boolean prevent the system from doing so.
@@ -206,7 +206,7 @@ namespace LorvaTor.EltaVio
         }
 
         /// <summary>
-        /// Names already on either avatar host are used as given; bare names get the avatar base
+        /// Names already on the avatar host are used as given; bare names get the avatar base
         /// URL. An empty name downloads nothing and never invokes the callback.
         /// </summary>
         public void FetchPlayerAvatar(string aImageName, int aPlayerWWWId, Action<Sprite> aDownloadedImageCallback = null)
@@ -220,7 +220,7 @@ namespace LorvaTor.EltaVio
 
             // Without this check a full URL passed by the Player overload would get the base URL
             // added twice.
-            if (!urlLoad.Contains("daysofwonder.com") && !urlLoad.Contains("nordadex.net"))
+            if (!urlLoad.StartsWith(NORDADEX_AVATAR_URL))
             {
                 urlLoad = NORDADEX_AVATAR_URL + urlLoad;
             }

@@ -236,6 +236,7 @@ namespace LorvaTor.EltaVio
         
         public void Update()
         {
+            ServerConnection.Update();
             GameInfo.UpdateCurrentPlayerClock();
 
             // Invitation popups are checked every frame, but at most one popup is open at a time

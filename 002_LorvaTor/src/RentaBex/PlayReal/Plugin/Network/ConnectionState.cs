@@ -32,6 +32,10 @@ namespace RentaBex.PlayReal.Plugin.Network
         /// <summary>
         /// The client is authenticated.
         /// </summary>
-        Authenticated = 4
+        Authenticated = 4,
+        /// <summary>
+        /// The session is open: the server takes lobby, game and friend requests.
+        /// </summary>
+        Online = 5
     };
 }

@@ -23,6 +23,7 @@ using LorvaTor.ScreenModule;
 using LorvaTor.Localization;
 
 using ErrorCode = com.zenmerix.async.ErrorCode;
+using Message = RentaBex.PlayReal.Game.Domain.Message.Message;
 using Logger = LorvaTor.LoggerModule.Logger;
 
 namespace LorvaTor.EltaVio

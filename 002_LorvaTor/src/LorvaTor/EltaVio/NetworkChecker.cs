@@ -77,6 +77,7 @@ namespace LorvaTor.EltaVio
         public void Initialize()
         {
             m_IsInstantiated = true;
+            PingIpUrl = TorsaNix.Foundation.CoreApplication.Instance.NetworkParameters.PingUrl;
             _pingLoopActive = true;
             _pingLoopRequested = true;
             // run the ping, the first time around

@@ -25,6 +25,7 @@ using LorvaTor.Localization;
 using ErrorCode = com.zenmerix.async.ErrorCode;
 using Message = RentaBex.PlayReal.Game.Domain.Message.Message;
 using Logger = LorvaTor.LoggerModule.Logger;
+using IGameDetails = com.zenmerix.IGameDetails;
 
 namespace LorvaTor.EltaVio
 {

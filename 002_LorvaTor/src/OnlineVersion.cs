@@ -1,3 +1,4 @@
+using LorvaTor;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using LorvaTor;
 
 /// <summary>
 /// Snapshot of a bonus granted by a global parameter, built from a TM_GlobalResourceBonus and

@@ -1,4 +1,5 @@
 using System;
+using LorvaTor;
 using UnityEngine;
 
 /// <summary>

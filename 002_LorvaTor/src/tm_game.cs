@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LorvaTor;
+using Audio = LorvaTor.Audio;
 using LorvaTor.EltaVio;
 using LorvaTor.ScreenModule;
 
@@ -352,7 +353,7 @@ public class TM_Game : MonoBehaviour, IServiceProvider
 
     public TM_Game GetCurrentGame() { return this; }
 
-    public EltaVio.TM_ServerConnectionHandler GetServerConnectionHandler() { return TM_NordadexManager.Instance.ServerConnection; }
+    public LorvaTor.EltaVio.TM_ServerConnectionHandler GetServerConnectionHandler() { return TM_NordadexManager.Instance.ServerConnection; }
 
     public OnlineSynchronizationService GetOnlineSynchronization() { return m_OnlineSynchronizationService; }
 
@@ -360,17 +361,17 @@ public class TM_Game : MonoBehaviour, IServiceProvider
 
     #region IStateContainerService impl
 
-    public TState GetState<TState>() where TState : class, StateMachine.IState 
+    public TState GetState<TState>() where TState : class, LorvaTor.StateMachine.IState 
     {
         return GetCurrentStateMachine().GetState<TState>();
     }
 
-    public TState GetState<TState>(Func<TState, bool> aPredicate) where TState : class, StateMachine.IState
+    public TState GetState<TState>(Func<TState, bool> aPredicate) where TState : class, LorvaTor.StateMachine.IState
     {
         return GetCurrentStateMachine().GetState<TState>(aPredicate);
     }
 
-    public TCondition GetCondition<TCondition>() where TCondition : StateMachine.USerializableCondition
+    public TCondition GetCondition<TCondition>() where TCondition : LorvaTor.StateMachine.USerializableCondition
     {
         return GetCurrentStateMachine().GetCondition<TCondition>();
     }

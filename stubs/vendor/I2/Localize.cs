@@ -43,11 +43,11 @@ namespace I2.Loc
 
 		/// <summary>
 		/// Writes the term's text, with its parameters applied, into the object's text. An
-		/// inactive object is skipped unless aForceLocalize; an unknown term leaves the text.
+		/// inactive object is skipped unless forceLocalize; an unknown term leaves the text.
 		/// </summary>
-		public void OnLocalize(bool aForceLocalize = false)
+		public void OnLocalize(bool forceLocalize = false)
 		{
-			if (!aForceLocalize && (!enabled || !gameObject.activeInHierarchy))
+			if (!forceLocalize && (!enabled || !gameObject.activeInHierarchy))
 			{
 				return;
 			}

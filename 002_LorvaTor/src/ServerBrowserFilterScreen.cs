@@ -14,7 +14,7 @@ using LorvaTor.LoggerModule;
 using System;
 using UnityEngine.Analytics;
 using UnityEngine.Assertions;
-using com.daysofwonder;
+using com.zenmerix;
 
 public class ServerBrowserFilterScreen : BaseScreen
 {

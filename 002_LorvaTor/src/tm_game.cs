@@ -3,9 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LorvaTor;
-using Audio = LorvaTor.Audio;
 using LorvaTor.EltaVio;
 using LorvaTor.ScreenModule;
+using Audio = LorvaTor.Audio;
+using LoggerModule = LorvaTor.LoggerModule;
 
 /// <summary>
 /// Owns one game session: services, game data, board, HUD, score manager and game flow. It also
@@ -231,7 +232,7 @@ public class TM_Game : MonoBehaviour, IServiceProvider
     /// Stops the flow before any server or save calls. An online forfeit also puts the game on the
     /// ignore list, an offline forfeit deletes the local save, and an offline leave keeps it.
     /// </summary>
-    public void QuitGame(bool aIsForfeit, EScreen aScreenToGoTo = EScreen.BackgroundScreen)
+    public void QuitGame(bool aIsForfeit = false, EScreen aScreenToGoTo = EScreen.BackgroundScreen)
     {
         GameFlow.Stop();
 
@@ -353,7 +354,7 @@ public class TM_Game : MonoBehaviour, IServiceProvider
 
     public TM_Game GetCurrentGame() { return this; }
 
-    public LorvaTor.EltaVio.TM_ServerConnectionHandler GetServerConnectionHandler() { return TM_NordadexManager.Instance.ServerConnection; }
+    public TM_ServerConnectionHandler GetServerConnectionHandler() { return TM_NordadexManager.Instance.ServerConnection; }
 
     public OnlineSynchronizationService GetOnlineSynchronization() { return m_OnlineSynchronizationService; }
 
@@ -361,17 +362,17 @@ public class TM_Game : MonoBehaviour, IServiceProvider
 
     #region IStateContainerService impl
 
-    public TState GetState<TState>() where TState : class, LorvaTor.StateMachine.IState 
+    public TState GetState<TState>() where TState : class, StateMachine.IState 
     {
         return GetCurrentStateMachine().GetState<TState>();
     }
 
-    public TState GetState<TState>(Func<TState, bool> aPredicate) where TState : class, LorvaTor.StateMachine.IState
+    public TState GetState<TState>(Func<TState, bool> aPredicate) where TState : class, StateMachine.IState
     {
         return GetCurrentStateMachine().GetState<TState>(aPredicate);
     }
 
-    public TCondition GetCondition<TCondition>() where TCondition : LorvaTor.StateMachine.USerializableCondition
+    public TCondition GetCondition<TCondition>() where TCondition : StateMachine.USerializableCondition
     {
         return GetCurrentStateMachine().GetCondition<TCondition>();
     }

@@ -362,17 +362,17 @@ public class TM_Game : MonoBehaviour, IServiceProvider
 
     #region IStateContainerService impl
 
-    public TState GetState<TState>() where TState : class, StateMachine.IState 
+    public TState GetState<TState>() where TState : class, LorvaTor.StateMachine.IState 
     {
         return GetCurrentStateMachine().GetState<TState>();
     }
 
-    public TState GetState<TState>(Func<TState, bool> aPredicate) where TState : class, StateMachine.IState
+    public TState GetState<TState>(Func<TState, bool> aPredicate) where TState : class, LorvaTor.StateMachine.IState
     {
         return GetCurrentStateMachine().GetState<TState>(aPredicate);
     }
 
-    public TCondition GetCondition<TCondition>() where TCondition : StateMachine.USerializableCondition
+    public TCondition GetCondition<TCondition>() where TCondition : LorvaTor.StateMachine.USerializableCondition
     {
         return GetCurrentStateMachine().GetCondition<TCondition>();
     }

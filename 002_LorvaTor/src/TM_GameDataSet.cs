@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using App;
+using LorvaTor;
 using UnityEngine;
 
 /// <summary>

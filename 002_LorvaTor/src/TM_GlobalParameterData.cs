@@ -1,5 +1,5 @@
 using System;
-using EventHelpers;
+using LorvaTor;
 using UnityEngine;
 
 /// <summary>

@@ -23,7 +23,9 @@ using LorvaTor.ScreenModule;
 using LorvaTor.Localization;
 
 using ErrorCode = com.zenmerix.async.ErrorCode;
+using Message = RentaBex.PlayReal.Game.Domain.Message.Message;
 using Logger = LorvaTor.LoggerModule.Logger;
+using IGameDetails = com.zenmerix.IGameDetails;
 
 namespace LorvaTor.EltaVio
 {
@@ -236,6 +238,7 @@ namespace LorvaTor.EltaVio
         
         public void Update()
         {
+            ServerConnection.Update();
             GameInfo.UpdateCurrentPlayerClock();
 
             // Invitation popups are checked every frame, but at most one popup is open at a time

@@ -46,6 +46,9 @@ namespace Host
 		/// <summary>The launcher object (destroyed by the game once the boot is done).</summary>
 		public static GameObject Launcher { get; private set; }
 
+		/// <summary>The launcher's module list (the AppConfig asset).</summary>
+		public static LorvaTor.App.AppConfig Config { get; private set; }
+
 		#endregion
 
 		#region Methods
@@ -56,6 +59,7 @@ namespace Host
 		/// </summary>
 		public static GameObject BuildScene()
 		{
+			FindGameFolder();
 			SceneTable.Assets.Clear();
 			TemplateBuilder.CreateHolder();
 			LoadAssets();
@@ -68,6 +72,7 @@ namespace Host
 
 			// The modules, each with the template of its singleton.
 			var lConfig = (LorvaTor.App.AppConfig)TemplateBuilder.Asset( "LorvaTor.App.AppConfig", "AppConfig" );
+			Config = lConfig;
 			foreach ( string lModuleClass in MODULES )
 			{
 				if ( GameTypes.Find( lModuleClass ) == null )
@@ -101,6 +106,61 @@ namespace Host
 			GameTypes.Set( lLauncher, "ApplicationManagerPrefab", ApplicationManager()?.gameObject );
 			Launcher.SetActive( true );
 			return Launcher;
+		}
+
+		/// <summary>
+		/// A new launch in the same process, as a second start of the program: the engine's world
+		/// is cleared, the game's static fields are set back to their first values (their type
+		/// initializers run again), and the scene is built anew.
+		/// </summary>
+		public static GameObject Relaunch()
+		{
+			EngineLoop.Reset();
+			foreach ( Type lType in GameTypes.Game.GetTypes() )
+			{
+				if ( lType.ContainsGenericParameters )
+				{
+					continue;
+				}
+				foreach ( System.Reflection.FieldInfo lField in lType.GetFields( System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly ) )
+				{
+					if ( !lField.IsLiteral && !lField.IsInitOnly )
+					{
+						lField.SetValue( null, lField.FieldType.IsValueType ? Activator.CreateInstance( lField.FieldType ) : null );
+					}
+				}
+				try
+				{
+					lType.TypeInitializer?.Invoke( null, null );
+				}
+				catch ( Exception e )
+				{
+					Console.Error.WriteLine( "host: static fields of " + lType.Name + " not reset: " + e.Message );
+				}
+			}
+			return BuildScene();
+		}
+
+		/// <summary>
+		/// The engine finds the game's Assets folder from the current folder upward; when run from
+		/// elsewhere, the folder of the checkout holding this program becomes the current one.
+		/// </summary>
+		private static void FindGameFolder()
+		{
+			foreach ( string lStart in new[] { Directory.GetCurrentDirectory(), Path.GetDirectoryName( typeof( Boot ).Assembly.Location ) } )
+			{
+				for ( var lDir = new DirectoryInfo( lStart ); lDir != null; lDir = lDir.Parent )
+				{
+					if ( Directory.Exists( Path.Combine( lDir.FullName, "002_LorvaTor", "Assets" ) ) )
+					{
+						if ( lStart != Directory.GetCurrentDirectory() )
+						{
+							Directory.SetCurrentDirectory( lDir.FullName );
+						}
+						return;
+					}
+				}
+			}
 		}
 
 		/// <summary>The data sets under 002_LorvaTor/Assets the boot needs, and the settings events.</summary>

@@ -162,6 +162,14 @@ namespace Host
 						PrintMethods( lPart, lPart.gameObject.name );
 					}
 				}
+				foreach ( Animator lAnimator in lScreen.GetComponentsInChildren<Animator>() )
+				{
+					if ( lAnimator.gameObject != lScreen.gameObject )
+					{
+						// A toggle drawn by an animator shows its state in the IsActive flag.
+						m_Out.WriteLine( "  animator " + PathOf( lScreen, lAnimator ) + " IsActive=" + lAnimator.GetBool( "IsActive" ) );
+					}
+				}
 				foreach ( Selectable lSelectable in lScreen.GetComponentsInChildren<Selectable>() )
 				{
 					string lValue = ValueOf( lSelectable );

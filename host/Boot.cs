@@ -87,6 +87,14 @@ namespace Host
 				lConfig.Modules.Add( (LorvaTor.BaseModule)lModule );
 			}
 
+			// The game scene: its camera (the board and its views are built by the game's own scripts).
+			UnityEngine.SceneManagement.SceneManager.RegisterScene( "Gamescene", () =>
+			{
+				var lCamera = new GameObject( "Main Camera" );
+				lCamera.tag = "MainCamera";
+				lCamera.AddComponent<Camera>();
+			} );
+
 			// The scene itself: the event system, the first screen and the launcher.
 			new GameObject( "EventSystem" ).AddComponent<EventSystem>();
 			var lInitialScreen = new GameObject( "InitialScreen" );

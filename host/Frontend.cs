@@ -325,7 +325,7 @@ namespace Host
 			Type lTileType = GameTypes.Get( "HexagonalBoardTile" );
 			foreach ( Component lTile in Object.FindObjectsOfType( lTileType ).Cast<Component>() )
 			{
-				object lId = lTileType.GetProperty( "ID" )?.GetValue( lTile ) ?? GameTypes.GetValue( lTile, "ID" ) ?? GameTypes.GetValue( lTile, "m_ID" );
+				object lId = lTileType.GetProperty( "BoardTileID" )?.GetValue( lTile ) ?? GameTypes.GetValue( lTile, "BoardTileID" );
 				if ( lId != null && lId.ToString() == aTileId )
 				{
 					Camera lCamera = Camera.main;

@@ -157,7 +157,8 @@ namespace Host
 				PrintMethods( lScreen, lScreen.GetType().Name );
 				foreach ( MonoBehaviour lPart in lScreen.GetComponentsInChildren<MonoBehaviour>() )
 				{
-					if ( lPart != lScreen && lPart.GetType().Assembly == GameTypes.Game && !TemplateBuilder.IsScreen( lPart.GetType() ) )
+					if ( lPart != lScreen && lPart.GetType().Assembly == GameTypes.Game && !TemplateBuilder.IsScreen( lPart.GetType() )
+						&& !( lPart.GetType().Namespace ?? "" ).StartsWith( "I2" ) )
 					{
 						PrintMethods( lPart, lPart.gameObject.name );
 					}

@@ -224,7 +224,8 @@ namespace Host
 		/// <summary>A text localized by the game's localization component (its term set as in the prefab).</summary>
 		public static void Localized( GameObject aObj, string aTerm )
 		{
-			aObj.AddComponent<TextMeshProUGUI>();
+			// The prefab's own text stays where the terms table has no entry.
+			aObj.AddComponent<TextMeshProUGUI>().text = aTerm;
 			Type lLocalize = GameTypes.Find( "I2.Loc.Localize" );
 			if ( lLocalize != null )
 			{

@@ -11,7 +11,6 @@ using ProtoBuf.Meta;
 using RentaBex.PlayReal.Plugin.Manager.Persistence;
 using RentaBex.PlayReal.Plugin.Network;
 using RentaBex.Common.Plugin.Utils;
-using RentaBex.PlayReal.Game.Domain.Constraint;
 using RentaBex.PlayReal.Game.Domain.Message;
 using RentaBex.PlayReal.Plugin.Domain.Message;
 using RentaBex.PlayReal.Plugin.Domain.GameState;

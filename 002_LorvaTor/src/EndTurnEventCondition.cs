@@ -1,6 +1,5 @@
 using System;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Game.Domain.GameState.Log;
 using RentaBex.PlayReal.Plugin.Domain.GameState;
 using LorvaTor.StateMachine;
 

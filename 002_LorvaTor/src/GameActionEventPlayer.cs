@@ -1,6 +1,5 @@
 using System;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Plugin.Utilities;
 using LorvaTor;
 using LorvaTor.LoggerModule;
 

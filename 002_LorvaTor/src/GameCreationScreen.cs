@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZenmeRix.Async.Direct.Protocol.NetSerializer;
 using LorvaTor;
 using LorvaTor.EltaVio;
 using LorvaTor.Audio;
@@ -10,7 +9,6 @@ using LorvaTor.LoggerModule;
 using LorvaTor.ScreenModule;
 using LorvaTor.TerraformingMars;
 using Newtonsoft.Json;
-using ScalableServerDTO;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

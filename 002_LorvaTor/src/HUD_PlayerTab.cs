@@ -1,6 +1,5 @@
 using RentaBex.PlayReal.Game.Domain.Message;
 using DG.Tweening;
-using ZenmeRix.CodeBase.Utils;
 using com.zenmerix.@async;
 using LorvaTor;
 using LorvaTor.EltaVio;

@@ -1,5 +1,4 @@
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Plugin.Utilities;
 using DG.Tweening;
 using LorvaTor;
 using LorvaTor.Audio;

@@ -1,6 +1,5 @@
 using System;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Game.Domain.GameState.Events.ExtensionMethods;
 using LorvaTor;
 using LorvaTor.Audio;
 

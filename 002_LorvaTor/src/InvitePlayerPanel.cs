@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using TMPro;
 using LorvaTor.EltaVio;
 using LorvaTor;
-using TorsaNix.ServerApi;
 
 /// <summary>
 /// Shows a hint when the friend list is empty; this is checked once at Start.

@@ -4,12 +4,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Networking;
 using RentaBex.PlayReal.Plugin.Domain.GameState;
-using RentaBex.PlayReal.Plugin.Domain.GameState.Committing;
-using RentaBex.PlayReal.Plugin.Domain.GameState.Events;
-using RentaBex.PlayReal.Plugin.Domain.GameState.Events.Rollback;
-using RentaBex.PlayReal.StateMachine.GameManageStateMachine;
 using LorvaTor.SaveModule;
-using RentaBex.PlayReal.Plugin.Domain.Game.GameStateDataProcess.EventDataProcess;
 using LorvaTor;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using TorsaNix.Network;
-using TorsaNix.Network.GameServer;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

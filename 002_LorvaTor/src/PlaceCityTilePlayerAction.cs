@@ -1,6 +1,4 @@
-using RentaBex.PlayReal.Game.Domain.GameData;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Game.Motor.Action;
 using DG.Tweening;
 using LorvaTor;
 using System.Collections.Generic;

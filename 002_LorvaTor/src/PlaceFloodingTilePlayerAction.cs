@@ -3,8 +3,6 @@ using LorvaTor.Localization;
 using System.Collections.Generic;
 using System;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Game.Motor.Action;
-using RentaBex.PlayReal.Game.Domain.GameData;
 
 /// <summary>
 /// Ocean placement that also takes 4 mega credits from opponents owning tiles adjacent to the

@@ -1,7 +1,5 @@
-using RentaBex.PlayReal.Game.Domain.GameData;
 using RentaBex.PlayReal.Game.Domain.GameState;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Game.Motor.Action;
 using LorvaTor;
 
 /// <summary>

@@ -2,12 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using RentaBex.PlayReal.Game.Domain.GameState;
 using LorvaTor;
-using RentaBex.PlayReal.Game.Domain.GameData;
-using RentaBex.PlayReal.Game.Domain.GameData.DataChange;
 using RentaBex.PlayReal;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Domain.Data;
-using RentaBex.PlayReal.Game.Motor.Action;
 using System.Linq;
 
 /// <summary>

@@ -1,7 +1,4 @@
-using RentaBex.PlayReal.Game.Domain.GameData;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Game.Motor.Action;
-using RentaBex.PlayReal.Plugin.Domain.Data;
 using LorvaTor;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,12 +1,9 @@
 using UnityEngine;
 using RentaBex.PlayReal.Game.Domain.GameState;
 using LorvaTor;
-using RentaBex.PlayReal.Game.Domain.GameData;
-using RentaBex.PlayReal.Game.Domain.GameData.DataChange;
 using RentaBex.PlayReal;
 using System;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Game.Motor.Action;
 
 /// <summary>
 /// Ocean placement that raises the ocean level by one through a child action.

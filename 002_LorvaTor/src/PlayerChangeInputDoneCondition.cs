@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Game.Domain.Serialization.ServerAsync;
 using RentaBex.PlayReal.Plugin.Domain.GameState;
 
 [Serializable]

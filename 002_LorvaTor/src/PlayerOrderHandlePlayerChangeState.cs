@@ -1,5 +1,4 @@
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using TorsaNix.Utils.Extensions;
 using LorvaTor;
 using LorvaTor.Localization;
 using LorvaTor.ScreenModule;

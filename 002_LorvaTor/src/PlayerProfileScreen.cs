@@ -1,4 +1,3 @@
-using TorsaNix.User;
 using LorvaTor;
 using LorvaTor.Audio;
 using LorvaTor.EltaVio;

@@ -1,4 +1,3 @@
-using RentaBex.PlayReal.Game.Domain.GameData;
 using RentaBex.PlayReal.Plugin.Domain.GameState;
 
 using System;

@@ -1,5 +1,4 @@
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Game.Domain.GameState.Events.EventArgument;
 using DG.Tweening;
 using LorvaTor;
 using LorvaTor.ScreenModule;

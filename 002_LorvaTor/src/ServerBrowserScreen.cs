@@ -17,7 +17,6 @@ using UnityEngine.Assertions;
 using UnityEngine.UI;
 using com.zenmerix;
 using com.zenmerix.async;
-using GameDTO;
 
 public class ServerBrowserScreen : BaseScreen
 {

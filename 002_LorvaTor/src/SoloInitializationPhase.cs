@@ -1,6 +1,5 @@
 using System.Linq;
 
-using RentaBex.PlayReal.Game.Domain.Boards;
 
 using LorvaTor;
 using LorvaTor.StateMachine;

@@ -1,5 +1,4 @@
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
-using RentaBex.PlayReal.Plugin.Domain.Tile;
 using LorvaTor;
 using System;
 using System.Collections.Generic;

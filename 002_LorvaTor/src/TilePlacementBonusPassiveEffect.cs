@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameDTO;
 using LorvaTor;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using RentaBex.PlayReal.Plugin.Domain.Party.ValueObjects;
 
 /// <summary>
 /// Scores one card's victory-point effect for one player against the current board.

@@ -272,7 +272,7 @@ public class AwardPlayerAction : PlayerAction
 
         // After the purchase, non-easy AI levels raise their valuation of everything that feeds
         // the bought award's metric by 2 each.
-        if (game.GameInfo.GetPlayerWithLocalId(PlayerID).AIAgent.AILevel != EAILevel.EASY)
+        if (game.GameInfo.GetPlayerWithLocalId(PlayerID).AIAgent.AILevel != EAILevel.Easy)
         {
             switch ((EAwardType) aGameActionEvent.Achievement.AchievementType)
             {

@@ -25,7 +25,7 @@ public class BasePlayerTab : MonoBehaviour
 
     public TM_PlayerBoardData       PlayerBoardData { get; private set; }
 
-    private string LocalizedYouText => Localization.LocalizationInterface.GetLocalizedText("Board/tab_you");
+    private string LocalizedYouText => LorvaTor.Localization.LocalizationInterface.GetLocalizedText("Board/tab_you");
 
     public void Initialize(TM_PlayerBoardData aPlayerData)
     {

@@ -51,7 +51,7 @@ public class CardEffectsPopup : BaseCardCollectionInfoPopup
     {
         TM_CardData cardData = GameManager.Instance.DataSet.CardDataSet.GetCardById(aCardId);
         // Only green cards with at least one passive effect count as ongoing effects.
-        return cardData.Color == ECardColor.GREEN && cardData.PassiveEffects.Count > 0;
+        return cardData.Color == ECardColor.Green && cardData.PassiveEffects.Count > 0;
     }
 
     public void OnCloseButtonClick()

@@ -161,7 +161,7 @@ public class CardPreview : BaseCardPreview
 	    // The test scene and player setup never dim cards; elsewhere a card in PlayCard state is
 	    // fully opaque only when it has a requirement and its action can be played, and drops to
 	    // m_AlphaValue otherwise.
-	    if(SceneManager.GetActiveScene().name != "TEST_Cards" &&
+	    if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "TEST_Cards" &&
 	       GameManager.Instance.Game.GameFlow.CurrentPhase != EStateMachine.PlayerSetup &&
 	       aState == ECardState.PlayCard)
 	    {

@@ -65,7 +65,7 @@ public class CardSorter
             {
                 // The Ui state saves to the hand slots; every other state saves to the played-card
                 // slots.
-                if (state == EViewCardsScreenState.Ui)
+                if (state == EViewCardsScreenState.ViewHandCards)
                 {
                     ApplicationManager.Instance.Configuration.UserData.CardSortingMethod = m_CurrentSortingMethod;
                     ApplicationManager.Instance.Configuration.UserData.CardSortingModifier = m_CurrentModifier;
@@ -77,7 +77,7 @@ public class CardSorter
                 }
             }
             var playerBoardData = GameManager.Instance.Game.GameData.GetPlayerBoardData(playerId);
-            if (state == EViewCardsScreenState.Ui)
+            if (state == EViewCardsScreenState.ViewHandCards)
             {
                 playerBoardData.CardSortingMethod = m_CurrentSortingMethod;
                 playerBoardData.CardSortingModifier = m_CurrentModifier;

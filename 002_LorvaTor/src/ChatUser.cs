@@ -77,7 +77,7 @@ public class ChatUser : MonoBehaviour {
     /// Selection still goes through with a null rank, so the profile falls back to its defaults.
     /// </summary>
     private void OnRankingInfoReceivedFailed(TorsaNix.Web.WebError error) {
-        LoggerModule.Logger.Log("RankingError " + error.status, ELogType.OnlineDebug);
+        LorvaTor.LoggerModule.Logger.Log("RankingError " + error.status, ELogType.OnlineDebug);
         SelectUser(Player, null);
     }
 

@@ -102,13 +102,13 @@ public class CorporationCard : MonoBehaviour
 			m_BtnSelect.gameObject.SetActive(false);
 		}
 
-		if (TM_TutorialManager.Instance.IsTutorialActive() && aCorporationType == ECorporationType.Independent)
+		if (TM_TutorialManager.Instance.IsTutorialActive() && aCorporationType == ECorporationType.Beginner)
 		{
 			StartCoroutine(ShowTutorialArrow());
 		}
 
-		// The Independent corporation hides its effect background.
-		if (aCorporationType == ECorporationType.Independent)
+		// The Beginner corporation hides its effect background.
+		if (aCorporationType == ECorporationType.Beginner)
 			m_CorporateEffectBG.gameObject.SetActive(false);
 		
 

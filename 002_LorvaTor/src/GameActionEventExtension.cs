@@ -1,3 +1,4 @@
+using LorvaTor;
 using System.Collections.Generic;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using RentaBex.PlayReal.Plugin.Domain.GameState;

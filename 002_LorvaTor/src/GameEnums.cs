@@ -912,6 +912,7 @@ public enum ETutorialScrollbarType
 
 public enum EViewCardsScreenState
 {
+    Undefined,
     ViewHandCards,
     ViewPlayerUsedCards,
     ViewOpponentUsedCards,

@@ -1,6 +1,7 @@
 using LorvaTor;
 using System;
 using LorvaTor.Audio;
+using LorvaTor.Game.Screen;
 using LorvaTor.InputModule;
 using LorvaTor.ScreenModule;
 using UnityEngine;

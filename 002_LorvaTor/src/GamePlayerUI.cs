@@ -79,7 +79,7 @@ public class GamePlayerUI : MonoBehaviour
         }
         else
         {
-            Player = TM_NordadexManager.Instance.ServerConnection.GameInfo.CreatePlayer(null, m_Index + 1, Nordadex.Agent.EAgentType.Human, EPlayerPresence.Absent, aName) as TM_Player;
+            Player = TM_NordadexManager.Instance.ServerConnection.GameInfo.CreatePlayer(null, m_Index + 1, EAgentType.Human, EPlayerPresence.Absent, aName) as TM_Player;
 
             ChangeState(EGamePlayerState.WithHuman, Player.Avatar, aName);
 

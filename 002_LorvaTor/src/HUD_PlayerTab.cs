@@ -380,7 +380,7 @@ public class HUD_PlayerTab : MonoBehaviour
 		EndTurnPanel.HideEndTurnButton();
 		if (PlayingTextEffect != null)
 		{
-			PlayingTextEffect.StartAnimation(m_StatusText.text, aIsReloading: true);
+			PlayingTextEffect.StartAnimation(m_StatusText.text, aReset: true);
 		}
 		EffectsAnimator.gameObject.SetActive(value: true);
 	}

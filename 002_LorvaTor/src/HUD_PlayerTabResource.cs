@@ -425,7 +425,7 @@ public class HUD_PlayerTabResource : MonoBehaviour
 	/// <summary>
 	/// aEndValue is the new stock, not the amount produced.
 	/// </summary>
-	public Sequence GetResourceProductionSequence(int aEndValue, bool aWithRandomDelay)
+	public Sequence GetResourceProductionSequence(int aEndValue, bool aWithRandomDelay = false)
 	{
 		ScaledFloat postDelay = MonoSingleton<GameManager>.Instance.DataSet.HUDAnimationDataSet.ResourceQuantityChangePostDelay;
 

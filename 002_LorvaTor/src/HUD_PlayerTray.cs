@@ -331,8 +331,8 @@ public class HUD_PlayerTray : MonoBehaviour
         if (usedCardScreen != null && (usedCardScreen.State != EViewCardsScreenState.Undefined))
         {
              // This refresh the UsedCard screen if there is a popup while refreshing (i.e. refreshing from a replay)
-            EViewCardsScreenState screenState = (this.m_PlayerData.PlayerLocalID == GameManager.Instance.Game.GameInfo.GetMyPlayerLocalId()) ? EViewCardsScreenState.ViewUsedCards : EViewCardsScreenState.ViewPlayerUsedCards;
-            usedCardScreen.InitInfo(this.m_PlayerData.PlayerLocalID, screenState, this.m_PlayerData.UsedCards);
+            EViewCardsScreenState screenState = (this.m_PlayerData.PlayerLocalID == GameManager.Instance.Game.GameInfo.GetMyPlayerLocalId()) ? EViewCardsScreenState.ViewPlayerUsedCards : EViewCardsScreenState.ViewOpponentUsedCards;
+            usedCardScreen.InitInfo(new object[] { this.m_PlayerData.PlayerLocalID, screenState, this.m_PlayerData.UsedCards });
         }
 
         // Subscriptions are added last, after the new player data and the current display are in
@@ -792,7 +792,7 @@ public class HUD_PlayerTray : MonoBehaviour
     /// <param name="aFinalAmount">Event's final amount of the resource (It will be estimated with the increaseQuantity)</param>
     /// <param name="aIncreaseQuantity">Increase / decrease resource quantity</param>
     /// <param name="aCallback">Callback</param>
-    public void TriggerResourceAnimation(EResourceType aResourceType, bool aIsProd, int aFinalAmount, int aIncreaseQuantity, Action aCallback)
+    public void TriggerResourceAnimation(EResourceType aResourceType, bool aIsProd, int aFinalAmount, int aIncreaseQuantity, Action aCallback = null)
     {
         HUD_PlayerTabResource resourceComponent = this.GetResource(aResourceType);
         if (resourceComponent != null)
@@ -803,7 +803,7 @@ public class HUD_PlayerTray : MonoBehaviour
         {
             // With no tab for this resource the callback still runs at once, so the caller's flow
             // is never left waiting.
-            aCallback();
+            aCallback?.Invoke();
         }
     }
 
@@ -976,7 +976,7 @@ public class HUD_PlayerTray : MonoBehaviour
         //Prevent Tooltips from staying open after clicking the Used Cards button
         m_UsedCards.GetComponent<TooltipTrigger>().DisableTooltip(null);
 
-        EViewCardsScreenState screenState = BoardDataUtils.IsLocalHumanPlayer(m_PlayerData) ? EViewCardsScreenState.ViewUsedCards : EViewCardsScreenState.ViewPlayerUsedCards;
+        EViewCardsScreenState screenState = BoardDataUtils.IsLocalHumanPlayer(m_PlayerData) ? EViewCardsScreenState.ViewPlayerUsedCards : EViewCardsScreenState.ViewOpponentUsedCards;
         // The card view is shown before card selection is hidden, and card selection is hidden
         // with the extra flag set.
         ScreenManager.Instance.ShowScreen(EScreen.ViewPlayerCardsScreen, string.Empty, new object[] { this.m_PlayerData.PlayerLocalID, screenState, this.m_PlayerData.UsedCards });

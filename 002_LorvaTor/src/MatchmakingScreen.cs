@@ -33,6 +33,8 @@ public class MatchmakingScreen : BaseScreen
     [SerializeField]
     private Camera Camera;
     [SerializeField]
+    private Button AndroidBackButton;
+    [SerializeField]
     private float TimeWaitPerReset = 3.0f;
     private void Start()
     {

@@ -16,7 +16,7 @@ public class PeekAndGainOnTagPlayerAction : DrawAndSelectCardsPlayerAction
     private AddResourceToCardPlayerAction m_AddCardResourcePlayerAction;
 
     public PeekAndGainOnTagPlayerAction(int aPlayerID, int aCardID, ETagType aGainOnTagType, EResourceType aResourceToGain) 
-        : base(aPlayerID, aCardID, 1, 0, true)
+        : base(aPlayerID, aCardID, 1, 0, true, false)
     {
         m_TagType = aGainOnTagType;
         m_AddCardResourcePlayerAction = new AddResourceToCardPlayerAction(aPlayerID, aCardID, aResourceToGain, ECardResourceTarget.ThisCard, 1, 0);

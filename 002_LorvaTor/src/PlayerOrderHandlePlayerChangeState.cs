@@ -44,8 +44,8 @@ public class PlayerOrderHandlePlayerChangeState : HandlePlayerChangeState
             {
                 GenericPopup.Show(
                     EGenericPopupPreset.YesOnly,
-                    title: LocalizationInterface.GetLocalizedText("GameMessage/NewGenerationTitle"),
-                    message: String.Format(LocalizationInterface.GetLocalizedText("GameMessage/PassDevice"), lNextPLayerColorName),
+                    aTitle: LocalizationInterface.GetLocalizedText("GameMessage/NewGenerationTitle"),
+                    aMessage: String.Format(LocalizationInterface.GetLocalizedText("GameMessage/PassDevice"), lNextPLayerColorName),
                     lTheNextPlayerIsHuman);
             });
 

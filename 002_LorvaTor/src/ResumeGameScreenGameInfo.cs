@@ -219,7 +219,7 @@ public class ResumeGameScreenGameInfo : MonoBehaviour
 		MonoSingleton<ScreenManager>.Instance.HideScreen(m_ResumGameScreen, true);
 
 		// Local games open the local lobby panel, online ones the online panel.
-		GameCreationData gameCreationData = new GameCreationData(IsLocalGame ? ECreationPanel.LobbyHost : ECreationPanel.OnlineLobbyHost, !IsLocalGame, false, null, StatusReport, m_LocalGameSave);
+		GameCreationData gameCreationData = new GameCreationData(IsLocalGame ? ECreationPanel.GameInfoLocal : ECreationPanel.GameInfoOnline, !IsLocalGame, false, null, StatusReport, m_LocalGameSave);
 		MonoSingleton<ScreenManager>.Instance.ShowScreen(EScreen.GameCreationScreen, "", gameCreationData);
 
 

@@ -95,7 +95,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 		{
 			YesButtonCallback = delegate
 			{
-				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aStatusBar: false);
+				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aValue: false);
 				// Heat the player chose to spend is merged into the action's spend list before the
 				// action is submitted. This uses the same pattern as the milestone, award and card
 				// paths.
@@ -164,7 +164,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 		{
 			YesButtonCallback = delegate
 			{
-				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aStatusBar: false);
+				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aValue: false);
 				ResourceHelper.AddOrUpdate(achievementPlayerAction.GetActionEvent().ResourcesToSpend, EResourceType.Heat, aIsProd: false, aNumHeatResources);
 				InvokeSelectActionCallback(achievementPlayerAction);
 			},
@@ -202,7 +202,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 		{
 			YesButtonCallback = delegate
 			{
-				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aStatusBar: false);
+				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aValue: false);
 				ResourceHelper.AddOrUpdate(achievementPlayerAction.GetActionEvent().ResourcesToSpend, EResourceType.Heat, aIsProd: false, aNumHeatResources);
 				InvokeSelectActionCallback(achievementPlayerAction);
 			},
@@ -243,7 +243,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 		{
 			YesButtonCallback = delegate
 			{
-				game.HUD.EnableFunctionalities(aStatusBar: false);
+				game.HUD.EnableFunctionalities(aValue: false);
 				InvokeSelectActionCallback(conversionPlayerAction);
 			},
 			NoButtonCallback = delegate
@@ -273,7 +273,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 		{
 			OkButtonCallback = delegate
 			{
-				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aStatusBar: false);
+				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aValue: false);
 				InvokeSelectActionCallback(aCardAction);
 			}
 		};
@@ -301,7 +301,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 		{
 			YesButtonCallback = delegate
 			{
-				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aStatusBar: false);
+				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aValue: false);
 				// Only conversion child actions receive the chosen steel, titanium and heat. Other
 				// child actions keep their own costs.
 				for (int i = 0; i < aBlueCardAction.ChildActions.Count; i++)
@@ -334,7 +334,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 		{
 			YesButtonCallback = delegate
 			{
-				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aStatusBar: false);
+				MonoSingleton<GameManager>.Instance.Game.HUD.EnableFunctionalities(aValue: false);
 				List<ResourceInformation> resourcesToSpend = cardPlayerAction.GetActionEvent().ResourcesToSpend;
 				ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Steel, aIsProd: false, aNumSteelResources);
 				ResourceHelper.AddOrUpdate(resourcesToSpend, EResourceType.Titanium, aIsProd: false, aNumTitaniumResources);
@@ -348,7 +348,7 @@ public class TM_HumanAgent : LorvaTor.EltaVio.HumanAgent, ITerraformingMarsAgent
 				expandPlayerCardsScreen.Initialize(m_Player.LocalID, aCardId, boardData.HandCards, ECardState.PlayCard);
 			}
 		};
-		string text = string.Format(LocalizationInterface.GetLocalizedText("GameMessage/CardPlayConfirm"), MonoSingleton<GameManager>.Instance.Game.GameData.GetPlayerBoardData(MonoSingleton<GameManager>.Instance.Game.GameInfo.GetLocalIDWithPlayer(m_Player)).PlayerActionBank.GetCardPlayerAction(aCardId).CardData.GetLocalizedName(aShowFirstWordsInBold: false));
+		string text = string.Format(LocalizationInterface.GetLocalizedText("GameMessage/CardPlayConfirm"), MonoSingleton<GameManager>.Instance.Game.GameData.GetPlayerBoardData(MonoSingleton<GameManager>.Instance.Game.GameInfo.GetLocalIDWithPlayer(m_Player)).PlayerActionBank.GetCardPlayerAction(aCardId).CardData.GetLocalizedName(aWithNumber: false));
 		TM_GenericPopup.ShowOptionnal(EGenericPopupPreset.YesNo, LocalizationInterface.GetLocalizedText("Menus/Confirm"), text, popupInfo);
 	}
 

@@ -58,7 +58,7 @@ public class TM_TutorialManager : TutorialManager
         List<int> playerIds = new List<int> { 1, 2 };
         // Tutorials always run as a fixed two-player game with seats 1 and 2 in order and no
         // random seating.
-        serverConnection.CreateGame(CurrentTMTutorial.ID, playerIds, isTutorial: true, variant: 1, timer: 1, randomSeating: false, gameTime: CurrentTMTutorial.GameTime, mysteriousCardId: string.Empty, ruleSet: null, isArena: false, isQuickLaunch: false);
+        serverConnection.CreateGame(CurrentTMTutorial.ID, playerIds, aRobotHotSwap: false, aMinKarma: 0, aMinRank: 0, aRanked: false, aTimeout: CurrentTMTutorial.GameTime);
     }
 
     //#################################################################

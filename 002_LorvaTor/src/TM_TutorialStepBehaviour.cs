@@ -29,7 +29,7 @@ public class TM_TutorialStepBehaviour : TutorialStepBehaviour
 
         if(TMData.HideHUDBlackOverlay)
         {
-            MonoSingleton<GameManager>.Instance.Game.HUD.ShowBlackOverlay(active: false);
+            MonoSingleton<GameManager>.Instance.Game.HUD.ShowBlackOverlay(aShow: false);
         }
 
         if(TMData.CloseScreen && MonoSingleton<ScreenManager>.Instance.IsScreenShown(TMData.ScreenToClose))
@@ -173,7 +173,7 @@ public class TM_TutorialStepBehaviour : TutorialStepBehaviour
         PlaceTilePlayerAction.TutorialForcedIds.Clear();
 
         //Unpause gameflow
-        MonoSingleton<GameManager>.Instance.Game.GameFlow.Resume(showButton:true);
+        MonoSingleton<GameManager>.Instance.Game.GameFlow.Resume(aFromTutorial: true);
 
         //Hide blocker
         TM_TutorialManager.Instance.TutorialScreen.HideBlocker();

@@ -59,6 +59,13 @@ namespace UnityEngine
 			get { return m_ActiveSelf; }
 		}
 
+		/// <summary>The engine's old name of activeSelf.</summary>
+		public bool active
+		{
+			get { return m_ActiveSelf; }
+			set { SetActive(value); }
+		}
+
 		public bool activeInHierarchy
 		{
 			get

@@ -87,6 +87,11 @@ namespace UnityEngine
 			return this.position + rotation * Vector3.Scale(lossyScale, position);
 		}
 
+		public Vector3 TransformDirection(Vector3 direction)
+		{
+			return rotation * direction;
+		}
+
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
 			Vector3 lLocal = Quaternion.Inverse(rotation) * (position - this.position);

@@ -235,7 +235,7 @@ namespace LorvaTor.AchievementModule
         /// Every call saves exactly once: here when the target is not met, otherwise inside
         /// ActivateAchievement.
         /// </summary>
-        public void UpdateAchievement(EAchievementList aAchievementID, int aIncrement)
+        public void UpdateAchievement(EAchievementList aAchievementID, int aIncrement = 1)
         {
             //check that the achivement is not already done
             if (ApplicationManager.Instance.Configuration.AchievementProgression[(int)aAchievementID].AchievementActivated)

@@ -265,7 +265,9 @@ namespace Host
 					GameTypes.Set( aModule, "NordadexManagerPrefab", lNordadex?.gameObject );
 					break;
 				case "AchievementModule":
-					SetSingleton( aModule, TemplateBuilder.Build( "AchievementManager", "LorvaTor.AchievementModule.AchievementManager" ) );
+					Component lAchievements = TemplateBuilder.Build( "AchievementManager", "LorvaTor.AchievementModule.AchievementManager" );
+					GameTypes.Set( lAchievements, "m_AchievementDataSet", AssetLoader.Load( "LorvaTor.AchievementModule.AchievementDataSet", "Data/AchievementDataSet.json" ) );
+					SetSingleton( aModule, lAchievements );
 					break;
 				case "TutorialModule":
 					SetSingleton( aModule, TemplateBuilder.Build( "TutorialManager", "TM_TutorialManager" ) );
@@ -327,7 +329,9 @@ namespace Host
 			}
 			GameTypes.Set( lManager, "OnlineVersion", TemplateBuilder.Asset( "OnlineVersion", "OnlineVersion" ) );
 			GameTypes.Set( lManager, "m_AnimationSpeedList", SceneTable.Assets[ "AnimationSpeedList" ] );
-			GameTypes.Set( lManager, "GameManagerPrefab", TemplateBuilder.Build( "GameManager", "GameManager" ) );
+			Component lGameManager = TemplateBuilder.Build( "GameManager", "GameManager" );
+			GameTypes.Set( lGameManager, "DataSet", AssetLoader.Load( "TM_GameDataSet", "Data/GameDataSet.json" ) );
+			GameTypes.Set( lManager, "GameManagerPrefab", lGameManager );
 			GameTypes.Set( lManager, "AmplitudeManagerPrefab", AmplitudeManager() );
 			GameTypes.Set( lManager, "OneSignalManagerPrefab", TemplateBuilder.Build( "OneSignalManager", "OneSignalManager" ) );
 			GameTypes.Set( lManager, "SaveGamesManagerPrefab", TemplateBuilder.Build( "SaveGameManager", "SaveGameManager" ) );

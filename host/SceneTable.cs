@@ -134,6 +134,12 @@ namespace Host
 		/// <summary>Runs before a component's fields are filled.</summary>
 		public static void BeforeFill( Component aComponent )
 		{
+			if ( aComponent.GetType().Name == "ApplicationManager" )
+			{
+				// The online services' application object, awake before the version checker asks for it.
+				Component lCore = TemplateBuilder.Child( aComponent.gameObject, "CoreApplication" ).AddComponent( GameTypes.Get( "TM_CoreApplication" ) );
+				GameTypes.Set( lCore, "m_Configuration", TemplateBuilder.Asset( "NordadexConfiguration", "NordadexConfiguration" ) );
+			}
 		}
 
 		/// <summary>Adds what the prefab held beside the reflected fields.</summary>

@@ -135,7 +135,7 @@ namespace Host
 			Type lType = aField.FieldType;
 			if ( lType == typeof( Transform ) || lType == typeof( RectTransform ) )
 			{
-				return Child( aOwner.gameObject, aField.Name ).transform;
+				return Child( aOwner.gameObject, aField.Name ).AddComponent( lType );
 			}
 			if ( lType.IsAbstract || IsSingleton( lType ) || IsScreen( lType ) || lType.IsAssignableFrom( aOwner.GetType() ) )
 			{

@@ -26,6 +26,9 @@ namespace Host
 		/// <summary>The longest the boot may take before the commands are read.</summary>
 		public const float BOOT_SECONDS = 30f;
 
+		/// <summary>Simulated seconds run once the launcher is done, as a player watches the intro.</summary>
+		public const float INTRO_SECONDS = 5f;
+
 		/// <summary>Messages the engine sends by itself, not a button's target.</summary>
 		private static readonly HashSet<string> ENGINE_MESSAGES = new HashSet<string>
 		{
@@ -44,11 +47,11 @@ namespace Host
 			m_Out = aOut;
 		}
 
-		/// <summary>Runs the boot's frames, until the launcher is gone (its work done) or the time is out.</summary>
+		/// <summary>Runs the boot's frames, until the launcher is gone (its work done) or the time is out, then the intro's.</summary>
 		public void RunBoot()
 		{
 			EngineLoop.RunUntil( () => Boot.Launcher == null, BOOT_SECONDS );
-			EngineLoop.RunSeconds( STEP_SECONDS );
+			EngineLoop.RunSeconds( INTRO_SECONDS );
 		}
 
 		/// <summary>Reads and runs the commands until the input ends or the game quits.</summary>
@@ -70,6 +73,7 @@ namespace Host
 				catch ( Exception e )
 				{
 					m_Out.WriteLine( "error: " + ( e is TargetInvocationException && e.InnerException != null ? e.InnerException : e ).Message );
+					EngineLoop.RunSeconds( STEP_SECONDS );
 				}
 			}
 			m_Out.WriteLine( EngineLoop.QuitRequested ? "game quit" : "end of input" );

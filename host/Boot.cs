@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -38,6 +39,9 @@ namespace Host
 			new[] { "EnablePlanetShiftEvent", "OnEnablePlanetShiftChange" },
 			new[] { "AnimationSpeedEvent", "OnAnimationSpeedChange" },
 		};
+
+		/// <summary>The tutorial's step events, raised as game events for the listeners of other prefabs.</summary>
+		private static readonly string[] TUTORIAL_EVENTS = { "TutorialStepChangedEvent", "TutorialStepStartEvent", "TutorialStepEndEvent" };
 
 		#endregion
 
@@ -174,12 +178,9 @@ namespace Host
 		/// <summary>The data sets under 002_LorvaTor/Assets the boot needs, and the settings events.</summary>
 		private static void LoadAssets()
 		{
-			foreach ( string[] lEvent in SETTING_EVENTS )
+			foreach ( string lEvent in SETTING_EVENTS.Select( e => e[ 0 ] ).Concat( TUTORIAL_EVENTS ) )
 			{
-				if ( GameTypes.Find( "LorvaTor.Events.GameEvent" ) != null )
-				{
-					SceneTable.Assets[ lEvent[ 0 ] ] = TemplateBuilder.Asset( "LorvaTor.Events.GameEvent", lEvent[ 0 ] );
-				}
+				SceneTable.Assets[ lEvent ] = TemplateBuilder.Asset( "LorvaTor.Events.GameEvent", lEvent );
 			}
 			if ( GameTypes.Find( "LorvaTor.Variables.FloatVariableList" ) != null )
 			{
@@ -335,14 +336,10 @@ namespace Host
 			GameTypes.Set( lManager, "AmplitudeManagerPrefab", AmplitudeManager() );
 			GameTypes.Set( lManager, "OneSignalManagerPrefab", TemplateBuilder.Build( "OneSignalManager", "OneSignalManager" ) );
 			GameTypes.Set( lManager, "SaveGamesManagerPrefab", TemplateBuilder.Build( "SaveGameManager", "SaveGameManager" ) );
-			Type lListenerType = GameTypes.Get( "LorvaTor.Events.GameEventListener" );
 			foreach ( string[] lEvent in SETTING_EVENTS )
 			{
 				GameTypes.Set( lManager, lEvent[ 0 ], SceneTable.Assets[ lEvent[ 0 ] ] );
-				GameObject lObj = TemplateBuilder.Child( lManager.gameObject, lEvent[ 0 ] + "Listener" );
-				Component lListener = TemplateBuilder.AddFilled( lObj, lListenerType, 1 );
-				GameTypes.Set( lListener, "Event", SceneTable.Assets[ lEvent[ 0 ] ] );
-				( (UnityEventBase)GameTypes.GetValue( lListener, "ResponseSenderArgs" ) ).AddPersistentListener( lManager, lEvent[ 1 ] );
+				SceneTable.Listener( lManager, lEvent[ 0 ], lEvent[ 1 ] );
 			}
 			return lManager;
 		}

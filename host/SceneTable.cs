@@ -168,6 +168,15 @@ namespace Host
 					// The solo button's label, localized as the prefab's label was.
 					Localized( TemplateBuilder.Child( aComponent.gameObject, "SoloButtonLabel" ), "Menus/Solo" );
 					break;
+				case "TM_TutorialManager":
+					TutorialEvents( aComponent );
+					break;
+				case "AchievementManager":
+					Listener( aComponent, "TutorialStepChangedEvent", "OnTutorialStepChanged" );
+					break;
+				case "TutorialScreen":
+					Listener( aComponent, "TutorialStepChangedEvent", "OnTutorialStepChange" );
+					break;
 				case "LegalScreen":
 					// Scrolling a page loads its next lines.
 					( (Scrollbar)GameTypes.GetValue( aComponent, "TermsScrollbar" ) ).onValueChanged.AddPersistentListener( aComponent, "OnTermsScrollbarValueChanged" );
@@ -179,6 +188,46 @@ namespace Host
 		#endregion
 
 		#region Parts
+
+		/// <summary>
+		/// A child listening to the game event (an asset) that calls the target's handler with the
+		/// event's sender and arguments.
+		/// </summary>
+		public static void Listener( Component aTarget, string aEvent, string aMethod )
+		{
+			GameObject lObj = TemplateBuilder.Child( aTarget.gameObject, aEvent + "Listener" );
+			Component lListener = TemplateBuilder.AddFilled( lObj, GameTypes.Get( "LorvaTor.Events.GameEventListener" ), 1 );
+			GameTypes.Set( lListener, "Event", Assets[ aEvent ] );
+			Event( lListener, "ResponseSenderArgs" ).AddPersistentListener( aTarget, aMethod );
+		}
+
+		/// <summary>The UnityEvent field of that name on the component.</summary>
+		private static UnityEventBase Event( Component aComponent, string aField )
+		{
+			return (UnityEventBase)GameTypes.GetValue( aComponent, aField );
+		}
+
+		/// <summary>
+		/// The tutorial's step events: the tutorial, its step and its step jumps call each other,
+		/// the manager follows the steps, and the step events are raised as game events for the
+		/// listeners of other prefabs (achievements, the tutorial screen).
+		/// </summary>
+		private static void TutorialEvents( Component aManager )
+		{
+			var lTutorial = (Component)GameTypes.GetValue( aManager, "TutorialBehaviour" );
+			Component lStep = TemplateBuilder.AddFilled( TemplateBuilder.Child( aManager.gameObject, "TutorialStepBehaviour" ), GameTypes.Get( "TM_TutorialStepBehaviour" ), 1 );
+			Component lJump = TemplateBuilder.AddFilled( TemplateBuilder.Child( aManager.gameObject, "TutorialStepJumpBehaviour" ), GameTypes.Get( "LorvaTor.TutorialModule.TutorialStepJumpBehaviour" ), 1 );
+
+			Event( lTutorial, "TutorialStepChangeEvent" ).AddPersistentListener( lStep, "OnTutorialStepChanged" );
+			Event( lTutorial, "TutorialStepChangeEvent" ).AddPersistentListener( aManager, "OnTutorialStepChanged" );
+			Event( lTutorial, "TutorialStepChangeEvent" ).AddPersistentListener( Assets[ "TutorialStepChangedEvent" ], "Raise" );
+			Event( lStep, "TutorialStepStartEvent" ).AddPersistentListener( lJump, "OnTutorialStepStart" );
+			Event( lStep, "TutorialStepStartEvent" ).AddPersistentListener( Assets[ "TutorialStepStartEvent" ], "Raise" );
+			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepEnd" );
+			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lJump, "OnTutorialStepEnd" );
+			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( Assets[ "TutorialStepEndEvent" ], "Raise" );
+			Event( lJump, "TutorialStepJumpSatisfiedEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepJumpIsSatisfied" );
+		}
 
 		/// <summary>A template of a button with a label (the popup's extra buttons).</summary>
 		private static GameObject ButtonTemplate( string aName )

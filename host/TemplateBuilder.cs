@@ -23,6 +23,9 @@ namespace Host
 		/// <summary>The inactive holder of every template (kept across scene loads).</summary>
 		private static Transform s_Holder;
 
+		/// <summary>The prefab templates made for fields named ...Prefab, by class: one each, shared.</summary>
+		private static readonly Dictionary<Type, Component> s_Prefabs = new Dictionary<Type, Component>();
+
 		#endregion
 
 		#region Methods
@@ -34,12 +37,14 @@ namespace Host
 			lHolder.SetActive( false );
 			Object.DontDestroyOnLoad( lHolder );
 			s_Holder = lHolder.transform;
+			s_Prefabs.Clear();
 		}
 
-		/// <summary>An empty template object.</summary>
+		/// <summary>An empty template object (a UI object: its transform a RectTransform).</summary>
 		public static GameObject NewTemplate( string aName )
 		{
 			var lObj = new GameObject( aName );
+			lObj.AddComponent<RectTransform>();
 			lObj.transform.SetParent( s_Holder, false );
 			return lObj;
 		}
@@ -78,10 +83,11 @@ namespace Host
 			} );
 		}
 
-		/// <summary>A child object of that name under the object.</summary>
+		/// <summary>A child object of that name under the object (a UI object, as the prefabs' children are).</summary>
 		public static GameObject Child( GameObject aParent, string aName )
 		{
 			var lChild = new GameObject( aName );
+			lChild.AddComponent<RectTransform>();
 			lChild.transform.SetParent( aParent.transform, false );
 			return lChild;
 		}
@@ -105,7 +111,11 @@ namespace Host
 					continue;
 				}
 				Type lFieldType = lField.FieldType;
-				if ( lFieldType == typeof( GameObject ) )
+				if ( lField.Name.EndsWith( "Prefab" ) )
+				{
+					lField.SetValue( aComponent, PrefabValue( lField ) );
+				}
+				else if ( lFieldType == typeof( GameObject ) )
 				{
 					lField.SetValue( aComponent, Child( aComponent.gameObject, lField.Name ) );
 				}
@@ -122,6 +132,38 @@ namespace Host
 					lField.SetValue( aComponent, NewPlain( lFieldType ) );
 				}
 			}
+		}
+
+		/// <summary>
+		/// A field named ...Prefab points at a template of its own (what the game instantiates):
+		/// of the field's component class, or for an object field of the class the name gives
+		/// (ChatControllerPrefab: ChatController), else an empty object. Singletons are left to
+		/// the table.
+		/// </summary>
+		private static object PrefabValue( FieldInfo aField )
+		{
+			Type lType = aField.FieldType;
+			if ( lType == typeof( GameObject ) )
+			{
+				string lName = aField.Name.Substring( 0, aField.Name.Length - "Prefab".Length );
+				lType = GameTypes.Find( lName.StartsWith( "m_" ) ? lName.Substring( 2 ) : lName );
+				if ( lType == null || !typeof( Component ).IsAssignableFrom( lType ) )
+				{
+					return NewTemplate( aField.Name );
+				}
+			}
+			if ( !typeof( Component ).IsAssignableFrom( lType ) || lType.IsAbstract || IsSingleton( lType ) )
+			{
+				return null;
+			}
+			if ( !s_Prefabs.TryGetValue( lType, out Component lPrefab ) )
+			{
+				GameObject lObj = NewTemplate( lType.Name );
+				lPrefab = lObj.AddComponent( lType );
+				s_Prefabs[ lType ] = lPrefab;
+				AddFilled( lObj, lType, 0 );
+			}
+			return aField.FieldType == typeof( GameObject ) ? (object)lPrefab.gameObject : lPrefab;
 		}
 
 		/// <summary>

@@ -168,6 +168,15 @@ namespace Host
 					// The solo button's label, localized as the prefab's label was.
 					Localized( TemplateBuilder.Child( aComponent.gameObject, "SoloButtonLabel" ), "Menus/Solo" );
 					break;
+				case "GameOptionScreen":
+					// The top bar's buttons, each registering with the screen when it wakes.
+					foreach ( string lType in new[] { "HamburgerButton", "LoggerButton", "ChatButton" } )
+					{
+						Component lButton = TemplateBuilder.AddFilled( TemplateBuilder.Child( aComponent.gameObject, lType ), GameTypes.Get( "GameOptionsButton" ), 1 );
+						GameTypes.Set( lButton, "m_ButtonType", System.Enum.Parse( GameTypes.Field( lButton.GetType(), "m_ButtonType" ).FieldType, lType ) );
+						GameTypes.Set( lButton, "m_GameOptionsScreen", aComponent );
+					}
+					break;
 				case "TM_TutorialManager":
 					TutorialEvents( aComponent );
 					break;

@@ -164,6 +164,9 @@ namespace Host
 				case "SettingScreen":
 					SettingPanels( aComponent.gameObject );
 					break;
+				case "RatePopupScreen":
+					Localized( TemplateBuilder.Child( aComponent.gameObject, "Message" ), "Popup/RateUs" );
+					break;
 				case "MainMenuScreen":
 					// The solo button's label, localized as the prefab's label was.
 					Localized( TemplateBuilder.Child( aComponent.gameObject, "SoloButtonLabel" ), "Menus/Solo" );

@@ -79,11 +79,6 @@ namespace Host
 			Config = lConfig;
 			foreach ( string lModuleClass in MODULES )
 			{
-				if ( GameTypes.Find( lModuleClass ) == null )
-				{
-					Console.Error.WriteLine( "host: module " + lModuleClass + " is not in the build" );
-					continue;
-				}
 				ScriptableObject lModule = TemplateBuilder.Asset( lModuleClass, lModuleClass.Substring( lModuleClass.LastIndexOf( '.' ) + 1 ) );
 				GameTypes.Set( lModule, "TypeName", lModule.name );
 				FillModule( lModule, lScreenManager, lSceneManager );
@@ -104,18 +99,12 @@ namespace Host
 			var lInitialScreen = new GameObject( "InitialScreen" );
 			TemplateBuilder.Child( lInitialScreen, "Camera" ).AddComponent<Camera>();
 
-			Type lLauncherType = GameTypes.Find( "LorvaTor.App.AppLauncher" );
-			if ( lLauncherType == null )
-			{
-				Console.Error.WriteLine( "host: AppLauncher is not in the build; nothing boots" );
-				return null;
-			}
 			Launcher = new GameObject( "AppLauncher" );
 			Launcher.SetActive( false );
-			Component lLauncher = Launcher.AddComponent( lLauncherType );
-			GameTypes.Set( lLauncher, "AppConfig", lConfig );
-			GameTypes.Set( lLauncher, "InitialScreen", lInitialScreen );
-			GameTypes.Set( lLauncher, "ApplicationManagerPrefab", ApplicationManager()?.gameObject );
+			var lLauncher = Launcher.AddComponent<LorvaTor.App.AppLauncher>();
+			lLauncher.AppConfig = lConfig;
+			lLauncher.InitialScreen = lInitialScreen;
+			lLauncher.ApplicationManagerPrefab = ApplicationManager().gameObject;
 			Launcher.SetActive( true );
 			return Launcher;
 		}
@@ -182,28 +171,21 @@ namespace Host
 			{
 				SceneTable.Assets[ lEvent ] = TemplateBuilder.Asset( "LorvaTor.Events.GameEvent", lEvent );
 			}
-			if ( GameTypes.Find( "LorvaTor.Variables.FloatVariableList" ) != null )
+			// Each speed is a FloatVariable asset; the list keeps them in the order the picker steps through.
+			JArray lSpeeds = JArray.Parse( File.ReadAllText( Path.Combine( Application.dataPath, "Variables", "AnimationSpeedList.json" ) ) );
+			ScriptableObject lList = TemplateBuilder.Asset( "LorvaTor.Variables.FloatVariableList", "AnimationSpeedList" );
+			var lItems = (IList)GameTypes.GetValue( lList, "List" );
+			foreach ( JObject lSpeed in lSpeeds )
 			{
-				// Each speed is a FloatVariable asset; the list keeps them in the order the picker steps through.
-				JArray lSpeeds = JArray.Parse( File.ReadAllText( Path.Combine( Application.dataPath, "Variables", "AnimationSpeedList.json" ) ) );
-				ScriptableObject lList = TemplateBuilder.Asset( "LorvaTor.Variables.FloatVariableList", "AnimationSpeedList" );
-				var lItems = (IList)GameTypes.GetValue( lList, "List" );
-				foreach ( JObject lSpeed in lSpeeds )
-				{
-					lItems.Add( TemplateBuilder.Asset( "LorvaTor.Variables.FloatVariable", (string)lSpeed[ "name" ],
-						a => GameTypes.Set( a, "Value", (float)lSpeed[ "Value" ] ) ) );
-				}
-				SceneTable.Assets[ "AnimationSpeedList" ] = lList;
+				lItems.Add( TemplateBuilder.Asset( "LorvaTor.Variables.FloatVariable", (string)lSpeed[ "name" ],
+					a => GameTypes.Set( a, "Value", (float)lSpeed[ "Value" ] ) ) );
 			}
+			SceneTable.Assets[ "AnimationSpeedList" ] = lList;
 		}
 
 		/// <summary>The screen map: every screen's template and layer.</summary>
 		private static ScriptableObject ScreenMap()
 		{
-			if ( GameTypes.Find( "LorvaTor.ScreenModule.ScreenMap" ) == null )
-			{
-				return null;
-			}
 			return TemplateBuilder.Asset( "LorvaTor.ScreenModule.ScreenMap", "ScreenMap", aMap =>
 			{
 				var lList = (IList)GameTypes.GetValue( aMap, "ScreenList" );
@@ -222,10 +204,6 @@ namespace Host
 		private static GameObject ScreenTemplate( string aScreen, string aClass )
 		{
 			Component lScreen = TemplateBuilder.Build( aScreen, aClass );
-			if ( lScreen == null )
-			{
-				return null;
-			}
 			if ( lScreen.GetComponentInChildren<Camera>( true ) == null )
 			{
 				TemplateBuilder.Child( lScreen.gameObject, "Camera" ).AddComponent<Camera>();
@@ -250,8 +228,8 @@ namespace Host
 					break;
 				case "ScreenModule":
 					SetSingleton( aModule, aScreenManager );
-					GameTypes.Set( aModule, "UseSceneManager", aSceneManager != null );
-					GameTypes.Set( aModule, "SceneManager", aSceneManager?.gameObject );
+					GameTypes.Set( aModule, "UseSceneManager", true );
+					GameTypes.Set( aModule, "SceneManager", aSceneManager.gameObject );
 					GameTypes.Set( aModule, "SceneMap", SceneMap() );
 					break;
 				case "AudioModule":
@@ -259,11 +237,8 @@ namespace Host
 					break;
 				case "EltaVio":
 					Component lNordadex = TemplateBuilder.Build( "NordadexManager", "TM_NordadexManager" );
-					if ( lNordadex != null )
-					{
-						GameTypes.Set( lNordadex, "m_ConnectionStateMachine", ConnectionStateMachine() );
-					}
-					GameTypes.Set( aModule, "NordadexManagerPrefab", lNordadex?.gameObject );
+					GameTypes.Set( lNordadex, "m_ConnectionStateMachine", ConnectionStateMachine() );
+					GameTypes.Set( aModule, "NordadexManagerPrefab", lNordadex.gameObject );
 					break;
 				case "AchievementModule":
 					Component lAchievements = TemplateBuilder.Build( "AchievementManager", "LorvaTor.AchievementModule.AchievementManager" );
@@ -275,10 +250,7 @@ namespace Host
 					break;
 				case "ReporterModule":
 					Component lReporter = TemplateBuilder.Build( "ReporterPrefab", "Reporter" );
-					if ( lReporter != null )
-					{
-						Resources.Register( "ReporterPrefab", lReporter.gameObject );
-					}
+					Resources.Register( "ReporterPrefab", lReporter.gameObject );
 					break;
 				case "DebugModule":
 					// A release build: the debug screen is left out.
@@ -289,7 +261,7 @@ namespace Host
 
 		private static void SetSingleton( ScriptableObject aModule, Component aTemplate )
 		{
-			GameTypes.Set( aModule, "SingletonInstance", aTemplate?.gameObject );
+			GameTypes.Set( aModule, "SingletonInstance", aTemplate.gameObject );
 		}
 
 		/// <summary>The scene map: the game scene's name.</summary>
@@ -308,10 +280,6 @@ namespace Host
 		/// <summary>The sign-in's state machine: one idle state (the sign-in flow itself runs in the manager).</summary>
 		private static ScriptableObject ConnectionStateMachine()
 		{
-			if ( GameTypes.Find( "LorvaTor.StateMachine.SimpleStateMachine" ) == null )
-			{
-				return null;
-			}
 			ScriptableObject lIdle = TemplateBuilder.Asset( "LorvaTor.StateMachine.SimpleState", "Idle" );
 			return TemplateBuilder.Asset( "LorvaTor.StateMachine.SimpleStateMachine", "ConnectionStateMachine",
 				aMachine => ( (IList)GameTypes.GetValue( aMachine, "States" ) ).Add( lIdle ) );
@@ -324,10 +292,6 @@ namespace Host
 		private static Component ApplicationManager()
 		{
 			Component lManager = TemplateBuilder.Build( "ApplicationManager", "ApplicationManager" );
-			if ( lManager == null )
-			{
-				return null;
-			}
 			GameTypes.Set( lManager, "OnlineVersion", TemplateBuilder.Asset( "OnlineVersion", "OnlineVersion" ) );
 			GameTypes.Set( lManager, "m_AnimationSpeedList", SceneTable.Assets[ "AnimationSpeedList" ] );
 			Component lGameManager = TemplateBuilder.Build( "GameManager", "GameManager" );
@@ -348,11 +312,7 @@ namespace Host
 		private static Component AmplitudeManager()
 		{
 			Component lManager = TemplateBuilder.Build( "AmplitudeManager", "AmplitudeManager" );
-			Type lGameManager = GameTypes.Find( "TM_AmplitudeManager" );
-			if ( lManager != null && lGameManager != null )
-			{
-				TemplateBuilder.AddFilled( lManager.gameObject, lGameManager, 0 );
-			}
+			TemplateBuilder.AddFilled( lManager.gameObject, GameTypes.Get( "TM_AmplitudeManager" ), 0 );
 			return lManager;
 		}
 

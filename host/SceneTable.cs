@@ -293,21 +293,9 @@ namespace Host
 		{
 			// The prefab's own text stays where the terms table has no entry.
 			aObj.AddComponent<TextMeshProUGUI>().text = aTerm;
-			Type lLocalize = GameTypes.Find( "I2.Loc.Localize" );
-			if ( lLocalize != null )
-			{
-				Component lComponent = aObj.AddComponent( lLocalize );
-				FieldInfo lField = GameTypes.Field( lLocalize, "Term" );
-				PropertyInfo lProperty = lLocalize.GetProperty( "Term" );
-				if ( lField != null )
-				{
-					lField.SetValue( lComponent, aTerm );
-				}
-				else
-				{
-					lProperty?.SetValue( lComponent, aTerm );
-				}
-			}
+			// The prefab's localization component, its term serialized (mTerm).
+			Component lLocalize = aObj.AddComponent<I2.Loc.Localize>();
+			GameTypes.Set( lLocalize, "mTerm", aTerm );
 		}
 
 		/// <summary>
@@ -326,11 +314,7 @@ namespace Host
 
 		private static void Slider( GameObject aScreen, string aName, string aEvent, string aReleaseEvent )
 		{
-			Type lPanelType = GameTypes.Find( "SliderSettingPanel" );
-			if ( lPanelType == null )
-			{
-				return;
-			}
+			Type lPanelType = GameTypes.Get( "SliderSettingPanel" );
 			GameObject lObj = TemplateBuilder.Child( aScreen, aName );
 			Component lPanel = lObj.AddComponent( lPanelType );
 			var lSlider = TemplateBuilder.Child( lObj, "m_Slider" ).AddComponent<UnityEngine.UI.Slider>();
@@ -342,11 +326,7 @@ namespace Host
 
 		private static void Toggle( GameObject aScreen, string aName, string aEvent )
 		{
-			Type lPanelType = GameTypes.Find( "ToggleSettingPanel" );
-			if ( lPanelType == null )
-			{
-				return;
-			}
+			Type lPanelType = GameTypes.Get( "ToggleSettingPanel" );
 			GameObject lObj = TemplateBuilder.Child( aScreen, aName );
 			Component lPanel = lObj.AddComponent( lPanelType );
 			GameTypes.Set( lPanel, "m_ToggleAnimator", TemplateBuilder.Child( lObj, "m_ToggleAnimator" ).AddComponent<Animator>() );
@@ -355,11 +335,7 @@ namespace Host
 
 		private static void AnimationSpeed( GameObject aScreen )
 		{
-			Type lPanelType = GameTypes.Find( "AnimationSpeedSettingPanel" );
-			if ( lPanelType == null )
-			{
-				return;
-			}
+			Type lPanelType = GameTypes.Get( "AnimationSpeedSettingPanel" );
 			GameObject lObj = TemplateBuilder.Child( aScreen, "AnimationSpeed" );
 			Component lPanel = TemplateBuilder.AddFilled( lObj, lPanelType, 1 );
 			var lList = (IList)GameTypes.GetValue( lPanel, "m_AnimationSpeedPanelList" );

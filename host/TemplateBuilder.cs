@@ -49,17 +49,10 @@ namespace Host
 			return lObj;
 		}
 
-		/// <summary>A template carrying the class of that name, its fields filled; null when the class is not in the build.</summary>
+		/// <summary>A template carrying the class of that name, its fields filled.</summary>
 		public static Component Build( string aName, string aClassName )
 		{
-			Type lType = GameTypes.Find( aClassName );
-			if ( lType == null )
-			{
-				Console.Error.WriteLine( "host: no class " + aClassName + " in the build; template " + aName + " left out" );
-				return null;
-			}
-			GameObject lObj = NewTemplate( aName );
-			return AddFilled( lObj, lType, 0 );
+			return AddFilled( NewTemplate( aName ), GameTypes.Get( aClassName ), 0 );
 		}
 
 		/// <summary>Adds the component to the object and fills its serialized fields.</summary>

@@ -1,0 +1,190 @@
+using System.IO;
+using System.Linq;
+
+using Host;
+using LorvaTor;
+using LorvaTor.Localization;
+using LorvaTor.SaveModule;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The menu and settings jobs, each from the start as the host boots the game.
+	/// </summary>
+	public class MenuJobsTests : EngineTest
+	{
+		private readonly StringWriter m_Out = new StringWriter();
+
+		private Frontend Launch( bool aDeclineTutorial = true )
+		{
+			Boot.Relaunch();
+			Frontend frontend = new Frontend( m_Out );
+			frontend.RunBoot();
+			if ( aDeclineTutorial )
+			{
+				frontend.Execute( "press GenericPopup.DefaultNoButton" );
+			}
+			return frontend;
+		}
+
+		private Frontend LaunchToSettings()
+		{
+			Frontend frontend = Launch();
+			frontend.Execute( "press MainMenuScreen.OnOptionButtonTrigger" );
+			frontend.Execute( "press OptionScreen.OnSettingButtonTriggered" );
+			return frontend;
+		}
+
+		private static ApplicationSettings Settings => MonoSingleton< ApplicationManager >.Instance.Configuration.Settings;
+
+		private static ApplicationSettings Saved => MonoSingleton< SaveManager >.Instance.Load< BaseConfiguration >( "Configuration" ).Settings;
+
+		private string ConfigurationFile => Path.Combine( m_DataPath, "BaseConfiguration", "Configuration.json" );
+
+		private static string TopScreen => Frontend.ShownScreens().Select( s => s.GetType().Name ).First( n => n != "TransitionScreen" );
+
+		[ Fact ]
+		public void Start_ReachesTheMainMenu_AndCreatesTheConfiguration()
+		{
+			Launch( false );
+
+			string[] shown = Frontend.ShownScreens().Select( s => s.GetType().Name ).ToArray();
+			Assert.Contains( "MainMenuScreen", shown );
+			Assert.Contains( "TransitionScreen", shown );
+			Assert.Contains( "BackgroundScreen", shown );
+			Assert.True( File.Exists( ConfigurationFile ) );
+		}
+
+		[ Fact ]
+		public void Settings_AreKeptBetweenLaunches_AndACorruptFileIsReset()
+		{
+			LaunchToSettings().Execute( "press DisableConfirm.OnToggleChanged" );
+
+			Launch( false );
+			Assert.True( Settings.DoDisableConfirmDialogs );
+
+			File.WriteAllText( ConfigurationFile, "{ corrupt" );
+			Launch( false );
+			Assert.Contains( "MainMenuScreen", Frontend.ShownScreens().Select( s => s.GetType().Name ) );
+			Assert.False( Settings.DoDisableConfirmDialogs );
+		}
+
+		[ Fact ]
+		public void Volume_IsLiveWhileDragging_AndSavedOnRelease()
+		{
+			Frontend frontend = LaunchToSettings();
+
+			frontend.Execute( "type SoundVolume.m_Slider 0.3" );
+			Assert.Equal( 0.3f, LorvaTor.Audio.AudioInterface.GetCategoryVolume( "SFX" ), 3 );
+			Assert.Equal( 1f, Saved.SoundVolumePercentage );
+
+			frontend.Execute( "press SoundVolume.OnPointerUp" );
+			Assert.Equal( 0.3f, Saved.SoundVolumePercentage, 3 );
+		}
+
+		[ Fact ]
+		public void Toggles_AreSaved()
+		{
+			Frontend frontend = LaunchToSettings();
+
+			frontend.Execute( "press AutomaticallyEndTurn.OnToggleChanged" );
+			frontend.Execute( "press EnablePlanetShift.OnToggleChanged" );
+
+			Assert.True( Saved.DoAutomaticallyEndTurn );
+			Assert.False( Saved.DoEnablePlanetShift );
+		}
+
+		[ Fact ]
+		public void AnimationSpeed_StepsThroughTheList_AndScalesDurations()
+		{
+			Frontend frontend = LaunchToSettings();
+
+			frontend.Execute( "press AnimationSpeed.OnAnimationSpeedNextClick" );
+			Assert.Equal( "AnimationSpeed_Fast", Saved.AnimationSpeedFactor.name );
+			Assert.Equal( 1f, ApplicationManager.FeedbackDurationScaler( 2f ) );
+
+			frontend.Execute( "press AnimationSpeed.OnAnimationSpeedPreviousClick" );
+			Assert.Equal( "AnimationSpeed_Normal", Saved.AnimationSpeedFactor.name );
+			Assert.Equal( 2f, ApplicationManager.FeedbackDurationScaler( 2f ) );
+		}
+
+		[ Fact ]
+		public void Language_IsSaved_AndAppliedToShownTexts()
+		{
+			Frontend frontend = LaunchToSettings();
+
+			frontend.Execute( "press SettingScreen.OnLanguageButtonTriggered French" );
+			frontend.Execute( "key Escape" );
+			frontend.Execute( "key Escape" );
+			frontend.Execute( "press MainMenuScreen.OnQuitButtonTrigger" );
+			frontend.Execute( "screens" );
+
+			Assert.Equal( "French", Saved.Language );
+			Assert.Contains( LocalizationInterface.GetLocalizedText( "Popup/QuitAppConfirm" ), m_Out.ToString() );
+			Assert.StartsWith( "Voulez", LocalizationInterface.GetLocalizedText( "Popup/QuitAppConfirm" ) );
+		}
+
+		[ Fact ]
+		public void Escape_GoesBackThroughTheScreenHistory()
+		{
+			Frontend frontend = LaunchToSettings();
+			Assert.Equal( "SettingScreen", TopScreen );
+
+			frontend.Execute( "key Escape" );
+			Assert.Equal( "OptionScreen", TopScreen );
+
+			frontend.Execute( "key Escape" );
+			Assert.Equal( "MainMenuScreen", TopScreen );
+		}
+
+		[ Fact ]
+		public void Quit_AsksFirst()
+		{
+			Frontend frontend = Launch();
+
+			frontend.Execute( "press MainMenuScreen.OnQuitButtonTrigger" );
+			frontend.Execute( "press GenericPopup.DefaultNoButton" );
+			Assert.False( EngineLoop.QuitRequested );
+
+			frontend.Execute( "press MainMenuScreen.OnQuitButtonTrigger" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			Assert.True( EngineLoop.QuitRequested );
+		}
+
+		[ Fact ]
+		public void Options_ShowTheVersionAndPages_AndOpenTheLinks()
+		{
+			Frontend frontend = Launch();
+			frontend.Execute( "press MainMenuScreen.OnOptionButtonTrigger" );
+
+			frontend.Execute( "press OptionScreen.OnCreditButtonTriggered" );
+			frontend.Execute( "screens" );
+			Assert.Contains( "Version 1.05", m_Out.ToString() );
+			frontend.Execute( "key Escape" );
+			frontend.Execute( "press OptionScreen.OnRulesButtonTriggered" );
+			Assert.Equal( "MultiTabScreen", TopScreen );
+			frontend.Execute( "key Escape" );
+			frontend.Execute( "press OptionScreen.OnLegalButtonTriggered" );
+			Assert.Equal( "LegalScreen", TopScreen );
+			frontend.Execute( "key Escape" );
+			frontend.Execute( "press OptionScreen.OnSupportButtonTriggered" );
+			frontend.Execute( "press OptionScreen.OnTwitterButtonTriggered" );
+
+			Assert.Contains( Application.OpenedURLs, url => url.Contains( "twitter" ) );
+		}
+
+		[ Fact ]
+		public void FirstRun_OffersTheTutorial_AndTheRatePromptComesWhenDue()
+		{
+			Launch( false );
+			Assert.Equal( "GenericPopup", TopScreen );
+
+			string rated = File.ReadAllText( Path.Combine( "..", "..", "..", "..", "host", "examples", "rate", "BaseConfiguration", "Configuration.json" ) );
+			File.WriteAllText( ConfigurationFile, rated );
+			Launch( false );
+			Assert.Equal( "RatePopupScreen", TopScreen );
+		}
+	}
+}

@@ -69,17 +69,22 @@ namespace Tests
 		}
 
 		[ Fact ]
-		public void InputManager_RaisesTouchDownThenUp()
+		public void InputManager_RaisesTouchDownThenUp_WithTheTouchedObject()
 		{
+			GameObject camera = new GameObject( "Camera" ) { tag = "MainCamera" };
+			camera.AddComponent< Camera >();
+			GameObject tile = new GameObject( "Tile" );
+			tile.transform.position = new Vector3( 10, 10, 5 );
+			tile.AddComponent< Collider >();
 			List< string > seen = new List< string >();
 			InputManager input = MonoSingleton< InputManager >.Instance;
-			input.OnTouchDownTrigger += data => seen.Add( "down" );
+			input.OnTouchDownTrigger += data => seen.Add( "down " + data.TouchedGameObjects[ 0 ].name );
 			input.OnTouchUpTrigger += data => seen.Add( "up" );
 
 			Input.Tap( new Vector2( 10, 10 ) );
 			EngineLoop.RunFrames( 3 );
 
-			Assert.Equal( new[] { "down", "up" }, seen );
+			Assert.Equal( new[] { "down Tile", "up" }, seen );
 		}
 	}
 }

@@ -121,20 +121,42 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// There are no colliders: rays hit nothing.
+	/// A hit volume, as the engine's colliders: here a sphere of the given radius around the
+	/// object's position, which is all that a tap on a board needs.
+	/// </summary>
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public float radius = 0.5f;
+	}
+
+	/// <summary>
+	/// Rays hit the nearest enabled collider of an active object in front of them.
 	/// </summary>
 	public static class Physics
 	{
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
 		{
-			hitInfo = default(RaycastHit);
-			return false;
+			return Raycast(new Ray(origin, direction), out hitInfo);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			hitInfo = default(RaycastHit);
-			return false;
+			bool lHit = false;
+			foreach (Collider lCollider in Object.FindObjectsOfType<Collider>())
+			{
+				Vector3 lCenter = lCollider.transform.position;
+				float lAlong = Vector3.Dot(lCenter - ray.origin, ray.direction);
+				if (!lCollider.enabled || lAlong < 0f || (lHit && lAlong >= hitInfo.distance)
+					|| Vector3.Distance(ray.GetPoint(lAlong), lCenter) > lCollider.radius)
+				{
+					continue;
+				}
+				hitInfo = new RaycastHit { point = ray.GetPoint(lAlong), distance = lAlong, transform = lCollider.transform };
+				lHit = true;
+			}
+			return lHit;
 		}
 	}
 

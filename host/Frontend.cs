@@ -234,8 +234,7 @@ namespace Host
 				case Slider lSlider: return lSlider.value.ToString( CultureInfo.InvariantCulture );
 				case Scrollbar lScrollbar: return lScrollbar.value.ToString( CultureInfo.InvariantCulture );
 				case Toggle lToggle: return lToggle.isOn.ToString();
-				case InputField lInput: return "\"" + lInput.text + "\"";
-				case TMPro.TMP_InputField lTmpInput: return "\"" + lTmpInput.text + "\"";
+				case InputFieldBase lInput: return "\"" + lInput.text + "\"";
 			}
 			return null;
 		}
@@ -293,15 +292,10 @@ namespace Host
 				{
 					continue;
 				}
-				if ( lObj.GetComponent<InputField>() is InputField lInput )
+				if ( lObj.GetComponent<InputFieldBase>() is InputFieldBase lInput )
 				{
 					lInput.text = lText;
 					lInput.EndEdit();
-				}
-				else if ( lObj.GetComponent<TMPro.TMP_InputField>() is TMPro.TMP_InputField lTmpInput )
-				{
-					lTmpInput.text = lText;
-					lTmpInput.EndEdit();
 				}
 				else if ( lObj.GetComponent<Slider>() is Slider lSlider )
 				{

@@ -76,9 +76,9 @@ namespace TMPro
 	}
 
 	/// <summary>
-	/// TextMeshPro's text input: setting text raises onValueChanged; the host ends an edit with EndEdit.
+	/// TextMeshPro's text input on a TextMeshPro text.
 	/// </summary>
-	public class TMP_InputField : Selectable
+	public class TMP_InputField : InputFieldBase
 	{
 		public enum ContentType
 		{
@@ -95,82 +95,21 @@ namespace TMPro
 		}
 
 		[Serializable]
-		public class OnChangeEvent : UnityEvent<string> { }
-
-		[Serializable]
-		public class SubmitEvent : UnityEvent<string> { }
-
-		[Serializable]
 		public class SelectionEvent : UnityEvent<string> { }
 
-		#region Fields
-		[SerializeField]
-		protected string m_Text = "";
-		public OnChangeEvent onValueChanged = new OnChangeEvent();
-		public SubmitEvent onEndEdit = new SubmitEvent();
 		public SubmitEvent onSubmit = new SubmitEvent();
 		public SelectionEvent onSelect = new SelectionEvent();
 		public SelectionEvent onDeselect = new SelectionEvent();
 		public TMP_Text textComponent;
-		public Graphic placeholder;
-		public int characterLimit;
 		public ContentType contentType;
 		public TouchScreenKeyboardType keyboardType;
-		private bool m_Focused;
-		#endregion
 
-		public string text
+		protected override void ShowText(string aText)
 		{
-			get { return m_Text; }
-			set
+			if (textComponent != null)
 			{
-				string lNew = value ?? "";
-				if (characterLimit > 0 && lNew.Length > characterLimit)
-				{
-					lNew = lNew.Substring(0, characterLimit);
-				}
-				if (m_Text == lNew)
-				{
-					return;
-				}
-				m_Text = lNew;
-				if (textComponent != null)
-				{
-					textComponent.text = lNew;
-				}
-				onValueChanged.Invoke(lNew);
+				textComponent.text = aText;
 			}
-		}
-
-		public bool isFocused
-		{
-			get { return m_Focused; }
-		}
-
-		public int caretPosition { get; set; }
-
-		public void ActivateInputField()
-		{
-			m_Focused = true;
-		}
-
-		public void DeactivateInputField()
-		{
-			m_Focused = false;
-		}
-
-		public void MoveTextEnd(bool shift)
-		{
-			caretPosition = m_Text.Length;
-		}
-
-		/// <summary>
-		/// Host-facing: ends the edit as leaving the field would, raising onEndEdit.
-		/// </summary>
-		public void EndEdit()
-		{
-			m_Focused = false;
-			onEndEdit.Invoke(m_Text);
 		}
 	}
 }

@@ -466,24 +466,12 @@ namespace UnityEngine.UI
 	}
 
 	/// <summary>
-	/// A text input: setting text raises onValueChanged; the host ends an edit with EndEdit.
+	/// What InputField and TextMeshPro's TMP_InputField share: the text (cut to characterLimit,
+	/// shown on the text component, a change raising onValueChanged), focus, caret and the end of
+	/// an edit, which the host raises with EndEdit.
 	/// </summary>
-	public class InputField : Selectable
+	public abstract class InputFieldBase : Selectable
 	{
-		public enum ContentType
-		{
-			Standard,
-			Autocorrected,
-			IntegerNumber,
-			DecimalNumber,
-			Alphanumeric,
-			Name,
-			EmailAddress,
-			Password,
-			Pin,
-			Custom,
-		}
-
 		[Serializable]
 		public class OnChangeEvent : UnityEvent<string> { }
 
@@ -495,12 +483,13 @@ namespace UnityEngine.UI
 		private string m_Text = "";
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
 		public SubmitEvent onEndEdit = new SubmitEvent();
-		public Text textComponent;
 		public Graphic placeholder;
 		public int characterLimit;
-		public ContentType contentType;
 		private bool m_Focused;
 		#endregion
+
+		/// <summary>Shows the new text on the field's text component, if it has one.</summary>
+		protected abstract void ShowText(string aText);
 
 		public string text
 		{
@@ -517,10 +506,7 @@ namespace UnityEngine.UI
 					return;
 				}
 				m_Text = lNew;
-				if (textComponent != null)
-				{
-					textComponent.text = lNew;
-				}
+				ShowText(lNew);
 				onValueChanged.Invoke(lNew);
 			}
 		}
@@ -559,6 +545,37 @@ namespace UnityEngine.UI
 		{
 			m_Focused = false;
 			onEndEdit.Invoke(m_Text);
+		}
+	}
+
+	/// <summary>
+	/// A text input on a UI text.
+	/// </summary>
+	public class InputField : InputFieldBase
+	{
+		public enum ContentType
+		{
+			Standard,
+			Autocorrected,
+			IntegerNumber,
+			DecimalNumber,
+			Alphanumeric,
+			Name,
+			EmailAddress,
+			Password,
+			Pin,
+			Custom,
+		}
+
+		public Text textComponent;
+		public ContentType contentType;
+
+		protected override void ShowText(string aText)
+		{
+			if (textComponent != null)
+			{
+				textComponent.text = aText;
+			}
 		}
 	}
 

@@ -80,20 +80,6 @@ namespace TMPro
 	/// </summary>
 	public class TMP_InputField : InputFieldBase
 	{
-		public enum ContentType
-		{
-			Standard,
-			Autocorrected,
-			IntegerNumber,
-			DecimalNumber,
-			Alphanumeric,
-			Name,
-			EmailAddress,
-			Password,
-			Pin,
-			Custom,
-		}
-
 		[Serializable]
 		public class SelectionEvent : UnityEvent<string> { }
 
@@ -101,7 +87,6 @@ namespace TMPro
 		public SelectionEvent onSelect = new SelectionEvent();
 		public SelectionEvent onDeselect = new SelectionEvent();
 		public TMP_Text textComponent;
-		public ContentType contentType;
 		public TouchScreenKeyboardType keyboardType;
 
 		protected override void ShowText(string aText)

@@ -472,6 +472,20 @@ namespace UnityEngine.UI
 	/// </summary>
 	public abstract class InputFieldBase : Selectable
 	{
+		public enum ContentType
+		{
+			Standard,
+			Autocorrected,
+			IntegerNumber,
+			DecimalNumber,
+			Alphanumeric,
+			Name,
+			EmailAddress,
+			Password,
+			Pin,
+			Custom,
+		}
+
 		[Serializable]
 		public class OnChangeEvent : UnityEvent<string> { }
 
@@ -485,6 +499,7 @@ namespace UnityEngine.UI
 		public SubmitEvent onEndEdit = new SubmitEvent();
 		public Graphic placeholder;
 		public int characterLimit;
+		public ContentType contentType;
 		private bool m_Focused;
 		#endregion
 
@@ -553,22 +568,7 @@ namespace UnityEngine.UI
 	/// </summary>
 	public class InputField : InputFieldBase
 	{
-		public enum ContentType
-		{
-			Standard,
-			Autocorrected,
-			IntegerNumber,
-			DecimalNumber,
-			Alphanumeric,
-			Name,
-			EmailAddress,
-			Password,
-			Pin,
-			Custom,
-		}
-
 		public Text textComponent;
-		public ContentType contentType;
 
 		protected override void ShowText(string aText)
 		{

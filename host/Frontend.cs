@@ -54,6 +54,25 @@ namespace Host
 			EngineLoop.RunSeconds( INTRO_SECONDS );
 		}
 
+		/// <summary>
+		/// Runs frames for that many seconds of real time, as a player waits: the online services
+		/// answer on other threads meanwhile, which simulated time alone would outrun.
+		/// </summary>
+		private void Wait( float aSeconds )
+		{
+			var lClock = System.Diagnostics.Stopwatch.StartNew();
+			float lStart = Time.unscaledTime;
+			EngineLoop.RunUntil( () =>
+			{
+				int lAhead = (int)( ( Time.unscaledTime - lStart ) * 1000f - lClock.ElapsedMilliseconds );
+				if ( lAhead > 0 )
+				{
+					System.Threading.Thread.Sleep( lAhead );
+				}
+				return false;
+			}, aSeconds );
+		}
+
 		/// <summary>Reads and runs the commands until the input ends or the game quits.</summary>
 		public void Run( TextReader aIn )
 		{
@@ -102,7 +121,7 @@ namespace Host
 					Tap( lRest );
 					break;
 				case "wait":
-					EngineLoop.RunSeconds( float.Parse( lRest, CultureInfo.InvariantCulture ) );
+					Wait( float.Parse( lRest, CultureInfo.InvariantCulture ) );
 					return;
 				case "quit":
 					// The window is closed: the game gets OnApplicationQuit and may cancel it.

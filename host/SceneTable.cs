@@ -164,6 +164,10 @@ namespace Host
 				case "SettingScreen":
 					SettingPanels( aComponent.gameObject );
 					break;
+				case "LoginScreen":
+					// The error text sits in a panel that is shown and hidden with it.
+					( (Component)GameTypes.GetValue( aComponent, "ErrorMessageText" ) ).transform.SetParent( TemplateBuilder.Child( aComponent.gameObject, "ErrorPanel" ).transform, false );
+					break;
 				case "RatePopupScreen":
 					Localized( TemplateBuilder.Child( aComponent.gameObject, "Message" ), "Popup/RateUs" );
 					break;

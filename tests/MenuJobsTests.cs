@@ -1,10 +1,15 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 
 using Host;
 using LorvaTor;
 using LorvaTor.Localization;
 using LorvaTor.SaveModule;
+using RentaBex.Common.Plugin.Domain.Data;
 using UnityEngine;
 using Xunit;
 
@@ -151,6 +156,55 @@ namespace Tests
 			frontend.Execute( "press MainMenuScreen.OnQuitButtonTrigger" );
 			frontend.Execute( "press GenericPopup.DefaultYesButton" );
 			Assert.True( EngineLoop.QuitRequested );
+		}
+
+		[ Fact ]
+		public void Quit_WhileLoggedIn_WaitsUntilTheLobbyIsLeft()
+		{
+			var accounts = new Servers.Accounts( new List< Servers.Account > { new Servers.Account { UserId = 7, LoginName = "alice", Password = "alice-pass" } } );
+			int restPort = FreePort(), gamePort = FreePort();
+			var rest = new Servers.AccountServer( accounts, restPort );
+			var game = new Servers.GameServer( accounts, gamePort );
+			rest.Start();
+			game.Start();
+			Environment.SetEnvironmentVariable( NetworkParameters.REST_PORT_SETTING, restPort.ToString() );
+			Environment.SetEnvironmentVariable( NetworkParameters.GAME_PORT_SETTING, gamePort.ToString() );
+			try
+			{
+				Frontend frontend = Launch();
+				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+				frontend.Execute( "wait 1" );
+				frontend.Execute( "type LoginScreen.UsernameInputField alice" );
+				frontend.Execute( "type LoginScreen.PasswordInputField alice-pass" );
+				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
+				frontend.Execute( "wait 1" );
+				Assert.True( TM_NordadexManager.Instance.IsLoggedIn() );
+				Assert.Equal( "MainMenuScreen", TopScreen );
+
+				Application.Quit();
+				EngineLoop.Frame();
+				Assert.False( EngineLoop.QuitRequested );
+				Assert.True( MonoSingleton< ApplicationManager >.Instance.AskToQuit );
+
+				frontend.Execute( "wait 1" );
+				Assert.True( EngineLoop.QuitRequested );
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable( NetworkParameters.REST_PORT_SETTING, null );
+				Environment.SetEnvironmentVariable( NetworkParameters.GAME_PORT_SETTING, null );
+				rest.Stop();
+				game.Stop();
+			}
+		}
+
+		private static int FreePort()
+		{
+			var listener = new TcpListener( IPAddress.Loopback, 0 );
+			listener.Start();
+			int port = ( (IPEndPoint)listener.LocalEndpoint ).Port;
+			listener.Stop();
+			return port;
 		}
 
 		[ Fact ]

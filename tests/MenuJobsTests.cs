@@ -173,11 +173,11 @@ namespace Tests
 			{
 				Frontend frontend = Launch();
 				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
-				frontend.Execute( "wait 1" );
+				WaitFor( frontend, () => TopScreen == "LoginScreen" );
 				frontend.Execute( "type LoginScreen.UsernameInputField alice" );
 				frontend.Execute( "type LoginScreen.PasswordInputField alice-pass" );
 				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
-				frontend.Execute( "wait 1" );
+				WaitFor( frontend, () => TM_NordadexManager.Instance.IsLoggedIn() && TopScreen == "MainMenuScreen" );
 				Assert.True( TM_NordadexManager.Instance.IsLoggedIn() );
 				Assert.Equal( "MainMenuScreen", TopScreen );
 
@@ -186,7 +186,7 @@ namespace Tests
 				Assert.False( EngineLoop.QuitRequested );
 				Assert.True( MonoSingleton< ApplicationManager >.Instance.AskToQuit );
 
-				frontend.Execute( "wait 1" );
+				WaitFor( frontend, () => EngineLoop.QuitRequested );
 				Assert.True( EngineLoop.QuitRequested );
 			}
 			finally
@@ -196,6 +196,19 @@ namespace Tests
 				rest.Stop();
 				game.Stop();
 			}
+		}
+
+		/// <summary>
+		/// Runs the host's real-time wait until the network's answers have come, ten seconds at most,
+		/// then one frame more, so that what they showed has started.
+		/// </summary>
+		private static void WaitFor( Frontend aFrontend, Func< bool > aDone )
+		{
+			for ( int i = 0; i < 50 && !aDone(); i++ )
+			{
+				aFrontend.Execute( "wait 0.2" );
+			}
+			EngineLoop.Frame();
 		}
 
 		private static int FreePort()

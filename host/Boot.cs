@@ -65,6 +65,7 @@ namespace Host
 		{
 			FindGameFolder();
 			SceneTable.Assets.Clear();
+			AssetLoader.Clear();
 			TemplateBuilder.CreateHolder();
 			LoadAssets();
 

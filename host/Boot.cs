@@ -87,13 +87,8 @@ namespace Host
 				lConfig.Modules.Add( (LorvaTor.BaseModule)lModule );
 			}
 
-			// The game scene: its camera (the board and its views are built by the game's own scripts).
-			UnityEngine.SceneManagement.SceneManager.RegisterScene( "Gamescene", () =>
-			{
-				var lCamera = new GameObject( "Main Camera" );
-				lCamera.tag = "MainCamera";
-				lCamera.AddComponent<Camera>();
-			} );
+			// The game scene: its camera, the game with its board and tiles.
+			GameScene.Register();
 
 			// The scene itself: the event system, the first screen and the launcher.
 			new GameObject( "EventSystem" ).AddComponent<EventSystem>();

@@ -26,6 +26,9 @@ namespace Host
 		/// <summary>The prefab templates made for fields named ...Prefab, by class: one each, shared.</summary>
 		private static readonly Dictionary<Type, Component> s_Prefabs = new Dictionary<Type, Component>();
 
+		/// <summary>The look assets made for prefabs' fields, by class: one each, shared.</summary>
+		private static readonly Dictionary<Type, ScriptableObject> s_ArtAssets = new Dictionary<Type, ScriptableObject>();
+
 		#endregion
 
 		#region Methods
@@ -38,6 +41,7 @@ namespace Host
 			Object.DontDestroyOnLoad( lHolder );
 			s_Holder = lHolder.transform;
 			s_Prefabs.Clear();
+			s_ArtAssets.Clear();
 		}
 
 		/// <summary>An empty template object (a UI object: its transform a RectTransform).</summary>
@@ -110,7 +114,7 @@ namespace Host
 				}
 				else if ( lFieldType == typeof( GameObject ) )
 				{
-					lField.SetValue( aComponent, Child( aComponent.gameObject, lField.Name ) );
+					lField.SetValue( aComponent, PanelValue( aComponent, lField, aDepth ) );
 				}
 				else if ( typeof( Component ).IsAssignableFrom( lFieldType ) )
 				{
@@ -120,11 +124,56 @@ namespace Host
 						lField.SetValue( aComponent, lChild );
 					}
 				}
+				else if ( typeof( ScriptableObject ).IsAssignableFrom( lFieldType ) )
+				{
+					lField.SetValue( aComponent, ArtAsset( lFieldType ) );
+				}
 				else if ( lValue == null )
 				{
 					lField.SetValue( aComponent, NewPlain( lFieldType ) );
 				}
 			}
+		}
+
+		/// <summary>
+		/// The asset a prefab points at for its look (materials, element templates): one per class,
+		/// its templates made as a field named ...Prefab would be, its materials blank. Assets that
+		/// hold no such parts are data, given by the host from the data files.
+		/// </summary>
+		private static ScriptableObject ArtAsset( Type aType )
+		{
+			if ( aType.IsAbstract || aType.Assembly != GameTypes.Game )
+			{
+				return null;
+			}
+			if ( s_ArtAssets.TryGetValue( aType, out ScriptableObject lAsset ) )
+			{
+				return lAsset;
+			}
+			var lParts = new List<FieldInfo>();
+			foreach ( FieldInfo lField in SerializedFields( aType ) )
+			{
+				if ( lField.FieldType == typeof( Material ) || lField.FieldType == typeof( GameObject ) || typeof( Component ).IsAssignableFrom( lField.FieldType ) )
+				{
+					lParts.Add( lField );
+				}
+			}
+			if ( lParts.Count == 0 )
+			{
+				return null;
+			}
+			lAsset = ScriptableObject.CreateLoaded( aType, aAsset =>
+			{
+				aAsset.name = aType.Name;
+				s_ArtAssets[ aType ] = aAsset;
+				FillPlain( aAsset );
+				foreach ( FieldInfo lField in lParts )
+				{
+					lField.SetValue( aAsset, lField.FieldType == typeof( Material ) ? new Material( (Shader)null ) { name = lField.Name }
+						: lField.FieldType == typeof( GameObject ) && !lField.Name.EndsWith( "Prefab" ) ? NewTemplate( lField.Name ) : PrefabValue( lField ) );
+				}
+			} );
+			return lAsset;
 		}
 
 		/// <summary>
@@ -157,6 +206,22 @@ namespace Host
 				AddFilled( lObj, lType, 0 );
 			}
 			return aField.FieldType == typeof( GameObject ) ? (object)lPrefab.gameObject : lPrefab;
+		}
+
+		/// <summary>
+		/// The child object a field of object type points at; a field named after a component class
+		/// of the game (GameSettingsPanel) holds an object carrying it.
+		/// </summary>
+		private static GameObject PanelValue( Component aOwner, FieldInfo aField, int aDepth )
+		{
+			GameObject lChild = Child( aOwner.gameObject, aField.Name );
+			Type lType = GameTypes.Find( aField.Name.StartsWith( "m_" ) ? aField.Name.Substring( 2 ) : aField.Name );
+			if ( lType != null && lType.Assembly == GameTypes.Game && typeof( Component ).IsAssignableFrom( lType ) && !lType.IsAbstract
+				&& !IsSingleton( lType ) && !IsScreen( lType ) && aDepth < MAX_DEPTH )
+			{
+				AddFilled( lChild, lType, aDepth + 1 );
+			}
+			return lChild;
 		}
 
 		/// <summary>

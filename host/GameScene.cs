@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// What the game scene held: the camera, the game object (TM_Game) with its board and camera
+	/// controller, and one board tile a slot of the board's data set, each with the collider a tap
+	/// hits. Art is blank. The templates are made with the others at the boot; each load of the
+	/// scene copies them.
+	/// </summary>
+	public static class GameScene
+	{
+		#region Attributes
+
+		/// <summary>The scene's name, as the scene map names it.</summary>
+		public const string NAME = "Gamescene";
+
+		/// <summary>The world distance between two tile positions of the grid (one grid unit).</summary>
+		private const float TILE_SPACING = 2f;
+
+		#endregion
+
+		#region Methods
+
+		/// <summary>Makes the templates and registers the scene's builder.</summary>
+		public static void Register()
+		{
+			Component lGame = TemplateBuilder.Build( "Game", "TM_Game" );
+			var lBoard = (Component)GameTypes.GetValue( lGame, "Board" );
+			var lContainer = (Transform)GameTypes.GetValue( lBoard, "HexagonalBoardTileContainer" );
+			// The tiles find the controller of their look on their parent.
+			TemplateBuilder.AddFilled( lContainer.gameObject, GameTypes.Get( "VisualTileController" ), 1 );
+			Component lTile = TemplateBuilder.Build( "HexTile", "HexagonalBoardTile" );
+			lTile.gameObject.AddComponent<MeshRenderer>();
+			lTile.gameObject.AddComponent<Collider>().radius = TILE_SPACING / 2f;
+
+			UnityEngine.SceneManagement.SceneManager.RegisterScene( NAME, () =>
+			{
+				var lCamera = new GameObject( "Main Camera" );
+				lCamera.tag = "MainCamera";
+				lCamera.AddComponent<Camera>();
+				lCamera.transform.position = new Vector3( 0f, 0f, -100f );
+
+				Component lGameCopy = Object.Instantiate( lGame );
+				lGameCopy.name = "Game";
+				var lTiles = (Transform)GameTypes.GetValue( GameTypes.GetValue( lGameCopy, "Board" ), "HexagonalBoardTileContainer" );
+				var lData = (ScriptableObject)GameTypes.GetValue( GameTypes.GetValue( Game(), "DataSet" ), "BoardDataSet" );
+				foreach ( object lInfo in (IEnumerable<object>)GameTypes.GetValue( lData, "GridTiles" ) )
+				{
+					Component lTileCopy = Object.Instantiate( lTile, lTiles );
+					GameTypes.Set( lTileCopy, "BoardTileID", GameTypes.GetValue( lInfo, "TileID" ) );
+					lTileCopy.transform.position = (Vector3)GameTypes.GetValue( lInfo, "TilePosition" ) * TILE_SPACING;
+				}
+			} );
+		}
+
+		/// <summary>The game manager (its data set holds the board).</summary>
+		private static Object Game()
+		{
+			return Object.FindObjectOfType( GameTypes.Get( "GameManager" ) );
+		}
+
+		#endregion
+	}
+}

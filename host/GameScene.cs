@@ -30,7 +30,9 @@ namespace Host
 			var lBoard = (Component)GameTypes.GetValue( lGame, "Board" );
 			var lContainer = (Transform)GameTypes.GetValue( lBoard, "HexagonalBoardTileContainer" );
 			// The tiles find the controller of their look on their parent.
-			TemplateBuilder.AddFilled( lContainer.gameObject, GameTypes.Get( "VisualTileController" ), 1 );
+			Component lLook = TemplateBuilder.AddFilled( lContainer.gameObject, GameTypes.Get( "VisualTileController" ), 1 );
+			// The planet's mesh is blank: one vertex, whose colour the tiles' changes fade.
+			( (MeshFilter)GameTypes.GetValue( lLook, "planetMeshFilter" ) ).sharedMesh = new Mesh { vertices = new Vector3[ 1 ], colors32 = new Color32[ 1 ] };
 			Component lTile = TemplateBuilder.Build( "HexTile", "HexagonalBoardTile" );
 			lTile.gameObject.AddComponent<MeshRenderer>();
 			lTile.gameObject.AddComponent<Collider>().radius = TILE_SPACING / 2f;

@@ -136,7 +136,7 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The asset a prefab points at for its look (materials, element templates): one per class,
+		/// The asset a prefab points at for its look (materials, element templates, images): one per class,
 		/// its templates made as a field named ...Prefab would be, its materials blank. Assets that
 		/// hold no such parts are data, given by the host from the data files.
 		/// </summary>
@@ -151,14 +151,20 @@ namespace Host
 				return lAsset;
 			}
 			var lParts = new List<FieldInfo>();
+			bool lSprites = false;
 			foreach ( FieldInfo lField in SerializedFields( aType ) )
 			{
 				if ( lField.FieldType == typeof( Material ) || lField.FieldType == typeof( GameObject ) || typeof( Component ).IsAssignableFrom( lField.FieldType ) )
 				{
 					lParts.Add( lField );
 				}
+				else if ( lField.FieldType == typeof( Sprite ) )
+				{
+					// Images are blank: the sprite stays empty, the asset is made all the same.
+					lSprites = true;
+				}
 			}
-			if ( lParts.Count == 0 )
+			if ( lParts.Count == 0 && !lSprites )
 			{
 				return null;
 			}

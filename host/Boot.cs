@@ -297,6 +297,7 @@ namespace Host
 			GameTypes.Set( lManager, "m_AnimationSpeedList", SceneTable.Assets[ "AnimationSpeedList" ] );
 			Component lGameManager = TemplateBuilder.Build( "GameManager", "GameManager" );
 			GameTypes.Set( lGameManager, "DataSet", AssetLoader.Load( "TM_GameDataSet", "Data/GameDataSet.json" ) );
+			GameTypes.Set( lGameManager, "DeckMap", AssetLoader.Load( "DeckMap", "Data/DeckMap.json" ) );
 			GameTypes.Set( lManager, "GameManagerPrefab", lGameManager );
 			GameTypes.Set( lManager, "AmplitudeManagerPrefab", AmplitudeManager() );
 			GameTypes.Set( lManager, "OneSignalManagerPrefab", TemplateBuilder.Build( "OneSignalManager", "OneSignalManager" ) );

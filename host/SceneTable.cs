@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -93,6 +94,39 @@ namespace Host
 			"GenericPopup.DefaultCloseButton", "GenericPopup.DefaultYesButton", "GenericPopup.DefaultNoButton", "GenericPopup.DefaultOkButton",
 		};
 
+		/// <summary>Prefab fields (of one class, or of every class by that name) whose object carries a class their name does not give.</summary>
+		private static readonly Dictionary<string, string> PREFAB_CLASSES = new Dictionary<string, string>
+		{
+			{ "CorporationSelectionPopup.m_CorporateCardPrefab", "CorporationCard" },
+			{ "m_CardResourcePrefab", "ResourceUI" },
+			{ "m_TerraRatingPrefab", "CardTerraratingUI" },
+			{ "BigCardPreview.m_ActionContainerPrefab", "CardActionController" },
+			{ "BigCardPreview.m_ImmediateEffectContainerPrefab", "CardEffectController,CardActionController" },
+			{ "BigCardPreview.m_PassiveEffectContainerPrefab", "BlueCardContainerUI" },
+			{ "ExpandPlayerCardsScreen.PlayerCardPrefab", "BigCardPreview" },
+			{ "ViewPlayerCardsScreen.PlayerCardPrefab", "CardPreview" },
+			{ "HUD_PlayerTab.TabRessourcePrefab", "HUD_TabRessource" },
+			{ "ResumeGamesScreen.GameInfoPrefab", "ResumeGameScreenGameInfo" },
+		};
+
+		/// <summary>The look sets of cards: their class, and the class every template they map a key to derives from.</summary>
+		private static readonly Dictionary<string, string> UI_SETS = new Dictionary<string, string>
+		{
+			{ "CardEffectUIDataSet", "BaseCardEffectUI" },
+			{ "CardActionUIDataSet", "BaseCardActionUI" },
+			{ "CardRequirementUIDataSet", "BaseCardRequirementUI" },
+			{ "CardRequirementEffectUIDataSet", "BaseEffectReqUI" },
+			{ "VPEffectUIDataSet", "BaseVictoryPointEffectUI" },
+		};
+
+		/// <summary>Keys whose look's class the names do not give.</summary>
+		private static readonly Dictionary<string, string> UI_CLASSES = new Dictionary<string, string>
+		{
+			{ "AddCardToResource", "AddResourceToCardEffectUI" },
+			{ "ConvertResource", "ConvertProductionEffectUI" },
+			{ "ResourceProductionRequirement", "ProductionReqUI" },
+		};
+
 		#endregion
 
 		#region Attributes
@@ -116,6 +150,11 @@ namespace Host
 				aValue = lButton;
 				return true;
 			}
+			if ( PREFAB_CLASSES.TryGetValue( lKey, out string lClass ) || PREFAB_CLASSES.TryGetValue( aField.Name, out lClass ) )
+			{
+				aValue = TemplateBuilder.Prefab( lClass.Split( ',' ).Select( GameTypes.Get ).ToArray() ).gameObject;
+				return true;
+			}
 			switch ( lKey )
 			{
 				case "GenericPopup.GenericButtonPrefab":
@@ -129,6 +168,53 @@ namespace Host
 					return true;
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// Fills a card look set's list: an entry per key (an effect, action, requirement or
+		/// victory point type) with the template of its look class, found by name among the classes
+		/// deriving from the set's base (IncreaseResource: IncreaseResourceEffectUI). Keys without
+		/// a look get no entry.
+		/// </summary>
+		public static void FillLookSet( ScriptableObject aSet, FieldInfo aList )
+		{
+			if ( !UI_SETS.TryGetValue( aSet.GetType().Name, out string lBase ) )
+			{
+				return;
+			}
+			Type lBaseType = GameTypes.Get( lBase );
+			Type[] lLooks = GameTypes.Game.GetTypes().Where( t => lBaseType.IsAssignableFrom( t ) && !t.IsAbstract ).ToArray();
+			Type lEntryType = aList.FieldType.GetGenericArguments()[ 0 ];
+			FieldInfo[] lFields = TemplateBuilder.SerializedFields( lEntryType ).ToArray();
+			FieldInfo lKey = lFields.First( f => f.FieldType.IsEnum );
+			FieldInfo lTemplate = lFields.First( f => f.FieldType == typeof( GameObject ) );
+			var lEntries = (IList)aList.GetValue( aSet );
+			foreach ( object lValue in System.Enum.GetValues( lKey.FieldType ) )
+			{
+				string lName = lValue.ToString();
+				Type lLook = UI_CLASSES.TryGetValue( lName, out string lClass ) ? GameTypes.Get( lClass )
+					: lLooks.FirstOrDefault( t => t.Name.StartsWith( lName ) ) ?? lLooks.FirstOrDefault( t => lName.StartsWith( LookStem( t.Name ) ) );
+				if ( lLook != null )
+				{
+					object lEntry = Activator.CreateInstance( lEntryType );
+					lKey.SetValue( lEntry, lValue );
+					lTemplate.SetValue( lEntry, TemplateBuilder.Prefab( lLook ).gameObject );
+					lEntries.Add( lEntry );
+				}
+			}
+		}
+
+		/// <summary>A look class's name less its kind (IncreaseGlobalParamActionUI: IncreaseGlobalParam).</summary>
+		private static string LookStem( string aClass )
+		{
+			foreach ( string lKind in new[] { "EffectReqUI", "ReqUI", "EffectUI", "ActionUI" } )
+			{
+				if ( aClass.EndsWith( lKind ) )
+				{
+					return aClass.Substring( 0, aClass.Length - lKind.Length );
+				}
+			}
+			return aClass;
 		}
 
 		/// <summary>Runs before a component's fields are filled.</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -151,6 +152,7 @@ namespace Host
 				return lAsset;
 			}
 			var lParts = new List<FieldInfo>();
+			var lLists = new List<FieldInfo>();
 			bool lSprites = false;
 			foreach ( FieldInfo lField in SerializedFields( aType ) )
 			{
@@ -158,13 +160,17 @@ namespace Host
 				{
 					lParts.Add( lField );
 				}
+				else if ( IsArtList( lField.FieldType ) )
+				{
+					lLists.Add( lField );
+				}
 				else if ( lField.FieldType == typeof( Sprite ) )
 				{
 					// Images are blank: the sprite stays empty, the asset is made all the same.
 					lSprites = true;
 				}
 			}
-			if ( lParts.Count == 0 && !lSprites )
+			if ( lParts.Count == 0 && lLists.Count == 0 && !lSprites )
 			{
 				return null;
 			}
@@ -178,14 +184,26 @@ namespace Host
 					lField.SetValue( aAsset, lField.FieldType == typeof( Material ) ? new Material( (Shader)null ) { name = lField.Name }
 						: lField.FieldType == typeof( GameObject ) && !lField.Name.EndsWith( "Prefab" ) ? NewTemplate( lField.Name ) : PrefabValue( lField ) );
 				}
+				foreach ( FieldInfo lField in lLists )
+				{
+					SceneTable.FillLookSet( aAsset, lField );
+				}
 			} );
 			return lAsset;
+		}
+
+		/// <summary>True for a list of plain entries that hold a look (a template or an image by key).</summary>
+		private static bool IsArtList( Type aType )
+		{
+			Type lElement = aType.IsArray ? aType.GetElementType() : aType.IsGenericType && aType.GetGenericTypeDefinition() == typeof( List<> ) ? aType.GetGenericArguments()[ 0 ] : null;
+			return lElement != null && lElement.Assembly == GameTypes.Game && !typeof( Object ).IsAssignableFrom( lElement ) && SerializedFields( lElement ).Any(
+				f => f.FieldType == typeof( Sprite ) || f.FieldType == typeof( GameObject ) || typeof( Component ).IsAssignableFrom( f.FieldType ) );
 		}
 
 		/// <summary>
 		/// A field named ...Prefab points at a template of its own (what the game instantiates):
 		/// of the field's component class, or for an object field of the class the name gives
-		/// (ChatControllerPrefab: ChatController), else an empty object. Singletons are left to
+		/// (ChatControllerPrefab: ChatController; m_CardTagPrefab: CardTagUI), else an empty object. Singletons are left to
 		/// the table.
 		/// </summary>
 		private static object PrefabValue( FieldInfo aField )
@@ -194,7 +212,8 @@ namespace Host
 			if ( lType == typeof( GameObject ) )
 			{
 				string lName = aField.Name.Substring( 0, aField.Name.Length - "Prefab".Length );
-				lType = GameTypes.Find( lName.StartsWith( "m_" ) ? lName.Substring( 2 ) : lName );
+				lName = lName.StartsWith( "m_" ) ? lName.Substring( 2 ) : lName;
+				lType = GameTypes.Find( lName ) ?? GameTypes.Find( lName + "UI" );
 				if ( lType == null || !typeof( Component ).IsAssignableFrom( lType ) )
 				{
 					return NewTemplate( aField.Name );
@@ -204,14 +223,27 @@ namespace Host
 			{
 				return null;
 			}
-			if ( !s_Prefabs.TryGetValue( lType, out Component lPrefab ) )
-			{
-				GameObject lObj = NewTemplate( lType.Name );
-				lPrefab = lObj.AddComponent( lType );
-				s_Prefabs[ lType ] = lPrefab;
-				AddFilled( lObj, lType, 0 );
-			}
+			Component lPrefab = Prefab( lType );
 			return aField.FieldType == typeof( GameObject ) ? (object)lPrefab.gameObject : lPrefab;
+		}
+
+		/// <summary>
+		/// The template of a prefab carrying that class (and the others given, on the same object),
+		/// its fields filled: one a class, shared. The first class's component is returned.
+		/// </summary>
+		public static Component Prefab( params Type[] aTypes )
+		{
+			if ( !s_Prefabs.TryGetValue( aTypes[ 0 ], out Component lPrefab ) || aTypes.Any( t => lPrefab.GetComponent( t ) == null ) )
+			{
+				GameObject lObj = NewTemplate( aTypes[ 0 ].Name );
+				lPrefab = lObj.AddComponent( aTypes[ 0 ] );
+				s_Prefabs[ aTypes[ 0 ] ] = lPrefab;
+				foreach ( Type lType in aTypes )
+				{
+					AddFilled( lObj, lType, 0 );
+				}
+			}
+			return lPrefab;
 		}
 
 		/// <summary>
@@ -232,8 +264,8 @@ namespace Host
 
 		/// <summary>
 		/// The component a field of component type points at: a child named after the field
-		/// carrying it (an animator of a screen sits on the screen itself, where its clips' events
-		/// find the screen's methods). Singletons, screens and the component's own class are
+		/// carrying it (an animator of a screen, or one named Animator, sits on the object itself,
+		/// where its clips' events find the object's methods). Singletons, screens and the component's own class are
 		/// prefabs of their own, left to the table.
 		/// </summary>
 		private static Component ChildComponent( Component aOwner, FieldInfo aField, int aDepth )
@@ -247,7 +279,7 @@ namespace Host
 			{
 				return null;
 			}
-			if ( lType == typeof( Animator ) && IsScreen( aOwner.GetType() ) )
+			if ( lType == typeof( Animator ) && ( IsScreen( aOwner.GetType() ) || aField.Name.TrimStart( 'm', '_' ) == "Animator" ) )
 			{
 				return aOwner.GetComponent<Animator>() ?? aOwner.gameObject.AddComponent<Animator>();
 			}

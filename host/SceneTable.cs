@@ -109,6 +109,20 @@ namespace Host
 			{ "ResumeGamesScreen.GameInfoPrefab", "ResumeGameScreenGameInfo" },
 		};
 
+		/// <summary>Lists of parts, one child a key: the list, the part's class, its key field and the keys.</summary>
+		private static readonly string[][] KEYED_LISTS =
+		{
+			new[] { "HUD_PlayerTray.Resources", "HUD_PlayerTabResource", "_ResourceType", "MegaCredit,Steel,Titanium,Plant,Energy,Heat" },
+			new[] { "HUD_PlayerTray.TogglePopupButtons", "HUD_TogglePopupButton", "ScreenType", "CardResourcesPopup,CardTagsPopup,CardVictoryPointsPopup,CardActionsPopup,CardEffectsPopup" },
+			new[] { "HUD_TopActionButtons.ActionButtons", "HUD_TopActionButton", "ActionType", "StandardProject,Milestone,Award" },
+		};
+
+		/// <summary>Lists of images, with their length: the slots of the milestones and awards bought.</summary>
+		private static readonly Dictionary<string, int> IMAGE_LISTS = new Dictionary<string, int>
+		{
+			{ "HUD_PurchasedAchievements`1.AchievementsPurchased", 3 },
+		};
+
 		/// <summary>The look sets of cards: their class, and the class every template they map a key to derives from.</summary>
 		private static readonly Dictionary<string, string> UI_SETS = new Dictionary<string, string>
 		{
@@ -153,6 +167,26 @@ namespace Host
 			if ( PREFAB_CLASSES.TryGetValue( lKey, out string lClass ) || PREFAB_CLASSES.TryGetValue( aField.Name, out lClass ) )
 			{
 				aValue = TemplateBuilder.Prefab( lClass.Split( ',' ).Select( GameTypes.Get ).ToArray() ).gameObject;
+				return true;
+			}
+			if ( IMAGE_LISTS.TryGetValue( lKey, out int lCount ) )
+			{
+				aValue = Enumerable.Range( 0, lCount ).Select( i => TemplateBuilder.Child( aOwner.gameObject, aField.Name + i ).AddComponent<Image>() ).ToList();
+				return true;
+			}
+			string[] lKeyedList = KEYED_LISTS.FirstOrDefault( l => l[ 0 ] == lKey );
+			if ( lKeyedList != null )
+			{
+				var lParts = (IList)Activator.CreateInstance( aField.FieldType );
+				Type lPartType = GameTypes.Get( lKeyedList[ 1 ] );
+				foreach ( string lPartKey in lKeyedList[ 3 ].Split( ',' ) )
+				{
+					Component lPart = TemplateBuilder.AddFilled( TemplateBuilder.Child( aOwner.gameObject, lPartKey ), lPartType, 1 );
+					FieldInfo lKeyField = GameTypes.Field( lPartType, lKeyedList[ 2 ] );
+					lKeyField.SetValue( lPart, System.Enum.Parse( lKeyField.FieldType, lPartKey ) );
+					lParts.Add( lPart );
+				}
+				aValue = lParts;
 				return true;
 			}
 			switch ( lKey )
@@ -269,6 +303,12 @@ namespace Host
 						GameTypes.Set( lButton, "m_ButtonType", System.Enum.Parse( GameTypes.Field( lButton.GetType(), "m_ButtonType" ).FieldType, lType ) );
 						GameTypes.Set( lButton, "m_GameOptionsScreen", aComponent );
 					}
+					break;
+				case "BigCardPreview":
+					// The effects' tooltip: a title and a text, localized.
+					var lTooltip = (GameObject)GameTypes.GetValue( aComponent, "m_tooltipEffectsPanel" );
+					Localized( TemplateBuilder.Child( lTooltip, "Title" ), "Tooltip/Card_Effect_title" );
+					Localized( TemplateBuilder.Child( lTooltip, "Text" ), "Tooltip/Card_Effect" );
 					break;
 				case "TM_TutorialManager":
 					TutorialEvents( aComponent );

@@ -248,7 +248,8 @@ namespace Host
 
 		/// <summary>
 		/// The child object a field of object type points at; a field named after a component class
-		/// of the game (GameSettingsPanel) holds an object carrying it.
+		/// of the game (GameSettingsPanel) holds an object carrying it, one named ...ParticleSystem
+		/// an object with particles.
 		/// </summary>
 		private static GameObject PanelValue( Component aOwner, FieldInfo aField, int aDepth )
 		{
@@ -258,6 +259,10 @@ namespace Host
 				&& !IsSingleton( lType ) && !IsScreen( lType ) && aDepth < MAX_DEPTH )
 			{
 				AddFilled( lChild, lType, aDepth + 1 );
+			}
+			else if ( aField.Name.EndsWith( "ParticleSystem" ) )
+			{
+				lChild.AddComponent<ParticleSystem>();
 			}
 			return lChild;
 		}

@@ -310,6 +310,10 @@ namespace Host
 					Localized( TemplateBuilder.Child( lTooltip, "Title" ), "Tooltip/Card_Effect_title" );
 					Localized( TemplateBuilder.Child( lTooltip, "Text" ), "Tooltip/Card_Effect" );
 					break;
+				case "TextCycle":
+					// The dots the playing indicator cycles through.
+					GameTypes.Set( aComponent, "Values", new List<string> { ".", "..", "..." } );
+					break;
 				case "TM_TutorialManager":
 					TutorialEvents( aComponent );
 					break;

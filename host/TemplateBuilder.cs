@@ -289,9 +289,19 @@ namespace Host
 				return aOwner.GetComponent<Animator>() ?? aOwner.gameObject.AddComponent<Animator>();
 			}
 			GameObject lChild = Child( aOwner.gameObject, aField.Name );
-			if ( aDepth >= MAX_DEPTH || lType.Assembly != GameTypes.Game )
+			if ( lType.Assembly != GameTypes.Game )
 			{
 				return lChild.AddComponent( lType );
+			}
+			if ( aDepth >= MAX_DEPTH )
+			{
+				// Deep parts get their look assets (shared) but no children of their own.
+				Component lPart = lChild.AddComponent( lType );
+				foreach ( FieldInfo lField in SerializedFields( lType ).Where( f => typeof( ScriptableObject ).IsAssignableFrom( f.FieldType ) ) )
+				{
+					lField.SetValue( lPart, ArtAsset( lField.FieldType ) );
+				}
+				return lPart;
 			}
 			return AddFilled( lChild, lType, aDepth + 1 );
 		}

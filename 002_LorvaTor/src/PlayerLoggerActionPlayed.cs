@@ -114,6 +114,8 @@ public class PlayerLoggerActionPlayed : MonoBehaviour
             case EActionType.Award:
                 AchievementUILogController.ShowAchievementUI((EAchievementCategory)GameActionEvent.Achievement.AchievementCategory, GameActionEvent.Achievement.AchievementType);
                 break;
+            case EActionType.EndTurn:
+                break;
             default:
                 TM_PlayerBoardData playerBoardData = GameManager.Instance.Game.GameData.GetPlayerBoardData(GameActionEvent.PlayerLocalID);
                 TM_CorporationDataInfo corporationDataInfo = GameManager.Instance.DataSet.CorporationDataSet.GetDataInfoByCorporationType(playerBoardData.Corporation);

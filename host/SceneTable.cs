@@ -310,6 +310,13 @@ namespace Host
 					Localized( TemplateBuilder.Child( lTooltip, "Title" ), "Tooltip/Card_Effect_title" );
 					Localized( TemplateBuilder.Child( lTooltip, "Text" ), "Tooltip/Card_Effect" );
 					break;
+				case "HUD_PlayerTabs":
+					// The tabs stand in a vertical layout, each a layout element the reorder lifts out.
+					( (Transform)GameTypes.GetValue( aComponent, "PlayerContainer" ) ).gameObject.AddComponent<VerticalLayoutGroup>();
+					break;
+				case "HUD_PlayerTab":
+					aComponent.gameObject.AddComponent<LayoutElement>();
+					break;
 				case "TextCycle":
 					// The dots the playing indicator cycles through.
 					GameTypes.Set( aComponent, "Values", new List<string> { ".", "..", "..." } );

@@ -265,6 +265,11 @@ namespace Host
 		/// <summary>Adds what the prefab held beside the reflected fields.</summary>
 		public static void AfterFill( Component aComponent )
 		{
+			if ( GameTypes.Get( "BasePlayerResult" ).IsInstanceOfType( aComponent ) )
+			{
+				// A result row's parts fade as a group.
+				aComponent.gameObject.AddComponent<CanvasGroup>();
+			}
 			switch ( aComponent.GetType().Name )
 			{
 				case "BackgroundScreen":
@@ -316,6 +321,12 @@ namespace Host
 					break;
 				case "HUD_PlayerTab":
 					aComponent.gameObject.AddComponent<LayoutElement>();
+					break;
+				case "HorseRace":
+				case "HorseRaceMobile":
+					// The winner's title and the categories fade as groups.
+					( (Component)GameTypes.GetValue( aComponent, "TxtWinnerTitle" ) ).gameObject.AddComponent<CanvasGroup>();
+					( (Component)GameTypes.GetValue( aComponent, "CategoryLayoutGroup" ) ).gameObject.AddComponent<CanvasGroup>();
 					break;
 				case "TextCycle":
 					// The dots the playing indicator cycles through.

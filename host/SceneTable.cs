@@ -284,7 +284,9 @@ namespace Host
 							new AnimationEvent( 2.5f, "PlayMenuReveal" ),
 							new AnimationEvent( 3f, "PlayMusic" ),
 							new AnimationEvent( 3f, "OnIntroComplete" ) ),
-						new AnimationClip( "Exit", 1f ) );
+						new AnimationClip( "Exit", 1f ),
+						// Shown again (back from a game), the planet settles and the menu comes back.
+						new AnimationClip( Animator.ENTRY_STATE, 0.5f, new AnimationEvent( 0.5f, "OnIntroComplete" ) ) );
 					break;
 				case "SettingScreen":
 					SettingPanels( aComponent.gameObject );

@@ -336,6 +336,11 @@ namespace UnityEngine
 		/// <summary>Brings one component in line with its object's state: Awake once active, then OnEnable/OnDisable.</summary>
 		internal static void Refresh(Component aComponent)
 		{
+			if (aComponent is Animator lAnimator)
+			{
+				lAnimator.Refresh();
+				return;
+			}
 			if (!(aComponent is MonoBehaviour lBehaviour) || lBehaviour.m_Destroyed)
 			{
 				return;

@@ -165,6 +165,26 @@ namespace UnityEngine
 		#endregion
 
 		#region States
+		/// <summary>The state an animator enters when it is enabled (its controller's default state).</summary>
+		public const string ENTRY_STATE = "Entry";
+
+		[NonSerialized]
+		private bool m_Live;
+
+		/// <summary>
+		/// Brought in line with its object's state: each time it becomes active and enabled, the
+		/// animator enters its controller's default state (the clip named Entry, if any).
+		/// </summary>
+		internal void Refresh()
+		{
+			bool lLive = isActiveAndEnabled;
+			if (lLive && !m_Live)
+			{
+				Play(ENTRY_STATE);
+			}
+			m_Live = lLive;
+		}
+
 		/// <summary>
 		/// Goes to the state named; plays the controller's clip of that name, if any.
 		/// </summary>

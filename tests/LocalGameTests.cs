@@ -1,9 +1,13 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
 using Host;
 using LorvaTor;
 using LorvaTor.EltaVio;
+using LorvaTor.SaveModule;
+using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +31,77 @@ namespace Tests
 			frontend.Execute( "press GenericPopup.DefaultNoButton" );
 			frontend.Execute( "press MainMenuScreen.OnLocalButtonTrigger" );
 			return frontend;
+		}
+
+		private static TM_Game Game => GameManager.Instance.Game;
+
+		private static TM_PlayerBoardData Board( int aPlayerId ) => Game.GameData.GetPlayerBoardData( aPlayerId );
+
+		private static int Human => Game.GameInfo.GetPlayersLocalIDs().First( id => Game.GameInfo.GetPlayerWithLocalId( id ).Agent is TM_HumanAgent );
+
+		private static bool Shown( string aScreen ) => Frontend.ShownScreens().Any( s => s.GetType().Name == aScreen );
+
+		private static EStateMachine Phase => Game.GameFlow.CurrentPhase;
+
+		/// <summary>
+		/// Boots, picks the fastest animations in the settings, then makes a local game with the
+		/// base rules against AI opponents of the levels given, and waits for the set-up's first
+		/// question to the human.
+		/// </summary>
+		private Frontend StartGame( params int[] aAILevels )
+		{
+			Boot.Relaunch();
+			// Coarser frames on the same simulated time: whole games stay quick to run.
+			EngineLoop.FixedStep = 0.1f;
+			Frontend frontend = new Frontend( m_Out );
+			frontend.RunBoot();
+			foreach ( string command in new[] { "press GenericPopup.DefaultNoButton", "press MainMenuScreen.OnOptionButtonTrigger", "press OptionScreen.OnSettingButtonTriggered",
+				"press AnimationSpeed.OnAnimationSpeedNextClick", "press AnimationSpeed.OnAnimationSpeedNextClick", "key Escape", "key Escape",
+				"press MainMenuScreen.OnLocalButtonTrigger", "press GameSettingsPanel.OnNextRules", "press GameSettingsPanel.OnToggleDraft" } )
+			{
+				frontend.Execute( command );
+			}
+			foreach ( int level in aAILevels )
+			{
+				frontend.Execute( "press GameCreationScreen.AddPlayerClick" );
+				frontend.Execute( "press GameCreationScreen.AddAIClick " + level );
+			}
+			frontend.Execute( "press GameCreationScreen.CreateGame" );
+			EngineLoop.RunUntil( () => Shown( "CorporationSelectionPopup" ), 60f );
+			return frontend;
+		}
+
+		/// <summary>
+		/// Plays the human's side as a hand would until the condition holds: the first corporation
+		/// offered, the cards as offered (none bought), a pass at each turn and yes to each question.
+		/// </summary>
+		private void PlayHumanUntil( Frontend aFrontend, Func< bool > aDone, float aMaxSeconds = 1200f )
+		{
+			for ( float time = 0f; time < aMaxSeconds && !aDone(); time += 0.5f )
+			{
+				EngineLoop.RunSeconds( 0.5f );
+				if ( aDone() )
+				{
+					return;
+				}
+				if ( Shown( "GenericPopup" ) )
+				{
+					aFrontend.Execute( "press GenericPopup.DefaultYesButton" );
+				}
+				else if ( Shown( "CorporationSelectionPopup" ) )
+				{
+					aFrontend.Execute( "press CorporationCard.SelectCorporation" );
+				}
+				else if ( Shown( "CardSelectionScreen" ) )
+				{
+					aFrontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+				}
+				else if ( UnityEngine.Object.FindObjectOfType< HUD_EndTurnPanel >() != null )
+				{
+					aFrontend.Execute( "press HUD_EndTurnPanel.OnEndTurnSelected" );
+				}
+			}
+			Assert.True( aDone(), "the game did not get there: " + Phase + ", generation " + Game.GameData.GenerationLevel + ", shown " + string.Join( ",", Frontend.ShownScreens().Select( x => x.GetType().Name ) ) );
 		}
 
 		[ Fact ]
@@ -56,6 +131,121 @@ namespace Tests
 			Assert.Equal( EStateMachine.OfflineStandard, game.GameInfo.CurrentStateMachineID );
 			var levels = game.GameInfo.GetPlayersLocalIDs().Select( id => game.GameInfo.GetPlayerWithLocalId( id ).Agent ).OfType< TM_AIAgent >().Select( a => a.AILevel );
 			Assert.Equal( "Easy Easy Medium Hard", string.Join( " ", levels.OrderBy( l => l ) ) );
+		}
+
+		[ Fact ]
+		public void SetUp_GivesEveryPlayerACorporationAndTheBoughtStartingCards_ThenResearchSellsCardsEachGeneration()
+		{
+			Frontend frontend = StartGame( 2 );
+			var popup = (CorporationSelectionPopup)Frontend.ShownScreens().First( s => s is CorporationSelectionPopup );
+			CorporationCard chosen = popup.CorporationCards.First( c => c.CorporationType != ECorporationType.Beginner );
+			chosen.SelectCorporation();
+			EngineLoop.RunUntil( () => Shown( "CardSelectionScreen" ), 30f );
+			List< int > bought = Board( Human ).AvailableCards.Take( 2 ).ToList();
+			bought.ForEach( id => frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + id ) );
+			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			PlayHumanUntil( frontend, () => Phase == EStateMachine.Action );
+
+			Assert.Equal( chosen.CorporationType, Board( Human ).Corporation );
+			Assert.Equal( bought, Board( Human ).HandCards );
+			Assert.All( Game.GameInfo.GetPlayersLocalIDs(), id => Assert.NotEqual( ECorporationType.None, Board( id ).Corporation ) );
+
+			PlayHumanUntil( frontend, () => Phase == EStateMachine.Research && Shown( "CardSelectionScreen" ) );
+			int credits = Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity;
+			int card = Board( Human ).AvailableCards.First();
+			frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + card );
+			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			PlayHumanUntil( frontend, () => Board( Human ).HandCards.Contains( card ) );
+			Assert.Equal( credits - Game.GameData.CardPurchaseCost, Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity );
+		}
+
+		[ Fact ]
+		public void Passing_EndsTheGeneration_ProductionPaysResourcesAndRating_AndTheFirstPlayerTurns()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => Phase == EStateMachine.Production );
+			TM_PlayerResourceDataBank bank = Board( Human ).ResourceBank;
+			int credits = bank[ EResourceType.MegaCredit ].Quantity + bank[ EResourceType.MegaCredit ].ProductionQuantity + Board( Human ).TerraformingRating;
+			int heat = bank[ EResourceType.Heat ].Quantity + bank[ EResourceType.Energy ].Quantity + bank[ EResourceType.Heat ].ProductionQuantity;
+			int energy = bank[ EResourceType.Energy ].ProductionQuantity;
+			List< int > order = Game.GameInfo.GenerationPlayerOrder.ToList();
+
+			PlayHumanUntil( frontend, () => Phase == EStateMachine.PlayerOrder );
+			Assert.Equal( credits, bank[ EResourceType.MegaCredit ].Quantity );
+			Assert.Equal( heat, bank[ EResourceType.Heat ].Quantity );
+			Assert.Equal( energy, bank[ EResourceType.Energy ].Quantity );
+
+			PlayHumanUntil( frontend, () => Phase == EStateMachine.Research );
+			Assert.Equal( 2, Game.GameData.GenerationLevel );
+			Assert.Equal( order.Skip( 1 ).Concat( order.Take( 1 ) ), Game.GameInfo.GenerationPlayerOrder );
+		}
+
+		[ Fact ]
+		public void AIOpponents_OfEachLevel_TakeTheirTurns_AndTheirActionsAreLogged()
+		{
+			Frontend frontend = StartGame( 0, 1, 2 );
+			List< int > ais = Game.GameInfo.GetPlayersLocalIDs().Where( id => id != Human ).ToList();
+			Func< int, bool > hasActed = ai => Game.GameInfo.GameState.Base.Events.OfType< GameActionEvent >().Any( e => e.PlayerLocalID == ai && e.ActionType != (int)EActionType.EndTurn );
+			PlayHumanUntil( frontend, () => ais.All( hasActed ) );
+			// The actions are shown as they are played, by the end of the generation at the latest.
+			int generation = Game.GameData.GenerationLevel;
+			PlayHumanUntil( frontend, () => Game.GameData.GenerationLevel > generation );
+
+			var logged = ( (System.Collections.IList)GameTypes.GetValue( Game.HUD.GameOptions.PlayerLoggerMenu, "m_LogElements" ) ).Cast< PlayerLoggerElement >();
+			Assert.All( ais, ai => Assert.Contains( logged, element => element.PlayerLocalID == ai ) );
+		}
+
+		[ Fact ]
+		public void LastGeneration_ConvertsPlants_ScoresEveryone_AndShowsTheResult()
+		{
+			Frontend frontend = StartGame( 2 );
+			PlayHumanUntil( frontend, () => Shown( "ResultScreen" ), 3000f );
+
+			Assert.Equal( Game.GameData.OceanLevel.MaxValue, Game.GameData.OceanLevel.Value );
+			Assert.Equal( Game.GameData.OxygenLevel.MaxValue, Game.GameData.OxygenLevel.Value );
+			Assert.Equal( Game.GameData.TemperatureLevel.MaxValue, Game.GameData.TemperatureLevel.Value );
+			Assert.All( Game.GameInfo.GetPlayersLocalIDs(), id => Assert.Contains( Game.GameInfo.GameState.Base.Events.OfType< FinalPlantConversionEvent >(), e => e.PlayerLocalID == id ) );
+			List< PlayerScoreData > scores = Game.ScoreManager.GetPlayerScores();
+			// The winner is named once the scoreboard has been shown.
+			PlayHumanUntil( frontend, () => scores.Any( score => score.IsWinner ) );
+			Assert.Equal( 2, scores.Count );
+			var shown = Frontend.ShownScreens().OfType< ResultScreen >().Single().GetComponentsInChildren< PlayerResultScore >().Select( p => ( (TMPro.TMP_Text)GameTypes.GetValue( p, "FinalScore" ) ).text );
+			Assert.Equal( scores.Select( score => score.FinalScore.ToString() ).OrderBy( t => t ), shown.OrderBy( t => t ) );
+			foreach ( PlayerScoreData score in scores )
+			{
+				Assert.Equal( Board( score.PlayerLocalId ).TerraformingRating, score.TerraFormingScore );
+				Assert.Equal( score.TerraFormingScore + score.VictoryPoints + score.AwardsScore.Sum( a => a.Item2 ) + score.MilestonesScore.Sum( m => m.Item2 )
+					+ score.CitiesScore.Sum( c => c.Item2 ) + score.GreeneriesScore.Sum( g => g.Item2 ), score.FinalScore );
+			}
+		}
+
+		[ Fact ]
+		public void LocalGame_IsSavedAfterEachEvent_ResumesWhereItWasLeft_AndAForfeitRemovesIt()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => Game.GameData.GenerationLevel == 2 && Phase == EStateMachine.Research && Shown( "CardSelectionScreen" ) );
+			int events = Game.GameInfo.GameState.Base.Events.Count;
+			List< int > hand = Board( Human ).HandCards.ToList();
+			int credits = Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity;
+			Assert.Equal( events, SaveGameManager.Instance.GetLocalGames().Single().GameState.Base.Events.Count );
+
+			frontend.Execute( "press HUD_HamburgerButton.OnMainMenu" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			EngineLoop.RunUntil( () => Shown( "MainMenuScreen" ), 30f );
+			Assert.Null( Game );
+			frontend.Execute( "press MainMenuScreen.OnResumeButtonTrigger" );
+			frontend.Execute( "press ResumeGameScreenGameInfo.OnPlayGameTriggered" );
+			EngineLoop.RunUntil( () => Game != null && Game.InitializationComplete && !Game.GameFlow.IsReloadingGame, 120f );
+			Assert.Equal( 2, Game.GameData.GenerationLevel );
+			Assert.Equal( hand, Board( Human ).HandCards );
+			Assert.Equal( credits, Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity );
+
+			frontend.Execute( "press HUD_HamburgerButton.OnForfeit" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			EngineLoop.RunUntil( () => Shown( "MainMenuScreen" ), 30f );
+			Assert.Empty( SaveGameManager.Instance.GetLocalGames() );
 		}
 	}
 }

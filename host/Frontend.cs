@@ -56,10 +56,16 @@ namespace Host
 
 		/// <summary>
 		/// Runs frames for that many seconds of real time, as a player waits: the online services
-		/// answer on other threads meanwhile, which simulated time alone would outrun.
+		/// answer on other threads meanwhile, which simulated time alone would outrun. A local game
+		/// waits on nothing outside: its seconds run at the frame loop's own pace.
 		/// </summary>
 		private void Wait( float aSeconds )
 		{
+			if ( GameManager.IsInstantiated && GameManager.Instance.Game != null && !GameManager.Instance.Game.GameInfo.IsOnline )
+			{
+				EngineLoop.RunSeconds( aSeconds );
+				return;
+			}
 			var lClock = System.Diagnostics.Stopwatch.StartNew();
 			float lStart = Time.unscaledTime;
 			EngineLoop.RunUntil( () =>

@@ -148,6 +148,7 @@ namespace UnityEngine
 				progress = 1f;
 				isDone = true;
 				m_Completed?.Invoke(this);
+				CoroutineRunner.ResumeWaitingOn(this);
 			}
 		}
 	}
@@ -242,6 +243,19 @@ namespace UnityEngine
 			}
 			s_EndOfFrame = false;
 			s_Running.RemoveAll(c => c.m_Done);
+		}
+
+		/// <summary>
+		/// The coroutines waiting on the operation go on at once, as in the engine, where a scene's
+		/// load resumes its waiters before the loaded objects' Start.
+		/// </summary>
+		internal static void ResumeWaitingOn(AsyncOperation aOperation)
+		{
+			foreach (Coroutine lWaiter in s_Running.Where(c => !c.m_Done && c.m_Wait == aOperation).ToArray())
+			{
+				lWaiter.m_Wait = null;
+				Step(lWaiter);
+			}
 		}
 
 		private static bool IsReady(Coroutine aCoroutine, bool aEndOfFrame)

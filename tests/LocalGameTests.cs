@@ -50,16 +50,34 @@ namespace Tests
 		/// </summary>
 		private Frontend StartGame( params int[] aAILevels )
 		{
+			return StartGame( false, aAILevels );
+		}
+
+		/// <summary>Boots with the fastest animations, before the main menu's choice of game.</summary>
+		private Frontend LaunchFast()
+		{
 			Boot.Relaunch();
 			// Coarser frames on the same simulated time: whole games stay quick to run.
 			EngineLoop.FixedStep = 0.1f;
 			Frontend frontend = new Frontend( m_Out );
 			frontend.RunBoot();
 			foreach ( string command in new[] { "press GenericPopup.DefaultNoButton", "press MainMenuScreen.OnOptionButtonTrigger", "press OptionScreen.OnSettingButtonTriggered",
-				"press AnimationSpeed.OnAnimationSpeedNextClick", "press AnimationSpeed.OnAnimationSpeedNextClick", "key Escape", "key Escape",
-				"press MainMenuScreen.OnLocalButtonTrigger", "press GameSettingsPanel.OnNextRules", "press GameSettingsPanel.OnToggleDraft" } )
+				"press AnimationSpeed.OnAnimationSpeedNextClick", "press AnimationSpeed.OnAnimationSpeedNextClick", "key Escape", "key Escape" } )
 			{
 				frontend.Execute( command );
+			}
+			return frontend;
+		}
+
+		/// <summary>The same, with the draft variant on (the creation screen's default) or off.</summary>
+		private Frontend StartGame( bool aDraft, params int[] aAILevels )
+		{
+			Frontend frontend = LaunchFast();
+			frontend.Execute( "press MainMenuScreen.OnLocalButtonTrigger" );
+			frontend.Execute( "press GameSettingsPanel.OnNextRules" );
+			if ( !aDraft )
+			{
+				frontend.Execute( "press GameSettingsPanel.OnToggleDraft" );
 			}
 			foreach ( int level in aAILevels )
 			{
@@ -246,6 +264,48 @@ namespace Tests
 			frontend.Execute( "press GenericPopup.DefaultYesButton" );
 			EngineLoop.RunUntil( () => Shown( "MainMenuScreen" ), 30f );
 			Assert.Empty( SaveGameManager.Instance.GetLocalGames() );
+		}
+
+		[ Fact ]
+		public void SoloGame_StartsAlone_AndEndsAfterItsLastGeneration()
+		{
+			Frontend frontend = LaunchFast();
+			frontend.Execute( "press MainMenuScreen.OnSoloButtonTrigger" );
+			EngineLoop.RunUntil( () => Shown( "CorporationSelectionPopup" ), 60f );
+			Assert.Equal( EStateMachine.Solo, Game.GameInfo.CurrentStateMachineID );
+			Assert.Equal( EGameVariant.SoloMode, Game.GameInfo.GameVariantInfo.VariantType );
+			Assert.Equal( 14, Board( Human ).TerraformingRating );
+
+			PlayHumanUntil( frontend, () => Shown( "ResultScreen" ) );
+			Assert.Equal( GameManager.Instance.DataSet.StateMachineDataSet.Conditions.OfType< SoloLastTurnCondition >().Single().LastGenerationNumber, Game.GameData.GenerationLevel );
+			Assert.Single( Game.GameInfo.GetPlayersLocalIDs() );
+		}
+
+		[ Fact ]
+		public void Draft_PicksOneCardATurn_PassesTheRestOn_AndOffersTheDraftedCardsToBuy()
+		{
+			Frontend frontend = StartGame( true, 2 );
+			var offers = new List< List< int > >();
+			var picks = new List< int >();
+			// The last card of a round is taken without asking.
+			while ( picks.Count < 3 )
+			{
+				PlayHumanUntil( frontend, () => Phase == EStateMachine.DraftResearch && Shown( "CardSelectionScreen" ) );
+				var draft = (DraftCardEvent)Game.GetEventProvider().CurrentEvent;
+				List< int > offer = draft.AvailableCards.ToList();
+				int pick = offer.First();
+				frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + pick );
+				frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+				offers.Add( offer );
+				picks.Add( pick );
+			}
+			PlayHumanUntil( frontend, () => Phase == EStateMachine.Research && Shown( "CardSelectionScreen" ) );
+
+			// Each turn offers one card fewer, from the hand the other player passed on.
+			Assert.Equal( new[] { 4, 3, 2 }, offers.Select( o => o.Count ) );
+			Assert.Empty( offers[ 0 ].Intersect( offers[ 1 ] ) );
+			Assert.Equal( 4, Board( Human ).AvailableCards.Count );
+			Assert.Subset( new HashSet< int >( Board( Human ).AvailableCards ), new HashSet< int >( picks ) );
 		}
 	}
 }

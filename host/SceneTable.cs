@@ -115,6 +115,15 @@ namespace Host
 			new[] { "HUD_PlayerTray.Resources", "HUD_PlayerTabResource", "_ResourceType", "MegaCredit,Steel,Titanium,Plant,Energy,Heat" },
 			new[] { "HUD_PlayerTray.TogglePopupButtons", "HUD_TogglePopupButton", "ScreenType", "CardResourcesPopup,CardTagsPopup,CardVictoryPointsPopup,CardActionsPopup,CardEffectsPopup" },
 			new[] { "HUD_TopActionButtons.ActionButtons", "HUD_TopActionButton", "ActionType", "StandardProject,Milestone,Award" },
+			new[] { "ActionPanelBase.m_ActionElements", "StandardProjectElement", "StandardProjectType", "SellPatents,PowerPlant,Asteroid,Aquifer,Greenery,City" },
+		};
+
+		/// <summary>Component fields whose object carries a subclass of the field's class.</summary>
+		private static readonly Dictionary<string, string> FIELD_CLASSES = new Dictionary<string, string>
+		{
+			{ "ActionPopup.StandardProjects", "ActionPanelBase" },
+			{ "ActionPopup.Milestones", "MilestonesPanel" },
+			{ "ActionPopup.Awards", "AwardsPanel" },
 		};
 
 		/// <summary>Lists of images, with their length: the slots of the milestones and awards bought.</summary>
@@ -167,6 +176,11 @@ namespace Host
 			if ( PREFAB_CLASSES.TryGetValue( lKey, out string lClass ) || PREFAB_CLASSES.TryGetValue( aField.Name, out lClass ) )
 			{
 				aValue = TemplateBuilder.Prefab( lClass.Split( ',' ).Select( GameTypes.Get ).ToArray() ).gameObject;
+				return true;
+			}
+			if ( FIELD_CLASSES.TryGetValue( lKey, out string lFieldClass ) )
+			{
+				aValue = TemplateBuilder.AddFilled( TemplateBuilder.Child( aOwner.gameObject, aField.Name ), GameTypes.Get( lFieldClass ), 1 );
 				return true;
 			}
 			if ( IMAGE_LISTS.TryGetValue( lKey, out int lCount ) )
@@ -329,6 +343,10 @@ namespace Host
 					// The winner's title and the categories fade as groups.
 					( (Component)GameTypes.GetValue( aComponent, "TxtWinnerTitle" ) ).gameObject.AddComponent<CanvasGroup>();
 					( (Component)GameTypes.GetValue( aComponent, "CategoryLayoutGroup" ) ).gameObject.AddComponent<CanvasGroup>();
+					break;
+				case "SellPatentPopupScreen":
+					// Eight cards a page of the hand on sale.
+					GameTypes.Set( aComponent, "NumCardsPerPage", 8 );
 					break;
 				case "TextCycle":
 					// The dots the playing indicator cycles through.

@@ -295,11 +295,18 @@ namespace Host
 			}
 			if ( aDepth >= MAX_DEPTH )
 			{
-				// Deep parts get their look assets (shared) but no children of their own.
+				// Deep parts get their look assets and prefabs (shared) but no children of their own.
 				Component lPart = lChild.AddComponent( lType );
-				foreach ( FieldInfo lField in SerializedFields( lType ).Where( f => typeof( ScriptableObject ).IsAssignableFrom( f.FieldType ) ) )
+				foreach ( FieldInfo lField in SerializedFields( lType ) )
 				{
-					lField.SetValue( lPart, ArtAsset( lField.FieldType ) );
+					if ( typeof( ScriptableObject ).IsAssignableFrom( lField.FieldType ) )
+					{
+						lField.SetValue( lPart, ArtAsset( lField.FieldType ) );
+					}
+					else if ( lField.Name.EndsWith( "Prefab" ) )
+					{
+						lField.SetValue( lPart, PrefabValue( lField ) );
+					}
 				}
 				return lPart;
 			}

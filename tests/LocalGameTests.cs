@@ -122,6 +122,10 @@ namespace Tests
 			Assert.True( aDone(), "the game did not get there: " + Phase + ", generation " + Game.GameData.GenerationLevel + ", shown " + string.Join( ",", Frontend.ShownScreens().Select( x => x.GetType().Name ) ) );
 		}
 
+		/// <summary>True while the human is asked for an action (the end of turn button shows).</summary>
+		private static bool HumanToAct => Phase == EStateMachine.Action && Game.GameInfo.CurrentPlayerLocalId == Human
+			&& UnityEngine.Object.FindObjectOfType< HUD_EndTurnPanel >() != null;
+
 		[ Fact ]
 		public void LocalGame_IsMadeWithTheChosenOpponentsAndSettings_AndRefusesTooFewOrTooManyPlayers()
 		{
@@ -306,6 +310,34 @@ namespace Tests
 			Assert.Empty( offers[ 0 ].Intersect( offers[ 1 ] ) );
 			Assert.Equal( 4, Board( Human ).AvailableCards.Count );
 			Assert.Subset( new HashSet< int >( Board( Human ).AvailableCards ), new HashSet< int >( picks ) );
+		}
+
+		[ Fact ]
+		public void StandardProject_IsBoughtFromTheActionPopup_AndSoldCardsPayTheirPrice()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			TM_PlayerResourceDataBank bank = Board( Human ).ResourceBank;
+			int credits = bank[ EResourceType.MegaCredit ].Quantity;
+			int energy = bank[ EResourceType.Energy ].ProductionQuantity;
+			frontend.Execute( "press StandardProject.OnClick" );
+			frontend.Execute( "press PowerPlant.OnUseButtonPressed" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			PlayHumanUntil( frontend, () => bank[ EResourceType.Energy ].ProductionQuantity == energy + 1 );
+			int price = GameManager.Instance.DataSet.StandardProjectDataSet.GetStandardProjectDataInfoByType( EStandardProject.PowerPlant ).Price;
+			Assert.Equal( credits - price, bank[ EResourceType.MegaCredit ].Quantity );
+
+			PlayHumanUntil( frontend, () => HumanToAct );
+			credits = bank[ EResourceType.MegaCredit ].Quantity;
+			List< int > sold = Board( Human ).HandCards.Take( 2 ).ToList();
+			Assert.Equal( 2, sold.Count );
+			frontend.Execute( "press StandardProject.OnClick" );
+			frontend.Execute( "press SellPatents.OnUseButtonPressed" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			sold.ForEach( id => frontend.Execute( "press SellPatentPopupScreen.ToggleSelectedCard " + id ) );
+			frontend.Execute( "press SellPatentPopupScreen.OnSellButtonTriggered" );
+			PlayHumanUntil( frontend, () => !sold.Intersect( Board( Human ).HandCards ).Any() );
+			Assert.Equal( credits + sold.Count * Game.GameData.SellPatentCost, bank[ EResourceType.MegaCredit ].Quantity );
 		}
 	}
 }

@@ -52,9 +52,18 @@ namespace Host
 				{
 					Component lTileCopy = Object.Instantiate( lTile, lTiles );
 					GameTypes.Set( lTileCopy, "BoardTileID", GameTypes.GetValue( lInfo, "TileID" ) );
-					lTileCopy.transform.position = (Vector3)GameTypes.GetValue( lInfo, "TilePosition" ) * TILE_SPACING;
+					lTileCopy.transform.position = Layout( (Vector3)GameTypes.GetValue( lInfo, "TilePosition" ) );
 				}
 			} );
+		}
+
+		/// <summary>
+		/// A tile's place on the board's plane, facing the camera, from its cube position (x + y + z
+		/// = 0): rows of hexagons, one spacing apart, so no two tiles' colliders overlap.
+		/// </summary>
+		private static Vector3 Layout( Vector3 aCube )
+		{
+			return new Vector3( ( aCube.x + aCube.z / 2f ) * TILE_SPACING, aCube.z * TILE_SPACING * 0.866f, 0f );
 		}
 
 		/// <summary>The game manager (its data set holds the board).</summary>

@@ -339,5 +339,29 @@ namespace Tests
 			PlayHumanUntil( frontend, () => !sold.Intersect( Board( Human ).HandCards ).Any() );
 			Assert.Equal( credits + sold.Count * Game.GameData.SellPatentCost, bank[ EResourceType.MegaCredit ].Quantity );
 		}
+
+		[ Fact ]
+		public void Tile_IsPlacedByATapOnALegalTile_AndATapOnAnotherIsRefused()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			int oxygen = Game.GameData.OxygenLevel.Value;
+			frontend.Execute( "press StandardProject.OnClick" );
+			frontend.Execute( "press Greenery.OnUseButtonPressed" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			HexagonalBoardTile[] tiles = UnityEngine.Object.FindObjectsOfType< HexagonalBoardTile >();
+			HexagonalBoardTile illegal = tiles.First( t => !t.IsHighlighted() );
+			HexagonalBoardTile legal = tiles.First( t => t.IsHighlighted() );
+
+			frontend.Execute( "tap " + illegal.BoardTileID );
+			Assert.Null( Game.GameData.BoardData.GetGridElementByID( illegal.BoardTileID ).PlacedTile );
+			Assert.Equal( oxygen, Game.GameData.OxygenLevel.Value );
+
+			frontend.Execute( "tap " + legal.BoardTileID );
+			PlayHumanUntil( frontend, () => Game.GameData.OxygenLevel.Value == oxygen + 1 );
+			TM_GridTileData placed = Game.GameData.BoardData.GetGridElementByID( legal.BoardTileID ).PlacedTile;
+			Assert.Equal( EGridTileType.Greenery, placed.TileType );
+			Assert.Equal( Human, placed.OwnerID );
+		}
 	}
 }

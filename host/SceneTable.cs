@@ -348,6 +348,10 @@ namespace Host
 					// Eight cards a page of the hand on sale.
 					GameTypes.Set( aComponent, "NumCardsPerPage", 8 );
 					break;
+				case "HUD_PlayerTabResource":
+					// A resource of the tray shows its tooltip when touched.
+					TemplateBuilder.AddFilled( aComponent.gameObject, GameTypes.Get( "TooltipTrigger" ), 1 );
+					break;
 				case "TextCycle":
 					// The dots the playing indicator cycles through.
 					GameTypes.Set( aComponent, "Values", new List<string> { ".", "..", "..." } );

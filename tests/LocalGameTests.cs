@@ -363,5 +363,32 @@ namespace Tests
 			Assert.Equal( EGridTileType.Greenery, placed.TileType );
 			Assert.Equal( Human, placed.OwnerID );
 		}
+
+		[ Fact ]
+		public void Heat_IsConvertedToTemperature_AndPlantsToAGreenery()
+		{
+			Frontend frontend = StartGame( 0 );
+			TM_PlayerResourceDataBank bank = null;
+			Func< EResourceType, bool > canConvert = type => HumanToAct && ( bank = Board( Human ).ResourceBank )[ type ].Quantity >= Game.GetPlayerConversionCost( Human, type );
+			PlayHumanUntil( frontend, () => canConvert( EResourceType.Heat ) );
+			int heat = bank[ EResourceType.Heat ].Quantity;
+			int temperature = Game.GameData.TemperatureLevel.Value;
+			int rating = Board( Human ).TerraformingRating;
+			frontend.Execute( "press HUD_PlayerTray.OnHeatConversion" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			PlayHumanUntil( frontend, () => Game.GameData.TemperatureLevel.Value > temperature );
+			Assert.Equal( heat - Game.GetPlayerConversionCost( Human, EResourceType.Heat ), bank[ EResourceType.Heat ].Quantity );
+			Assert.Equal( rating + 1, Board( Human ).TerraformingRating );
+
+			PlayHumanUntil( frontend, () => canConvert( EResourceType.Plant ) );
+			int plants = bank[ EResourceType.Plant ].Quantity;
+			frontend.Execute( "press HUD_PlayerTray.OnPlantConversion" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			HexagonalBoardTile tile = UnityEngine.Object.FindObjectsOfType< HexagonalBoardTile >().First( t => t.IsHighlighted() );
+			frontend.Execute( "tap " + tile.BoardTileID );
+			PlayHumanUntil( frontend, () => Game.GameData.BoardData.GetGridElementByID( tile.BoardTileID ).PlacedTile != null );
+			Assert.Equal( EGridTileType.Greenery, Game.GameData.BoardData.GetGridElementByID( tile.BoardTileID ).PlacedTile.TileType );
+			Assert.Equal( plants - Game.GetPlayerConversionCost( Human, EResourceType.Plant ), bank[ EResourceType.Plant ].Quantity );
+		}
 	}
 }

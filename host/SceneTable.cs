@@ -116,6 +116,8 @@ namespace Host
 			new[] { "HUD_PlayerTray.TogglePopupButtons", "HUD_TogglePopupButton", "ScreenType", "CardResourcesPopup,CardTagsPopup,CardVictoryPointsPopup,CardActionsPopup,CardEffectsPopup" },
 			new[] { "HUD_TopActionButtons.ActionButtons", "HUD_TopActionButton", "ActionType", "StandardProject,Milestone,Award" },
 			new[] { "ActionPanelBase.m_ActionElements", "StandardProjectElement", "StandardProjectType", "SellPatents,PowerPlant,Asteroid,Aquifer,Greenery,City" },
+			new[] { "MilestonesPanel.m_ActionElements", "MilestoneElement", "MilestoneType", "Terraformer,Mayor,Gardener,Builder,Planner" },
+			new[] { "AwardsPanel.m_ActionElements", "AwardElement", "AwardType", "Landlord,Banker,Scientist,Thermalist,Miner" },
 		};
 
 		/// <summary>Component fields whose object carries a subclass of the field's class.</summary>
@@ -188,7 +190,8 @@ namespace Host
 				aValue = Enumerable.Range( 0, lCount ).Select( i => TemplateBuilder.Child( aOwner.gameObject, aField.Name + i ).AddComponent<Image>() ).ToList();
 				return true;
 			}
-			string[] lKeyedList = KEYED_LISTS.FirstOrDefault( l => l[ 0 ] == lKey );
+			// A list is keyed by the class that holds it, or by the one that declares it.
+			string[] lKeyedList = KEYED_LISTS.FirstOrDefault( l => l[ 0 ] == aOwner.GetType().Name + "." + aField.Name ) ?? KEYED_LISTS.FirstOrDefault( l => l[ 0 ] == lKey );
 			if ( lKeyedList != null )
 			{
 				var lParts = (IList)Activator.CreateInstance( aField.FieldType );

@@ -390,5 +390,54 @@ namespace Tests
 			Assert.Equal( EGridTileType.Greenery, Game.GameData.BoardData.GetGridElementByID( tile.BoardTileID ).PlacedTile.TileType );
 			Assert.Equal( plants - Game.GetPlayerConversionCost( Human, EResourceType.Plant ), bank[ EResourceType.Plant ].Quantity );
 		}
+
+		[ Fact ]
+		public void Milestone_IsClaimedOnceMet_AndAnAwardIsFunded()
+		{
+			Frontend frontend = StartGame( 0 );
+			var popup = (CorporationSelectionPopup)Frontend.ShownScreens().First( s => s is CorporationSelectionPopup );
+			popup.CorporationCards.First( c => c.CorporationType != ECorporationType.Beginner ).SelectCorporation();
+			EngineLoop.RunUntil( () => Shown( "CardSelectionScreen" ), 30f );
+			Board( Human ).AvailableCards.ToList().ForEach( id => frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + id ) );
+			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			TM_PlayerResourceDataBank bank = Board( Human ).ResourceBank;
+			int credits = bank[ EResourceType.MegaCredit ].Quantity;
+
+			// The planner milestone asks for more cards in hand than the human holds: not offered.
+			Assert.True( Board( Human ).HandCards.Count < 14 );
+			frontend.Execute( "press Milestone.OnClick" );
+			Func< bool > plannerOffered = () => ( (UnityEngine.UI.Button)GameTypes.GetValue( UnityEngine.Object.FindObjectsOfType< MilestoneElement >().Single( m => m.name == "Planner" ), "UseButton" ) ).gameObject.activeInHierarchy;
+			Assert.False( plannerOffered() );
+
+			frontend.Execute( "press ActionPopup.OnCloseButtonClick" );
+			frontend.Execute( "press Award.OnClick" );
+			frontend.Execute( "press Landlord.OnUseButtonPressed" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			PlayHumanUntil( frontend, () => Game.GameData.AwardsData.GetAchievements().Any( a => a != null ) );
+			var funded = Game.GameData.AwardsData.GetAchievements().First( a => a != null );
+			Assert.Equal( EAwardType.Landlord, funded.Item1 );
+			Assert.Equal( Human, funded.Item2 );
+			Assert.Equal( credits - GameManager.Instance.DataSet.AchievementsDataInfo.AwardCosts[ 0 ], bank[ EResourceType.MegaCredit ].Quantity );
+
+			// Four research cards more make the planner's hand: claimed.
+			PlayHumanUntil( frontend, () => Phase == EStateMachine.Research && Shown( "CardSelectionScreen" ) );
+			Board( Human ).AvailableCards.ToList().ForEach( id => frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + id ) );
+			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			Assert.True( Board( Human ).HandCards.Count >= 14 );
+			credits = bank[ EResourceType.MegaCredit ].Quantity;
+			frontend.Execute( "press Milestone.OnClick" );
+			Assert.True( plannerOffered() );
+			frontend.Execute( "press Planner.OnUseButtonPressed" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			PlayHumanUntil( frontend, () => Game.GameData.MilestonesData.GetAchievements().Any( a => a != null ) );
+			var claimed = Game.GameData.MilestonesData.GetAchievements().First( a => a != null );
+			Assert.Equal( EMilestoneType.Planner, claimed.Item1 );
+			Assert.Equal( Human, claimed.Item2 );
+			Assert.Equal( credits - GameManager.Instance.DataSet.AchievementsDataInfo.MilestoneCosts[ 0 ], bank[ EResourceType.MegaCredit ].Quantity );
+		}
 	}
 }

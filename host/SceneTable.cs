@@ -118,6 +118,7 @@ namespace Host
 			new[] { "ActionPanelBase.m_ActionElements", "StandardProjectElement", "StandardProjectType", "SellPatents,PowerPlant,Asteroid,Aquifer,Greenery,City" },
 			new[] { "MilestonesPanel.m_ActionElements", "MilestoneElement", "MilestoneType", "Terraformer,Mayor,Gardener,Builder,Planner" },
 			new[] { "AwardsPanel.m_ActionElements", "AwardElement", "AwardType", "Landlord,Banker,Scientist,Thermalist,Miner" },
+			new[] { "CardCostDecreaseController.m_ResourceConversionPanels", "ResourceConversionPanel", "m_ResourceType", "Steel,Titanium,Heat" },
 		};
 
 		/// <summary>Component fields whose object carries a subclass of the field's class.</summary>
@@ -354,6 +355,10 @@ namespace Host
 				case "HUD_PlayerTabResource":
 					// A resource of the tray shows its tooltip when touched.
 					TemplateBuilder.AddFilled( aComponent.gameObject, GameTypes.Get( "TooltipTrigger" ), 1 );
+					break;
+				case "CardCostDecreaseController":
+					// The panels' spacing for one, two or three resources to pay with.
+					GameTypes.Set( aComponent, "m_LayoutSpacing", new float[ 3 ] );
 					break;
 				case "TextCycle":
 					// The dots the playing indicator cycles through.

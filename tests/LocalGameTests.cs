@@ -126,6 +126,20 @@ namespace Tests
 		private static bool HumanToAct => Phase == EStateMachine.Action && Game.GameInfo.CurrentPlayerLocalId == Human
 			&& UnityEngine.Object.FindObjectOfType< HUD_EndTurnPanel >() != null;
 
+		/// <summary>
+		/// Buys a project, milestone or award of the action popup: its use button, pressed again to
+		/// pay without heat where the player may pay with heat, then yes.
+		/// </summary>
+		private static void Use( Frontend aFrontend, string aElement )
+		{
+			aFrontend.Execute( "press " + aElement + ".OnUseButtonPressed" );
+			if ( Shown( "ActionPopup" ) )
+			{
+				aFrontend.Execute( "press " + aElement + ".OnUseButtonPressed" );
+			}
+			aFrontend.Execute( "press GenericPopup.DefaultYesButton" );
+		}
+
 		[ Fact ]
 		public void LocalGame_IsMadeWithTheChosenOpponentsAndSettings_AndRefusesTooFewOrTooManyPlayers()
 		{
@@ -321,8 +335,7 @@ namespace Tests
 			int credits = bank[ EResourceType.MegaCredit ].Quantity;
 			int energy = bank[ EResourceType.Energy ].ProductionQuantity;
 			frontend.Execute( "press StandardProject.OnClick" );
-			frontend.Execute( "press PowerPlant.OnUseButtonPressed" );
-			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			Use( frontend, "PowerPlant" );
 			PlayHumanUntil( frontend, () => bank[ EResourceType.Energy ].ProductionQuantity == energy + 1 );
 			int price = GameManager.Instance.DataSet.StandardProjectDataSet.GetStandardProjectDataInfoByType( EStandardProject.PowerPlant ).Price;
 			Assert.Equal( credits - price, bank[ EResourceType.MegaCredit ].Quantity );
@@ -332,8 +345,7 @@ namespace Tests
 			List< int > sold = Board( Human ).HandCards.Take( 2 ).ToList();
 			Assert.Equal( 2, sold.Count );
 			frontend.Execute( "press StandardProject.OnClick" );
-			frontend.Execute( "press SellPatents.OnUseButtonPressed" );
-			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			Use( frontend, "SellPatents" );
 			sold.ForEach( id => frontend.Execute( "press SellPatentPopupScreen.ToggleSelectedCard " + id ) );
 			frontend.Execute( "press SellPatentPopupScreen.OnSellButtonTriggered" );
 			PlayHumanUntil( frontend, () => !sold.Intersect( Board( Human ).HandCards ).Any() );
@@ -347,8 +359,7 @@ namespace Tests
 			PlayHumanUntil( frontend, () => HumanToAct );
 			int oxygen = Game.GameData.OxygenLevel.Value;
 			frontend.Execute( "press StandardProject.OnClick" );
-			frontend.Execute( "press Greenery.OnUseButtonPressed" );
-			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			Use( frontend, "Greenery" );
 			HexagonalBoardTile[] tiles = UnityEngine.Object.FindObjectsOfType< HexagonalBoardTile >();
 			HexagonalBoardTile illegal = tiles.First( t => !t.IsHighlighted() );
 			HexagonalBoardTile legal = tiles.First( t => t.IsHighlighted() );
@@ -413,8 +424,7 @@ namespace Tests
 
 			frontend.Execute( "press ActionPopup.OnCloseButtonClick" );
 			frontend.Execute( "press Award.OnClick" );
-			frontend.Execute( "press Landlord.OnUseButtonPressed" );
-			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			Use( frontend, "Landlord" );
 			PlayHumanUntil( frontend, () => Game.GameData.AwardsData.GetAchievements().Any( a => a != null ) );
 			var funded = Game.GameData.AwardsData.GetAchievements().First( a => a != null );
 			Assert.Equal( EAwardType.Landlord, funded.Item1 );
@@ -431,8 +441,7 @@ namespace Tests
 			credits = bank[ EResourceType.MegaCredit ].Quantity;
 			frontend.Execute( "press Milestone.OnClick" );
 			Assert.True( plannerOffered() );
-			frontend.Execute( "press Planner.OnUseButtonPressed" );
-			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			Use( frontend, "Planner" );
 			PlayHumanUntil( frontend, () => Game.GameData.MilestonesData.GetAchievements().Any( a => a != null ) );
 			var claimed = Game.GameData.MilestonesData.GetAchievements().First( a => a != null );
 			Assert.Equal( EMilestoneType.Planner, claimed.Item1 );

@@ -276,10 +276,8 @@ namespace RentaBex.PlayReal.Plugin.Network
 			}
 			catch (Exception e)
 			{
-				if (aGeneration == m_Generation)
-				{
-					Debug.LogWarning("Game server connection lost: " + e.Message);
-				}
+				// Logged on the main thread, as every other report of this connection.
+				Post(aGeneration, () => Debug.LogWarning("Game server connection lost: " + e.Message));
 			}
 			Post(aGeneration, () =>
 			{

@@ -56,16 +56,18 @@ public class DiscardCardFromHandPlayerAction : PlayerAction
 
 	public override float EvaluateAIValueSpecific()
 	{
-		if (m_PlayerBoardData.HandCards.Count == 0)
+		// The card being played is no candidate: valuing it would value this discard again.
+		List<int> lHandCards = m_PlayerBoardData.HandCards.Where(aCardId => aCardId != m_CardId).ToList();
+		if (lHandCards.Count == 0)
 		{
 			return -1;
 		}
 
 		List<float> lValueList = new List<float>();
 
-		for (int i = 0; i < m_PlayerBoardData.HandCards.Count; ++i)
+		for (int i = 0; i < lHandCards.Count; ++i)
 		{
-			PlayerAction lHandPlayerAction = new CardPlayerAction(PlayerID, m_PlayerBoardData.HandCards[i]);
+			PlayerAction lHandPlayerAction = new CardPlayerAction(PlayerID, lHandCards[i]);
 			lValueList.Add(lHandPlayerAction.GetAIValue());
 		}
 
@@ -77,7 +79,7 @@ public class DiscardCardFromHandPlayerAction : PlayerAction
 		lAction.ChosenCards = new List<int>();
 		for (int i = 0; i < m_AmountToDiscard; ++i)
 		{
-			lAction.ChosenCards.Add(m_PlayerBoardData.HandCards[lValueList.IndexOf(lSortedCardValues[i])]);
+			lAction.ChosenCards.Add(lHandCards[lValueList.IndexOf(lSortedCardValues[i])]);
 		}
 
 		// Example: discarding 2 with a CardDrawn value of 3 gives 2 * 3 / 2 = 3. The value is

@@ -24,8 +24,8 @@ namespace Host
 		/// <summary>The inactive holder of every template (kept across scene loads).</summary>
 		private static Transform s_Holder;
 
-		/// <summary>The prefab templates made for fields named ...Prefab, by class: one each, shared.</summary>
-		private static readonly Dictionary<Type, Component> s_Prefabs = new Dictionary<Type, Component>();
+		/// <summary>The prefab templates made for fields named ...Prefab, by their classes: one each, shared.</summary>
+		private static readonly Dictionary<string, Component> s_Prefabs = new Dictionary<string, Component>();
 
 		/// <summary>The look assets made for prefabs' fields, by class: one each, shared.</summary>
 		private static readonly Dictionary<Type, ScriptableObject> s_ArtAssets = new Dictionary<Type, ScriptableObject>();
@@ -229,15 +229,16 @@ namespace Host
 
 		/// <summary>
 		/// The template of a prefab carrying that class (and the others given, on the same object),
-		/// its fields filled: one a class, shared. The first class's component is returned.
+		/// its fields filled: one for each set of classes, shared. The first class's component is returned.
 		/// </summary>
 		public static Component Prefab( params Type[] aTypes )
 		{
-			if ( !s_Prefabs.TryGetValue( aTypes[ 0 ], out Component lPrefab ) || aTypes.Any( t => lPrefab.GetComponent( t ) == null ) )
+			string lKey = string.Join( ",", aTypes.Select( t => t.FullName ) );
+			if ( !s_Prefabs.TryGetValue( lKey, out Component lPrefab ) )
 			{
 				GameObject lObj = NewTemplate( aTypes[ 0 ].Name );
 				lPrefab = lObj.AddComponent( aTypes[ 0 ] );
-				s_Prefabs[ aTypes[ 0 ] ] = lPrefab;
+				s_Prefabs[ lKey ] = lPrefab;
 				foreach ( Type lType in aTypes )
 				{
 					AddFilled( lObj, lType, 0 );

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Host
@@ -47,12 +46,11 @@ namespace Host
 				Component lGameCopy = Object.Instantiate( lGame );
 				lGameCopy.name = "Game";
 				var lTiles = (Transform)GameTypes.GetValue( GameTypes.GetValue( lGameCopy, "Board" ), "HexagonalBoardTileContainer" );
-				var lData = (ScriptableObject)GameTypes.GetValue( GameTypes.GetValue( Game(), "DataSet" ), "BoardDataSet" );
-				foreach ( object lInfo in (IEnumerable<object>)GameTypes.GetValue( lData, "GridTiles" ) )
+				foreach ( HexagonalGridTileInfo lInfo in GameManager.Instance.DataSet.BoardDataSet.GridTiles )
 				{
-					Component lTileCopy = Object.Instantiate( lTile, lTiles );
-					GameTypes.Set( lTileCopy, "BoardTileID", GameTypes.GetValue( lInfo, "TileID" ) );
-					lTileCopy.transform.position = Layout( (Vector3)GameTypes.GetValue( lInfo, "TilePosition" ) );
+					var lTileCopy = (HexagonalBoardTile)Object.Instantiate( lTile, lTiles );
+					lTileCopy.BoardTileID = lInfo.TileID;
+					lTileCopy.transform.position = Layout( lInfo.TilePosition );
 				}
 			} );
 		}
@@ -64,12 +62,6 @@ namespace Host
 		private static Vector3 Layout( Vector3 aCube )
 		{
 			return new Vector3( ( aCube.x + aCube.z / 2f ) * TILE_SPACING, aCube.z * TILE_SPACING * 0.866f, 0f );
-		}
-
-		/// <summary>The game manager (its data set holds the board).</summary>
-		private static Object Game()
-		{
-			return Object.FindObjectOfType( GameTypes.Get( "GameManager" ) );
 		}
 
 		#endregion

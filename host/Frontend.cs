@@ -381,6 +381,35 @@ namespace Host
 		/// </summary>
 		private static IEnumerable<MonoBehaviour> Parts( string aTarget )
 		{
+			// Target[Member=value]: only the parts whose member of that name shows that value (one card among the previews).
+			int lBracket = aTarget.IndexOf( '[' );
+			if ( lBracket > 0 && aTarget.EndsWith( "]" ) )
+			{
+				string[] lFilter = aTarget.Substring( lBracket + 1, aTarget.Length - lBracket - 2 ).Split( '=' );
+				return AllParts( aTarget.Substring( 0, lBracket ) ).Where( p => lFilter.Length == 2 && MemberText( p, lFilter[ 0 ] ) == lFilter[ 1 ] );
+			}
+			return AllParts( aTarget );
+		}
+
+		/// <summary>The part's member of that name as text, else that of a part it stands in (a card preview's panels answer to its card).</summary>
+		private static string MemberText( MonoBehaviour aPart, string aMember )
+		{
+			for ( Transform lNode = aPart.transform; lNode != null; lNode = lNode.parent )
+			{
+				foreach ( MonoBehaviour lOwner in lNode.GetComponents<MonoBehaviour>() )
+				{
+					object lValue = GameTypes.GetValue( lOwner, aMember ) ?? lOwner.GetType().GetProperty( aMember )?.GetValue( lOwner );
+					if ( lValue != null )
+					{
+						return lValue.ToString();
+					}
+				}
+			}
+			return null;
+		}
+
+		private static IEnumerable<MonoBehaviour> AllParts( string aTarget )
+		{
 			List<MonoBehaviour> lScreens = ShownScreens();
 			foreach ( MonoBehaviour lScreen in lScreens.Where( s => s.GetType().Name == aTarget ) )
 			{

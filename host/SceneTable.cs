@@ -349,7 +349,11 @@ namespace Host
 					( (Component)GameTypes.GetValue( aComponent, "CategoryLayoutGroup" ) ).gameObject.AddComponent<CanvasGroup>();
 					break;
 				case "SellPatentPopupScreen":
-					// Eight cards a page of the hand on sale.
+					// The price a card sits in a row, shown for a sale and hidden for a discard.
+					( (Component)GameTypes.GetValue( aComponent, "CostEachText" ) ).transform.SetParent( TemplateBuilder.Child( aComponent.gameObject, "CostEach" ).transform, false );
+					goto case "ViewPlayerCardsScreen";
+				case "ViewPlayerCardsScreen":
+					// Eight cards a page of the hand (on sale) or of the played cards.
 					GameTypes.Set( aComponent, "NumCardsPerPage", 8 );
 					break;
 				case "HUD_PlayerTabResource":
@@ -444,7 +448,9 @@ namespace Host
 			{
 				object lData = Activator.CreateInstance( lDataType );
 				TemplateBuilder.FillPlain( lData );
-				GameTypes.Set( lData, "UseDefaultYesButton", lPreset.Contains( "Yes" ) );
+				// A lone answer is the OK button: the code hands its callback to OkButtonCallback.
+				GameTypes.Set( lData, "UseDefaultYesButton", lPreset.Contains( "Yes" ) && lPreset != "YesOnly" );
+				GameTypes.Set( lData, "UseDefaultOkButton", lPreset == "YesOnly" );
 				GameTypes.Set( lData, "UseDefaultNoButton", lPreset.Contains( "No" ) && lPreset != "NoButtons" );
 				GameTypes.Set( lData, "UseDefaultCloseButton", lPreset.Contains( "Cancel" ) );
 				object lEntry = Activator.CreateInstance( lEntryType );

@@ -104,7 +104,9 @@ namespace Tests
 				}
 				if ( Shown( "GenericPopup" ) )
 				{
-					aFrontend.Execute( "press GenericPopup.DefaultYesButton" );
+					// Yes to a question, OK to a notice.
+					var popup = Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().First();
+					aFrontend.Execute( ( (GameObject)GameTypes.GetValue( popup, "DefaultOkButton" ) ).activeSelf ? "press GenericPopup.DefaultOkButton" : "press GenericPopup.DefaultYesButton" );
 				}
 				else if ( Shown( "CorporationSelectionPopup" ) )
 				{
@@ -138,6 +140,50 @@ namespace Tests
 				aFrontend.Execute( "press " + aElement + ".OnUseButtonPressed" );
 			}
 			aFrontend.Execute( "press GenericPopup.DefaultYesButton" );
+		}
+
+		/// <summary>
+		/// Deals cards to the human as the game's card cheat does (the deck is shuffled), with the
+		/// credits and steel to pay for them.
+		/// </summary>
+		private static void Deal( int aCredits, int aSteel, params int[] aCards )
+		{
+			Board( Human ).ResourceBank[ EResourceType.MegaCredit ].SetQuantityValue( aCredits );
+			Board( Human ).ResourceBank[ EResourceType.Steel ].SetQuantityValue( aSteel );
+			Board( Human ).AddCardsToHand( aCards.ToList() );
+		}
+
+		/// <summary>Opens the hand, expands the card, puts that much steel on it, plays it and confirms.</summary>
+		private static void PlayCard( Frontend aFrontend, int aCard, int aSteel = 0 )
+		{
+			EngineLoop.RunUntil( () => HumanToAct, 30f );
+			aFrontend.Execute( "press HUD_PlayerTray.OpenPlayerDeckView" );
+			aFrontend.Execute( "press CardPreview[CardId=" + aCard + "].CloseViewCards" );
+			for ( int i = 0; i < aSteel; i++ )
+			{
+				aFrontend.Execute( "press ResourceConversionPanel[CardId=" + aCard + "].IncrementAmount" );
+			}
+			aFrontend.Execute( "press BigCardPreview[CardId=" + aCard + "].OnConfirmPressed" );
+			aFrontend.Execute( "press GenericPopup.DefaultYesButton" );
+		}
+
+		/// <summary>Answers the screen a card's effect opens, once it shows, with those commands.</summary>
+		private static void Answer( Frontend aFrontend, string aScreen, params string[] aCommands )
+		{
+			EngineLoop.RunUntil( () => Shown( aScreen ), 30f );
+			Assert.True( Shown( aScreen ), aScreen + " not shown" );
+			foreach ( string command in aCommands )
+			{
+				aFrontend.Execute( command );
+			}
+		}
+
+		/// <summary>Ends the human's turn once the action played, then plays on to the human's next turn.</summary>
+		private void EndTurn( Frontend aFrontend )
+		{
+			EngineLoop.RunUntil( () => HumanToAct, 30f );
+			aFrontend.Execute( "press HUD_EndTurnPanel.OnEndTurnSelected" );
+			PlayHumanUntil( aFrontend, () => HumanToAct );
 		}
 
 		[ Fact ]
@@ -447,6 +493,97 @@ namespace Tests
 			Assert.Equal( EMilestoneType.Planner, claimed.Item1 );
 			Assert.Equal( Human, claimed.Item2 );
 			Assert.Equal( credits - GameManager.Instance.DataSet.AchievementsDataInfo.MilestoneCosts[ 0 ], bank[ EResourceType.MegaCredit ].Quantity );
+		}
+
+		[ Fact ]
+		public void Card_IsPlayedFromTheHand_PaidWithSteel_PlacesItsTile_AndIsRefusedWithoutItsRequirement()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			TM_PlayerResourceDataBank bank = Board( Human ).ResourceBank;
+			Deal( 100, 4, 50, 185, 11, 1 );
+
+			// A building card, two steel of its cost paid at two credits each.
+			int steelProduction = bank[ EResourceType.Steel ].ProductionQuantity;
+			PlayCard( frontend, 50, 2 );
+			PlayHumanUntil( frontend, () => Board( Human ).UsedCards.Contains( 50 ) && HumanToAct );
+			Assert.Equal( 100 - ( 8 - 2 * 2 ), bank[ EResourceType.MegaCredit ].Quantity );
+			Assert.Equal( 2, bank[ EResourceType.Steel ].Quantity );
+			Assert.Equal( steelProduction + 1, bank[ EResourceType.Steel ].ProductionQuantity );
+
+			// The copy of a building card's production, chosen among the played cards.
+			PlayCard( frontend, 185 );
+			Answer( frontend, "CopyProductionScreen", "press CopyProductionElement[CardID=50].OnClick", "press CopyProductionScreen.OnConfirmClick" );
+			PlayHumanUntil( frontend, () => bank[ EResourceType.Steel ].ProductionQuantity == steelProduction + 2 );
+			EndTurn( frontend );
+
+			// An ocean, placed on the tile tapped among those the rules allow.
+			int oceans = Game.GameData.OceanLevel.Value;
+			PlayCard( frontend, 11 );
+			EngineLoop.RunUntil( () => UnityEngine.Object.FindObjectsOfType< HexagonalBoardTile >().Any( t => t.IsHighlighted() ), 30f );
+			HexagonalBoardTile tile = UnityEngine.Object.FindObjectsOfType< HexagonalBoardTile >().First( t => t.IsHighlighted() );
+			frontend.Execute( "tap " + tile.BoardTileID );
+			PlayHumanUntil( frontend, () => Game.GameData.OceanLevel.Value == oceans + 1 );
+			Assert.Equal( EGridTileType.Ocean, Game.GameData.BoardData.GetGridElementByID( tile.BoardTileID ).PlacedTile.TileType );
+
+			// Two science tags asked, none held: refused, the card stays in the hand.
+			PlayCard( frontend, 1 );
+			frontend.Execute( "press GenericPopup.DefaultOkButton" );
+			Assert.True( Shown( "ExpandPlayerCardsScreen" ) );
+			Assert.Contains( 1, Board( Human ).HandCards );
+			Assert.DoesNotContain( 1, Board( Human ).UsedCards );
+		}
+
+		[ Fact ]
+		public void CardEffects_AskTheirChoices_StealChooseDrawDiscardAndConvert()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			TM_PlayerResourceDataBank bank = Board( Human ).ResourceBank;
+			int opponent = Game.GameInfo.GetPlayersLocalIDs().Single( id => id != Human );
+			TM_PlayerResourceDataBank theirs = Board( opponent ).ResourceBank;
+			Deal( 100, 0, 49, 33, 5, 32, 73 );
+
+			// A steel production taken from the chosen opponent, and kept.
+			int steel = bank[ EResourceType.Steel ].ProductionQuantity;
+			int theirSteel = theirs[ EResourceType.Steel ].ProductionQuantity;
+			PlayCard( frontend, 49 );
+			Answer( frontend, "StealResourceScreen", "press PlayerResourceElement.OnClick", "press StealResourceScreen.Confirm" );
+			PlayHumanUntil( frontend, () => bank[ EResourceType.Steel ].ProductionQuantity == steel + 1 );
+			Assert.Equal( theirSteel - 1, theirs[ EResourceType.Steel ].ProductionQuantity );
+
+			// The second of two gains chosen on the card: five heat.
+			int heat = bank[ EResourceType.Heat ].Quantity;
+			int plants = bank[ EResourceType.Plant ].Quantity;
+			PlayCard( frontend, 33 );
+			Answer( frontend, "ChooseCardActionCardScreen", "press CardActionChoice[Index=1].OnClick", "press CardActionChoiceController.OnConfirm" );
+			PlayHumanUntil( frontend, () => bank[ EResourceType.Heat ].Quantity == heat + 5 );
+			Assert.Equal( plants, bank[ EResourceType.Plant ].Quantity );
+			EndTurn( frontend );
+
+			// One of three cards drawn, bought; then one hand card discarded for five credits.
+			PlayCard( frontend, 5 );
+			Answer( frontend, "CardSelectionScreen" );
+			List< int > drawn = Frontend.ShownScreens().OfType< CardSelectionScreen >().Single().GetComponentsInChildren< CardPreview >().Select( c => c.CardId ).ToList();
+			Assert.Equal( 3, drawn.Count );
+			frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + drawn[ 0 ] );
+			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			PlayHumanUntil( frontend, () => Board( Human ).HandCards.Contains( drawn[ 0 ] ) && HumanToAct );
+			Assert.Empty( drawn.Skip( 1 ).Intersect( Board( Human ).HandCards ) );
+			int credits = bank[ EResourceType.MegaCredit ].Quantity;
+			PlayCard( frontend, 32 );
+			Answer( frontend, "SellPatentPopupScreen", "press SellPatentPopupScreen.ToggleSelectedCard " + drawn[ 0 ], "press SellPatentPopupScreen.OnSellButtonTriggered" );
+			PlayHumanUntil( frontend, () => !Board( Human ).HandCards.Contains( drawn[ 0 ] ) && HumanToAct );
+			Assert.Equal( credits - 3 + 5, bank[ EResourceType.MegaCredit ].Quantity );
+			EndTurn( frontend );
+
+			// The heat production turned into energy production, one unit chosen.
+			int heatProduction = bank[ EResourceType.Heat ].ProductionQuantity;
+			int energyProduction = bank[ EResourceType.Energy ].ProductionQuantity;
+			PlayCard( frontend, 73 );
+			Answer( frontend, "ChooseResourceToConvertCardScreen", "press ResourceConversionController.IncrementAmount", "press ResourceConversionController.OnConfirm" );
+			PlayHumanUntil( frontend, () => bank[ EResourceType.Energy ].ProductionQuantity == energyProduction + 1 );
+			Assert.Equal( heatProduction - 1, bank[ EResourceType.Heat ].ProductionQuantity );
 		}
 	}
 }

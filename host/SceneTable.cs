@@ -94,7 +94,7 @@ namespace Host
 			"GenericPopup.DefaultCloseButton", "GenericPopup.DefaultYesButton", "GenericPopup.DefaultNoButton", "GenericPopup.DefaultOkButton",
 		};
 
-		/// <summary>Prefab fields (of one class, or of every class by that name) whose object carries a class their name does not give.</summary>
+		/// <summary>Prefab fields (of one class, its own or the declaring one, or of every class by that name) whose object carries a class their name does not give.</summary>
 		private static readonly Dictionary<string, string> PREFAB_CLASSES = new Dictionary<string, string>
 		{
 			{ "CorporationSelectionPopup.m_CorporateCardPrefab", "CorporationCard" },
@@ -107,6 +107,8 @@ namespace Host
 			{ "ViewPlayerCardsScreen.PlayerCardPrefab", "CardPreview" },
 			{ "HUD_PlayerTab.TabRessourcePrefab", "HUD_TabRessource" },
 			{ "ResumeGamesScreen.GameInfoPrefab", "ResumeGameScreenGameInfo" },
+			{ "CardActionsPopup.CardInfoElementPrefab", "CardActionElement" },
+			{ "CardEffectsPopup.CardInfoElementPrefab", "CardEffectElement" },
 		};
 
 		/// <summary>Lists of parts, one child a key: the list, the part's class, its key field and the keys.</summary>
@@ -176,9 +178,11 @@ namespace Host
 				aValue = lButton;
 				return true;
 			}
-			if ( PREFAB_CLASSES.TryGetValue( lKey, out string lClass ) || PREFAB_CLASSES.TryGetValue( aField.Name, out lClass ) )
+			if ( PREFAB_CLASSES.TryGetValue( aOwner.GetType().Name + "." + aField.Name, out string lClass ) || PREFAB_CLASSES.TryGetValue( lKey, out lClass )
+				|| PREFAB_CLASSES.TryGetValue( aField.Name, out lClass ) )
 			{
-				aValue = TemplateBuilder.Prefab( lClass.Split( ',' ).Select( GameTypes.Get ).ToArray() ).gameObject;
+				Component lPrefab = TemplateBuilder.Prefab( lClass.Split( ',' ).Select( GameTypes.Get ).ToArray() );
+				aValue = aField.FieldType == typeof( GameObject ) ? (object)lPrefab.gameObject : lPrefab;
 				return true;
 			}
 			if ( FIELD_CLASSES.TryGetValue( lKey, out string lFieldClass ) )

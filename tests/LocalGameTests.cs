@@ -183,7 +183,11 @@ namespace Tests
 		{
 			EngineLoop.RunUntil( () => HumanToAct, 30f );
 			aFrontend.Execute( "press HUD_EndTurnPanel.OnEndTurnSelected" );
-			PlayHumanUntil( aFrontend, () => HumanToAct );
+			if ( Shown( "GenericPopup" ) )
+			{
+				aFrontend.Execute( "press GenericPopup.DefaultYesButton" );
+			}
+			PlayHumanUntil( aFrontend, () => HumanToAct && Game.GameInfo.CurrentPlayer.NbActionsLeft == GameManager.Instance.DataSet.MaxNbActionPerTurn );
 		}
 
 		[ Fact ]
@@ -584,6 +588,45 @@ namespace Tests
 			Answer( frontend, "ChooseResourceToConvertCardScreen", "press ResourceConversionController.IncrementAmount", "press ResourceConversionController.OnConfirm" );
 			PlayHumanUntil( frontend, () => bank[ EResourceType.Energy ].ProductionQuantity == energyProduction + 1 );
 			Assert.Equal( heatProduction - 1, bank[ EResourceType.Heat ].ProductionQuantity );
+		}
+
+		[ Fact ]
+		public void BlueCardAction_IsUsedOnceAGeneration_AndItsCardHoldsTheResourcesAdded()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			Deal( 100, 0, 16, 36 );
+			PlayCard( frontend, 16 );
+			PlayHumanUntil( frontend, () => Board( Human ).UsedCards.Contains( 16 ) );
+			EndTurn( frontend );
+			Func< int > microbes = () => Board( Human ).ResourcesOnCards[ 16 ].Item2;
+			Func< bool > offered = () =>
+			{
+				frontend.Execute( "press HUD_TogglePopupButton[ScreenType=CardActionsPopup].OnClick" );
+				var element = UnityEngine.Object.FindObjectsOfType< CardActionElement >().Single( e => e.CardId == 16 );
+				bool active = ( (UnityEngine.UI.Button)GameTypes.GetValue( element, "m_ActiveButton" ) ).gameObject.activeSelf;
+				frontend.Execute( "press CardActionsPopup.OnCloseButtonClick" );
+				return active;
+			};
+
+			// The card's action adds a microbe to it.
+			Assert.True( offered() );
+			frontend.Execute( "press HUD_TogglePopupButton[ScreenType=CardActionsPopup].OnClick" );
+			frontend.Execute( "press CardActionElement[CardId=16].OnActionButtonTriggered" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			Answer( frontend, "PlayerCardResourceScreen", "press PlayerCardResourceScreen.Confirm" );
+			PlayHumanUntil( frontend, () => microbes() == 1 && HumanToAct );
+			Assert.False( offered() );
+
+			// An event adds two microbes to the card chosen among those holding microbes.
+			PlayCard( frontend, 36 );
+			Answer( frontend, "PlayerCardResourceScreen", "press CardResourceElement[CardID=16].OnClick", "press PlayerCardResourceScreen.Confirm" );
+			PlayHumanUntil( frontend, () => microbes() == 3 );
+
+			// The action is offered again the next generation.
+			int generation = Game.GameData.GenerationLevel;
+			PlayHumanUntil( frontend, () => Game.GameData.GenerationLevel > generation && HumanToAct );
+			Assert.True( offered() );
 		}
 	}
 }

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
@@ -243,7 +244,7 @@ namespace Host
 		private static bool IsPlain( Type aType )
 		{
 			return aType == typeof( string ) || aType == typeof( int ) || aType == typeof( float ) || aType == typeof( bool ) || aType.IsEnum
-				|| typeof( Object ).IsAssignableFrom( aType );
+				|| typeof( Object ).IsAssignableFrom( aType ) || aType == typeof( PointerEventData );
 		}
 
 		private static string TextOf( Component aGraphic )
@@ -290,7 +291,7 @@ namespace Host
 			foreach ( MonoBehaviour lPart in Parts( lTarget ) )
 			{
 				MethodInfo lMethod = ButtonMethods( lPart.GetType() ).FirstOrDefault( m => m.Name == lMember
-					&& ( m.GetParameters().Length == 1 ) == ( lArgs.Length > 0 || m.GetParameters().Any( p => typeof( Object ).IsAssignableFrom( p.ParameterType ) ) ) );
+					&& ( m.GetParameters().Length == 1 ) == ( lArgs.Length > 0 || m.GetParameters().Any( p => typeof( Object ).IsAssignableFrom( p.ParameterType ) || p.ParameterType == typeof( PointerEventData ) ) ) );
 				if ( lMethod != null )
 				{
 					lMethod.Invoke( lPart, lMethod.GetParameters().Select( p => Argument( lPart, p.ParameterType, lArgs ) ).ToArray() );
@@ -443,7 +444,7 @@ namespace Host
 			return aPart.GetComponentsInChildren<Transform>().FirstOrDefault( t => t.gameObject.name == aMember )?.gameObject;
 		}
 
-		/// <summary>A button's argument from its text: numbers, words, enum names; an object argument is the part's own component of that type.</summary>
+		/// <summary>A button's argument from its text: numbers, words, enum names; an object argument is the part's own component of that type; a pointer event, the pointer over the part.</summary>
 		private static object Argument( MonoBehaviour aPart, Type aType, string aText )
 		{
 			if ( typeof( Object ).IsAssignableFrom( aType ) )
@@ -455,6 +456,11 @@ namespace Host
 			if ( aType == typeof( string ) )
 			{
 				return aText;
+			}
+			if ( aType == typeof( PointerEventData ) )
+			{
+				// The pointer coming over the part (its tooltip), no click.
+				return new PointerEventData( EventSystem.current );
 			}
 			if ( aType.IsEnum )
 			{

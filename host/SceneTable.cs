@@ -338,6 +338,8 @@ namespace Host
 					var lTooltip = (GameObject)GameTypes.GetValue( aComponent, "m_tooltipEffectsPanel" );
 					Localized( TemplateBuilder.Child( lTooltip, "Title" ), "Tooltip/Card_Effect_title" );
 					Localized( TemplateBuilder.Child( lTooltip, "Text" ), "Tooltip/Card_Effect" );
+					// The flavor text sits in a panel hidden with it.
+					( (Component)GameTypes.GetValue( aComponent, "m_TxtFlavorText" ) ).transform.SetParent( TemplateBuilder.Child( aComponent.gameObject, "Flavor" ).transform, false );
 					break;
 				case "HUD_PlayerTabs":
 					// The tabs stand in a vertical layout, each a layout element the reorder lifts out.
@@ -363,6 +365,10 @@ namespace Host
 				case "HUD_PlayerTabResource":
 					// A resource of the tray shows its tooltip when touched.
 					TemplateBuilder.AddFilled( aComponent.gameObject, GameTypes.Get( "TooltipTrigger" ), 1 );
+					break;
+				case "HUD_PlayerTray":
+					// So does the pile of played cards.
+					TemplateBuilder.AddFilled( (GameObject)GameTypes.GetValue( aComponent, "m_UsedCards" ), GameTypes.Get( "TooltipTrigger" ), 1 );
 					break;
 				case "CardCostDecreaseController":
 					// The panels' spacing for one, two or three resources to pay with.

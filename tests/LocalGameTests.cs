@@ -628,5 +628,61 @@ namespace Tests
 			PlayHumanUntil( frontend, () => Game.GameData.GenerationLevel > generation && HumanToAct );
 			Assert.True( offered() );
 		}
+
+		[ Fact ]
+		public void InGameViews_ShowTheHandSorted_ThePlayedCards_TheCorporation_ThePopups_TheLog_AndTooltips()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			Deal( 100, 0, 16, 50 );
+			PlayCard( frontend, 16 );
+			PlayCard( frontend, 50 );
+			PlayHumanUntil( frontend, () => Board( Human ).UsedCards.Contains( 50 ) && HumanToAct );
+			Func< string, List< int > > shownCards = screen => Frontend.ShownScreens().Single( s => s.GetType().Name == screen ).GetComponentsInChildren< BaseCardPreview >().Select( c => c.CardId ).ToList();
+			Func< List< int >, List< int > > costs = cards => cards.Select( id => GameManager.Instance.DataSet.CardDataSet.GetCardById( id ).Cost ).ToList();
+
+			// The hand, sorted by cost one way, then the other.
+			frontend.Execute( "press HUD_PlayerTray.OpenPlayerDeckView" );
+			frontend.Execute( "press ViewPlayerCardsScreen.SortCardsByCost" );
+			List< int > sorted = costs( shownCards( "ViewPlayerCardsScreen" ) );
+			Assert.Equal( sorted.OrderByDescending( c => c ), sorted );
+			frontend.Execute( "press ViewPlayerCardsScreen.SortCardsByCost" );
+			Assert.Equal( Enumerable.Reverse( sorted ), costs( shownCards( "ViewPlayerCardsScreen" ) ) );
+			frontend.Execute( "press ViewPlayerCardsScreen.CloseScreen" );
+
+			// The played cards, the corporation, the tray's popups.
+			frontend.Execute( "press HUD_PlayerTray.OpenPlayerUsedCardsView" );
+			Assert.Equal( new[] { 16, 50 }, shownCards( "ViewPlayerCardsScreen" ).OrderBy( id => id ) );
+			frontend.Execute( "press ViewPlayerCardsScreen.CloseScreen" );
+			frontend.Execute( "press HUD_PlayerTray.OpenPlayerCorporationView" );
+			Assert.Equal( Board( Human ).Corporation, Frontend.ShownScreens().OfType< ViewCorporationCardScreen >().Single().GetComponentInChildren< CorporationCard >().CorporationType );
+			frontend.Execute( "press ViewCorporationCardScreen.CloseScreen" );
+			foreach ( string popup in new[] { "CardTagsPopup", "CardVictoryPointsPopup", "CardActionsPopup", "CardEffectsPopup", "CardResourcesPopup" } )
+			{
+				frontend.Execute( "press HUD_TogglePopupButton[ScreenType=" + popup + "].OnClick" );
+				Assert.True( Shown( popup ), popup );
+			}
+			Assert.Contains( 16, UnityEngine.Object.FindObjectsOfType< CardResourceElement >().Select( e => e.CardID ) );
+			frontend.Execute( "press HUD_TogglePopupButton[ScreenType=CardResourcesPopup].OnClick" );
+
+			// A card of the log, and a resource's tooltip.
+			frontend.Execute( "press HUD_PlayerLogger.OnLoggerButtonPressed true" );
+			frontend.Execute( "press PlayerLoggerActionPlayed.Button" );
+			Assert.Contains( shownCards( "ShowPlayerLogCardScreen" ).Single(), Game.GameInfo.GetPlayersLocalIDs().SelectMany( id => Board( id ).UsedCards ) );
+			frontend.Execute( "press ShowPlayerLogCardScreen.HideScreen" );
+			frontend.Execute( "press HUD_PlayerLogger.OnLoggerButtonPressed false" );
+			frontend.Execute( "press MegaCredit.OnPointerEnter" );
+			TooltipTrigger tooltip = UnityEngine.Object.FindObjectsOfType< TooltipTrigger >().First( t => t.name == "MegaCredit" );
+			EngineLoop.RunUntil( () => tooltip.TooltipPanel.activeInHierarchy, 5f );
+			Assert.True( tooltip.TooltipPanel.activeInHierarchy );
+
+			// The opponent's card as it is played.
+			EndTurn( frontend );
+			frontend.Execute( "press HUD_EndTurnPanel.OnEndTurnSelected" );
+			PlayHumanUntil( frontend, () => Shown( "ShowOpponentCardScreen" ) );
+			int opponent = Game.GameInfo.CurrentPlayerLocalId;
+			int played = shownCards( "ShowOpponentCardScreen" ).Single();
+			PlayHumanUntil( frontend, () => Board( opponent ).UsedCards.Contains( played ) );
+		}
 	}
 }

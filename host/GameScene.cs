@@ -5,7 +5,7 @@ namespace Host
 	/// <summary>
 	/// What the game scene held: the camera, the game object (TM_Game) with its board and camera
 	/// controller, and one board tile a slot of the board's data set, each with the collider a tap
-	/// hits. Art is blank. The templates are made with the others at the boot; each load of the
+	/// hits; in a pass-and-play game, the popup asking to pass the device. Art is blank. The templates are made with the others at the boot; each load of the
 	/// scene copies them.
 	/// </summary>
 	public static class GameScene
@@ -51,6 +51,15 @@ namespace Host
 					var lTileCopy = (HexagonalBoardTile)Object.Instantiate( lTile, lTiles );
 					lTileCopy.BoardTileID = lInfo.TileID;
 					lTileCopy.transform.position = Layout( lInfo.TilePosition );
+				}
+				if ( ( (TM_GameInfo)TM_NordadexManager.Instance.ServerConnection.GameInfo ).IsPassAndPlayGame() )
+				{
+					// Two humans on one device: between turns the game waits for the next one to take it.
+					var lPassDevice = new GameObject( "PassDevicePopup" );
+					lPassDevice.AddComponent<ActivateOnDevicePassed>();
+					var lPopup = lPassDevice.AddComponent<HUD_PassDevicePopup>();
+					GameTypes.Set( lPopup, "m_PopupTextLocalizationId", "GameMessage/PassDevice" );
+					GameTypes.Set( lPopup, "m_PauseGameflowUntilConfirmation", true );
 				}
 			} );
 		}

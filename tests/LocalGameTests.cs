@@ -684,5 +684,56 @@ namespace Tests
 			int played = shownCards( "ShowOpponentCardScreen" ).Single();
 			PlayHumanUntil( frontend, () => Board( opponent ).UsedCards.Contains( played ) );
 		}
+
+		[ Fact ]
+		public void PassAndPlay_TwoHumansShareTheDevice_PassedToTheNextBeforeEachTurn()
+		{
+			Frontend frontend = LaunchFast();
+			foreach ( string command in new[] { "press MainMenuScreen.OnLocalButtonTrigger", "press GameSettingsPanel.OnNextRules", "press GameSettingsPanel.OnToggleDraft",
+				"press GameCreationScreen.AddPlayerClick", "press GameCreationScreen.AddHumanClick", "press GameCreationScreen.CreateGame" } )
+			{
+				frontend.Execute( command );
+			}
+			EngineLoop.RunUntil( () => Shown( "CorporationSelectionPopup" ), 60f );
+			Assert.Equal( EStateMachine.PassAndPlayStandard, Game.GameInfo.CurrentStateMachineID );
+			Func< string > message = () => ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Message" ) ).text;
+			Func< int, string > colour = id => GameManager.Instance.DataSet.ColorBank.GetPlayerColorDefinition( Board( id ).PlayerColor ).GetLocalizedName( true );
+
+			// The first human sets up; the second is asked to take the device before choosing.
+			int first = Game.GameInfo.CurrentPlayerLocalId;
+			int second = Game.GameInfo.GetPlayersLocalIDs().Single( id => id != first );
+			frontend.Execute( "press CorporationCard.SelectCorporation" );
+			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			EngineLoop.RunUntil( () => Shown( "GenericPopup" ), 30f );
+			Assert.Contains( colour( second ), message() );
+			Assert.False( Shown( "CorporationSelectionPopup" ) );
+			frontend.Execute( "press GenericPopup.DefaultOkButton" );
+			EngineLoop.RunUntil( () => Shown( "CorporationSelectionPopup" ), 30f );
+			Assert.Equal( second, Game.GameInfo.CurrentPlayerLocalId );
+			frontend.Execute( "press CorporationCard.SelectCorporation" );
+			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+
+			// In the actions, a pass hands the device over: the game waits for it to be taken.
+			Func< bool > asked = () => Phase == EStateMachine.Action && UnityEngine.Object.FindObjectOfType< HUD_EndTurnPanel >() != null && !Shown( "GenericPopup" );
+			while ( !asked() )
+			{
+				EngineLoop.RunUntil( () => asked() || Shown( "GenericPopup" ), 30f );
+				if ( Shown( "GenericPopup" ) )
+				{
+					frontend.Execute( "press GenericPopup.DefaultOkButton" );
+				}
+			}
+			int player = Game.GameInfo.CurrentPlayerLocalId;
+			frontend.Execute( "press HUD_EndTurnPanel.OnEndTurnSelected" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			EngineLoop.RunUntil( () => Shown( "GenericPopup" ), 30f );
+			Assert.Contains( colour( first + second - player ), message() );
+			EngineLoop.RunSeconds( 5f );
+			Assert.Equal( player, Game.GameInfo.GetPlayersLocalIDs().Single( id => id != Game.GameInfo.CurrentPlayerLocalId ) );
+			Assert.True( Shown( "GenericPopup" ) );
+			frontend.Execute( "press GenericPopup.DefaultOkButton" );
+			EngineLoop.RunUntil( asked, 30f );
+			Assert.True( asked() );
+		}
 	}
 }

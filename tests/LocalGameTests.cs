@@ -178,6 +178,16 @@ namespace Tests
 			}
 		}
 
+		/// <summary>A game against an easy AI as the beginner corporation (no discount, no rule changed), to the human's first action.</summary>
+		private Frontend StartAsBeginner()
+		{
+			Frontend frontend = StartGame( 0 );
+			frontend.Execute( "press CorporationCard[CorporationType=Beginner].SelectCorporation" );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			Assert.Equal( ECorporationType.Beginner, Board( Human ).Corporation );
+			return frontend;
+		}
+
 		/// <summary>Ends the human's turn once the action played, then plays on to the human's next turn.</summary>
 		private void EndTurn( Frontend aFrontend )
 		{
@@ -734,6 +744,87 @@ namespace Tests
 			frontend.Execute( "press GenericPopup.DefaultOkButton" );
 			EngineLoop.RunUntil( asked, 30f );
 			Assert.True( asked() );
+		}
+
+		[ Fact ]
+		public void CardCost_FallsByTheTagDiscountOfAPlayedCard_ThenBySteelTitaniumAndHeatAtTheirValues_NotBelowZero()
+		{
+			Frontend frontend = StartAsBeginner();
+			Deal( 100, 0, 8, 10, 50 );
+			Assert.Equal( 12, ActionCostEvaluator.GetCardCost( Human, 10 ) );
+			PlayCard( frontend, 8 );
+			PlayHumanUntil( frontend, () => Board( Human ).UsedCards.Contains( 8 ) );
+
+			// Two credits off a space card, none off a building card.
+			Assert.Equal( 10, ActionCostEvaluator.GetCardCost( Human, 10 ) );
+			Assert.Equal( 8, ActionCostEvaluator.GetCardCost( Human, 50 ) );
+			// A titanium is worth three credits, a steel two, a heat one; paying beyond the cost leaves none to pay.
+			Assert.Equal( 10 - 2 * 3, ActionCostEvaluator.GetCardCost( Human, 10, 0, 2, 0 ) );
+			Assert.Equal( 8 - 3 * 2 - 1, ActionCostEvaluator.GetCardCost( Human, 50, 3, 0, 1 ) );
+			Assert.Equal( 0, ActionCostEvaluator.GetCardCost( Human, 50, 5, 0, 0 ) );
+		}
+
+		[ Fact ]
+		public void CardRequirements_CountThePlayedTags_AndAGlobalParameterMinimumIsMetOnReachingIt()
+		{
+			Frontend frontend = StartAsBeginner();
+			Deal( 100, 0, 1, 5, 53 );
+			TM_CardData science = GameManager.Instance.DataSet.CardDataSet.GetCardById( 1 );
+			TM_CardData warm = GameManager.Instance.DataSet.CardDataSet.GetCardById( 21 );
+
+			// Two science tags asked: none, one, then two played.
+			Assert.False( science.HasRequirement() );
+			PlayCard( frontend, 5 );
+			PlayHumanUntil( frontend, () => Board( Human ).UsedCards.Contains( 5 ) && HumanToAct );
+			Assert.False( science.HasRequirement() );
+			PlayCard( frontend, 53 );
+			PlayHumanUntil( frontend, () => Board( Human ).UsedCards.Contains( 53 ) );
+			Assert.True( science.HasRequirement() );
+			EndTurn( frontend );
+
+			// At least -6 degrees asked: one step short, then on it.
+			int temperature = Game.GameData.TemperatureLevel.Value;
+			Assert.Equal( -10, temperature );
+			Assert.False( warm.HasRequirement() );
+			frontend.Execute( "press StandardProject.OnClick" );
+			Use( frontend, "Asteroid" );
+			PlayHumanUntil( frontend, () => Game.GameData.TemperatureLevel.Value == -8 && HumanToAct );
+			Assert.False( warm.HasRequirement() );
+			frontend.Execute( "press StandardProject.OnClick" );
+			Use( frontend, "Asteroid" );
+			PlayHumanUntil( frontend, () => Game.GameData.TemperatureLevel.Value == -6 );
+			Assert.True( warm.HasRequirement() );
+		}
+
+		[ Fact ]
+		public void TilePlacement_OceansOnTheirSlots_CitiesApartFromCities_GreeneriesNextToTheirOwner()
+		{
+			Frontend frontend = StartAsBeginner();
+			Deal( 100, 0 );
+			TM_GameBoardData board = Game.GameData.BoardData;
+			var rules = new TilePlacementController( Human );
+			Func< TM_GridSlotTileData, IEnumerable< TM_GridSlotTileData > > around = slot => board.GetTileSlotsInRange( slot.TileID, 1, false );
+
+			List< TM_GridSlotTileData > oceans = rules.GetTilesByRule( ETilePlacementRules.OceanRules, board );
+			Assert.NotEmpty( oceans );
+			Assert.All( oceans, slot => Assert.Equal( EGridTileType.Ocean, slot.TileType ) );
+			Assert.DoesNotContain( rules.GetTilesByRule( ETilePlacementRules.CityRules, board ), slot => slot.TileType == EGridTileType.Ocean );
+
+			// A city by the standard project, on a tile tapped among those its rules allow.
+			frontend.Execute( "press StandardProject.OnClick" );
+			Use( frontend, "City" );
+			HexagonalBoardTile tapped = UnityEngine.Object.FindObjectsOfType< HexagonalBoardTile >().First( t => t.IsHighlighted() );
+			frontend.Execute( "tap " + tapped.BoardTileID );
+			PlayHumanUntil( frontend, () => board.GetPlacedTiles( EGridTileType.City, Human ).Any() );
+			TM_GridSlotTileData city = board.GetPlacedTiles( EGridTileType.City, Human ).Single();
+
+			// No other city next to it; greeneries only next to the player's own tile.
+			List< TM_GridSlotTileData > cities = rules.GetTilesByRule( ETilePlacementRules.CityRules, board );
+			Assert.NotEmpty( cities );
+			Assert.DoesNotContain( cities, slot => around( slot ).Any( near => near.TileID == city.TileID ) );
+			List< TM_GridSlotTileData > greeneries = rules.GetTilesByRule( ETilePlacementRules.GreeneryRules, board );
+			Assert.NotEmpty( greeneries );
+			Assert.All( greeneries, slot => Assert.Contains( around( slot ), near => near.TileID == city.TileID ) );
 		}
 	}
 }

@@ -366,6 +366,11 @@ namespace Host
 					// A resource of the tray shows its tooltip when touched.
 					TemplateBuilder.AddFilled( aComponent.gameObject, GameTypes.Get( "TooltipTrigger" ), 1 );
 					break;
+				case "AchievementPopup":
+					// An achievement shows for three seconds, then leaves in one.
+					GameTypes.Set( aComponent, "m_TimeActive", 3 );
+					GameTypes.Set( aComponent, "m_TimeAnimeOut", 1 );
+					break;
 				case "HUD_PlayerTray":
 					// So does the pile of played cards.
 					TemplateBuilder.AddFilled( (GameObject)GameTypes.GetValue( aComponent, "m_UsedCards" ), GameTypes.Get( "TooltipTrigger" ), 1 );

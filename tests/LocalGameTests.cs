@@ -5,8 +5,10 @@ using System.Linq;
 
 using Host;
 using LorvaTor;
+using LorvaTor.AchievementModule;
 using LorvaTor.EltaVio;
 using LorvaTor.SaveModule;
+using RentaBex.Common.Plugin.Domain.Data;
 using RentaBex.PlayReal.Game.Domain.GameState.Events;
 using UnityEngine;
 using Xunit;
@@ -825,6 +827,28 @@ namespace Tests
 			List< TM_GridSlotTileData > greeneries = rules.GetTilesByRule( ETilePlacementRules.GreeneryRules, board );
 			Assert.NotEmpty( greeneries );
 			Assert.All( greeneries, slot => Assert.Contains( around( slot ), near => near.TileID == city.TileID ) );
+		}
+
+		[ Fact ]
+		public void Achievement_IsUnlockedInPlay_StoredInTheConfiguration_AndShownInItsPopup()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			Func< EAchievementList, bool > unlocked = id => ApplicationManager.Instance.Configuration.AchievementProgression.Single( a => a.AchievementID == id ).AchievementActivated;
+			Assert.False( unlocked( EAchievementList.ItsASteal ) );
+
+			// A building card paid with steel alone: not a credit spent.
+			Deal( 100, 4, 50 );
+			PlayCard( frontend, 50, 4 );
+			EngineLoop.RunUntil( () => Shown( "AchievementPopup" ), 30f );
+			Assert.Equal( 100, Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity );
+			Assert.True( unlocked( EAchievementList.ItsASteal ) );
+			var popup = Frontend.ShownScreens().OfType< AchievementPopup >().Single();
+			Assert.Equal( AchievementManager.Instance.GetAchievementTitle( EAchievementList.ItsASteal ), ( (TMPro.TMP_Text)GameTypes.GetValue( popup, "AchievementTextTotal" ) ).text );
+			var saved = MonoSingleton< SaveManager >.Instance.Load< BaseConfiguration >( "Configuration" ).AchievementProgression;
+			Assert.True( saved.Single( a => a.AchievementID == EAchievementList.ItsASteal ).AchievementActivated );
+			EngineLoop.RunUntil( () => !Shown( "AchievementPopup" ), 30f );
+			Assert.False( Shown( "AchievementPopup" ) );
 		}
 	}
 }

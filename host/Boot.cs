@@ -242,7 +242,9 @@ namespace Host
 					SetSingleton( aModule, lAchievements );
 					break;
 				case "TutorialModule":
-					SetSingleton( aModule, TemplateBuilder.Build( "TutorialManager", "TM_TutorialManager" ) );
+					Component lTutorials = TemplateBuilder.Build( "TutorialManager", "TM_TutorialManager" );
+					GameTypes.Set( lTutorials, "AvailableTutorialList", AssetLoader.Load( "LorvaTor.TutorialModule.TutorialList", "Data/Tutorials.json" ) );
+					SetSingleton( aModule, lTutorials );
 					break;
 				case "ReporterModule":
 					Component lReporter = TemplateBuilder.Build( "ReporterPrefab", "Reporter" );
@@ -297,6 +299,9 @@ namespace Host
 			GameTypes.Set( lManager, "AmplitudeManagerPrefab", AmplitudeManager() );
 			GameTypes.Set( lManager, "OneSignalManagerPrefab", TemplateBuilder.Build( "OneSignalManager", "OneSignalManager" ) );
 			GameTypes.Set( lManager, "SaveGamesManagerPrefab", TemplateBuilder.Build( "SaveGameManager", "SaveGameManager" ) );
+			// The keyboard shortcuts a screen may turn off: none are bound here.
+			Component lShortcuts = TemplateBuilder.AddFilled( lManager.gameObject, GameTypes.Get( "LorvaTor.InputMapping.ShortcutDisablerManager" ), 0 );
+			GameTypes.Set( lShortcuts, "ShortcutList", TemplateBuilder.Asset( "LorvaTor.InputMapping.InputShortcutList", "ShortcutList" ) );
 			foreach ( string[] lEvent in SETTING_EVENTS )
 			{
 				GameTypes.Set( lManager, lEvent[ 0 ], SceneTable.Assets[ lEvent[ 0 ] ] );

@@ -31,7 +31,7 @@ namespace Host
 			new[] { "MainMenuScreen", "MainMenuScreen", "Main" },
 			new[] { "LoadingScreen", "LoadingScreen", "Transition" },
 			new[] { "GameCreationScreen", "GameCreationScreen", "Main" },
-			new[] { "HUDScreen", "HUDScreen", "HUD" },
+			new[] { "HUDScreen", "HUDScreen", "Main" },
 			new[] { "CorporationSelectionPopup", "CorporationSelectionPopup", "Popup" },
 			new[] { "ResultScreen", "ResultScreen", "Main" },
 			new[] { "ActionPopup", "ActionPopup", "Popup" },
@@ -391,6 +391,14 @@ namespace Host
 					break;
 				case "TutorialScreen":
 					Listener( aComponent, "TutorialStepChangedEvent", "OnTutorialStepChange" );
+					TutorialPopups( aComponent );
+					break;
+				case "TM_AmplitudeManager":
+					Listener( aComponent, "TutorialStepChangedEvent", "OnTutorialStepChange" );
+					break;
+				case "TutorialArrow":
+					Listener( aComponent, "TutorialStepStartEvent", "OnTutorialStepStart", "ResponseSender" );
+					Listener( aComponent, "TutorialStepEndEvent", "OnTutorialStepEnd" );
 					break;
 				case "LegalScreen":
 					// Scrolling a page loads its next lines.
@@ -408,12 +416,28 @@ namespace Host
 		/// A child listening to the game event (an asset) that calls the target's handler with the
 		/// event's sender and arguments.
 		/// </summary>
-		public static void Listener( Component aTarget, string aEvent, string aMethod )
+		public static void Listener( Component aTarget, string aEvent, string aMethod, string aResponse = "ResponseSenderArgs" )
 		{
 			GameObject lObj = TemplateBuilder.Child( aTarget.gameObject, aEvent + "Listener" );
 			Component lListener = TemplateBuilder.AddFilled( lObj, GameTypes.Get( "LorvaTor.Events.GameEventListener" ), 1 );
 			GameTypes.Set( lListener, "Event", Assets[ aEvent ] );
-			Event( lListener, "ResponseSenderArgs" ).AddPersistentListener( aTarget, aMethod );
+			Event( lListener, aResponse ).AddPersistentListener( aTarget, aMethod );
+		}
+
+		/// <summary>The tutorial screen's popups, one a place on screen, whose OK button moves the lesson on.</summary>
+		private static void TutorialPopups( Component aScreen )
+		{
+			var lPopups = (IList)Activator.CreateInstance( GameTypes.Field( aScreen.GetType(), "m_Popups" ).FieldType );
+			foreach ( string lType in new[] { "Centered", "Top", "Left", "Right" } )
+			{
+				Component lPopup = TemplateBuilder.AddFilled( TemplateBuilder.Child( aScreen.gameObject, lType + "Popup" ), GameTypes.Get( "TutorialPopup" ), 1 );
+				( (Button)GameTypes.GetValue( lPopup, "m_BtnOk" ) ).onClick.AddPersistentListener( aScreen, "OnButtonTriggeredHandler" );
+				object lEntry = Activator.CreateInstance( GameTypes.Get( "PopupByType" ) );
+				GameTypes.Set( lEntry, "PopupType", GameTypes.Enum( "ETutorialPopupType", lType ) );
+				GameTypes.Set( lEntry, "Popup", lPopup );
+				lPopups.Add( lEntry );
+			}
+			GameTypes.Set( aScreen, "m_Popups", lPopups );
 		}
 
 		/// <summary>The UnityEvent field of that name on the component.</summary>
@@ -438,8 +462,9 @@ namespace Host
 			Event( lTutorial, "TutorialStepChangeEvent" ).AddPersistentListener( Assets[ "TutorialStepChangedEvent" ], "Raise" );
 			Event( lStep, "TutorialStepStartEvent" ).AddPersistentListener( lJump, "OnTutorialStepStart" );
 			Event( lStep, "TutorialStepStartEvent" ).AddPersistentListener( Assets[ "TutorialStepStartEvent" ], "Raise" );
-			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepEnd" );
+			// The jumps let go of the ending step before the tutorial moves to the next.
 			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lJump, "OnTutorialStepEnd" );
+			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepEnd" );
 			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( Assets[ "TutorialStepEndEvent" ], "Raise" );
 			Event( lJump, "TutorialStepJumpSatisfiedEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepJumpIsSatisfied" );
 		}

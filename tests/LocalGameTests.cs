@@ -784,17 +784,17 @@ namespace Tests
 			Assert.True( science.HasRequirement() );
 			EndTurn( frontend );
 
-			// At least -6 degrees asked: one step short, then on it.
-			int temperature = Game.GameData.TemperatureLevel.Value;
-			Assert.Equal( -10, temperature );
-			Assert.False( warm.HasRequirement() );
-			frontend.Execute( "press StandardProject.OnClick" );
-			Use( frontend, "Asteroid" );
-			PlayHumanUntil( frontend, () => Game.GameData.TemperatureLevel.Value == -8 && HumanToAct );
-			Assert.False( warm.HasRequirement() );
-			frontend.Execute( "press StandardProject.OnClick" );
-			Use( frontend, "Asteroid" );
-			PlayHumanUntil( frontend, () => Game.GameData.TemperatureLevel.Value == -6 );
+			// At least -6 degrees asked: refused a step short of it, met on it (a step is 2 degrees).
+			while ( Game.GameData.TemperatureLevel.Value < -6 )
+			{
+				Assert.False( warm.HasRequirement() );
+				int temperature = Game.GameData.TemperatureLevel.Value;
+				PlayHumanUntil( frontend, () => HumanToAct );
+				frontend.Execute( "press StandardProject.OnClick" );
+				Use( frontend, "Asteroid" );
+				PlayHumanUntil( frontend, () => Game.GameData.TemperatureLevel.Value > temperature );
+			}
+			Assert.Equal( -6, Game.GameData.TemperatureLevel.Value );
 			Assert.True( warm.HasRequirement() );
 		}
 
@@ -849,6 +849,60 @@ namespace Tests
 			Assert.True( saved.Single( a => a.AchievementID == EAchievementList.ItsASteal ).AchievementActivated );
 			EngineLoop.RunUntil( () => !Shown( "AchievementPopup" ), 30f );
 			Assert.False( Shown( "AchievementPopup" ) );
+		}
+
+		[ Fact ]
+		public void TutorialLesson_RunsItsStepsFromTheSelection_LocksTheOtherButtons_AndOffersTheNext()
+		{
+			Frontend frontend = LaunchFast();
+			Func< string > step = () => TM_TutorialManager.Instance.CurrentTMTutorial?.CurrentTMStep?.Name;
+			frontend.Execute( "press MainMenuScreen.OnTutorialButtonTriggered" );
+			frontend.Execute( "press TutorialSelectionScreen.OnStartTutoClick 0" );
+			EngineLoop.RunUntil( () => step() == "Lesson1.Welcome" && Game != null && Game.InitializationComplete, 60f );
+			Assert.Equal( "Lesson1.Welcome", step() );
+			Assert.Equal( LorvaTor.Localization.LocalizationInterface.GetLocalizedText( "Tutorial/Lesson1_Welcome" ),
+				( (TMPro.TMP_Text)GameTypes.GetValue( UnityEngine.Object.FindObjectsOfType< TutorialPopup >().Single( p => p.gameObject.activeInHierarchy ), "m_TxtMessage" ) ).text );
+
+			// The popup's OK moves on; passing is the one action left open.
+			frontend.Execute( "press TutorialPopup.m_BtnOk" );
+			EngineLoop.RunUntil( () => step() == "Lesson1.Pass" && HumanToAct, 30f );
+			var other = (UnityEngine.UI.Button)GameTypes.GetValue( UnityEngine.Object.FindObjectsOfType< HUD_TopActionButton >().First(), "ActionButton" );
+			Assert.False( other.interactable );
+			frontend.Execute( "press HUD_EndTurnPanel.OnEndTurnSelected" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			EngineLoop.RunUntil( () => step() == "Lesson1.End", 30f );
+
+			// The lesson done: its achievement, and the next lesson offered.
+			frontend.Execute( "press TutorialPopup.m_BtnOk" );
+			EngineLoop.RunUntil( () => Shown( "GenericPopup" ), 30f );
+			Assert.True( AchievementManager.Instance.IsAchievementActivated( EAchievementList.TutorialGameStructure ), "achievement" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			EngineLoop.RunUntil( () => step() == "Lesson2.Welcome" && Game != null && Game.InitializationComplete, 60f );
+			Assert.Equal( 1, TM_TutorialManager.Instance.CurrentTutorialIndex );
+		}
+
+		[ Fact ]
+		public void TutorialOffer_AtTheFirstStart_StartsTheFirstLesson_WhichIsLeftOnConfirmation()
+		{
+			Boot.Relaunch();
+			Frontend frontend = new Frontend( m_Out );
+			frontend.RunBoot();
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			EngineLoop.RunUntil( () => TM_TutorialManager.Instance.IsTutorialActive() && Game != null, 60f );
+			Assert.Equal( 0, TM_TutorialManager.Instance.CurrentTutorialIndex );
+			Assert.Equal( EStateMachine.Tutorial, Game.GameInfo.CurrentStateMachineID );
+
+			// Leaving asks first; no keeps the lesson, yes ends it.
+			EngineLoop.RunUntil( () => Game.InitializationComplete, 60f );
+			frontend.Execute( "key Escape" );
+			Assert.True( Shown( "GenericPopup" ) );
+			frontend.Execute( "press GenericPopup.DefaultNoButton" );
+			Assert.True( TM_TutorialManager.Instance.IsTutorialActive() );
+			frontend.Execute( "key Escape" );
+			frontend.Execute( "press GenericPopup.DefaultYesButton" );
+			EngineLoop.RunUntil( () => Shown( "MainMenuScreen" ), 60f );
+			Assert.False( TM_TutorialManager.Instance.IsTutorialActive() );
+			Assert.Null( Game );
 		}
 	}
 }

@@ -339,10 +339,16 @@ namespace UnityEngine
 			return !aField.IsInitOnly && (aField.IsPublic || aField.IsDefined(typeof(SerializeField), true));
 		}
 
+		/// <summary>A game's serializable struct: copied field by field, so the objects it holds are mapped to the copies.</summary>
+		private static bool IsGameStruct(Type aType)
+		{
+			return !aType.IsPrimitive && !aType.IsEnum && aType.IsSerializable && aType.Assembly != typeof(Object).Assembly && !(aType.Namespace ?? "").StartsWith("System");
+		}
+
 		private static bool TryCopy(object aValue, Dictionary<Object, Object> aMap, int aDepth, out object aCopy)
 		{
 			aCopy = aValue;
-			if (aValue == null || aValue is string || aValue.GetType().IsValueType)
+			if (aValue == null || aValue is string || (aValue.GetType().IsValueType && !IsGameStruct(aValue.GetType())))
 			{
 				return true;
 			}

@@ -79,11 +79,11 @@ namespace LorvaTor.TutorialModule
         }
 
         /// <summary>
-        /// The sender must be the TutorialStep asset, not a behaviour. Any other sender is ignored.
+        /// The sender is the step behaviour raising its step (or the TutorialStep asset). Any other sender is ignored.
         /// </summary>
         public void OnTutorialStepStart(Object aSender)
         {
-            TutorialStep tutoStepBehaviour = aSender as TutorialStep;
+            TutorialStep tutoStepBehaviour = aSender as TutorialStep ?? (aSender as TutorialStepBehaviour)?.Data;
             if (tutoStepBehaviour == null)
             {
                 return;
@@ -102,7 +102,7 @@ namespace LorvaTor.TutorialModule
         #region LISTENERS
         public void OnTutorialStepEnd(Object aSender, Object aArgs)
         {
-            TutorialStep tutoStepBehaviour = aSender as TutorialStep;
+            TutorialStep tutoStepBehaviour = aSender as TutorialStep ?? (aSender as TutorialStepBehaviour)?.Data;
             // Only the step this behaviour started can end it.
             if (tutoStepBehaviour == null || tutoStepBehaviour != Data)
             {

@@ -109,6 +109,7 @@ namespace Host
 			{ "ResumeGamesScreen.GameInfoPrefab", "ResumeGameScreenGameInfo" },
 			{ "CardActionsPopup.CardInfoElementPrefab", "CardActionElement" },
 			{ "CardEffectsPopup.CardInfoElementPrefab", "CardEffectElement" },
+			{ "AchievementScreen.AchievementPanel", "AchievementPanel" },
 		};
 
 		/// <summary>Lists of parts, one child a key: the list, the part's class, its key field and the keys.</summary>

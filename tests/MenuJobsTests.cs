@@ -7,6 +7,7 @@ using System.Net.Sockets;
 
 using Host;
 using LorvaTor;
+using LorvaTor.AchievementModule;
 using LorvaTor.Localization;
 using LorvaTor.SaveModule;
 using RentaBex.Common.Plugin.Domain.Data;
@@ -161,6 +162,45 @@ namespace Tests
 		[ Fact ]
 		public void Quit_WhileLoggedIn_WaitsUntilTheLobbyIsLeft()
 		{
+			SignedIn( frontend =>
+			{
+				Application.Quit();
+				EngineLoop.Frame();
+				Assert.False( EngineLoop.QuitRequested );
+				Assert.True( MonoSingleton< ApplicationManager >.Instance.AskToQuit );
+
+				WaitFor( frontend, () => EngineLoop.QuitRequested );
+				Assert.True( EngineLoop.QuitRequested );
+			} );
+		}
+
+		[ Fact ]
+		public void Achievements_AreListedWithTheirProgress_FromTheProfile()
+		{
+			SignedIn( frontend =>
+			{
+				// As a card paid without credits does.
+				AchievementManager.Instance.ActivateAchievement( EAchievementList.ItsASteal );
+				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedIn" );
+				WaitFor( frontend, () => TopScreen == "PlayerProfileScreen" );
+				Assert.Equal( "1", ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< PlayerProfileScreen >().Single(), "TxtAchievementCount" ) ).text );
+
+				frontend.Execute( "press PlayerProfileScreen.OnAchievementClick" );
+				EngineLoop.Frame();
+				var screen = Frontend.ShownScreens().OfType< AchievementScreen >().Single();
+				Assert.Equal( Enum.GetValues( typeof( EAchievementList ) ).Length, screen.GetComponentsInChildren< AchievementPanel >().Length );
+				Func< string, string > text = field => ( (TMPro.TMP_Text)GameTypes.GetValue( screen, field ) ).text;
+				frontend.Execute( "press AchievementPanel[AchievementID=ItsASteal].Select" );
+				Assert.Equal( AchievementManager.Instance.GetAchievementTitle( EAchievementList.ItsASteal ), text( "AchievementTitle" ) );
+				Assert.Equal( "1 / 1", text( "AchievementTextProgress" ) + text( "AchievementTextTotal" ) );
+				frontend.Execute( "press AchievementPanel[AchievementID=Terraformer].Select" );
+				Assert.Equal( "0 / 10", text( "AchievementTextProgress" ) + text( "AchievementTextTotal" ) );
+			} );
+		}
+
+		/// <summary>Runs the job signed in to the servers' stand-in (on this machine), from the main menu.</summary>
+		private void SignedIn( Action< Frontend > aJob )
+		{
 			var accounts = new Servers.Accounts( new List< Servers.Account > { new Servers.Account { UserId = 7, LoginName = "alice", Password = "alice-pass" } } );
 			int restPort = FreePort(), gamePort = FreePort();
 			var rest = new Servers.AccountServer( accounts, restPort );
@@ -180,14 +220,7 @@ namespace Tests
 				WaitFor( frontend, () => TM_NordadexManager.Instance.IsLoggedIn() && TopScreen == "MainMenuScreen" );
 				Assert.True( TM_NordadexManager.Instance.IsLoggedIn() );
 				Assert.Equal( "MainMenuScreen", TopScreen );
-
-				Application.Quit();
-				EngineLoop.Frame();
-				Assert.False( EngineLoop.QuitRequested );
-				Assert.True( MonoSingleton< ApplicationManager >.Instance.AskToQuit );
-
-				WaitFor( frontend, () => EngineLoop.QuitRequested );
-				Assert.True( EngineLoop.QuitRequested );
+				aJob( frontend );
 			}
 			finally
 			{

@@ -904,5 +904,27 @@ namespace Tests
 			Assert.False( TM_TutorialManager.Instance.IsTutorialActive() );
 			Assert.Null( Game );
 		}
+
+		[ Fact ]
+		public void Achievements_AtTheEndOfAHumansTurn_UnlockOnReachingTheirProduction()
+		{
+			Frontend frontend = StartGame( 0 );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			Func< EAchievementList, bool > unlocked = id => ApplicationManager.Instance.Configuration.AchievementProgression.Single( a => a.AchievementID == id ).AchievementActivated;
+			TM_PlayerResourceDataBank bank = Board( Human ).ResourceBank;
+
+			// A heat production of 9 is short of 10; the opponent's 10 counts for nothing.
+			bank[ EResourceType.Heat ].SetProductionQuantityValue( 9 );
+			int opponent = Game.GameInfo.GetPlayersLocalIDs().Single( id => id != Human );
+			Board( opponent ).ResourceBank[ EResourceType.Energy ].SetProductionQuantityValue( 10 );
+			EndTurn( frontend );
+			Assert.False( unlocked( EAchievementList.Sojourner ) );
+			Assert.False( unlocked( EAchievementList.Beagle2 ) );
+
+			bank[ EResourceType.Heat ].SetProductionQuantityValue( 10 );
+			EndTurn( frontend );
+			Assert.True( unlocked( EAchievementList.Sojourner ) );
+			Assert.False( unlocked( EAchievementList.Beagle2 ) );
+		}
 	}
 }

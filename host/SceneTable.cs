@@ -315,8 +315,9 @@ namespace Host
 					SettingPanels( aComponent.gameObject );
 					break;
 				case "LoginScreen":
+				case "ResetPasswordScreen":
 					// The error text sits in a panel that is shown and hidden with it.
-					( (Component)GameTypes.GetValue( aComponent, "ErrorMessageText" ) ).transform.SetParent( TemplateBuilder.Child( aComponent.gameObject, "ErrorPanel" ).transform, false );
+					( (Component)( GameTypes.GetValue( aComponent, "ErrorMessageText" ) ?? GameTypes.GetValue( aComponent, "errorMessageText" ) ) ).transform.SetParent( TemplateBuilder.Child( aComponent.gameObject, "ErrorPanel" ).transform, false );
 					break;
 				case "RatePopupScreen":
 					Localized( TemplateBuilder.Child( aComponent.gameObject, "Message" ), "Popup/RateUs" );

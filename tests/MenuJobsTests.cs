@@ -198,10 +198,161 @@ namespace Tests
 			} );
 		}
 
+		[ Fact ]
+		public void Register_RefusesATakenNameAndABadEmail_AsTheServiceAnswers_ThenSignsIn()
+		{
+			WithServices( Alice(), ( frontend, accounts ) =>
+			{
+				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+				WaitFor( frontend, () => TopScreen == "LoginScreen" );
+				frontend.Execute( "press LoginScreen.OnRegisterButtonTriggered" );
+				Func< string, string > error = field => ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< RegisterScreen >().Single(), field ) ).text;
+				Action< string, string > register = ( name, mail ) =>
+				{
+					foreach ( string command in new[] { "OnUsernameModified " + name, "OnEmailModified " + mail, "OnPasswordModified bob-pass", "OnPasswordConfirmationModified bob-pass", "OnRegisterButtonTriggerd" } )
+					{
+						frontend.Execute( "press RegisterScreen." + command );
+					}
+				};
+
+				register( "Alice", "bob@example.org" );
+				WaitFor( frontend, () => error( "LoginErrorTxt" ).Length > 0 );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/UsernameUsed" ), error( "LoginErrorTxt" ) );
+				register( "bob", "bob@example.c" );
+				WaitFor( frontend, () => error( "EmailErrorTxt" ).Length > 0 );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/InvalidEmailMsg" ), error( "EmailErrorTxt" ) );
+
+				register( "bob", "bob@example.org" );
+				WaitFor( frontend, () => TM_NordadexManager.Instance.IsLoggedIn() );
+				Assert.Equal( "bob", TM_NordadexManager.Instance.RestApi.User.LoginName );
+				Assert.Equal( "bob@example.org", accounts.ById( TM_NordadexManager.Instance.RestApi.User.UserId ).Email );
+			} );
+		}
+
+		[ Fact ]
+		public void Login_RefusesAWrongPassword_ThenSignsIn_AndLogsOutFromTheProfile()
+		{
+			WithServices( Alice(), ( frontend, accounts ) =>
+			{
+				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+				WaitFor( frontend, () => TopScreen == "LoginScreen" );
+				frontend.Execute( "type LoginScreen.UsernameInputField alice" );
+				frontend.Execute( "type LoginScreen.PasswordInputField wrong" );
+				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
+				var error = (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LoginScreen >().Single(), "ErrorMessageText" );
+				WaitFor( frontend, () => error.gameObject.activeInHierarchy );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/IncorrectPassEmailMsg" ), error.text );
+				Assert.False( TM_NordadexManager.Instance.IsLoggedIn() );
+
+				frontend.Execute( "type LoginScreen.PasswordInputField alice-pass" );
+				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
+				WaitFor( frontend, () => TM_NordadexManager.Instance.IsLoggedIn() && TopScreen == "MainMenuScreen" );
+				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedIn" );
+				WaitFor( frontend, () => TopScreen == "PlayerProfileScreen" );
+				frontend.Execute( "press PlayerProfileScreen.OnLogOutClick" );
+				Assert.False( TM_NordadexManager.Instance.IsLoggedIn() );
+			} );
+		}
+
+		[ Fact ]
+		public void ResetPassword_RefusesAnUnknownEmail_AndTheNewPasswordSignsIn()
+		{
+			WithServices( Alice(), ( frontend, accounts ) =>
+			{
+				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+				WaitFor( frontend, () => TopScreen == "LoginScreen" );
+				frontend.Execute( "press LoginScreen.OnForgotPasswordClick true" );
+				frontend.Execute( "type ResetPasswordScreen.emailInputField nobody@example.org" );
+				frontend.Execute( "press ResetPasswordScreen.OnResetPasswordClick" );
+				var text = (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< ResetPasswordScreen >().Single(), "errorMessageText" );
+				WaitFor( frontend, () => text.gameObject.activeInHierarchy );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "Menus/ResetPasswordBadEmail" ), text.text );
+
+				frontend.Execute( "type ResetPasswordScreen.emailInputField alice@example.org" );
+				frontend.Execute( "press ResetPasswordScreen.OnResetPasswordClick" );
+				WaitFor( frontend, () => TopScreen == "GenericPopup" );
+				Assert.NotEqual( "alice-pass", accounts.ById( 7 ).Password );
+				frontend.Execute( "press GenericPopup.DefaultOkButton" );
+				// Back where the player came from: the login screen again from the profile button.
+				if ( !Frontend.ShownScreens().Any( screen => screen is LoginScreen ) )
+				{
+					frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+					WaitFor( frontend, () => TopScreen == "LoginScreen" );
+				}
+				frontend.Execute( "type LoginScreen.UsernameInputField alice" );
+				frontend.Execute( "type LoginScreen.PasswordInputField " + accounts.ById( 7 ).Password );
+				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
+				WaitFor( frontend, () => TM_NordadexManager.Instance.IsLoggedIn() );
+				Assert.True( TM_NordadexManager.Instance.IsLoggedIn() );
+			} );
+		}
+
+		[ Fact ]
+		public void OnlineVersion_ANewerOneBlocksTheOnlineScreens_TheSameOneOpensThem()
+		{
+			Servers.Accounts services = Alice();
+			services.OnlineVersion = 1;
+			WithServices( services, ( frontend, accounts ) =>
+			{
+				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+				WaitFor( frontend, () => TopScreen == "GenericPopup" );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/UpdateRequired" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Title" ) ).text );
+				Assert.DoesNotContain( Frontend.ShownScreens(), screen => screen is LoginScreen );
+
+				accounts.OnlineVersion = 0;
+				Frontend relaunched = Launch( false );
+				relaunched.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+				WaitFor( relaunched, () => TopScreen == "LoginScreen" );
+				Assert.Equal( "LoginScreen", TopScreen );
+			} );
+		}
+
+		[ Fact ]
+		public void Achievements_AreSyncedWithTheServiceOnLogin()
+		{
+			Servers.Accounts services = Alice();
+			services.ById( 7 ).Awards.Add( "ACHIEVEMENT_03" );
+			WithServices( services, ( frontend, accounts ) =>
+			{
+				AchievementManager.Instance.ActivateAchievement( EAchievementList.ItsASteal );
+				SignIn( frontend );
+				WaitFor( frontend, () => accounts.ById( 7 ).Awards.Contains( "ACHIEVEMENT_" + ( (int)EAchievementList.ItsASteal ).ToString( "00" ) ) );
+				Assert.True( AchievementManager.Instance.IsAchievementActivated( EAchievementList.NewHome ) );
+				Assert.Contains( "ACHIEVEMENT_" + ( (int)EAchievementList.ItsASteal ).ToString( "00" ), accounts.ById( 7 ).Awards );
+			} );
+		}
+
+		private static Servers.Accounts Alice()
+		{
+			return new Servers.Accounts( new List< Servers.Account > { new Servers.Account { UserId = 7, LoginName = "alice", Password = "alice-pass", Email = "alice@example.org" } } );
+		}
+
+		/// <summary>Signs in as alice from the main menu.</summary>
+		private static void SignIn( Frontend aFrontend )
+		{
+			aFrontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+			WaitFor( aFrontend, () => TopScreen == "LoginScreen" );
+			aFrontend.Execute( "type LoginScreen.UsernameInputField alice" );
+			aFrontend.Execute( "type LoginScreen.PasswordInputField alice-pass" );
+			aFrontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
+			WaitFor( aFrontend, () => TM_NordadexManager.Instance.IsLoggedIn() && TopScreen == "MainMenuScreen" );
+			Assert.True( TM_NordadexManager.Instance.IsLoggedIn() );
+			Assert.Equal( "MainMenuScreen", TopScreen );
+		}
+
 		/// <summary>Runs the job signed in to the servers' stand-in (on this machine), from the main menu.</summary>
 		private void SignedIn( Action< Frontend > aJob )
 		{
-			var accounts = new Servers.Accounts( new List< Servers.Account > { new Servers.Account { UserId = 7, LoginName = "alice", Password = "alice-pass" } } );
+			WithServices( Alice(), ( frontend, accounts ) =>
+			{
+				SignIn( frontend );
+				aJob( frontend );
+			} );
+		}
+
+		/// <summary>Runs the job from the main menu with the servers' stand-in (on this machine) serving those accounts.</summary>
+		private void WithServices( Servers.Accounts accounts, Action< Frontend, Servers.Accounts > aJob )
+		{
 			int restPort = FreePort(), gamePort = FreePort();
 			var rest = new Servers.AccountServer( accounts, restPort );
 			var game = new Servers.GameServer( accounts, gamePort );
@@ -211,16 +362,7 @@ namespace Tests
 			Environment.SetEnvironmentVariable( NetworkParameters.GAME_PORT_SETTING, gamePort.ToString() );
 			try
 			{
-				Frontend frontend = Launch();
-				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
-				WaitFor( frontend, () => TopScreen == "LoginScreen" );
-				frontend.Execute( "type LoginScreen.UsernameInputField alice" );
-				frontend.Execute( "type LoginScreen.PasswordInputField alice-pass" );
-				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
-				WaitFor( frontend, () => TM_NordadexManager.Instance.IsLoggedIn() && TopScreen == "MainMenuScreen" );
-				Assert.True( TM_NordadexManager.Instance.IsLoggedIn() );
-				Assert.Equal( "MainMenuScreen", TopScreen );
-				aJob( frontend );
+				aJob( Launch(), accounts );
 			}
 			finally
 			{

@@ -1,6 +1,9 @@
-// Stand-in of the online services: the accounts' REST service (sign-in and the signed-in account).
+// Stand-in of the online services: the accounts' REST service (sign-in, accounts, ranks, awards,
+// game data slots, the online version and the connectivity ping).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -10,8 +13,11 @@ namespace Servers
 {
 	/// <summary>
 	/// The REST service at http://127.0.0.1:port/: POST oauth/token (password grant) gives a token
-	/// for a known account, GET users/me answers the account of a bearer token. Anything else is
-	/// not found.
+	/// for a known account; POST users signs up, GET users?email= finds accounts, POST
+	/// users/{id}/password-reset mails a new password; with a bearer token, GET users/me and
+	/// users/{id}, the awards (GET users/{id}/awards, POST users/me/awards) and the game data slots
+	/// (GET/PUT users/me/game-data/{slot}); GET ranks/{game}/users/{id} and a page of ranks/{game};
+	/// GET game-data/OnlineVersion.json and ping. Anything else is not found.
 	/// </summary>
 	public class AccountServer
 	{
@@ -68,10 +74,14 @@ namespace Servers
 		private void Answer(HttpListenerContext aContext)
 		{
 			HttpListenerRequest lRequest = aContext.Request;
-			string lPath = lRequest.Url.AbsolutePath.Trim('/');
-			if (lRequest.HttpMethod == "POST" && lPath == "oauth/token")
+			string lMethod = lRequest.HttpMethod;
+			string[] lPath = lRequest.Url.AbsolutePath.Trim('/').Split('/');
+			string lBody = new StreamReader(lRequest.InputStream, Encoding.UTF8).ReadToEnd();
+			string lAuthorization = lRequest.Headers["Authorization"] ?? string.Empty;
+			Account lSignedIn = m_Accounts.ByToken(lAuthorization.StartsWith("Bearer ") ? lAuthorization.Substring(7) : null);
+			int lId;
+			if (lMethod == "POST" && Is(lPath, "oauth", "token"))
 			{
-				string lBody = new StreamReader(lRequest.InputStream, Encoding.UTF8).ReadToEnd();
 				Account lAccount;
 				string lToken = m_Accounts.SignIn(FormValue(lBody, "username"), FormValue(lBody, "password"), out lAccount);
 				if (lToken == null)
@@ -81,21 +91,105 @@ namespace Servers
 				}
 				Reply(aContext, 200, new { access_token = lToken, token_type = "bearer", user_id = lAccount.UserId });
 			}
-			else if (lRequest.HttpMethod == "GET" && lPath == "users/me")
+			else if (lMethod == "GET" && (Is(lPath, "ping") || Is(lPath, "game-data", "OnlineVersion.json")))
 			{
-				string lAuthorization = lRequest.Headers["Authorization"] ?? string.Empty;
-				Account lAccount = m_Accounts.ByToken(lAuthorization.StartsWith("Bearer ") ? lAuthorization.Substring(7) : null);
+				// The services are up; the version of the game they ask for.
+				Reply(aContext, 200, new { NordadexConfiguration = m_Accounts.OnlineVersion });
+			}
+			else if (lMethod == "POST" && Is(lPath, "users"))
+			{
+				var lForm = JsonConvert.DeserializeAnonymousType(lBody, new { LoginName = "", Password = "", Email = "", Newsletter = false });
+				string lError;
+				Account lAccount = m_Accounts.Register(lForm.LoginName, lForm.Password, lForm.Email, lForm.Newsletter, out lError);
 				if (lAccount == null)
 				{
-					Reply(aContext, 401, new { error = "invalid_token" });
+					Reply(aContext, 400, new { error = "invalid_request", error_code = lError, error_description = "Refused: " + lError });
 					return;
 				}
-				Reply(aContext, 200, new { lAccount.UserId, lAccount.LoginName, lAccount.Avatar });
+				Reply(aContext, 201, UserOf(lAccount));
+			}
+			else if (lMethod == "GET" && Is(lPath, "users"))
+			{
+				var lFound = m_Accounts.ByEmail(lRequest.QueryString["email"]);
+				Reply(aContext, 200, new { Elements = lFound.Select(a => new { a.UserId, a.LoginName }), Offset = 0, Total = lFound.Count });
+			}
+			else if (lMethod == "POST" && lPath.Length == 3 && Is(lPath, "users", lPath[1], "password-reset") && m_Accounts.ById(Id(lPath[1])) is Account lReset)
+			{
+				m_Accounts.ResetPassword(lReset);
+				Reply(aContext, 200, new { });
+			}
+			else if (lPath[0] == "users" && lSignedIn == null)
+			{
+				Reply(aContext, 401, new { error = "invalid_token" });
+			}
+			else if (lMethod == "GET" && Is(lPath, "users", "me"))
+			{
+				Reply(aContext, 200, UserOf(lSignedIn));
+			}
+			else if (lMethod == "POST" && Is(lPath, "users", "me", "awards"))
+			{
+				var lAwards = JsonConvert.DeserializeAnonymousType(lBody, new[] { new { Tag = "" } });
+				m_Accounts.Change(() => lSignedIn.Awards = lSignedIn.Awards.Union(lAwards.Select(a => a.Tag)).ToList());
+				Reply(aContext, 200, new { });
+			}
+			else if (lPath.Length == 4 && Is(lPath, "users", "me", "game-data", lPath[3]))
+			{
+				Dictionary<string, string> lData;
+				if (lMethod == "PUT")
+				{
+					lData = JsonConvert.DeserializeObject<Dictionary<string, string>>(lBody);
+					m_Accounts.Change(() => lSignedIn.GameData[lPath[3]] = lData);
+				}
+				if (!lSignedIn.GameData.TryGetValue(lPath[3], out lData))
+				{
+					Reply(aContext, 404, new { error = "not_found" });
+					return;
+				}
+				Reply(aContext, 200, lData);
+			}
+			else if (lMethod == "GET" && lPath.Length == 2 && Is(lPath, "users", lPath[1]) && m_Accounts.ById(Id(lPath[1])) is Account lUser)
+			{
+				Reply(aContext, 200, UserOf(lUser));
+			}
+			else if (lMethod == "GET" && lPath.Length == 3 && Is(lPath, "users", lPath[1], "awards") && m_Accounts.ById(Id(lPath[1])) is Account lAwarded)
+			{
+				Reply(aContext, 200, new { Elements = lAwarded.Awards.Select(t => new { Tag = t, lAwarded.UserId, GameId = -1, CreatedAt = (string)null }), Offset = 0, Total = lAwarded.Awards.Count });
+			}
+			else if (lMethod == "GET" && lPath.Length == 4 && Is(lPath, "ranks", lPath[1], "users", lPath[3]) && m_Accounts.ById(Id(lPath[3])) is Account lRanked)
+			{
+				Reply(aContext, 200, new { Id = lRanked.UserId, Name = lRanked.LoginName, lRanked.Score, lRanked.NbGames, lRanked.Karma });
+			}
+			else if (lMethod == "GET" && lPath.Length == 2 && lPath[0] == "ranks")
+			{
+				// A page of the ranking, best score first.
+				var lRanking = m_Accounts.Ranking();
+				int lOffset = int.TryParse(lRequest.QueryString["offset"], out lId) ? lId : 0;
+				int lLimit = int.TryParse(lRequest.QueryString["limit"], out lId) ? lId : lRanking.Count;
+				var lPage = lRanking.Skip(lOffset).Take(lLimit).Select((a, i) => new { Id = a.UserId, Name = a.LoginName, Rank = lOffset + i + 1, a.Score, a.NbGames });
+				Reply(aContext, 200, new { Elements = lPage, Offset = lOffset, Total = lRanking.Count });
 			}
 			else
 			{
 				Reply(aContext, 404, new { error = "not_found" });
 			}
+		}
+
+		/// <summary>The path is those segments.</summary>
+		private static bool Is(string[] aPath, params string[] aSegments)
+		{
+			return aPath.Length == aSegments.Length && aPath.SequenceEqual(aSegments);
+		}
+
+		private static int Id(string aSegment)
+		{
+			int lId;
+			return int.TryParse(aSegment, out lId) ? lId : -1;
+		}
+
+		/// <summary>An account as the client reads a user.</summary>
+		private static object UserOf(Account aAccount)
+		{
+			return new { aAccount.UserId, aAccount.LoginName, Avatar = aAccount.Avatar ?? string.Empty };
 		}
 
 		/// <summary>

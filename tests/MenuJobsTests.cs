@@ -322,6 +322,37 @@ namespace Tests
 			} );
 		}
 
+		[ Fact ]
+		public void Profile_ShowsTheRankTheServiceKeeps_AndTheLeaderboardListsThePlayersByScore()
+		{
+			var services = new Servers.Accounts( new List< Servers.Account >
+			{
+				new Servers.Account { UserId = 7, LoginName = "alice", Password = "alice-pass", Score = 1600, NbGames = 25 },
+				new Servers.Account { UserId = 8, LoginName = "bob", Password = "bob-pass", Score = 1700, NbGames = 30 },
+				new Servers.Account { UserId = 9, LoginName = "carol", Password = "carol-pass", Score = 1400, NbGames = 3 },
+			} );
+			WithServices( services, ( frontend, accounts ) =>
+			{
+				SignIn( frontend );
+				WaitFor( frontend, () => TM_NordadexManager.Instance.RestApi.RankInfo != null );
+				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedIn" );
+				WaitFor( frontend, () => TopScreen == "PlayerProfileScreen" );
+				var profile = Frontend.ShownScreens().OfType< PlayerProfileScreen >().Single();
+				Func< object, string, string > text = ( part, field ) => ( (TMPro.TMP_Text)GameTypes.GetValue( part, field ) ).text;
+				Assert.Equal( "1600 25 alice", text( profile, "TxtRanking" ) + " " + text( profile, "TxtTotalMatch" ) + " " + text( profile, "TxtPlayerName" ) );
+
+				frontend.Execute( "key Escape" );
+				WaitFor( frontend, () => TopScreen == "MainMenuScreen" );
+				frontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+				WaitFor( frontend, () => TopScreen == "OnlineGameScreen" );
+				frontend.Execute( "press OnlineGameScreen.OnLeaderboardClick" );
+				WaitFor( frontend, () => UnityEngine.Object.FindObjectsOfType< LeaderboardPlayerInfo >().Length == 3 );
+				var rows = UnityEngine.Object.FindObjectsOfType< LeaderboardPlayerInfo >().Select( row => text( row, "LeaderboardRankTxt" ) + " " + text( row, "PlayerNameTxt" ) ).OrderBy( row => row );
+				// The signed-in player stands in the box of their own.
+				Assert.Equal( new[] { "#1 bob", "#2 alice", "#3 carol" }, rows );
+			} );
+		}
+
 		private static Servers.Accounts Alice()
 		{
 			return new Servers.Accounts( new List< Servers.Account > { new Servers.Account { UserId = 7, LoginName = "alice", Password = "alice-pass", Email = "alice@example.org" } } );

@@ -308,7 +308,7 @@ namespace Tests
 		}
 
 		[ Fact ]
-		public void Achievements_AreSyncedWithTheServiceOnLogin()
+		public void Achievements_AreSyncedWithTheServiceOnLogin_AndTheProfileIsSavedToIt()
 		{
 			Servers.Accounts services = Alice();
 			services.ById( 7 ).Awards.Add( "ACHIEVEMENT_03" );
@@ -319,6 +319,11 @@ namespace Tests
 				WaitFor( frontend, () => accounts.ById( 7 ).Awards.Contains( "ACHIEVEMENT_" + ( (int)EAchievementList.ItsASteal ).ToString( "00" ) ) );
 				Assert.True( AchievementManager.Instance.IsAchievementActivated( EAchievementList.NewHome ) );
 				Assert.Contains( "ACHIEVEMENT_" + ( (int)EAchievementList.ItsASteal ).ToString( "00" ), accounts.ById( 7 ).Awards );
+
+				// A cloud save (as leaving a lesson makes) posts the profile to the account's slot.
+				MonoSingleton< ApplicationManager >.Instance.SaveGameConfiguration( true );
+				WaitFor( frontend, () => accounts.ById( 7 ).GameData.ContainsKey( "Template" ) );
+				Assert.Equal( JsonUtility.ToJson( MonoSingleton< ApplicationManager >.Instance.Configuration.Profile ), accounts.ById( 7 ).GameData[ "Template" ][ "Content" ] );
 			} );
 		}
 

@@ -275,12 +275,10 @@ namespace Host
 			} );
 		}
 
-		/// <summary>The sign-in's state machine: one idle state (the sign-in flow itself runs in the manager).</summary>
+		/// <summary>The sign-in's state machine (signed out, signing in, signed in), from its data.</summary>
 		private static ScriptableObject ConnectionStateMachine()
 		{
-			ScriptableObject lIdle = TemplateBuilder.Asset( "LorvaTor.StateMachine.SimpleState", "Idle" );
-			return TemplateBuilder.Asset( "LorvaTor.StateMachine.SimpleStateMachine", "ConnectionStateMachine",
-				aMachine => ( (IList)GameTypes.GetValue( aMachine, "States" ) ).Add( lIdle ) );
+			return AssetLoader.Load( "LorvaTor.StateMachine.SimpleStateMachine", "Data/Connection.json" );
 		}
 
 		/// <summary>

@@ -247,10 +247,14 @@ namespace Tests
 				frontend.Execute( "type LoginScreen.PasswordInputField alice-pass" );
 				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
 				WaitFor( frontend, () => TM_NordadexManager.Instance.IsLoggedIn() && TopScreen == "MainMenuScreen" );
+				Func< string > state = () => ( (UnityEngine.Object)TM_NordadexManager.Instance.ConnectionStateMachine.CurrentState ).name;
+				Assert.Equal( "LoggedIn", state() );
 				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedIn" );
 				WaitFor( frontend, () => TopScreen == "PlayerProfileScreen" );
 				frontend.Execute( "press PlayerProfileScreen.OnLogOutClick" );
 				Assert.False( TM_NordadexManager.Instance.IsLoggedIn() );
+				EngineLoop.Frame();
+				Assert.Equal( "LoggedOut", state() );
 			} );
 		}
 

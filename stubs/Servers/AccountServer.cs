@@ -17,7 +17,8 @@ namespace Servers
 	/// users/{id}/password-reset mails a new password; with a bearer token, GET users/me and
 	/// users/{id}, the awards (GET users/{id}/awards, POST users/me/awards) and the game data slots
 	/// (GET/PUT users/me/game-data/{slot}); GET ranks/{game}/users/{id} and a page of ranks/{game};
-	/// GET game-data/OnlineVersion.json and ping. Anything else is not found.
+	/// GET game-data/OnlineVersion.json, ping, and avatars/{image} from the avatars folder beside the
+	/// state file. Anything else is not found.
 	/// </summary>
 	public class AccountServer
 	{
@@ -95,6 +96,13 @@ namespace Servers
 			{
 				// The services are up; the version of the game they ask for.
 				Reply(aContext, 200, new { NordadexConfiguration = m_Accounts.OnlineVersion });
+			}
+			else if (lMethod == "GET" && lPath.Length == 2 && lPath[0] == "avatars" && m_Accounts.AvatarFolder != null
+				&& File.Exists(Path.Combine(m_Accounts.AvatarFolder, Path.GetFileName(lPath[1]))))
+			{
+				byte[] lImage = File.ReadAllBytes(Path.Combine(m_Accounts.AvatarFolder, Path.GetFileName(lPath[1])));
+				aContext.Response.ContentType = "image/png";
+				aContext.Response.OutputStream.Write(lImage, 0, lImage.Length);
 			}
 			else if (lMethod == "POST" && Is(lPath, "users"))
 			{

@@ -70,6 +70,12 @@ namespace Servers
 			return new Accounts(JsonConvert.DeserializeObject<ServiceState>(File.ReadAllText(aPath)), aPath);
 		}
 
+		/// <summary>The avatar images' folder, beside the state file (none without a file).</summary>
+		public string AvatarFolder
+		{
+			get { return m_Path == null ? null : Path.Combine(Path.GetDirectoryName(Path.GetFullPath(m_Path)), "avatars"); }
+		}
+
 		/// <summary>The version of the game the services ask for.</summary>
 		public int OnlineVersion
 		{

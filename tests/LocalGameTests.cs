@@ -679,8 +679,9 @@ namespace Tests
 
 			// A card of the log, and a resource's tooltip.
 			frontend.Execute( "press HUD_PlayerLogger.OnLoggerButtonPressed true" );
-			frontend.Execute( "press PlayerLoggerActionPlayed.Button" );
-			Assert.Contains( shownCards( "ShowPlayerLogCardScreen" ).Single(), Game.GameInfo.GetPlayersLocalIDs().SelectMany( id => Board( id ).UsedCards ) );
+			// The log's line of the human's blue card, touched.
+			UnityEngine.Object.FindObjectsOfType< PlayerLoggerActionPlayed >().First( line => line.GameActionEvent.Cards.Contains( 16 ) ).Button.OnPointerClick( null );
+			Assert.Equal( 16, shownCards( "ShowPlayerLogCardScreen" ).Single() );
 			frontend.Execute( "press ShowPlayerLogCardScreen.HideScreen" );
 			frontend.Execute( "press HUD_PlayerLogger.OnLoggerButtonPressed false" );
 			frontend.Execute( "press MegaCredit.OnPointerEnter" );

@@ -362,6 +362,45 @@ namespace Tests
 			} );
 		}
 
+		[ Fact ]
+		public void MoreGames_Help_Push_AndAnalytics_ReachTheirServices()
+		{
+			var logged = new List< string >();
+			LogCallback listen = ( text, trace, type ) => logged.Add( text );
+			Application.logMessageReceived += listen;
+			try
+			{
+				WithServices( Alice(), ( frontend, accounts ) =>
+				{
+					Assert.Contains( logged, line => line.StartsWith( "OneSignal: initialized" ) );
+					frontend.Execute( "press MainMenuScreen.OnMoreGamesButtonTriggered" );
+					WaitFor( frontend, () => TopScreen == "CrossPromoView" );
+					Assert.Equal( "CrossPromoView", TopScreen );
+					frontend.Execute( "key Escape" );
+					frontend.Execute( "press MainMenuScreen.OnOptionButtonTrigger" );
+					frontend.Execute( "press OptionScreen.OnSupportButtonTriggered" );
+					Assert.Contains( "Helpshift: would show the FAQs.", logged );
+				} );
+
+				// Without the services (nothing on the port), more games says there is no connection.
+				Environment.SetEnvironmentVariable( NetworkParameters.REST_PORT_SETTING, FreePort().ToString() );
+				Frontend offline = Launch( false );
+				offline.Execute( "press MainMenuScreen.OnMoreGamesButtonTriggered" );
+				WaitFor( offline, () => TopScreen == "GenericPopup" );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/NoConnection" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Title" ) ).text );
+			}
+			finally
+			{
+				Application.logMessageReceived -= listen;
+				Environment.SetEnvironmentVariable( NetworkParameters.REST_PORT_SETTING, null );
+			}
+
+			// The analytics went to the local log: the boot, the screens shown.
+			string[] events = File.ReadAllLines( Path.Combine( m_DataPath, "analytics.log" ) );
+			Assert.NotEmpty( events );
+			Assert.All( events, line => Assert.StartsWith( "{", line ) );
+		}
+
 		private static Servers.Accounts Alice()
 		{
 			return new Servers.Accounts( new List< Servers.Account > { new Servers.Account { UserId = 7, LoginName = "alice", Password = "alice-pass", Email = "alice@example.org" } } );

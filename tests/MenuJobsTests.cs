@@ -363,7 +363,7 @@ namespace Tests
 		}
 
 		[ Fact ]
-		public void MoreGames_Help_Push_AndAnalytics_ReachTheirServices()
+		public void MoreGames_Help_Push_AndAnalytics_ReachTheirServices_OrStandIns()
 		{
 			var logged = new List< string >();
 			LogCallback listen = ( text, trace, type ) => logged.Add( text );
@@ -380,6 +380,12 @@ namespace Tests
 					frontend.Execute( "press MainMenuScreen.OnOptionButtonTrigger" );
 					frontend.Execute( "press OptionScreen.OnSupportButtonTriggered" );
 					Assert.Contains( "Helpshift: would show the FAQs.", logged );
+					frontend.Execute( "key Escape" );
+					frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+					WaitFor( frontend, () => TopScreen == "LoginScreen" );
+					frontend.Execute( "press LoginScreen.OnForgotPasswordClick true" );
+					frontend.Execute( "press ResetPasswordScreen.OnContactSupportClick" );
+					Assert.Contains( "Helpshift: would open a support conversation.", logged );
 				} );
 
 				// Without the services (nothing on the port), more games says there is no connection.
@@ -395,10 +401,11 @@ namespace Tests
 				Environment.SetEnvironmentVariable( NetworkParameters.REST_PORT_SETTING, null );
 			}
 
-			// The analytics went to the local log: the boot, the screens shown.
-			string[] events = File.ReadAllLines( Path.Combine( m_DataPath, "analytics.log" ) );
-			Assert.NotEmpty( events );
-			Assert.All( events, line => Assert.StartsWith( "{", line ) );
+			// The analytics went to the local log: the boot, the screens shown with their attributes.
+			var events = File.ReadAllLines( Path.Combine( m_DataPath, "analytics.log" ) ).Select( Newtonsoft.Json.Linq.JObject.Parse ).ToList();
+			Assert.Contains( events, e => (string)e[ "event" ] == "APP_BOOT" );
+			Assert.Contains( events, e => (string)e[ "event" ] == "SCREEN_DISPLAY" && (string)e[ "attributes" ][ "screen_current" ] == "OptionScreen"
+				&& (string)e[ "attributes" ][ "context" ] == "outgame" );
 		}
 
 		private static Servers.Accounts Alice()

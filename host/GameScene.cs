@@ -5,8 +5,8 @@ namespace Host
 	/// <summary>
 	/// What the game scene held: the camera, the game object (TM_Game) with its board and camera
 	/// controller, and one board tile a slot of the board's data set, each with the collider a tap
-	/// hits; in a pass-and-play game, the popup asking to pass the device. Art is blank. The templates are made with the others at the boot; each load of the
-	/// scene copies them.
+	/// hits; in a pass-and-play game, the popup asking to pass the device. Art is blank. The
+	/// templates are made with the others at the boot; each load of the scene copies them.
 	/// </summary>
 	public static class GameScene
 	{

@@ -692,7 +692,8 @@ namespace Tests
 			// The opponent's card as it is played.
 			EndTurn( frontend );
 			frontend.Execute( "press HUD_EndTurnPanel.OnEndTurnSelected" );
-			PlayHumanUntil( frontend, () => Shown( "ShowOpponentCardScreen" ) );
+			// A card played (an action of a played blue card shows in another preview).
+			PlayHumanUntil( frontend, () => Frontend.ShownScreens().Any( screen => screen.GetType().Name == "ShowOpponentCardScreen" && screen.GetComponentsInChildren< BaseCardPreview >().Any() ) );
 			int opponent = Game.GameInfo.CurrentPlayerLocalId;
 			int played = shownCards( "ShowOpponentCardScreen" ).Single();
 			PlayHumanUntil( frontend, () => Board( opponent ).UsedCards.Contains( played ) );

@@ -45,6 +45,8 @@ namespace Tests
 
 		private static EStateMachine Phase => Game.GameFlow.CurrentPhase;
 
+		private static bool Unlocked( EAchievementList aAchievement ) => ApplicationManager.Instance.Configuration.AchievementProgression.Single( a => a.AchievementID == aAchievement ).AchievementActivated;
+
 		/// <summary>
 		/// Boots, picks the fastest animations in the settings, then makes a local game with the
 		/// base rules against AI opponents of the levels given, and waits for the set-up's first
@@ -836,15 +838,14 @@ namespace Tests
 		{
 			Frontend frontend = StartGame( 0 );
 			PlayHumanUntil( frontend, () => HumanToAct );
-			Func< EAchievementList, bool > unlocked = id => ApplicationManager.Instance.Configuration.AchievementProgression.Single( a => a.AchievementID == id ).AchievementActivated;
-			Assert.False( unlocked( EAchievementList.ItsASteal ) );
+			Assert.False( Unlocked( EAchievementList.ItsASteal ) );
 
 			// A building card paid with steel alone: not a credit spent.
 			Deal( 100, 4, 50 );
 			PlayCard( frontend, 50, 4 );
 			EngineLoop.RunUntil( () => Shown( "AchievementPopup" ), 30f );
 			Assert.Equal( 100, Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity );
-			Assert.True( unlocked( EAchievementList.ItsASteal ) );
+			Assert.True( Unlocked( EAchievementList.ItsASteal ) );
 			var popup = Frontend.ShownScreens().OfType< AchievementPopup >().Single();
 			Assert.Equal( AchievementManager.Instance.GetAchievementTitle( EAchievementList.ItsASteal ), ( (TMPro.TMP_Text)GameTypes.GetValue( popup, "AchievementTextTotal" ) ).text );
 			var saved = MonoSingleton< SaveManager >.Instance.Load< BaseConfiguration >( "Configuration" ).AchievementProgression;
@@ -912,7 +913,6 @@ namespace Tests
 		{
 			Frontend frontend = StartGame( 0 );
 			PlayHumanUntil( frontend, () => HumanToAct );
-			Func< EAchievementList, bool > unlocked = id => ApplicationManager.Instance.Configuration.AchievementProgression.Single( a => a.AchievementID == id ).AchievementActivated;
 			TM_PlayerResourceDataBank bank = Board( Human ).ResourceBank;
 
 			// A heat production of 9 is short of 10; the opponent's 10 counts for nothing.
@@ -920,13 +920,13 @@ namespace Tests
 			int opponent = Game.GameInfo.GetPlayersLocalIDs().Single( id => id != Human );
 			Board( opponent ).ResourceBank[ EResourceType.Energy ].SetProductionQuantityValue( 10 );
 			EndTurn( frontend );
-			Assert.False( unlocked( EAchievementList.Sojourner ) );
-			Assert.False( unlocked( EAchievementList.Beagle2 ) );
+			Assert.False( Unlocked( EAchievementList.Sojourner ) );
+			Assert.False( Unlocked( EAchievementList.Beagle2 ) );
 
 			bank[ EResourceType.Heat ].SetProductionQuantityValue( 10 );
 			EndTurn( frontend );
-			Assert.True( unlocked( EAchievementList.Sojourner ) );
-			Assert.False( unlocked( EAchievementList.Beagle2 ) );
+			Assert.True( Unlocked( EAchievementList.Sojourner ) );
+			Assert.False( Unlocked( EAchievementList.Beagle2 ) );
 		}
 	}
 }

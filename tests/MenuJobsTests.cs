@@ -203,8 +203,7 @@ namespace Tests
 		{
 			WithServices( Alice(), ( frontend, accounts ) =>
 			{
-				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
-				WaitFor( frontend, () => TopScreen == "LoginScreen" );
+				OpenLogin( frontend );
 				frontend.Execute( "press LoginScreen.OnRegisterButtonTriggered" );
 				Func< string, string > error = field => ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< RegisterScreen >().Single(), field ) ).text;
 				Action< string, string > register = ( name, mail ) =>
@@ -234,18 +233,14 @@ namespace Tests
 		{
 			WithServices( Alice(), ( frontend, accounts ) =>
 			{
-				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
-				WaitFor( frontend, () => TopScreen == "LoginScreen" );
-				frontend.Execute( "type LoginScreen.UsernameInputField alice" );
-				frontend.Execute( "type LoginScreen.PasswordInputField wrong" );
-				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
+				OpenLogin( frontend );
+				LogIn( frontend, "alice", "wrong" );
 				var error = (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LoginScreen >().Single(), "ErrorMessageText" );
 				WaitFor( frontend, () => error.gameObject.activeInHierarchy );
 				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/IncorrectPassEmailMsg" ), error.text );
 				Assert.False( TM_NordadexManager.Instance.IsLoggedIn() );
 
-				frontend.Execute( "type LoginScreen.PasswordInputField alice-pass" );
-				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
+				LogIn( frontend, "alice", "alice-pass" );
 				WaitFor( frontend, () => TM_NordadexManager.Instance.IsLoggedIn() && TopScreen == "MainMenuScreen" );
 				Func< string > state = () => ( (UnityEngine.Object)TM_NordadexManager.Instance.ConnectionStateMachine.CurrentState ).name;
 				Assert.Equal( "LoggedIn", state() );
@@ -263,8 +258,7 @@ namespace Tests
 		{
 			WithServices( Alice(), ( frontend, accounts ) =>
 			{
-				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
-				WaitFor( frontend, () => TopScreen == "LoginScreen" );
+				OpenLogin( frontend );
 				frontend.Execute( "press LoginScreen.OnForgotPasswordClick true" );
 				frontend.Execute( "type ResetPasswordScreen.emailInputField nobody@example.org" );
 				frontend.Execute( "press ResetPasswordScreen.OnResetPasswordClick" );
@@ -280,12 +274,9 @@ namespace Tests
 				// Back where the player came from: the login screen again from the profile button.
 				if ( !Frontend.ShownScreens().Any( screen => screen is LoginScreen ) )
 				{
-					frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
-					WaitFor( frontend, () => TopScreen == "LoginScreen" );
+					OpenLogin( frontend );
 				}
-				frontend.Execute( "type LoginScreen.UsernameInputField alice" );
-				frontend.Execute( "type LoginScreen.PasswordInputField " + accounts.ById( 7 ).Password );
-				frontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
+				LogIn( frontend, "alice", accounts.ById( 7 ).Password );
 				WaitFor( frontend, () => TM_NordadexManager.Instance.IsLoggedIn() );
 				Assert.True( TM_NordadexManager.Instance.IsLoggedIn() );
 			} );
@@ -305,8 +296,7 @@ namespace Tests
 
 				accounts.OnlineVersion = 0;
 				Frontend relaunched = Launch( false );
-				relaunched.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
-				WaitFor( relaunched, () => TopScreen == "LoginScreen" );
+				OpenLogin( relaunched );
 				Assert.Equal( "LoginScreen", TopScreen );
 			} );
 		}
@@ -381,8 +371,7 @@ namespace Tests
 					frontend.Execute( "press OptionScreen.OnSupportButtonTriggered" );
 					Assert.Contains( "Helpshift: would show the FAQs.", logged );
 					frontend.Execute( "key Escape" );
-					frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
-					WaitFor( frontend, () => TopScreen == "LoginScreen" );
+					OpenLogin( frontend );
 					frontend.Execute( "press LoginScreen.OnForgotPasswordClick true" );
 					frontend.Execute( "press ResetPasswordScreen.OnContactSupportClick" );
 					Assert.Contains( "Helpshift: would open a support conversation.", logged );
@@ -413,14 +402,26 @@ namespace Tests
 			return new Servers.Accounts( new List< Servers.Account > { new Servers.Account { UserId = 7, LoginName = "alice", Password = "alice-pass", Email = "alice@example.org" } } );
 		}
 
-		/// <summary>Signs in as alice from the main menu.</summary>
-		private static void SignIn( Frontend aFrontend )
+		/// <summary>Opens the login screen from the main menu's profile button.</summary>
+		private static void OpenLogin( Frontend aFrontend )
 		{
 			aFrontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
 			WaitFor( aFrontend, () => TopScreen == "LoginScreen" );
-			aFrontend.Execute( "type LoginScreen.UsernameInputField alice" );
-			aFrontend.Execute( "type LoginScreen.PasswordInputField alice-pass" );
+		}
+
+		/// <summary>Types the name and the password on the login screen, then logs in.</summary>
+		private static void LogIn( Frontend aFrontend, string aName, string aPassword )
+		{
+			aFrontend.Execute( "type LoginScreen.UsernameInputField " + aName );
+			aFrontend.Execute( "type LoginScreen.PasswordInputField " + aPassword );
 			aFrontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );
+		}
+
+		/// <summary>Signs in as alice from the main menu.</summary>
+		private static void SignIn( Frontend aFrontend )
+		{
+			OpenLogin( aFrontend );
+			LogIn( aFrontend, "alice", "alice-pass" );
 			WaitFor( aFrontend, () => TM_NordadexManager.Instance.IsLoggedIn() && TopScreen == "MainMenuScreen" );
 			Assert.True( TM_NordadexManager.Instance.IsLoggedIn() );
 			Assert.Equal( "MainMenuScreen", TopScreen );

@@ -95,7 +95,8 @@ namespace Tests
 
 		/// <summary>
 		/// Plays the human's side as a hand would until the condition holds: the first corporation
-		/// offered, the cards as offered (none bought), a pass at each turn and yes to each question.
+		/// offered, the cards as offered (none bought), a pass at each turn, yes to each question and
+		/// the first legal tile for a tile to place.
 		/// </summary>
 		private void PlayHumanUntil( Frontend aFrontend, Func< bool > aDone, float aMaxSeconds = 1200f )
 		{
@@ -119,6 +120,11 @@ namespace Tests
 				else if ( Shown( "CardSelectionScreen" ) )
 				{
 					aFrontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+				}
+				else if ( UnityEngine.Object.FindObjectsOfType< HexagonalBoardTile >().FirstOrDefault( t => t.IsHighlighted() ) is HexagonalBoardTile tile )
+				{
+					// A tile to place, e.g. a corporation's first action: the first legal one.
+					aFrontend.Execute( "tap " + tile.BoardTileID );
 				}
 				else if ( UnityEngine.Object.FindObjectOfType< HUD_EndTurnPanel >() != null )
 				{

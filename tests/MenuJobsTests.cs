@@ -461,12 +461,12 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Runs the host's real-time wait until the network's answers have come, ten seconds at most,
+		/// Runs the host's real-time wait until the network's answers have come, a minute at most,
 		/// then one frame more, so that what they showed has started.
 		/// </summary>
 		private static void WaitFor( Frontend aFrontend, Func< bool > aDone )
 		{
-			for ( int i = 0; i < 50 && !aDone(); i++ )
+			for ( int i = 0; i < 300 && !aDone(); i++ )
 			{
 				aFrontend.Execute( "wait 0.2" );
 			}

@@ -24,6 +24,9 @@ namespace Host
 		/// <summary>Simulated seconds run after each command, as a player takes between two actions.</summary>
 		public const float STEP_SECONDS = 1f;
 
+		/// <summary>The longest an until command waits.</summary>
+		public const float UNTIL_SECONDS = 60f;
+
 		/// <summary>The longest the boot may take before the commands are read.</summary>
 		public const float BOOT_SECONDS = 30f;
 
@@ -80,6 +83,24 @@ namespace Host
 			}, aSeconds );
 		}
 
+		/// <summary>
+		/// Runs frames as wait does until a screen of that name is shown or a shown screen's visible
+		/// text holds aText, UNTIL_SECONDS at most, then says whether it came: what another player or
+		/// the services do takes no fixed time.
+		/// </summary>
+		private void Until( string aText )
+		{
+			Func<bool> lShown = () => ShownScreens().Any( s => s.GetType().Name == aText
+				|| s.GetComponentsInChildren<Graphic>().Any( g => ( TextOf( g ) ?? "" ).Contains( aText ) ) );
+			for ( float lWaited = 0f; lWaited < UNTIL_SECONDS && !lShown(); lWaited += 0.2f )
+			{
+				Wait( 0.2f );
+			}
+			// One frame more, so that what showed has started.
+			EngineLoop.Frame();
+			m_Out.WriteLine( ( lShown() ? "shown: " : "not shown: " ) + aText );
+		}
+
 		/// <summary>Reads and runs the commands until the input ends or the game quits.</summary>
 		public void Run( TextReader aIn )
 		{
@@ -130,12 +151,15 @@ namespace Host
 				case "wait":
 					Wait( float.Parse( lRest, CultureInfo.InvariantCulture ) );
 					return;
+				case "until":
+					Until( lRest );
+					return;
 				case "quit":
 					// The window is closed: the game gets OnApplicationQuit and may cancel it.
 					Application.Quit();
 					break;
 				default:
-					throw new ArgumentException( "unknown command " + lParts[ 0 ] + " (screens, press, type, key, tap, wait, quit)" );
+					throw new ArgumentException( "unknown command " + lParts[ 0 ] + " (screens, press, type, key, tap, wait, until, quit)" );
 			}
 			EngineLoop.RunSeconds( STEP_SECONDS );
 		}

@@ -94,6 +94,9 @@ namespace Host
 			"GenericPopup.DefaultCloseButton", "GenericPopup.DefaultYesButton", "GenericPopup.DefaultNoButton", "GenericPopup.DefaultOkButton",
 		};
 
+		/// <summary>Fields the prefabs leave empty (the code checks them): the chat line's player colour, which only a game's chat sets.</summary>
+		private static readonly string[] EMPTY_FIELDS = { "ChatNode.PlayerColorIndicator" };
+
 		/// <summary>Prefab fields (of one class, its own or the declaring one, or of every class by that name) whose object carries a class their name does not give.</summary>
 		private static readonly Dictionary<string, string> PREFAB_CLASSES = new Dictionary<string, string>
 		{
@@ -124,12 +127,13 @@ namespace Host
 			new[] { "CardCostDecreaseController.m_ResourceConversionPanels", "ResourceConversionPanel", "m_ResourceType", "Steel,Titanium,Heat" },
 		};
 
-		/// <summary>Component fields whose object carries a subclass of the field's class.</summary>
+		/// <summary>Component fields whose object carries a subclass of the field's class, and object fields whose object carries a class.</summary>
 		private static readonly Dictionary<string, string> FIELD_CLASSES = new Dictionary<string, string>
 		{
 			{ "ActionPopup.StandardProjects", "ActionPanelBase" },
 			{ "ActionPopup.Milestones", "MilestonesPanel" },
 			{ "ActionPopup.Awards", "AwardsPanel" },
+			{ "ChatScreen.EmptyChatUser", "TextMeshProUGUI" },
 		};
 
 		/// <summary>Lists of images, with their length: the slots of the milestones and awards bought.</summary>
@@ -172,6 +176,10 @@ namespace Host
 		{
 			aValue = null;
 			string lKey = aField.DeclaringType.Name + "." + aField.Name;
+			if ( Array.IndexOf( EMPTY_FIELDS, lKey ) >= 0 )
+			{
+				return true;
+			}
 			if ( Array.IndexOf( BUTTON_OBJECTS, lKey ) >= 0 )
 			{
 				GameObject lButton = TemplateBuilder.Child( aOwner.gameObject, aField.Name );
@@ -188,7 +196,8 @@ namespace Host
 			}
 			if ( FIELD_CLASSES.TryGetValue( lKey, out string lFieldClass ) )
 			{
-				aValue = TemplateBuilder.AddFilled( TemplateBuilder.Child( aOwner.gameObject, aField.Name ), GameTypes.Get( lFieldClass ), 1 );
+				Component lPart = TemplateBuilder.AddFilled( TemplateBuilder.Child( aOwner.gameObject, aField.Name ), GameTypes.Get( lFieldClass ), 1 );
+				aValue = aField.FieldType == typeof( GameObject ) ? (object)lPart.gameObject : lPart;
 				return true;
 			}
 			if ( IMAGE_LISTS.TryGetValue( lKey, out int lCount ) )

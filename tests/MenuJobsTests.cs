@@ -19,7 +19,7 @@ namespace Tests
 	/// <summary>
 	/// The menu and settings jobs, each from the start as the host boots the game.
 	/// </summary>
-	public class MenuJobsTests : EngineTest
+	public partial class MenuJobsTests : EngineTest
 	{
 		private readonly StringWriter m_Out = new StringWriter();
 

@@ -11,7 +11,7 @@ namespace Servers
 {
 	/// <summary>
 	/// An account of the services: its id, login name, password, e-mail, avatar image name, its
-	/// rank, the awards it earned and its game data slots.
+	/// rank, the awards it earned, its game data slots, its friends and the players it ignores.
 	/// </summary>
 	public class Account
 	{
@@ -26,6 +26,8 @@ namespace Servers
 		public int Karma = 50;
 		public List<string> Awards = new List<string>();
 		public Dictionary<string, Dictionary<string, string>> GameData = new Dictionary<string, Dictionary<string, string>>();
+		public List<int> Buddies = new List<int>();
+		public List<int> Ignored = new List<int>();
 	}
 
 	/// <summary>

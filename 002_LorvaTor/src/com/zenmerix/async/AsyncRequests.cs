@@ -146,7 +146,12 @@ namespace com.zenmerix.async
 	{
 		[ProtoMember(1)] public JoinError cause;
 
-		public enum JoinError { }
+		public enum JoinError
+		{
+			NoSuchGame = 2,
+			GameFull = 3,
+			WrongPassword = 4,
+		}
 	}
 
 	/// <summary>

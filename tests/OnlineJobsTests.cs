@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+using Host;
+using LorvaTor;
+using LorvaTor.EltaVio;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The online jobs: this client (alice) in the test, a second one (bob) in a host process of
+	/// its own, both on the servers' stand-in.
+	/// </summary>
+	public partial class MenuJobsTests
+	{
+		private static ServerConnectionHandler Connection => TM_NordadexManager.Instance.ServerConnection;
+
+		private static Servers.Accounts AliceAndBob()
+		{
+			return new Servers.Accounts( new List< Servers.Account > { Alice().ById( 7 ), new Servers.Account { UserId = 8, LoginName = "bob", Password = "bob-pass", Email = "bob@example.org" } } );
+		}
+
+		[ Fact ]
+		public void Friend_IsAddedFromTheLobbyChat_ItsPresenceFollowed_ThenIgnored()
+		{
+			WithServices( AliceAndBob(), ( frontend, accounts ) =>
+			{
+				using var bob = new SecondClient( "bob", "bob-pass" );
+				bob.Do( "press OnlineGameScreen.OnChatClick" );
+				Assert.True( bob.Until( "ChatScreen" ) );
+				SignIn( frontend );
+				OpenLobbyChat( frontend );
+				WaitFor( frontend, () => UnityEngine.Object.FindObjectsOfType< ChatUser >().Any( u => u.Player.Name == "bob" ) );
+
+				frontend.Execute( "press ChatUser.OnPlayerIconButtonTriggered" );
+				WaitFor( frontend, () => UnityEngine.Object.FindObjectOfType< PlayerProfileComponent >() != null );
+				frontend.Execute( "press PlayerProfileComponent.AddFriend" );
+				WaitFor( frontend, () => Connection.IsFriend( 8 ) );
+				Assert.Equal( EPlayerPresence.Present, Connection.FriendList.Single().Presence );
+				Assert.Contains( 8, accounts.ById( 7 ).Buddies );
+
+				bob.Dispose();
+				WaitFor( frontend, () => Connection.FriendList.Single().Presence == EPlayerPresence.Absent );
+				Assert.Equal( EPlayerPresence.Absent, Connection.FriendList.Single().Presence );
+
+				// Ignoring a friend ends the friendship first.
+				frontend.Execute( "press PlayerProfileComponent.Ignore" );
+				WaitFor( frontend, () => Connection.IgnoreList.Any() );
+				Assert.Empty( Connection.FriendList );
+				Assert.Equal( new[] { 8 }, accounts.ById( 7 ).Ignored );
+			} );
+		}
+
+		[ Fact ]
+		public void LobbyChat_ReachesTheOtherPlayer_KeepsItsHistory_AndHidesAnIgnoredPlayer()
+		{
+			WithServices( AliceAndBob(), ( frontend, accounts ) =>
+			{
+				using var bob = new SecondClient( "bob", "bob-pass" );
+				bob.Do( "press OnlineGameScreen.OnChatClick" );
+				Assert.True( bob.Until( "ChatScreen" ) );
+				SignIn( frontend );
+				OpenLobbyChat( frontend );
+				frontend.Execute( "type ChatController(Clone).MessageInputField hello bob" );
+				frontend.Execute( "press ChatController(Clone).OnSendMessageButtonTriggered" );
+				Assert.True( bob.Until( "hello bob" ) );
+				bob.Do( "type ChatController(Clone).MessageInputField hi alice" );
+				bob.Do( "press ChatController(Clone).OnSendMessageButtonTriggered" );
+				WaitFor( frontend, () => ChatLines( true ).Contains( "bob: hi alice" ) );
+				Assert.Equal( new[] { "alice: hello bob", "bob: hi alice" }, ChatLines( true ) );
+
+				frontend.Execute( "press ChatUser.OnPlayerIconButtonTriggered" );
+				WaitFor( frontend, () => UnityEngine.Object.FindObjectOfType< PlayerProfileComponent >() != null );
+				frontend.Execute( "press PlayerProfileComponent.Ignore" );
+				WaitFor( frontend, () => Connection.IgnoreList.Any() );
+				frontend.Execute( "press ChatScreen.ClosePlayerProfile" );
+				bob.Do( "type ChatController(Clone).MessageInputField still there?" );
+				bob.Do( "press ChatController(Clone).OnSendMessageButtonTriggered" );
+				Assert.True( bob.Until( "still there?" ) );
+				WaitFor( frontend, () => ChatLines( false ).Contains( "bob: still there?" ) );
+				Assert.Equal( new[] { "alice: hello bob", "bob: hi alice", "bob: still there?" }, ChatLines( false ) );
+				Assert.DoesNotContain( "bob: still there?", ChatLines( true ) );
+
+				// The chat opened again shows the lobby's history, the ignored player's lines hidden.
+				frontend.Execute( "key Escape" );
+				frontend.Execute( "press OnlineGameScreen.OnChatClick" );
+				WaitFor( frontend, () => ChatLines( false ).Count == 3 );
+				Assert.Equal( 3, ChatLines( false ).Count );
+				Assert.Equal( new[] { "alice: hello bob" }, ChatLines( true ) );
+			} );
+		}
+
+		/// <summary>The lines of the lobby chat ("name: text"), those shown or all of them.</summary>
+		private static List< string > ChatLines( bool aShownOnly )
+		{
+			var nodes = (List< ChatNode >)GameTypes.GetValue( UnityEngine.Object.FindObjectsOfType< ChatController >().Last(), "m_ChatMessages" );
+			return nodes.Where( n => n != null && ( !aShownOnly || n.gameObject.activeSelf ) ).Select( n => n.ChatEntry.from + ": " + n.ChatEntry.text ).ToList();
+		}
+
+		/// <summary>From the main menu (signed in) to the main lobby's chat.</summary>
+		private static void OpenLobbyChat( Frontend aFrontend )
+		{
+			aFrontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+			aFrontend.Execute( "press OnlineGameScreen.OnChatClick" );
+		}
+
+		/// <summary>
+		/// A second game client: the host's start in a process of its own with its own data folder,
+		/// on the same services (the ports are in the environment it inherits), signed in from the
+		/// main menu and in the online screen. The test writes its commands and reads what it prints.
+		/// </summary>
+		private sealed class SecondClient : IDisposable
+		{
+			private readonly Process m_Process;
+			private readonly BlockingCollection< string > m_Lines = new BlockingCollection< string >();
+			private readonly string m_DataPath = Path.Combine( Path.GetTempPath(), "lorvator-second-" + Guid.NewGuid().ToString( "N" ) );
+
+			public SecondClient( string aName, string aPassword )
+			{
+				var start = new ProcessStartInfo( "mono", "\"" + Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "Host.exe" ) + "\"" )
+				{
+					UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+				};
+				start.EnvironmentVariables[ "LORVATOR_DATA_PATH" ] = m_DataPath;
+				m_Process = Process.Start( start );
+				m_Process.OutputDataReceived += ( sender, line ) => { if ( line.Data != null ) m_Lines.Add( line.Data ); };
+				m_Process.BeginOutputReadLine();
+				m_Process.ErrorDataReceived += ( sender, line ) => File.AppendAllText( "/tmp/second.err", line.Data + "\n" );
+				m_Process.BeginErrorReadLine();
+				Do( "press GenericPopup.DefaultNoButton" );
+				Do( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
+				Assert.True( Until( "LoginScreen" ) );
+				Do( "type LoginScreen.UsernameInputField " + aName );
+				Do( "type LoginScreen.PasswordInputField " + aPassword );
+				Do( "press LoginScreen.OnLoginButtonTriggered" );
+				Assert.True( Until( "MainMenuScreen" ) );
+				Do( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+				Assert.True( Until( "OnlineGameScreen" ) );
+			}
+
+			public void Do( string aCommand )
+			{
+				m_Process.StandardInput.WriteLine( aCommand );
+			}
+
+			/// <summary>The host's until: true once that screen or text shows.</summary>
+			public bool Until( string aText )
+			{
+				Do( "until " + aText );
+				while ( m_Lines.TryTake( out string line, TimeSpan.FromMinutes( 2 ) ) )
+				{
+					File.AppendAllText( "/tmp/second.log", line + "\n" );
+					if ( line == "shown: " + aText || line == "not shown: " + aText )
+					{
+						return line.StartsWith( "shown" );
+					}
+				}
+				return false;
+			}
+
+			/// <summary>The client goes away (its connection closes).</summary>
+			public void Dispose()
+			{
+				if ( !m_Process.HasExited )
+				{
+					m_Process.Kill();
+					m_Process.WaitForExit();
+				}
+				try { Directory.Delete( m_DataPath, true ); } catch ( IOException ) { }
+			}
+		}
+	}
+}

@@ -8,6 +8,7 @@ using System.Linq;
 using Host;
 using LorvaTor;
 using LorvaTor.EltaVio;
+using LorvaTor.Localization;
 using Xunit;
 
 namespace Tests
@@ -102,6 +103,101 @@ namespace Tests
 			return nodes.Where( n => n != null && ( !aShownOnly || n.gameObject.activeSelf ) ).Select( n => n.ChatEntry.from + ": " + n.ChatEntry.text ).ToList();
 		}
 
+		[ Fact ]
+		public void ServerBrowser_FiltersTheListedGames_AndJoinsOne_WhichStartsWhenFull()
+		{
+			WithServices( AliceAndBob(), ( frontend, accounts ) =>
+			{
+				using var bob = new SecondClient( "bob", "bob-pass" );
+				SignIn( frontend );
+				frontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+				frontend.Execute( "press OnlineGameScreen.OnJoinGameClick" );
+				Filter( frontend, "OnDraftVariantYes" );
+				CreatePublicGame( bob );
+				WaitFor( frontend, () => Connection.GameList.Count == 1 );
+				Assert.Equal( "bob's game", Connection.GameList.Single().configuration.name );
+				Assert.Empty( UnityEngine.Object.FindObjectsOfType< GameInfoUI >() );
+
+				Filter( frontend, "OnDraftVariantAny" );
+				frontend.Execute( "key Escape" );
+				frontend.Execute( "press OnlineGameScreen.OnJoinGameClick" );
+				frontend.Execute( "press GameInfoUI.OnJoin" );
+				WaitFor( frontend, () => Connection.IsInGameStarted );
+				Assert.Equal( new[] { "bob", "alice" }, Connection.Persistence.CurrentGameDetails.players.Select( p => p.name ) );
+				Assert.Equal( 2, Connection.MyLocalId );
+				Assert.True( bob.Until( "HUDScreen" ) );
+			} );
+		}
+
+		[ Fact ]
+		public void QuickPlay_JoinsAListedGame()
+		{
+			WithServices( AliceAndBob(), ( frontend, accounts ) =>
+			{
+				using var bob = new SecondClient( "bob", "bob-pass" );
+				CreatePublicGame( bob );
+				SignIn( frontend );
+				frontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+				WaitFor( frontend, () => Connection.GameList.Count == 1 );
+				frontend.Execute( "press OnlineGameScreen.OnQuickPlayClick English" );
+				WaitFor( frontend, () => Connection.IsInGameStarted );
+				Assert.Equal( new[] { "bob", "alice" }, Connection.Persistence.CurrentGameDetails.players.Select( p => p.name ) );
+			} );
+		}
+
+		[ Fact ]
+		public void Invitation_ToAFriend_IsDeclined_ThenAccepted_AndTheGameStartsForBoth()
+		{
+			Servers.Accounts friends = AliceAndBob();
+			friends.ById( 7 ).Buddies.Add( 8 );
+			WithServices( friends, ( frontend, accounts ) =>
+			{
+				using var bob = new SecondClient( "bob", "bob-pass" );
+				SignIn( frontend );
+				frontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+				Action invite = () =>
+				{
+					frontend.Execute( "press OnlineGameScreen.OnCreatePrivateGameClick" );
+					frontend.Execute( "press GameSettingsPanel.OnToggleDraft" );
+					frontend.Execute( "press GameCreationScreen.AddPlayerClick" );
+					WaitFor( frontend, () => UnityEngine.Object.FindObjectOfType< AddFriendItem >() != null );
+					frontend.Execute( "press AddFriendItem.OnAddFriendClick" );
+					frontend.Execute( "press GameCreationScreen.CreateGame" );
+					Assert.True( bob.Until( "InvitePopupScreen" ) );
+				};
+				invite();
+				bob.Do( "press InvitePopupScreen.OnDeclineInvitation" );
+				WaitFor( frontend, () => TopScreen == "GenericPopup" );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "Menu/Invitation_GameCancelled" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Message" ) ).text );
+				frontend.Execute( "press GenericPopup.DefaultOkButton" );
+				WaitFor( frontend, () => TopScreen == "OnlineGameScreen" );
+
+				invite();
+				bob.Do( "press InvitePopupScreen.OnAcceptInvitation" );
+				WaitFor( frontend, () => Connection.IsInGameStarted );
+				Assert.Equal( new[] { "alice", "bob" }, Connection.Persistence.CurrentGameDetails.players.Select( p => p.name ) );
+				Assert.True( bob.Until( "HUDScreen" ) );
+			} );
+		}
+
+		/// <summary>The second client creates a public game of two, without the draft, from its online screen.</summary>
+		private static void CreatePublicGame( SecondClient aClient )
+		{
+			aClient.Do( "press OnlineGameScreen.OnCreatePublicGameClick" );
+			Assert.True( aClient.Until( "GameCreationScreen" ) );
+			aClient.Do( "press GameSettingsPanel.OnToggleDraft" );
+			aClient.Do( "press GameCreationScreen.AddPlayerClick" );
+			aClient.Do( "press GameCreationScreen.CreateGame" );
+		}
+
+		/// <summary>Sets the server browser's draft filter (a filter screen method) and comes back to the browser.</summary>
+		private static void Filter( Frontend aFrontend, string aDraftChoice )
+		{
+			aFrontend.Execute( "press ServerBrowserScreen.OnFilterClick" );
+			aFrontend.Execute( "press ServerBrowserFilterScreen." + aDraftChoice );
+			aFrontend.Execute( "press ServerBrowserFilterScreen.OnDoneButtonClick" );
+		}
+
 		/// <summary>From the main menu (signed in) to the main lobby's chat.</summary>
 		private static void OpenLobbyChat( Frontend aFrontend )
 		{
@@ -130,7 +226,8 @@ namespace Tests
 				m_Process = Process.Start( start );
 				m_Process.OutputDataReceived += ( sender, line ) => { if ( line.Data != null ) m_Lines.Add( line.Data ); };
 				m_Process.BeginOutputReadLine();
-				m_Process.ErrorDataReceived += ( sender, line ) => File.AppendAllText( "/tmp/second.err", line.Data + "\n" );
+				// Its log (standard error) is dropped.
+				m_Process.ErrorDataReceived += ( sender, line ) => { };
 				m_Process.BeginErrorReadLine();
 				Do( "press GenericPopup.DefaultNoButton" );
 				Do( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
@@ -154,7 +251,6 @@ namespace Tests
 				Do( "until " + aText );
 				while ( m_Lines.TryTake( out string line, TimeSpan.FromMinutes( 2 ) ) )
 				{
-					File.AppendAllText( "/tmp/second.log", line + "\n" );
 					if ( line == "shown: " + aText || line == "not shown: " + aText )
 					{
 						return line.StartsWith( "shown" );

@@ -254,7 +254,7 @@ public class ServerBrowserScreen : BaseScreen
     
     public void OnFilterClick()
     {
-        ScreenManager.Instance.HideScreen(this);
+        ScreenManager.Instance.HideScreen(this, true);
         ServerBrowserFilterScreen newScreen = ScreenManager.Instance.ShowScreen(EScreen.ServerBrowserFilterScreen, String.Empty) as ServerBrowserFilterScreen;
         newScreen.Init();
     }

@@ -328,6 +328,17 @@ namespace Servers
 				{
 					Game lGame;
 					m_Games.TryGetValue(r.game_id, out lGame);
+					if (lGame != null && lGame.Report.invitation != null && lGame.Report.status == GameStatus.Ready && SeatOf(lGame, lUserId) != null)
+					{
+						// An invitation game, all accepted, starts when one of its players comes in:
+						// each player is seated in it as if it had come in itself.
+						foreach (Client lSeated in SeatedClients(lGame))
+						{
+							Send(lSeated, new LobbyNewPlayerRequest { game = Details(lGame), joining_player = lSeated.Account.UserId });
+						}
+						StartGame(lGame);
+						return true;
+					}
 					LobbyJoinDeniedRequest.JoinError? lDenied =
 						lGame == null || lGame.Report.status != GameStatus.WAITING ? LobbyJoinDeniedRequest.JoinError.NoSuchGame
 						: lGame.Report.players.Count >= lGame.Report.configuration.max_players ? LobbyJoinDeniedRequest.JoinError.GameFull
@@ -396,26 +407,28 @@ namespace Servers
 						Send(aClient, new ErrorRequest { code = ErrorCode.NoSuchMatch, msg = "No such invitation" });
 						return true;
 					}
-					foreach (Client lSeated in SeatedClients(lGame))
-					{
-						Send(lSeated, new InvitationAnsweredRequest { game_id = r.game_id, accept = r.accept, invitee = lSeat });
-					}
 					if (!r.accept)
 					{
 						m_Games.Remove(r.game_id);
 					}
 					else
 					{
+						// Once all accepted, the game waits (Ready) for its players in its private
+						// lobby; their reports say so before the answer comes.
 						lGame.Report.invitation.confirmation.First(c => c.player_id == lSeat.id).accepted = true;
 						if (lGame.Report.invitation.confirmation.All(c => c.accepted))
 						{
-							lGame.Report.status = GameStatus.GameStarted;
-							lGame.TurnStart = DateTime.UtcNow;
+							lGame.Report.status = GameStatus.Ready;
 							foreach (Client lSeated in SeatedClients(lGame))
 							{
 								SendReports(lSeated);
 							}
 						}
+					}
+					// A refusal cancels the game for the others; an acceptance comes back to its sender too.
+					foreach (Client lSeated in SeatedClients(lGame).Where(c => r.accept || c != aClient))
+					{
+						Send(lSeated, new InvitationAnsweredRequest { game_id = r.game_id, accept = r.accept, invitee = lSeat });
 					}
 					return true;
 				}
@@ -530,8 +543,7 @@ namespace Servers
 		}
 
 		/// <summary>
-		/// A new game of these accounts, seated in this order (seat ids from 1), each with the
-		/// configuration's time on the clock.
+		/// A new game of these accounts, seated in this order (seat ids from 1).
 		/// </summary>
 		private Game NewGame(GameConfiguration aConfiguration, GameStatus aStatus, IEnumerable<int> aSeated)
 		{
@@ -545,14 +557,26 @@ namespace Servers
 		}
 
 		/// <summary>
-		/// A full lobby game starts: the configuration's first player acts first, and each seat is
-		/// told with its own seat id.
+		/// A game starts: the configuration's first player acts first, each seat with the
+		/// configuration's time (seconds) on its clock.
 		/// </summary>
-		private void StartGame(Game aGame)
+		private static void Begin(Game aGame)
 		{
 			aGame.Report.status = GameStatus.GameStarted;
 			aGame.Report.next_player_ids = new List<int> { aGame.Report.configuration.first_player };
 			aGame.TurnStart = DateTime.UtcNow;
+			foreach (com.zenmerix.Player lSeat in aGame.Report.players)
+			{
+				aGame.Clocks[lSeat.id] = aGame.Report.configuration.timeout * 1000L;
+			}
+		}
+
+		/// <summary>
+		/// A full lobby game starts, and each seat is told with its own seat id.
+		/// </summary>
+		private void StartGame(Game aGame)
+		{
+			Begin(aGame);
 			foreach (Client lSeated in SeatedClients(aGame))
 			{
 				Send(lSeated, new GameCreatedRequest { details = Details(aGame), local_player_id = SeatOf(aGame, lSeated.Account.UserId).id });
@@ -561,12 +585,12 @@ namespace Servers
 
 		/// <summary>
 		/// The reports of the games aClient's account sits at, other than those still filling in the
-		/// lobby; a game waiting on its move says so.
+		/// main lobby; a game waiting on its move says so.
 		/// </summary>
 		private void SendReports(Client aClient)
 		{
 			GameStatusReportRequest lReports = new GameStatusReportRequest();
-			foreach (Game lGame in m_Games.Values.Where(g => g.Report.status != GameStatus.WAITING))
+			foreach (Game lGame in m_Games.Values.Where(g => g.Report.status != GameStatus.WAITING || g.Report.invitation != null))
 			{
 				com.zenmerix.Player lSeat = SeatOf(lGame, aClient.Account.UserId);
 				if (lSeat == null)
@@ -610,11 +634,11 @@ namespace Servers
 
 		#region What others are told
 
-		/// <summary>The games filling in the lobby.</summary>
+		/// <summary>The games filling in the lobby (invitation games wait apart).</summary>
 		private GameList LobbyGames()
 		{
 			GameList lList = new GameList();
-			lList.games.AddRange(m_Games.Values.Where(g => g.Report.status == GameStatus.WAITING).Select(Details));
+			lList.games.AddRange(m_Games.Values.Where(g => g.Report.status == GameStatus.WAITING && g.Report.invitation == null).Select(Details));
 			return lList;
 		}
 

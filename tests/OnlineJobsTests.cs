@@ -104,7 +104,7 @@ namespace Tests
 		}
 
 		[ Fact ]
-		public void ServerBrowser_FiltersTheListedGames_AndJoinsOne_WhichStartsWhenFull()
+		public void ServerBrowser_FiltersTheListedGames_AndJoinsOne_WhichStartsWhenFull_WithItsChat()
 		{
 			WithServices( AliceAndBob(), ( frontend, accounts ) =>
 			{
@@ -126,6 +126,12 @@ namespace Tests
 				Assert.Equal( new[] { "bob", "alice" }, Connection.Persistence.CurrentGameDetails.players.Select( p => p.name ) );
 				Assert.Equal( 2, Connection.MyLocalId );
 				Assert.True( bob.Until( "HUDScreen" ) );
+
+				// The game's chat reaches the other seat.
+				WaitFor( frontend, () => UnityEngine.Object.FindObjectOfType< InGameChatScreen >() != null );
+				frontend.Execute( "type m_ChatController(Clone).MessageInputField good luck" );
+				frontend.Execute( "press m_ChatController(Clone).OnSendMessageButtonTriggered" );
+				Assert.True( bob.Until( "good luck" ) );
 			} );
 		}
 

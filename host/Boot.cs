@@ -89,6 +89,7 @@ namespace Host
 
 			// The game scene: its camera, the game with its board and tiles.
 			GameScene.Register();
+			TestScenes.Register();
 
 			// The scene itself: the event system, the first screen and the launcher.
 			new GameObject( "EventSystem" ).AddComponent<EventSystem>();

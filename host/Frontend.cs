@@ -402,7 +402,8 @@ namespace Host
 
 		/// <summary>
 		/// The shown screens of that class, top first, then the game parts of shown screens whose
-		/// class or object name (or dotted path under the screen) is the target.
+		/// class or object name (or dotted path under the screen) is the target, then the active
+		/// scene's parts of that class.
 		/// </summary>
 		private static IEnumerable<MonoBehaviour> Parts( string aTarget )
 		{
@@ -449,6 +450,14 @@ namespace Host
 					{
 						yield return lPart;
 					}
+				}
+			}
+			// Then those of the active scene's objects, which no screen holds (a test scene's loader).
+			foreach ( GameObject lRoot in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects() )
+			{
+				foreach ( MonoBehaviour lPart in lRoot.GetComponentsInChildren<MonoBehaviour>().Where( p => p.GetType().Name == aTarget ) )
+				{
+					yield return lPart;
 				}
 			}
 		}

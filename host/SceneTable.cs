@@ -113,6 +113,8 @@ namespace Host
 			{ "CardActionsPopup.CardInfoElementPrefab", "CardActionElement" },
 			{ "CardEffectsPopup.CardInfoElementPrefab", "CardEffectElement" },
 			{ "AchievementScreen.AchievementPanel", "AchievementPanel" },
+			{ "TESTCardLoader.PlayerCardPrefab_Small", "CardPreview" },
+			{ "TESTCardLoader.PlayerCardPrefab_Big", "BigCardPreview" },
 		};
 
 		/// <summary>Lists of parts, one child a key: the list, the part's class, its key field and the keys.</summary>
@@ -231,6 +233,10 @@ namespace Host
 					return true;
 				case "MultiTabScreen.m_AvailableTabs":
 					aValue = Tabs( aOwner, aField.FieldType.GetElementType() );
+					return true;
+				case "TESTCorporationsLoader.ScrollContainerPrefab":
+					// Named as a prefab, it is the container the cards are laid out in.
+					aValue = TemplateBuilder.Child( aOwner.gameObject, aField.Name ).transform;
 					return true;
 			}
 			return false;

@@ -934,5 +934,33 @@ namespace Tests
 			Assert.True( Unlocked( EAchievementList.Sojourner ) );
 			Assert.False( Unlocked( EAchievementList.Beagle2 ) );
 		}
+
+		[ Fact ]
+		public void CardTestScenes_LayOutEveryCard_SmallAndBig_AndEveryCorporation()
+		{
+			Boot.Relaunch();
+			Frontend frontend = new Frontend( m_Out );
+			frontend.RunBoot();
+			Assert.True( TestScenes.Load( frontend, "TEST_Cards" ) );
+			var cards = UnityEngine.Object.FindObjectOfType< TESTCardLoader >();
+			List< int > deck = GameManager.Instance.DeckMap.GetCardDeckById( ECardDeckId.AllCardsDeck ).CardIds;
+			Assert.Equal( deck, cards.ScrollContainer_Small.GetComponentsInChildren< CardPreview >().Select( c => c.CardId ) );
+			// Eight small cards a row, two big ones.
+			Assert.Equal( ( deck.Count + 7 ) / 8, cards.ScrollContainer_Small.childCount );
+			Assert.Equal( ( deck.Count + 1 ) / 2, cards.ScrollContainer_Big.childCount );
+			Assert.False( cards.BigCardsContainer.activeSelf );
+			frontend.Execute( "press TESTCardLoader.ShowBigCards" );
+			Assert.True( cards.BigCardsContainer.activeSelf );
+			Assert.False( cards.SmallCardsContainer.activeSelf );
+			Assert.Equal( deck, cards.ScrollContainer_Big.GetComponentsInChildren< BigCardPreview >().Select( c => c.CardId ) );
+
+			Boot.Relaunch();
+			frontend = new Frontend( m_Out );
+			frontend.RunBoot();
+			Assert.True( TestScenes.Load( frontend, "TEST_Corporations" ) );
+			var corporations = UnityEngine.Object.FindObjectOfType< TESTCorporationsLoader >();
+			Assert.Equal( GameManager.Instance.DataSet.CorporationDataSet.CorporationsDataInfo.Select( c => c.CorporationType ),
+				corporations.ScrollContainerPrefab.GetComponentsInChildren< CorporationCard >().Select( c => c.CorporationType ) );
+		}
 	}
 }

@@ -47,6 +47,9 @@ namespace Host
 
 		#region Properties
 
+		/// <summary>A debug build (Host.exe --debug): the modules used in debug only start too.</summary>
+		public static bool DebugBuild { get; set; }
+
 		/// <summary>The launcher object (destroyed by the game once the boot is done).</summary>
 		public static GameObject Launcher { get; private set; }
 
@@ -114,7 +117,10 @@ namespace Host
 		public static GameObject Relaunch()
 		{
 			EngineLoop.Reset();
-			foreach ( Type lType in GameTypes.Game.GetTypes() )
+			// The game's classes, and the generic ones they derive from as made for them (a static
+			// event of RequestInputState<T> is one of each).
+			Type[] lTypes = GameTypes.Game.GetTypes();
+			foreach ( Type lType in lTypes.Concat( lTypes.SelectMany( t => BaseTypes( t ).Where( b => b.IsGenericType && b.Assembly == GameTypes.Game ) ) ).Distinct() )
 			{
 				if ( lType.ContainsGenericParameters )
 				{
@@ -137,6 +143,14 @@ namespace Host
 				}
 			}
 			return BuildScene();
+		}
+
+		private static System.Collections.Generic.IEnumerable<Type> BaseTypes( Type aType )
+		{
+			for ( Type lBase = aType.BaseType; lBase != null; lBase = lBase.BaseType )
+			{
+				yield return lBase;
+			}
 		}
 
 		/// <summary>
@@ -252,8 +266,8 @@ namespace Host
 					Resources.Register( "ReporterPrefab", lReporter.gameObject );
 					break;
 				case "DebugModule":
-					// A release build: the debug screen is left out.
-					GameTypes.Set( aModule, "UseInDebugOnly", true );
+					// A release build leaves the debug screen out; a debug build keeps it.
+					GameTypes.Set( aModule, "UseInDebugOnly", !DebugBuild );
 					break;
 			}
 		}

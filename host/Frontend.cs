@@ -331,7 +331,7 @@ namespace Host
 			throw new ArgumentException( "no shown " + lTarget + " with a button " + lMember );
 		}
 
-		/// <summary>type Target.field text: sets the input field (or slider, toggle) as a hand would, then ends the edit.</summary>
+		/// <summary>type Target.field text: sets the input field (or slider, toggle, the drop-down's option of that name) as a hand would, then ends the edit.</summary>
 		private void Type( string aCommand )
 		{
 			SplitTarget( aCommand, out string lTarget, out string lMember, out string lText );
@@ -358,6 +358,11 @@ namespace Host
 				else if ( lObj.GetComponent<Toggle>() is Toggle lToggle )
 				{
 					lToggle.isOn = bool.Parse( lText );
+				}
+				else if ( lObj.GetComponent<Dropdown>() is Dropdown lDropdown )
+				{
+					// The option of that name.
+					lDropdown.value = lDropdown.options.FindIndex( o => o.text == lText );
 				}
 				else
 				{
@@ -389,7 +394,9 @@ namespace Host
 		/// <summary>Splits "Target.Member args" (the target may hold dots: its last dot ends it).</summary>
 		private static void SplitTarget( string aCommand, out string aTarget, out string aMember, out string aArgs )
 		{
-			string[] lParts = aCommand.Split( new[] { ' ' }, 2 );
+			// A filter's value may hold spaces: the arguments begin after it.
+			int lSpace = aCommand.IndexOf( ' ', Math.Max( 0, aCommand.IndexOf( ']' ) ) );
+			string[] lParts = lSpace < 0 ? new[] { aCommand } : new[] { aCommand.Substring( 0, lSpace ), aCommand.Substring( lSpace + 1 ) };
 			aArgs = lParts.Length > 1 ? lParts[ 1 ].Trim() : string.Empty;
 			int lDot = lParts[ 0 ].LastIndexOf( '.' );
 			if ( lDot <= 0 )
@@ -427,7 +434,7 @@ namespace Host
 					object lValue = GameTypes.GetValue( lOwner, aMember ) ?? lOwner.GetType().GetProperty( aMember )?.GetValue( lOwner );
 					if ( lValue != null )
 					{
-						return lValue.ToString();
+						return lValue is TMPro.TMP_Text lText ? lText.text : lValue.ToString();
 					}
 				}
 			}

@@ -113,6 +113,11 @@ namespace Host
 			{ "CardActionsPopup.CardInfoElementPrefab", "CardActionElement" },
 			{ "CardEffectsPopup.CardInfoElementPrefab", "CardEffectElement" },
 			{ "AchievementScreen.AchievementPanel", "AchievementPanel" },
+			{ "ConsoleScreen.SuggestionPrefab", "ConsoleElement" },
+			{ "ConsoleScreen.InstancePrefab", "ConsoleInstanceElement" },
+			{ "DebugScreen.DebugTriggerPrefab", "DebugTriggerElement" },
+			{ "DebugScreen.DebugTogglePrefab", "DebugToggleElement" },
+			{ "DebugScreen.DebugAutoPrefab", "DebugAutoElement" },
 			{ "TESTCardLoader.PlayerCardPrefab_Small", "CardPreview" },
 			{ "TESTCardLoader.PlayerCardPrefab_Big", "BigCardPreview" },
 		};
@@ -341,6 +346,10 @@ namespace Host
 					// The solo button's label, localized as the prefab's label was.
 					Localized( TemplateBuilder.Child( aComponent.gameObject, "SoloButtonLabel" ), "Menus/Solo" );
 					break;
+				case "DebugScreen":
+					// The debug overlay stays over every screen and scene.
+					GameTypes.Set( aComponent, "PreventScreenDestruction", true );
+					break;
 				case "GameOptionScreen":
 					// The top bar's buttons, each registering with the screen when it wakes.
 					foreach ( string lType in new[] { "HamburgerButton", "LoggerButton", "ChatButton" } )
@@ -416,6 +425,10 @@ namespace Host
 				case "TutorialArrow":
 					Listener( aComponent, "TutorialStepStartEvent", "OnTutorialStepStart", "ResponseSender" );
 					Listener( aComponent, "TutorialStepEndEvent", "OnTutorialStepEnd" );
+					break;
+				case "ConsoleScreen":
+					// Each change of the line updates the suggestions and the instances.
+					( (InputField)GameTypes.GetValue( aComponent, "InputField" ) ).onValueChanged.AddPersistentListener( aComponent, "OnTextChanged" );
 					break;
 				case "LegalScreen":
 					// Scrolling a page loads its next lines.

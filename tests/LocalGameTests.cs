@@ -962,5 +962,41 @@ namespace Tests
 			Assert.Equal( GameManager.Instance.DataSet.CorporationDataSet.CorporationsDataInfo.Select( c => c.CorporationType ),
 				corporations.ScrollContainerPrefab.GetComponentsInChildren< CorporationCard >().Select( c => c.CorporationType ) );
 		}
+
+		[ Fact ]
+		public void DebugMenu_OfADebugBuild_SetsTheTimeScale_ItsCheatsChangeTheGame_AndItsConsoleReadsAField()
+		{
+			Boot.DebugBuild = true;
+			try
+			{
+				Frontend frontend = StartGame( 0 );
+				PlayHumanUntil( frontend, () => HumanToAct );
+				frontend.Execute( "press DebugScreen.OnDebugButtonTriggered" );
+				frontend.Execute( "press DebugTriggerElement[TitleText=Speed +].OnDebugElementTrigger" );
+				Assert.Equal( 2f, Time.timeScale );
+				frontend.Execute( "press DebugTriggerElement[TitleText=Speed Reset].OnDebugElementTrigger" );
+				Assert.Equal( 1f, Time.timeScale );
+
+				// The gameplay page: a cheat with a parameter chosen from a list and one typed.
+				frontend.Execute( "press DebugScreen.OnRightCategoryButtonTriggered" );
+				int oxygen = Game.GameData.OxygenLevel.Value;
+				frontend.Execute( "type DebugAutoDropdown[TitleText=Change Global Parameter].m_Dropdown OxygenLevel" );
+				frontend.Execute( "type DebugAutoInputField[TitleText=Change Global Parameter].m_InputField 2" );
+				frontend.Execute( "press DebugAutoElement[TitleText=Change Global Parameter].OnDebugElementTrigger" );
+				Assert.Equal( oxygen + 2, Game.GameData.OxygenLevel.Value );
+
+				// The reflection console reads a field of an object of the scene.
+				frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
+				frontend.Execute( "press DebugTriggerElement[TitleText=ShowConsole].OnDebugElementTrigger" );
+				frontend.Execute( "type ConsoleScreen.InputField DebugScreen.m_DebugIsActive" );
+				frontend.Execute( "key Return" );
+				var console = Frontend.ShownScreens().OfType< LorvaTor.Console.ConsoleScreen >().Single();
+				Assert.Equal( "DebugScreen(Clone) : True", ( (UnityEngine.UI.Text)GameTypes.GetValue( console, "OutputText" ) ).text.Trim() );
+			}
+			finally
+			{
+				Boot.DebugBuild = false;
+			}
+		}
 	}
 }

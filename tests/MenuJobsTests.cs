@@ -236,7 +236,7 @@ namespace Tests
 				OpenLogin( frontend );
 				LogIn( frontend, "alice", "wrong" );
 				var error = (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LoginScreen >().Single(), "ErrorMessageText" );
-				WaitFor( frontend, () => error.gameObject.activeInHierarchy );
+				WaitFor( frontend, () => error.gameObject.activeInHierarchy && !TM_NordadexManager.Instance.IsLoggingIn );
 				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/IncorrectPassEmailMsg" ), error.text );
 				Assert.False( TM_NordadexManager.Instance.IsLoggedIn() );
 
@@ -409,9 +409,10 @@ namespace Tests
 			WaitFor( aFrontend, () => TopScreen == "LoginScreen" );
 		}
 
-		/// <summary>Types the name and the password on the login screen, then logs in.</summary>
+		/// <summary>Types the name and the password on the login screen, then logs in, once an attempt in flight (the saved login's at the start) has ended.</summary>
 		private static void LogIn( Frontend aFrontend, string aName, string aPassword )
 		{
+			WaitFor( aFrontend, () => !TM_NordadexManager.Instance.IsLoggingIn );
 			aFrontend.Execute( "type LoginScreen.UsernameInputField " + aName );
 			aFrontend.Execute( "type LoginScreen.PasswordInputField " + aPassword );
 			aFrontend.Execute( "press LoginScreen.OnLoginButtonTriggered" );

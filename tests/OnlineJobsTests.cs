@@ -29,17 +29,9 @@ namespace Tests
 		[ Fact ]
 		public void Friend_IsAddedFromTheLobbyChat_ItsPresenceFollowed_ThenIgnored()
 		{
-			WithServices( AliceAndBob(), ( frontend, accounts ) =>
+			InLobbyChatWithBob( ( frontend, accounts, bob ) =>
 			{
-				using var bob = new SecondClient( "bob", "bob-pass" );
-				bob.Do( "press OnlineGameScreen.OnChatClick" );
-				Assert.True( bob.Until( "ChatScreen" ) );
-				SignIn( frontend );
-				OpenLobbyChat( frontend );
-				WaitFor( frontend, () => UnityEngine.Object.FindObjectsOfType< ChatUser >().Any( u => u.Player.Name == "bob" ) );
-
-				frontend.Execute( "press ChatUser.OnPlayerIconButtonTriggered" );
-				WaitFor( frontend, () => UnityEngine.Object.FindObjectOfType< PlayerProfileComponent >() != null );
+				OpenBobsProfile( frontend );
 				frontend.Execute( "press PlayerProfileComponent.AddFriend" );
 				WaitFor( frontend, () => Connection.IsFriend( 8 ) );
 				Assert.Equal( EPlayerPresence.Present, Connection.FriendList.Single().Presence );
@@ -60,13 +52,8 @@ namespace Tests
 		[ Fact ]
 		public void LobbyChat_ReachesTheOtherPlayer_KeepsItsHistory_AndHidesAnIgnoredPlayer()
 		{
-			WithServices( AliceAndBob(), ( frontend, accounts ) =>
+			InLobbyChatWithBob( ( frontend, accounts, bob ) =>
 			{
-				using var bob = new SecondClient( "bob", "bob-pass" );
-				bob.Do( "press OnlineGameScreen.OnChatClick" );
-				Assert.True( bob.Until( "ChatScreen" ) );
-				SignIn( frontend );
-				OpenLobbyChat( frontend );
 				frontend.Execute( "type ChatController(Clone).MessageInputField hello bob" );
 				frontend.Execute( "press ChatController(Clone).OnSendMessageButtonTriggered" );
 				Assert.True( bob.Until( "hello bob" ) );
@@ -75,8 +62,7 @@ namespace Tests
 				WaitFor( frontend, () => ChatLines( true ).Contains( "bob: hi alice" ) );
 				Assert.Equal( new[] { "alice: hello bob", "bob: hi alice" }, ChatLines( true ) );
 
-				frontend.Execute( "press ChatUser.OnPlayerIconButtonTriggered" );
-				WaitFor( frontend, () => UnityEngine.Object.FindObjectOfType< PlayerProfileComponent >() != null );
+				OpenBobsProfile( frontend );
 				frontend.Execute( "press PlayerProfileComponent.Ignore" );
 				WaitFor( frontend, () => Connection.IgnoreList.Any() );
 				frontend.Execute( "press ChatScreen.ClosePlayerProfile" );
@@ -204,11 +190,27 @@ namespace Tests
 			aFrontend.Execute( "press ServerBrowserFilterScreen.OnDoneButtonClick" );
 		}
 
-		/// <summary>From the main menu (signed in) to the main lobby's chat.</summary>
-		private static void OpenLobbyChat( Frontend aFrontend )
+		/// <summary>Runs the job with bob (a second client) and alice (this one, signed in) in the main lobby's chat.</summary>
+		private void InLobbyChatWithBob( Action< Frontend, Servers.Accounts, SecondClient > aJob )
 		{
-			aFrontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
-			aFrontend.Execute( "press OnlineGameScreen.OnChatClick" );
+			WithServices( AliceAndBob(), ( frontend, accounts ) =>
+			{
+				using var bob = new SecondClient( "bob", "bob-pass" );
+				bob.Do( "press OnlineGameScreen.OnChatClick" );
+				Assert.True( bob.Until( "ChatScreen" ) );
+				SignIn( frontend );
+				frontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+				frontend.Execute( "press OnlineGameScreen.OnChatClick" );
+				aJob( frontend, accounts, bob );
+			} );
+		}
+
+		/// <summary>Opens the profile of the lobby chat's only other player (bob), as his row's icon does.</summary>
+		private static void OpenBobsProfile( Frontend aFrontend )
+		{
+			WaitFor( aFrontend, () => UnityEngine.Object.FindObjectsOfType< ChatUser >().Any( u => u.Player.Name == "bob" ) );
+			aFrontend.Execute( "press ChatUser.OnPlayerIconButtonTriggered" );
+			WaitFor( aFrontend, () => UnityEngine.Object.FindObjectOfType< PlayerProfileComponent >() != null );
 		}
 
 		/// <summary>
@@ -238,10 +240,16 @@ namespace Tests
 				Do( "press GenericPopup.DefaultNoButton" );
 				Do( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
 				Assert.True( Until( "LoginScreen" ) );
-				Do( "type LoginScreen.UsernameInputField " + aName );
-				Do( "type LoginScreen.PasswordInputField " + aPassword );
-				Do( "press LoginScreen.OnLoginButtonTriggered" );
-				Assert.True( Until( "MainMenuScreen" ) );
+				// A login pressed while the saved login's attempt is in flight is ignored: pressed again.
+				bool signedIn = false;
+				for ( int i = 0; i < 2 && !signedIn; i++ )
+				{
+					Do( "type LoginScreen.UsernameInputField " + aName );
+					Do( "type LoginScreen.PasswordInputField " + aPassword );
+					Do( "press LoginScreen.OnLoginButtonTriggered" );
+					signedIn = Until( "MainMenuScreen" );
+				}
+				Assert.True( signedIn );
 				Do( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
 				Assert.True( Until( "OnlineGameScreen" ) );
 			}

@@ -964,7 +964,7 @@ namespace Tests
 		}
 
 		[ Fact ]
-		public void DebugMenu_OfADebugBuild_SetsTheTimeScale_ItsCheatsChangeTheGame_AndItsConsoleReadsAField()
+		public void DebugMenu_OfADebugBuild_SetsTheTimeScale_ItsCheatsChangeTheGameAndDealCards_AndItsConsoleReadsAField()
 		{
 			Boot.DebugBuild = true;
 			try
@@ -985,7 +985,16 @@ namespace Tests
 				frontend.Execute( "press DebugAutoElement[TitleText=Change Global Parameter].OnDebugElementTrigger" );
 				Assert.Equal( oxygen + 2, Game.GameData.OxygenLevel.Value );
 
+				// The cards page deals a card to a player.
+				frontend.Execute( "press DebugScreen.OnRightCategoryButtonTriggered" );
+				int card = GameManager.Instance.DeckMap.GetCardDeckById( ECardDeckId.AllCardsDeck ).CardIds.First( c => !Board( Human ).HandCards.Contains( c ) );
+				frontend.Execute( "type DebugAutoDropdown[TitleText=Add Card].m_Dropdown " + Human );
+				frontend.Execute( "type DebugAutoInputField[TitleText=Add Card].m_InputField " + card );
+				frontend.Execute( "press DebugAutoElement[TitleText=Add Card].OnDebugElementTrigger" );
+				Assert.Contains( card, Board( Human ).HandCards );
+
 				// The reflection console reads a field of an object of the scene.
+				frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
 				frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
 				frontend.Execute( "press DebugTriggerElement[TitleText=ShowConsole].OnDebugElementTrigger" );
 				frontend.Execute( "type ConsoleScreen.InputField DebugScreen.m_DebugIsActive" );

@@ -49,7 +49,7 @@ namespace Tests
 
 		private string ConfigurationFile => Path.Combine( m_DataPath, "BaseConfiguration", "Configuration.json" );
 
-		private static string TopScreen => Frontend.ShownScreens().Select( s => s.GetType().Name ).First( n => n != "TransitionScreen" );
+		private static string TopScreen => Frontend.ShownScreens().Select( s => s.GetType().Name ).First( n => n != "TransitionScreen" && n != "DebugScreen" );
 
 		[ Fact ]
 		public void Start_ReachesTheMainMenu_AndCreatesTheConfiguration()

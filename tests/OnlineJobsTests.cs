@@ -172,6 +172,31 @@ namespace Tests
 			} );
 		}
 
+		[ Fact ]
+		public void NetworkCheat_OfADebugBuild_DropsTheGameServerConnection_WhichComesBackSignedIn()
+		{
+			Boot.DebugBuild = true;
+			try
+			{
+				SignedIn( frontend =>
+				{
+					frontend.Execute( "press DebugScreen.OnDebugButtonTriggered" );
+					// The network page, the last one.
+					frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
+					frontend.Execute( "type DebugAutoInputField[m_Text=timeBetweenDisconnectAndReconnect].m_InputField 0.2" );
+					frontend.Execute( "type DebugAutoInputField[m_Text=numberOfExecutions].m_InputField 2" );
+					frontend.Execute( "press DebugAutoElement[TitleText=Simulate Rapid Disconnection and Reconnection].OnDebugElementTrigger" );
+					Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/loginOut" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Message" ) ).text );
+					WaitFor( frontend, () => Connection.IsLoggedIn );
+					Assert.True( Connection.IsLoggedIn );
+				} );
+			}
+			finally
+			{
+				Boot.DebugBuild = false;
+			}
+		}
+
 		/// <summary>The second client creates a public game of two, without the draft, from its online screen.</summary>
 		private static void CreatePublicGame( SecondClient aClient )
 		{

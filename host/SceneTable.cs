@@ -347,8 +347,11 @@ namespace Host
 					Localized( TemplateBuilder.Child( aComponent.gameObject, "SoloButtonLabel" ), "Menus/Solo" );
 					break;
 				case "DebugScreen":
-					// The debug overlay stays over every screen and scene.
+					// The debug overlay stays over every screen and scene; the memory readout sits beside its FPS counter.
 					GameTypes.Set( aComponent, "PreventScreenDestruction", true );
+					GameObject lMemory = TemplateBuilder.Child( aComponent.gameObject, "MemoryCounter" );
+					lMemory.AddComponent<Text>();
+					lMemory.AddComponent( GameTypes.Get( "MemoryCounter" ) );
 					break;
 				case "GameOptionScreen":
 					// The top bar's buttons, each registering with the screen when it wakes.

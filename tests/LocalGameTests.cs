@@ -964,7 +964,7 @@ namespace Tests
 		}
 
 		[ Fact ]
-		public void DebugMenu_OfADebugBuild_SetsTheTimeScale_ItsCheatsChangeTheGameAndDealCards_AndItsConsoleReadsAField()
+		public void DebugMenu_OfADebugBuild_SetsTheTimeScale_ItsCheatsChangeTheGame_ItsFreeCamMoves_AndItsConsoleReadsAField()
 		{
 			Boot.DebugBuild = true;
 			try
@@ -993,9 +993,19 @@ namespace Tests
 				frontend.Execute( "press DebugAutoElement[TitleText=Add Card].OnDebugElementTrigger" );
 				Assert.Contains( card, Board( Human ).HandCards );
 
+				// The free camera starts at the game's camera with the time frozen, and moves on its own.
+				frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
+				frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
+				frontend.Execute( "press DebugTriggerElement[TitleText=StartFreeCam].OnDebugElementTrigger" );
+				var freeCam = (Camera)GameTypes.GetValue( Frontend.ShownScreens().OfType< FreeCamScreen >().Single(), "m_FreeCam" );
+				Assert.Equal( 0f, Time.timeScale );
+				Vector3 start = freeCam.transform.position;
+				frontend.Execute( "press FreeCamScreen.MoveForward" );
+				Assert.NotEqual( start, freeCam.transform.position );
+				// The memory readout beside the frame rate.
+				Assert.Matches( "^[0-9]+ MB$", UnityEngine.Object.FindObjectOfType< LorvaTor.DebugModule.MemoryCounter >().GetComponent< UnityEngine.UI.Text >().text );
+
 				// The reflection console reads a field of an object of the scene.
-				frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
-				frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
 				frontend.Execute( "press DebugTriggerElement[TitleText=ShowConsole].OnDebugElementTrigger" );
 				frontend.Execute( "type ConsoleScreen.InputField DebugScreen.m_DebugIsActive" );
 				frontend.Execute( "key Return" );

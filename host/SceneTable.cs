@@ -347,11 +347,16 @@ namespace Host
 					Localized( TemplateBuilder.Child( aComponent.gameObject, "SoloButtonLabel" ), "Menus/Solo" );
 					break;
 				case "DebugScreen":
-					// The debug overlay stays over every screen and scene; the memory readout sits beside its FPS counter.
+					// The debug overlay stays over every screen and scene; the memory and the deck's
+					// readouts sit beside its FPS counter.
 					GameTypes.Set( aComponent, "PreventScreenDestruction", true );
 					GameObject lMemory = TemplateBuilder.Child( aComponent.gameObject, "MemoryCounter" );
 					lMemory.AddComponent<Text>();
 					lMemory.AddComponent( GameTypes.Get( "MemoryCounter" ) );
+					foreach ( string lReadout in new[] { "DebugRemaingCards", "DebugDiscardedCards" } )
+					{
+						TemplateBuilder.AddFilled( TemplateBuilder.Child( aComponent.gameObject, lReadout ), GameTypes.Get( lReadout ), 1 );
+					}
 					break;
 				case "GameOptionScreen":
 					// The top bar's buttons, each registering with the screen when it wakes.

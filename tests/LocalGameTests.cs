@@ -1002,8 +1002,11 @@ namespace Tests
 				Vector3 start = freeCam.transform.position;
 				frontend.Execute( "press FreeCamScreen.MoveForward" );
 				Assert.NotEqual( start, freeCam.transform.position );
-				// The memory readout beside the frame rate.
+				// The readouts beside the frame rate: the memory, the cards left in the deck and discarded.
 				Assert.Matches( "^[0-9]+ MB$", UnityEngine.Object.FindObjectOfType< LorvaTor.DebugModule.MemoryCounter >().GetComponent< UnityEngine.UI.Text >().text );
+				Func< MonoBehaviour, string > readout = part => ( (TMPro.TMP_Text)GameTypes.GetValue( part, "m_Text" ) ).text;
+				Assert.Equal( "Cards in deck : " + Game.GameData.ActionCardsDeck.Count, readout( UnityEngine.Object.FindObjectOfType< DebugRemaingCards >() ) );
+				Assert.Equal( "Discarded cards : " + Game.GameData.DiscardedCards.Count, readout( UnityEngine.Object.FindObjectOfType< DebugDiscardedCards >() ) );
 
 				// The reflection console reads a field of an object of the scene.
 				frontend.Execute( "press DebugTriggerElement[TitleText=ShowConsole].OnDebugElementTrigger" );

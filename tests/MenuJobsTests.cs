@@ -49,6 +49,9 @@ namespace Tests
 
 		private string ConfigurationFile => Path.Combine( m_DataPath, "BaseConfiguration", "Configuration.json" );
 
+		/// <summary>A text of the generic popup shown (its Title or Message).</summary>
+		private static string PopupText( string aField ) => ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), aField ) ).text;
+
 		private static string TopScreen => Frontend.ShownScreens().Select( s => s.GetType().Name ).First( n => n != "TransitionScreen" && n != "DebugScreen" );
 
 		[ Fact ]
@@ -291,7 +294,7 @@ namespace Tests
 			{
 				frontend.Execute( "press MainMenuScreen.OnProfileButtonTriggerWhenLoggedOut" );
 				WaitFor( frontend, () => TopScreen == "GenericPopup" );
-				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/UpdateRequired" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Title" ) ).text );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/UpdateRequired" ), PopupText( "Title" ) );
 				Assert.DoesNotContain( Frontend.ShownScreens(), screen => screen is LoginScreen );
 
 				accounts.OnlineVersion = 0;
@@ -382,7 +385,7 @@ namespace Tests
 				Frontend offline = Launch( false );
 				offline.Execute( "press MainMenuScreen.OnMoreGamesButtonTriggered" );
 				WaitFor( offline, () => TopScreen == "GenericPopup" );
-				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/NoConnection" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Title" ) ).text );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/NoConnection" ), PopupText( "Title" ) );
 			}
 			finally
 			{

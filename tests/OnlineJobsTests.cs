@@ -160,7 +160,7 @@ namespace Tests
 				invite();
 				bob.Do( "press InvitePopupScreen.OnDeclineInvitation" );
 				WaitFor( frontend, () => TopScreen == "GenericPopup" );
-				Assert.Equal( LocalizationInterface.GetLocalizedText( "Menu/Invitation_GameCancelled" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Message" ) ).text );
+				Assert.Equal( LocalizationInterface.GetLocalizedText( "Menu/Invitation_GameCancelled" ), PopupText( "Message" ) );
 				frontend.Execute( "press GenericPopup.DefaultOkButton" );
 				WaitFor( frontend, () => TopScreen == "OnlineGameScreen" );
 
@@ -186,7 +186,7 @@ namespace Tests
 					frontend.Execute( "type DebugAutoInputField[m_Text=timeBetweenDisconnectAndReconnect].m_InputField 0.2" );
 					frontend.Execute( "type DebugAutoInputField[m_Text=numberOfExecutions].m_InputField 2" );
 					frontend.Execute( "press DebugAutoElement[TitleText=Simulate Rapid Disconnection and Reconnection].OnDebugElementTrigger" );
-					Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/loginOut" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Message" ) ).text );
+					Assert.Equal( LocalizationInterface.GetLocalizedText( "ErrorMsg/loginOut" ), PopupText( "Message" ) );
 					WaitFor( frontend, () => Connection.IsLoggedIn );
 					Assert.True( Connection.IsLoggedIn );
 				} );

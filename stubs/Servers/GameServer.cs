@@ -292,7 +292,7 @@ namespace Servers
 				lHistory = lGame.Chat;
 				lReceivers = SeatedClients(lGame);
 			}
-			lHistory.Add(new ChatHistoryEntry { from = lSender.name, player_id = lSender.id, text = aChat.text, timestamp = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds });
+			lHistory.Add(new ChatHistoryEntry { from = lSender.name, player_id = lSender.id, text = aChat.text, timestamp = TimeUtility.GetCurrentUnixEpochTime() });
 			if (lHistory.Count > CHAT_HISTORY)
 			{
 				lHistory.RemoveAt(0);
@@ -547,7 +547,7 @@ namespace Servers
 		/// </summary>
 		private Game NewGame(GameConfiguration aConfiguration, GameStatus aStatus, IEnumerable<int> aSeated)
 		{
-			Game lGame = new Game { Report = new StatusReport { game_id = ++m_LastGameId, configuration = aConfiguration, status = aStatus, game_created_at = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds } };
+			Game lGame = new Game { Report = new StatusReport { game_id = ++m_LastGameId, configuration = aConfiguration, status = aStatus, game_created_at = TimeUtility.GetCurrentUnixEpochTime() } };
 			foreach (int lUserId in aSeated)
 			{
 				lGame.Report.players.Add(Seat(m_Accounts.ById(lUserId), lGame.Report.players.Count + 1));

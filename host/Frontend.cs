@@ -84,13 +84,14 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Runs frames as wait does until a screen of that name is shown or a shown screen's visible
-		/// text holds aText, UNTIL_SECONDS at most, then says whether it came: what another player or
-		/// the services do takes no fixed time.
+		/// Runs frames as wait does until a screen or a shown screen's part of that name is shown or a
+		/// shown screen's visible text holds aText, UNTIL_SECONDS at most, then says whether it came:
+		/// what another player or the services do takes no fixed time.
 		/// </summary>
 		private void Until( string aText )
 		{
 			Func<bool> lShown = () => ShownScreens().Any( s => s.GetType().Name == aText
+				|| s.GetComponentsInChildren<MonoBehaviour>().Any( p => p.GetType().Name == aText )
 				|| s.GetComponentsInChildren<Graphic>().Any( g => ( TextOf( g ) ?? "" ).Contains( aText ) ) );
 			for ( float lWaited = 0f; lWaited < UNTIL_SECONDS && !lShown(); lWaited += 0.2f )
 			{

@@ -447,7 +447,7 @@ namespace Servers
 						ClocksStatusRequest lClocks = new ClocksStatusRequest();
 						foreach (KeyValuePair<int, long> lClock in lGame.Clocks)
 						{
-							long lRemaining = lClock.Value - (lGame.Report.next_player_ids.Contains(lClock.Key) ? (long)(DateTime.UtcNow - lGame.TurnStart).TotalMilliseconds : 0);
+							long lRemaining = lClock.Value - (lGame.Report.turn_id == lClock.Key ? (long)(DateTime.UtcNow - lGame.TurnStart).TotalMilliseconds : 0);
 							lClocks.clock.Add(new StatusReport.PlayerClock { player_id = lClock.Key, clock = new GameClock { remaining = lRemaining } });
 						}
 						Send(aClient, lClocks);
@@ -469,24 +469,27 @@ namespace Servers
 				case CommitActionRequest r:
 				{
 					Game lGame;
-					if (!m_Games.TryGetValue(r.game_id, out lGame) || !lGame.Report.next_player_ids.Contains(r.player_id))
+					if (!m_Games.TryGetValue(r.game_id, out lGame) || lGame.Report.turn_id != r.player_id)
 					{
 						Send(aClient, new ErrorRequest { code = ErrorCode.NotYourTurn, msg = "Not your turn", turn_index = lGame == null ? 0 : lGame.Report.turn_index });
 						return true;
 					}
-					long lElapsed = (long)(DateTime.UtcNow - lGame.TurnStart).TotalMilliseconds;
-					foreach (int lPlayer in lGame.Report.next_player_ids)
-					{
-						lGame.Clocks[lPlayer] -= lElapsed;
-					}
+					// The committed turn ends: its player's clock stops and the first of the next
+					// players has the next turn.
+					lGame.Clocks[r.player_id] -= (long)(DateTime.UtcNow - lGame.TurnStart).TotalMilliseconds;
 					lGame.TurnStart = DateTime.UtcNow;
 					lGame.Report.data = r.data;
 					lGame.Report.turn_index++;
 					lGame.Report.next_player_ids = r.next_player_ids.ToList();
+					lGame.Report.turn_id = r.next_player_ids.FirstOrDefault();
 					Send(aClient, new ActionCommitedRequest { game_id = r.game_id });
-					foreach (Client lSeated in SeatedClients(lGame).Where(c => r.next_player_ids.Contains(SeatOf(lGame, c.Account.UserId).id)))
+					foreach (Client lSeated in SeatedClients(lGame))
 					{
-						Send(lSeated, new ActionRequiredRequest { game_id = r.game_id, next_player_ids = r.next_player_ids });
+						if (SeatOf(lGame, lSeated.Account.UserId).id == lGame.Report.turn_id)
+						{
+							Send(lSeated, new ActionRequiredRequest { game_id = r.game_id, next_player_ids = r.next_player_ids });
+						}
+						SendReports(lSeated);
 					}
 					return true;
 				}
@@ -557,12 +560,15 @@ namespace Servers
 		}
 
 		/// <summary>
-		/// A game starts: the configuration's first player acts first, each seat with the
-		/// configuration's time (seconds) on its clock.
+		/// A game starts: its first turn (turns counted from one, each commit ends one) is the
+		/// configuration's first player's, each seat with the configuration's time (seconds) on
+		/// its clock.
 		/// </summary>
 		private static void Begin(Game aGame)
 		{
 			aGame.Report.status = GameStatus.GameStarted;
+			aGame.Report.turn_index = 1;
+			aGame.Report.turn_id = aGame.Report.configuration.first_player;
 			aGame.Report.next_player_ids = new List<int> { aGame.Report.configuration.first_player };
 			aGame.TurnStart = DateTime.UtcNow;
 			foreach (com.zenmerix.Player lSeat in aGame.Report.players)
@@ -585,7 +591,7 @@ namespace Servers
 
 		/// <summary>
 		/// The reports of the games aClient's account sits at, other than those still filling in the
-		/// main lobby; a game waiting on its move says so.
+		/// main lobby, with whose turn it is.
 		/// </summary>
 		private void SendReports(Client aClient)
 		{
@@ -600,8 +606,8 @@ namespace Servers
 				StatusReport lReport = lGame.Report;
 				lReports.reports.Add(new StatusReport
 				{
-					game_id = lReport.game_id, configuration = lReport.configuration, players = lReport.players, turn_index = lReport.turn_index,
-					status = lReport.status == GameStatus.GameStarted && lReport.next_player_ids.Contains(lSeat.id) ? GameStatus.ActionRequired : lReport.status,
+					game_id = lReport.game_id, configuration = lReport.configuration, players = lReport.players, turn_index = lReport.turn_index, turn_id = lReport.turn_id,
+					status = lReport.status,
 					next_player_ids = lReport.next_player_ids, forfeiters = lReport.forfeiters, data = lReport.data, invitation = lReport.invitation, game_created_at = lReport.game_created_at,
 				});
 			}

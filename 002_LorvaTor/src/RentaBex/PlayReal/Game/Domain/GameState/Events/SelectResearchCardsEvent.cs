@@ -5,14 +5,15 @@ using RentaBex.PlayReal.Plugin.Domain.GameState;
 namespace RentaBex.PlayReal.Game.Domain.GameState.Events
 {
 	/// <summary>
-	/// The research cards a player keeps; SelectedCards stays null until the player has chosen.
+	/// The research cards a player keeps; SelectedCards stays null until the player has chosen. An
+	/// event read back (save, relay) starts with none, since an empty list is not written.
 	/// </summary>
 	[Serializable]
 	public class SelectResearchCardsEvent : BaseEvent
 	{
 		public List<int> SelectedCards { get; set; }
 
-		public SelectResearchCardsEvent() { }
+		public SelectResearchCardsEvent() { SelectedCards = new List<int>(); }
 
 		public SelectResearchCardsEvent(int aPlayerLocalID, int aProxyPlayerLocalID) : base(aPlayerLocalID, aProxyPlayerLocalID) { }
 

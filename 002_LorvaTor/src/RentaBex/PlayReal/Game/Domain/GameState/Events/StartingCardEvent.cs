@@ -6,7 +6,8 @@ namespace RentaBex.PlayReal.Game.Domain.GameState.Events
 {
 	/// <summary>
 	/// A player's starting choice: the research cards kept (null until chosen) and the corporation
-	/// (-1 until chosen). Both are asked for as their own events and merged in by Copy.
+	/// (-1 until chosen). Both are asked for as their own events and merged in by Copy. An event
+	/// read back (save, relay) starts with no cards, since an empty list is not written.
 	/// </summary>
 	[Serializable]
 	public class StartingCardEvent : BaseEvent
@@ -14,7 +15,7 @@ namespace RentaBex.PlayReal.Game.Domain.GameState.Events
 		public List<int> SelectedCards { get; set; }
 		public int Corporation { get; set; } = -1;
 
-		public StartingCardEvent() { }
+		public StartingCardEvent() { SelectedCards = new List<int>(); }
 
 		public StartingCardEvent(int aPlayerLocalID, int aProxyPlayerLocalID) : base(aPlayerLocalID, aProxyPlayerLocalID) { }
 

@@ -61,6 +61,11 @@ namespace Host
 					GameTypes.Set( lPopup, "m_PopupTextLocalizationId", "GameMessage/PassDevice" );
 					GameTypes.Set( lPopup, "m_PauseGameflowUntilConfirmation", true );
 				}
+				if ( TM_NordadexManager.Instance.ServerConnection.GameInfo.IsOnline )
+				{
+					// An online game: the notice that an opponent forfeited (it waits hidden for the server's word).
+					GameTypes.Set( new GameObject( "OpponentForfeitedPopup" ).AddComponent<HUD_OpponentForfeitedPopup>(), "m_PopupTextLocalizationId", "GameMessage/OpponentForfeited" );
+				}
 			} );
 		}
 

@@ -127,12 +127,7 @@ namespace Tests
 			WithServices( AliceAndBob(), ( frontend, accounts ) =>
 			{
 				using var bob = new SecondClient( "bob", "bob-pass" );
-				CreatePublicGame( bob );
-				SignIn( frontend );
-				frontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
-				WaitFor( frontend, () => Connection.GameList.Count == 1 );
-				frontend.Execute( "press OnlineGameScreen.OnQuickPlayClick English" );
-				WaitFor( frontend, () => Connection.IsInGameStarted );
+				JoinBobsGame( frontend, bob );
 				Assert.Equal( new[] { "bob", "alice" }, Connection.Persistence.CurrentGameDetails.players.Select( p => p.name ) );
 			} );
 		}
@@ -170,6 +165,142 @@ namespace Tests
 				Assert.Equal( new[] { "alice", "bob" }, Connection.Persistence.CurrentGameDetails.players.Select( p => p.name ) );
 				Assert.True( bob.Until( "HUDScreen" ) );
 			} );
+		}
+
+		[ Fact ]
+		public void OnlineGame_IsPlayedToItsEnd_TurnsRelayedAndCommitted_WithClocksAndReadyMessages_ItsResultCounted()
+		{
+			Boot.DebugBuild = true;
+			try
+			{
+				WithServices( AliceAndBob(), ( frontend, accounts ) =>
+				{
+					using var bob = new SecondClient( "bob", "bob-pass", "--debug" );
+					JoinBobsGame( frontend, bob );
+					// Bob: his set-up, a pass, his research, the cheat that ends the game, a pass, his final conversion.
+					foreach ( string command in new[] { "until CorporationSelectionPopup", "press CorporationCard.SelectCorporation", "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected",
+						"until Action 1/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton", "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected", "press GenericPopup.DefaultYesButton",
+						"press DebugScreen.OnDebugButtonTriggered", "press DebugScreen.OnRightCategoryButtonTriggered", "press DebugTriggerElement[TitleText=Instant Win].OnDebugElementTrigger", "press DebugScreen.OnDebugButtonTriggered",
+						"until Action 1/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton", "until greenery", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" } )
+					{
+						bob.Do( command );
+					}
+					bool bobReady = false;
+					PlayOnlineUntil( frontend, () =>
+					{
+						bobReady |= UnityEngine.Object.FindObjectsOfType< HUD_PlayerTab >().Any( t => ( (TM_Player)GameTypes.GetValue( t, "m_Player" ) )?.LocalID == 1 && t.GetStatus() == HUD_PlayerTab.EPlayerTabStatus.Ready );
+						return Frontend.ShownScreens().Any( s => s is ResultScreen );
+					} );
+					Assert.True( bob.Until( "ResultScreen" ) );
+					// Bob's research reached alice as a ready message; his clock ran during his turns.
+					Assert.True( bobReady );
+					Assert.InRange( Connection.GameInfo.GetPlayerWithLocalId( 1 ).Clock.remaining, 1, Connection.Persistence.CurrentGameDetails.configuration.timeout * 1000L - 1 );
+					// The result reached the server, counted once for each player.
+					WaitFor( frontend, () => accounts.ById( 8 ).NbGames == 1 );
+					Assert.Equal( new[] { 1, 1 }, new[] { accounts.ById( 7 ).NbGames, accounts.ById( 8 ).NbGames } );
+				} );
+			}
+			finally
+			{
+				Boot.DebugBuild = false;
+			}
+		}
+
+		[ Fact ]
+		public void OnlineGame_LeftIsResumedFromTheServersState_ThenForfeited_WhichTheOtherSeatIsTold()
+		{
+			WithServices( AliceAndBob(), ( frontend, accounts ) =>
+			{
+				using var bob = new SecondClient( "bob", "bob-pass" );
+				JoinBobsGame( frontend, bob );
+				foreach ( string command in new[] { "until CorporationSelectionPopup", "press CorporationCard.SelectCorporation", "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected" } )
+				{
+					bob.Do( command );
+				}
+				PlayOnlineUntil( frontend, () => GameManager.Instance.Game?.GameFlow.CurrentPhase == EStateMachine.Action );
+				int events = GameManager.Instance.Game.GameInfo.GameState.Base.Events.Count;
+				int corporation = (int)GameManager.Instance.Game.GameData.GetPlayerBoardData( 2 ).Corporation;
+
+				// Alice leaves for the main menu, then resumes the game from the list of her games.
+				frontend.Execute( "press HUD_HamburgerButton.OnMainMenu" );
+				frontend.Execute( "press GenericPopup.DefaultYesButton" );
+				WaitFor( frontend, () => GameManager.Instance.Game == null && Connection.GetStartedGamesCount() == 1 );
+				frontend.Execute( "press MainMenuScreen.OnResumeButtonTrigger" );
+				frontend.Execute( "press ResumeGamesScreen.ShowOnlineGame" );
+				frontend.Execute( "press ResumeGameScreenGameInfo.OnPlayGameTriggered" );
+				WaitFor( frontend, () => GameManager.Instance.Game?.GameFlow.CurrentPhase == EStateMachine.Action );
+				Assert.Equal( events, GameManager.Instance.Game.GameInfo.GameState.Base.Events.Count );
+				Assert.Equal( corporation, (int)GameManager.Instance.Game.GameData.GetPlayerBoardData( 2 ).Corporation );
+
+				// Her forfeit: bob is told.
+				frontend.Execute( "press HUD_HamburgerButton.OnForfeit" );
+				frontend.Execute( "press GenericPopup.DefaultYesButton" );
+				Assert.True( bob.Until( "forfeited the game" ) );
+			} );
+		}
+
+		/// <summary>The settings' fastest animations, from the main menu and back (both sides of a game run in real time).</summary>
+		private static readonly string[] FastAnimations = { "press MainMenuScreen.OnOptionButtonTrigger", "press OptionScreen.OnSettingButtonTriggered",
+			"press AnimationSpeed.OnAnimationSpeedNextClick", "press AnimationSpeed.OnAnimationSpeedNextClick", "key Escape", "key Escape" };
+
+		/// <summary>Bob creates a public game of two, and alice (this client, signed in) joins it by quick play: it starts on both.</summary>
+		private static void JoinBobsGame( Frontend aFrontend, SecondClient aBob )
+		{
+			CreatePublicGame( aBob );
+			SignIn( aFrontend );
+			foreach ( string command in FastAnimations )
+			{
+				aFrontend.Execute( command );
+			}
+			aFrontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+			WaitFor( aFrontend, () => Connection.GameList.Count == 1 );
+			aFrontend.Execute( "press OnlineGameScreen.OnQuickPlayClick English" );
+			WaitFor( aFrontend, () => Connection.IsInGameStarted );
+		}
+
+		/// <summary>
+		/// Plays alice's side of an online game as a hand would until the condition holds: the first
+		/// corporation, the cards as offered, yes to each question and a pass at each of her turns,
+		/// the debug menu's instant win first at her turn of the second generation.
+		/// </summary>
+		private static void PlayOnlineUntil( Frontend aFrontend, Func< bool > aDone )
+		{
+			bool cheated = false;
+			for ( int i = 0; i < 600 && !aDone(); i++ )
+			{
+				aFrontend.Execute( "wait 0.2" );
+				TM_Game game = GameManager.Instance.Game;
+				if ( game == null || aDone() )
+				{
+					continue;
+				}
+				if ( Frontend.ShownScreens().Any( s => s is LorvaTor.ScreenModule.GenericPopup ) )
+				{
+					aFrontend.Execute( "press GenericPopup.DefaultYesButton" );
+				}
+				else if ( Frontend.ShownScreens().Any( s => s is CorporationSelectionPopup ) )
+				{
+					aFrontend.Execute( "press CorporationCard.SelectCorporation" );
+				}
+				else if ( Frontend.ShownScreens().Any( s => s is CardSelectionScreen ) )
+				{
+					aFrontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+				}
+				else if ( game.GameInfo.AmIAllowedToPlay() && UnityEngine.Object.FindObjectOfType< HUD_EndTurnPanel >() != null
+					&& ( game.GameFlow.CurrentPhase == EStateMachine.Action || game.GameFlow.CurrentPhase == EStateMachine.FinalPlantConversion ) )
+				{
+					if ( !cheated && game.GameData.GenerationLevel > 1 )
+					{
+						cheated = true;
+						foreach ( string command in new[] { "press DebugScreen.OnDebugButtonTriggered", "press DebugScreen.OnRightCategoryButtonTriggered", "press DebugTriggerElement[TitleText=Instant Win].OnDebugElementTrigger", "press DebugScreen.OnDebugButtonTriggered" } )
+						{
+							aFrontend.Execute( command );
+						}
+					}
+					aFrontend.Execute( "press HUD_EndTurnPanel.OnEndTurnSelected" );
+				}
+			}
+			Assert.True( aDone(), "the online game did not get there: " + GameManager.Instance.Game?.GameFlow.CurrentPhase + ", shown " + string.Join( ",", Frontend.ShownScreens().Select( x => x.GetType().Name ) ) );
 		}
 
 		[ Fact ]
@@ -249,9 +380,9 @@ namespace Tests
 			private readonly BlockingCollection< string > m_Lines = new BlockingCollection< string >();
 			private readonly string m_DataPath = Path.Combine( Path.GetTempPath(), "lorvator-second-" + Guid.NewGuid().ToString( "N" ) );
 
-			public SecondClient( string aName, string aPassword )
+			public SecondClient( string aName, string aPassword, string aArguments = "" )
 			{
-				var start = new ProcessStartInfo( "mono", "\"" + Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "Host.exe" ) + "\"" )
+				var start = new ProcessStartInfo( "mono", "\"" + Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "Host.exe" ) + "\" " + aArguments )
 				{
 					UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
 				};
@@ -275,6 +406,10 @@ namespace Tests
 					signedIn = Until( "MainMenuScreen" );
 				}
 				Assert.True( signedIn );
+				foreach ( string command in FastAnimations )
+				{
+					Do( command );
+				}
 				Do( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
 				Assert.True( Until( "OnlineGameScreen" ) );
 			}

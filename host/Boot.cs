@@ -262,8 +262,10 @@ namespace Host
 					SetSingleton( aModule, lTutorials );
 					break;
 				case "ReporterModule":
+					// The log viewer, as the debug screen: in a debug build only.
 					Component lReporter = TemplateBuilder.Build( "ReporterPrefab", "Reporter" );
 					Resources.Register( "ReporterPrefab", lReporter.gameObject );
+					GameTypes.Set( aModule, "UseInDebugOnly", !DebugBuild );
 					break;
 				case "DebugModule":
 					// A release build leaves the debug screen out; a debug build keeps it.

@@ -971,6 +971,8 @@ namespace Tests
 			{
 				Frontend frontend = StartGame( 0 );
 				PlayHumanUntil( frontend, () => HumanToAct );
+				// The log viewer's module is a debug build's too.
+				Assert.NotNull( UnityEngine.Object.FindObjectOfType< Reporter >() );
 				frontend.Execute( "press DebugScreen.OnDebugButtonTriggered" );
 				frontend.Execute( "press DebugTriggerElement[TitleText=Speed +].OnDebugElementTrigger" );
 				Assert.Equal( 2f, Time.timeScale );

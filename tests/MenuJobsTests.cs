@@ -64,6 +64,9 @@ namespace Tests
 			Assert.Contains( "TransitionScreen", shown );
 			Assert.Contains( "BackgroundScreen", shown );
 			Assert.True( File.Exists( ConfigurationFile ) );
+			// A release build: no debug screen, no log viewer.
+			Assert.DoesNotContain( "DebugScreen", shown );
+			Assert.Null( UnityEngine.Object.FindObjectOfType< Reporter >() );
 		}
 
 		[ Fact ]

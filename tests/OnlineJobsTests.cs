@@ -261,12 +261,13 @@ namespace Tests
 		/// <summary>
 		/// Plays alice's side of an online game as a hand would until the condition holds: the first
 		/// corporation, the cards as offered, yes to each question and a pass at each of her turns,
-		/// the debug menu's instant win first at her turn of the second generation.
+		/// the debug menu's instant win first at her turn of the second generation (five minutes at
+		/// most: the other client's turns take what they take).
 		/// </summary>
 		private static void PlayOnlineUntil( Frontend aFrontend, Func< bool > aDone )
 		{
 			bool cheated = false;
-			for ( int i = 0; i < 600 && !aDone(); i++ )
+			for ( int i = 0; i < 1500 && !aDone(); i++ )
 			{
 				aFrontend.Execute( "wait 0.2" );
 				TM_Game game = GameManager.Instance.Game;

@@ -65,8 +65,8 @@ namespace Tests
 			EngineLoop.FixedStep = 0.1f;
 			Frontend frontend = new Frontend( m_Out );
 			frontend.RunBoot();
-			foreach ( string command in new[] { "press GenericPopup.DefaultNoButton", "press MainMenuScreen.OnOptionButtonTrigger", "press OptionScreen.OnSettingButtonTriggered",
-				"press AnimationSpeed.OnAnimationSpeedNextClick", "press AnimationSpeed.OnAnimationSpeedNextClick", "key Escape", "key Escape" } )
+			frontend.Execute( "press GenericPopup.DefaultNoButton" );
+			foreach ( string command in FastAnimations )
 			{
 				frontend.Execute( command );
 			}

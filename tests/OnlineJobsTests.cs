@@ -178,10 +178,10 @@ namespace Tests
 					using var bob = new SecondClient( "bob", "bob-pass", "--debug" );
 					JoinBobsGame( frontend, bob );
 					// Bob: his set-up, a pass, his research, the cheat that ends the game, a pass, his final conversion.
-					foreach ( string command in new[] { "until CorporationSelectionPopup", "press CorporationCard.SelectCorporation", "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected",
-						"until Action 1/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton", "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected", "press GenericPopup.DefaultYesButton",
-						"press DebugScreen.OnDebugButtonTriggered", "press DebugScreen.OnRightCategoryButtonTriggered", "press DebugTriggerElement[TitleText=Instant Win].OnDebugElementTrigger", "press DebugScreen.OnDebugButtonTriggered",
-						"until Action 1/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton", "until greenery", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" } )
+					string[] pass = { "until Action 1/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" };
+					string[] research = { "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected", "press GenericPopup.DefaultYesButton" };
+					string[] conversion = { "until greenery", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" };
+					foreach ( string command in SetUp.Concat( pass ).Concat( research ).Concat( InstantWin ).Concat( pass ).Concat( conversion ) )
 					{
 						bob.Do( command );
 					}
@@ -213,7 +213,7 @@ namespace Tests
 			{
 				using var bob = new SecondClient( "bob", "bob-pass" );
 				JoinBobsGame( frontend, bob );
-				foreach ( string command in new[] { "until CorporationSelectionPopup", "press CorporationCard.SelectCorporation", "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected" } )
+				foreach ( string command in SetUp )
 				{
 					bob.Do( command );
 				}
@@ -239,9 +239,12 @@ namespace Tests
 			} );
 		}
 
-		/// <summary>The settings' fastest animations, from the main menu and back (both sides of a game run in real time).</summary>
-		private static readonly string[] FastAnimations = { "press MainMenuScreen.OnOptionButtonTrigger", "press OptionScreen.OnSettingButtonTriggered",
-			"press AnimationSpeed.OnAnimationSpeedNextClick", "press AnimationSpeed.OnAnimationSpeedNextClick", "key Escape", "key Escape" };
+		/// <summary>A player's set-up: the first corporation offered, the cards as offered.</summary>
+		private static readonly string[] SetUp = { "until CorporationSelectionPopup", "press CorporationCard.SelectCorporation", "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected" };
+
+		/// <summary>The debug menu's instant win (every global parameter to its end), the menu closed again.</summary>
+		private static readonly string[] InstantWin = { "press DebugScreen.OnDebugButtonTriggered", "press DebugScreen.OnRightCategoryButtonTriggered",
+			"press DebugTriggerElement[TitleText=Instant Win].OnDebugElementTrigger", "press DebugScreen.OnDebugButtonTriggered" };
 
 		/// <summary>Bob creates a public game of two, and alice (this client, signed in) joins it by quick play: it starts on both.</summary>
 		private static void JoinBobsGame( Frontend aFrontend, SecondClient aBob )
@@ -293,7 +296,7 @@ namespace Tests
 					if ( !cheated && game.GameData.GenerationLevel > 1 )
 					{
 						cheated = true;
-						foreach ( string command in new[] { "press DebugScreen.OnDebugButtonTriggered", "press DebugScreen.OnRightCategoryButtonTriggered", "press DebugTriggerElement[TitleText=Instant Win].OnDebugElementTrigger", "press DebugScreen.OnDebugButtonTriggered" } )
+						foreach ( string command in InstantWin )
 						{
 							aFrontend.Execute( command );
 						}

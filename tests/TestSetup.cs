@@ -16,6 +16,10 @@ namespace Tests
 	{
 		protected readonly string m_DataPath;
 
+		/// <summary>The settings' fastest animations, from the main menu and back (the commands of a hand).</summary>
+		protected static readonly string[] FastAnimations = { "press MainMenuScreen.OnOptionButtonTrigger", "press OptionScreen.OnSettingButtonTriggered",
+			"press AnimationSpeed.OnAnimationSpeedNextClick", "press AnimationSpeed.OnAnimationSpeedNextClick", "key Escape", "key Escape" };
+
 		protected EngineTest()
 		{
 			m_DataPath = Path.Combine( Path.GetTempPath(), "lorvator-tests-" + Guid.NewGuid().ToString( "N" ) );

@@ -1022,5 +1022,47 @@ namespace Tests
 				Boot.DebugBuild = false;
 			}
 		}
+
+		[ Fact ]
+		public void DebugMenu_InitGamePage_StartsTheCustomGameItBuilt_EachCardGoingToOnePlayer()
+		{
+			Boot.DebugBuild = true;
+			try
+			{
+				Frontend frontend = LaunchFast();
+				frontend.Execute( "press DebugScreen.OnDebugButtonTriggered" );
+				frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
+				frontend.Execute( "press DebugScreen.OnLeftCategoryButtonTriggered" );
+				frontend.Execute( "type DebugAutoDropdown[TitleText=Add Player].m_Dropdown Helion" );
+				frontend.Execute( "type DebugAutoInputField[m_Text=aTerraformingRating].m_InputField 25" );
+				frontend.Execute( "type DebugAutoInputField[m_Text=aMegaCredits].m_InputField 60" );
+				frontend.Execute( "type DebugAutoInputField[m_Text=aIsAI].m_InputField false" );
+				frontend.Execute( "press DebugAutoElement[TitleText=Add Player].OnDebugElementTrigger" );
+				frontend.Execute( "type DebugAutoInputField[m_Text=aIsAI].m_InputField true" );
+				frontend.Execute( "press DebugAutoElement[TitleText=Add Player].OnDebugElementTrigger" );
+				// Card 1 to the human, then to the AI: the second add is skipped.
+				frontend.Execute( "type DebugAutoInputField[m_Text=aCardId].m_InputField 1" );
+				foreach ( string player in new[] { "1", "2" } )
+				{
+					frontend.Execute( "type DebugAutoInputField[m_Text=aPlayerID].m_InputField " + player );
+					frontend.Execute( "press DebugAutoElement[TitleText=Add Card].OnDebugElementTrigger" );
+				}
+				frontend.Execute( "press DebugTriggerElement[TitleText=Start Game].OnDebugElementTrigger" );
+				frontend.Execute( "press DebugScreen.OnDebugButtonTriggered" );
+				PlayHumanUntil( frontend, () => HumanToAct );
+
+				Assert.True( Game.GameInfo.IsCustomGame );
+				Assert.IsType< TM_AIAgent >( Game.GameInfo.GetPlayerWithLocalId( 2 ).Agent );
+				Assert.Equal( new[] { ECorporationType.Helion, ECorporationType.Helion }, new[] { Board( 1 ).Corporation, Board( 2 ).Corporation } );
+				Assert.Equal( 25, Board( 1 ).TerraformingRating );
+				Assert.Equal( 60, Board( 1 ).ResourceBank[ EResourceType.MegaCredit ].Quantity );
+				Assert.Equal( new[] { 1 }, Board( 1 ).HandCards );
+				Assert.DoesNotContain( 1, Board( 2 ).HandCards );
+			}
+			finally
+			{
+				Boot.DebugBuild = false;
+			}
+		}
 	}
 }

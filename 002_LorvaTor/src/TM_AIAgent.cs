@@ -93,7 +93,7 @@ public class TM_AIAgent : AiAgent, ITerraformingMarsAgent
         TM_Game t_Game = MonoSingleton<GameManager>.Instance.Game;
         TM_PlayerBoardData t_PlayerBoard = t_Game.GameData.GetPlayerBoardData(m_Player.LocalID);
 
-        if (TM_TutorialManager.Instance.IsTutorialActive() && t_PlayerBoard.Corporation != ECorporationType.None)
+        if (t_Game.GameInfo.IsCustomGame && t_PlayerBoard.Corporation != ECorporationType.None)
         {
             aCallback.Invoke(t_PlayerBoard.Corporation);
             return;

@@ -700,8 +700,10 @@ namespace Tests
 			// The opponent's card as it is played.
 			EndTurn( frontend );
 			frontend.Execute( "press HUD_EndTurnPanel.OnEndTurnSelected" );
-			// A card played (an action of a played blue card shows in another preview).
-			PlayHumanUntil( frontend, () => Frontend.ShownScreens().Any( screen => screen.GetType().Name == "ShowOpponentCardScreen" && screen.GetComponentsInChildren< BaseCardPreview >().Any() ) );
+			// A card played from the hand (an action of a played blue card shows in another preview; a
+			// card a blue card's action reveals from the deck is not played).
+			PlayHumanUntil( frontend, () => Frontend.ShownScreens().Any( screen => screen.GetType().Name == "ShowOpponentCardScreen"
+				&& screen.GetComponentsInChildren< BaseCardPreview >().Any( c => Board( Game.GameInfo.CurrentPlayerLocalId ).HandCards.Contains( c.CardId ) ) ) );
 			int opponent = Game.GameInfo.CurrentPlayerLocalId;
 			int played = shownCards( "ShowOpponentCardScreen" ).Single();
 			PlayHumanUntil( frontend, () => Board( opponent ).UsedCards.Contains( played ) );

@@ -449,9 +449,12 @@ namespace Tests
 		public void Heat_IsConvertedToTemperature_AndPlantsToAGreenery()
 		{
 			Frontend frontend = StartGame( 0 );
-			TM_PlayerResourceDataBank bank = null;
-			Func< EResourceType, bool > canConvert = type => HumanToAct && ( bank = Board( Human ).ResourceBank )[ type ].Quantity >= Game.GetPlayerConversionCost( Human, type );
-			PlayHumanUntil( frontend, () => canConvert( EResourceType.Heat ) );
+			PlayHumanUntil( frontend, () => HumanToAct );
+			// Enough of both to convert (the game would end before a passing human saves them).
+			TM_PlayerResourceDataBank bank = Board( Human ).ResourceBank;
+			bank[ EResourceType.Heat ].SetQuantityValue( Game.GetPlayerConversionCost( Human, EResourceType.Heat ) );
+			bank[ EResourceType.Plant ].SetQuantityValue( Game.GetPlayerConversionCost( Human, EResourceType.Plant ) );
+			Func< EResourceType, bool > canConvert = type => HumanToAct && bank[ type ].Quantity >= Game.GetPlayerConversionCost( Human, type );
 			int heat = bank[ EResourceType.Heat ].Quantity;
 			int temperature = Game.GameData.TemperatureLevel.Value;
 			int rating = Board( Human ).TerraformingRating;

@@ -28,7 +28,7 @@ namespace Host
 		};
 
 		/// <summary>The settings events of the application manager and the handler each one calls.</summary>
-		private static readonly string[][] SETTING_EVENTS =
+		public static readonly string[][] SETTING_EVENTS =
 		{
 			new[] { "SoundVolumeEvent", "OnSoundVolumeChange" },
 			new[] { "SoundVolumeReleaseEvent", "OnSoundVolumeChangeWhenRelease" },

@@ -429,6 +429,11 @@ namespace Host
 					break;
 				case "TM_AmplitudeManager":
 					Listener( aComponent, "TutorialStepChangedEvent", "OnTutorialStepChange" );
+					// The settings changes it logs, by the application manager's handlers' names.
+					foreach ( string[] lEvent in Boot.SETTING_EVENTS.Where( e => aComponent.GetType().GetMethod( e[ 1 ] ) != null ) )
+					{
+						Listener( aComponent, lEvent[ 0 ], lEvent[ 1 ] );
+					}
 					break;
 				case "TutorialArrow":
 					Listener( aComponent, "TutorialStepStartEvent", "OnTutorialStepStart", "ResponseSender" );

@@ -312,12 +312,17 @@ namespace Tests
 		{
 			Servers.Accounts services = Alice();
 			services.ById( 7 ).Awards.Add( "ACHIEVEMENT_03" );
+			// A tutorial lesson's achievement (lesson 2's).
+			services.ById( 7 ).Awards.Add( "ACHIEVEMENT_21" );
 			WithServices( services, ( frontend, accounts ) =>
 			{
 				AchievementManager.Instance.ActivateAchievement( EAchievementList.ItsASteal );
 				SignIn( frontend );
 				WaitFor( frontend, () => accounts.ById( 7 ).Awards.Contains( "ACHIEVEMENT_" + ( (int)EAchievementList.ItsASteal ).ToString( "00" ) ) );
 				Assert.True( AchievementManager.Instance.IsAchievementActivated( EAchievementList.NewHome ) );
+				Assert.True( AchievementManager.Instance.IsAchievementActivated( EAchievementList.TutorialStandradProjects ) );
+				Assert.False( AchievementManager.Instance.IsAchievementActivated( EAchievementList.WinnerWinnerTerraformer ) );
+				Assert.DoesNotContain( "ACHIEVEMENT_19", accounts.ById( 7 ).Awards );
 				Assert.Contains( "ACHIEVEMENT_" + ( (int)EAchievementList.ItsASteal ).ToString( "00" ), accounts.ById( 7 ).Awards );
 
 				// A cloud save (as leaving a lesson makes) posts the profile to the account's slot.
@@ -369,6 +374,12 @@ namespace Tests
 				WithServices( Alice(), ( frontend, accounts ) =>
 				{
 					Assert.Contains( logged, line => line.StartsWith( "OneSignal: initialized" ) );
+					// Two settings changed, as a hand changes them.
+					foreach ( string command in new[] { "press MainMenuScreen.OnOptionButtonTrigger", "press OptionScreen.OnSettingButtonTriggered", "type MusicVolume.m_Slider 0.4",
+						"press MusicVolume.OnPointerUp", "press AutomaticallyEndTurn.OnToggleChanged", "key Escape", "key Escape" } )
+					{
+						frontend.Execute( command );
+					}
 					frontend.Execute( "press MainMenuScreen.OnMoreGamesButtonTriggered" );
 					WaitFor( frontend, () => TopScreen == "CrossPromoView" );
 					Assert.Equal( "CrossPromoView", TopScreen );
@@ -401,6 +412,10 @@ namespace Tests
 			Assert.Contains( events, e => (string)e[ "event" ] == "APP_BOOT" );
 			Assert.Contains( events, e => (string)e[ "event" ] == "SCREEN_DISPLAY" && (string)e[ "attributes" ][ "screen_current" ] == "OptionScreen"
 				&& (string)e[ "attributes" ][ "context" ] == "outgame" );
+			Func< string, string > change = setting => string.Join( " ", events.Where( e => (string)e[ "event" ] == "SETTING_CHANGE" && (string)e[ "attributes" ][ "setting" ] == setting )
+				.Select( e => (string)e[ "attributes" ][ "value_old" ] + ">" + (string)e[ "attributes" ][ "value_new" ] ) );
+			Assert.Equal( "1>0.4", change( "music" ) );
+			Assert.Equal( "False>True", change( "automatic_end_turn" ) );
 		}
 
 		private static Servers.Accounts Alice()

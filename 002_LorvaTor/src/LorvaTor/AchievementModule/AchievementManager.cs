@@ -143,6 +143,21 @@ namespace LorvaTor.AchievementModule
                 case "ACHIEVEMENT_19":
                     return EAchievementList.WinnerWinnerTerraformer;
 
+                case "ACHIEVEMENT_20":
+                    return EAchievementList.TutorialGameStructure;
+
+                case "ACHIEVEMENT_21":
+                    return EAchievementList.TutorialStandradProjects;
+
+                case "ACHIEVEMENT_22":
+                    return EAchievementList.TutorialCards;
+
+                case "ACHIEVEMENT_23":
+                    return EAchievementList.TutorialAdditionalActions;
+
+                case "ACHIEVEMENT_24":
+                    return EAchievementList.TutorialScoring;
+
                 default:
                     return EAchievementList.WinnerWinnerTerraformer;
             }

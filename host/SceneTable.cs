@@ -382,6 +382,16 @@ namespace Host
 				case "HUD_PlayerTab":
 					aComponent.gameObject.AddComponent<LayoutElement>();
 					break;
+				case "HUD_GlobalParameterBar":
+					// The slider and its gain highlight span their parameter's range in the game data, as the prefabs' did.
+					var lDataSet = (TM_GameDataSet)AssetLoader.Load( "TM_GameDataSet", "Data/GameDataSet.json" );
+					LorvaTor.TM_GlobalResourceData lRange = aComponent.name == "OxygenBar" ? lDataSet.OxygenData : lDataSet.TemperatureData;
+					foreach ( string lSlider in new[] { "GlobalParameterSlider", "GainHighlightSlider" } )
+					{
+						( (UnityEngine.UI.Slider)GameTypes.GetValue( aComponent, lSlider ) ).minValue = lRange.MinValue;
+						( (UnityEngine.UI.Slider)GameTypes.GetValue( aComponent, lSlider ) ).maxValue = lRange.MaxValue;
+					}
+					break;
 				case "HorseRace":
 				case "HorseRaceMobile":
 					// The winner's title and the categories fade as groups.

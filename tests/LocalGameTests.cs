@@ -312,6 +312,11 @@ namespace Tests
 			Assert.Equal( Game.GameData.OceanLevel.MaxValue, Game.GameData.OceanLevel.Value );
 			Assert.Equal( Game.GameData.OxygenLevel.MaxValue, Game.GameData.OxygenLevel.Value );
 			Assert.Equal( Game.GameData.TemperatureLevel.MaxValue, Game.GameData.TemperatureLevel.Value );
+			// The HUD's bars read the same, on their parameter's range.
+			Func< HUD_GlobalParameterBar, UnityEngine.UI.Slider > slider = bar => (UnityEngine.UI.Slider)GameTypes.GetValue( bar, "GlobalParameterSlider" );
+			Assert.Equal( Game.GameData.TemperatureLevel.MinValue, slider( Game.HUD.GlobalParameters.TemperatureBar ).minValue );
+			Assert.Equal( Game.GameData.TemperatureLevel.Value, slider( Game.HUD.GlobalParameters.TemperatureBar ).value );
+			Assert.Equal( Game.GameData.OxygenLevel.Value, slider( Game.HUD.GlobalParameters.OxygenBar ).value );
 			Assert.All( Game.GameInfo.GetPlayersLocalIDs(), id => Assert.Contains( Game.GameInfo.GameState.Base.Events.OfType< FinalPlantConversionEvent >(), e => e.PlayerLocalID == id ) );
 			List< PlayerScoreData > scores = Game.ScoreManager.GetPlayerScores();
 			// The winner is named once the scoreboard has been shown.

@@ -331,6 +331,11 @@ namespace Host
 						// Shown again (back from a game), the planet settles and the menu comes back.
 						new AnimationClip( Animator.ENTRY_STATE, 0.5f, new AnimationEvent( 0.5f, "OnIntroComplete" ) ) );
 					break;
+				case "LoadingScreen":
+					// The fade out: its end hides the screen.
+					( (Animator)GameTypes.GetValue( aComponent, "m_RawImageAnimator" ) ).runtimeAnimatorController = new RuntimeAnimatorController(
+						new AnimationClip( "FadeOut", 0.5f, new AnimationEvent( 0.5f, "OnFadeComplete" ) ) );
+					break;
 				case "SettingScreen":
 					SettingPanels( aComponent.gameObject );
 					break;

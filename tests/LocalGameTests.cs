@@ -898,6 +898,11 @@ namespace Tests
 			frontend.Execute( "press GenericPopup.DefaultYesButton" );
 			EngineLoop.RunUntil( () => step() == "Lesson2.Welcome" && Game != null && Game.InitializationComplete, 60f );
 			Assert.Equal( 1, TM_TutorialManager.Instance.CurrentTutorialIndex );
+			// The loading screen fades out: the back button asks to skip the lesson.
+			EngineLoop.RunUntil( () => !Shown( "LoadingScreen" ), 30f );
+			frontend.Execute( "key Escape" );
+			Assert.Equal( LorvaTor.Localization.LocalizationInterface.GetLocalizedText( "Menus/SkipTutorial" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Message" ) ).text );
+			Assert.False( Shown( "MainMenuScreen" ) );
 		}
 
 		[ Fact ]

@@ -77,6 +77,7 @@ public class TM_Game : MonoBehaviour, IServiceProvider
         InitializationCoroutine                 = StartCoroutine(InitializeGameCoroutine(() =>
         {
             LoggerModule.Logger.Log("Attempting to Hide Loading Screen", ELogType.DataInitialization);
+            (ScreenManager.Instance.GetScreen(EScreen.LoadingScreen) as LoadingScreen)?.FadeScreenOut(null);
 
             StartGameMusic();
 

@@ -1001,6 +1001,18 @@ namespace Tests
 				frontend.Execute( "type DebugAutoInputField[TitleText=Change Global Parameter].m_InputField 2" );
 				frontend.Execute( "press DebugAutoElement[TitleText=Change Global Parameter].OnDebugElementTrigger" );
 				Assert.Equal( oxygen + 2, Game.GameData.OxygenLevel.Value );
+				// Each list found by its parameter's name: the opponent's plant production (not stock), and a science tag.
+				int opponent = Game.GameInfo.GetPlayersLocalIDs().Single( id => id != Human );
+				TM_PlayerProductionResourceData plants = Board( opponent ).ResourceBank[ EResourceType.Plant ];
+				int stock = plants.Quantity, production = plants.ProductionQuantity, science = Board( opponent ).TagBank.GetTagQuantity( ETagType.Science );
+				foreach ( string command in new[] { "type DebugAutoDropdown[TitleText=Add Resources].m_Dropdown " + opponent, "type DebugAutoDropdown[m_Text=aResourceType].m_Dropdown Plant",
+					"type DebugAutoInputField[m_Text=aIsProduction].m_InputField true", "type DebugAutoInputField[m_Text=aAmount].m_InputField 2",
+					"press DebugAutoElement[TitleText=Add Resources].OnDebugElementTrigger", "type DebugAutoDropdown[TitleText=Add Tag].m_Dropdown " + opponent,
+					"type DebugAutoDropdown[m_Text=aTagType].m_Dropdown Science", "type DebugAutoInputField[TitleText=Add Tag].m_InputField 1", "press DebugAutoElement[TitleText=Add Tag].OnDebugElementTrigger" } )
+				{
+					frontend.Execute( command );
+				}
+				Assert.Equal( new[] { stock, production + 2, science + 1 }, new[] { plants.Quantity, plants.ProductionQuantity, Board( opponent ).TagBank.GetTagQuantity( ETagType.Science ) } );
 
 				// The cards page deals a card to a player.
 				frontend.Execute( "press DebugScreen.OnRightCategoryButtonTriggered" );

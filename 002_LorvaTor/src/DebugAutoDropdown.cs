@@ -6,13 +6,15 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The input of a [DebugDropdown] parameter of a cheat: the choices the named method of the cheat's
-/// type gives, shown by their names, one picked.
+/// The input of a [DebugDropdown] parameter of a cheat, labelled with the parameter's name: the
+/// choices the named method of the cheat's type gives, shown by their names, one picked.
 /// </summary>
 public class DebugAutoDropdown : BaseAutoElement
 {
     [SerializeField]
     private Dropdown m_Dropdown = null;
+    [SerializeField]
+    private TMPro.TextMeshProUGUI m_Text = null;
 
     private List<object> m_Choices;
 
@@ -23,6 +25,8 @@ public class DebugAutoDropdown : BaseAutoElement
         m_Choices = ((IEnumerable)tGetter.Invoke(null, null)).Cast<object>().ToList();
         m_Dropdown.options = m_Choices.Select(c => new Dropdown.OptionData(c.ToString())).ToList();
         m_Dropdown.value = 0;
+        // Labelled with its parameter's name, as the input fields are.
+        m_Text.text = aParam.Name;
     }
 
     public override object GetValue()

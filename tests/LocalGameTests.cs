@@ -397,6 +397,33 @@ namespace Tests
 		}
 
 		[ Fact ]
+		public void Terms_TheScreensName_ShowTheirTexts_TheLegalPages_TheDraftsKeep_AndABigCardsEffectTooltip()
+		{
+			void ShowsTexts( Frontend aFrontend, params string[] aTerms )
+			{
+				m_Out.GetStringBuilder().Clear();
+				aFrontend.Execute( "screens" );
+				foreach ( string term in aTerms )
+				{
+					Assert.Contains( LorvaTor.Localization.LocalizationInterface.GetLocalizedText( term ), m_Out.ToString() );
+					Assert.DoesNotContain( term, m_Out.ToString() );
+				}
+			}
+			Frontend frontend = StartGame( true, 2 );
+			PlayHumanUntil( frontend, () => Phase == EStateMachine.DraftResearch && Shown( "CardSelectionScreen" ) );
+			ShowsTexts( frontend, "Menus/Keep" );
+			frontend.Execute( "press CardPreview.CloseViewCards" );
+			ShowsTexts( frontend, "Tooltip/Card_Effect_title", "Tooltip/Card_Effect" );
+
+			Boot.Relaunch();
+			frontend = new Frontend( m_Out );
+			frontend.RunBoot();
+			frontend.Execute( "press MainMenuScreen.OnOptionButtonTrigger" );
+			frontend.Execute( "press OptionScreen.OnLegalButtonTriggered" );
+			ShowsTexts( frontend, "Legal/PP_01", "Legal/TOS_04" );
+		}
+
+		[ Fact ]
 		public void StandardProject_IsBoughtFromTheActionPopup_AndSoldCardsPayTheirPrice()
 		{
 			Frontend frontend = StartGame( 0 );

@@ -198,6 +198,26 @@ namespace Tests
 			return frontend;
 		}
 
+		/// <summary>Picks the first corporation offered but those given, then waits for the starting cards.</summary>
+		private static ECorporationType ChooseCorporation( Frontend aFrontend, params ECorporationType[] aNot )
+		{
+			EngineLoop.RunUntil( () => Shown( "CorporationSelectionPopup" ), 30f );
+			ECorporationType lType = Frontend.ShownScreens().OfType< CorporationSelectionPopup >().Single().CorporationCards.First( c => !aNot.Contains( c.CorporationType ) ).CorporationType;
+			aFrontend.Execute( "press CorporationCard[CorporationType=" + lType + "].SelectCorporation" );
+			EngineLoop.RunUntil( () => Shown( "CardSelectionScreen" ), 30f );
+			return lType;
+		}
+
+		/// <summary>True while the card selection's Done button takes a press.</summary>
+		private static bool DoneEnabled => ( (UnityEngine.UI.Button)GameTypes.GetValue( Frontend.ShownScreens().OfType< CardSelectionScreen >().Single(), "DoneButton" ) ).interactable;
+
+		/// <summary>Confirms the cards chosen through the Done button, which a hand presses only while it is enabled.</summary>
+		private static void ConfirmCards( Frontend aFrontend )
+		{
+			Assert.True( DoneEnabled );
+			aFrontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+		}
+
 		/// <summary>Ends the human's turn once the action played, then plays on to the human's next turn.</summary>
 		private void EndTurn( Frontend aFrontend )
 		{
@@ -243,25 +263,38 @@ namespace Tests
 		public void SetUp_GivesEveryPlayerACorporationAndTheBoughtStartingCards_ThenResearchSellsCardsEachGeneration()
 		{
 			Frontend frontend = StartGame( 2 );
-			var popup = (CorporationSelectionPopup)Frontend.ShownScreens().First( s => s is CorporationSelectionPopup );
-			CorporationCard chosen = popup.CorporationCards.First( c => c.CorporationType != ECorporationType.Beginner );
-			chosen.SelectCorporation();
-			EngineLoop.RunUntil( () => Shown( "CardSelectionScreen" ), 30f );
+			Func< int > onBoard = () => Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity;
+			Func< ECorporationType, int > starting = type => GameManager.Instance.DataSet.CorporationDataSet.GetDataInfoByCorporationType( type ).StartingEffects.OfType< IncreaseResourceEffect >().Single( e => e.ResourceType == EResourceType.MegaCredit && !e.IsResourceProduction ).Value;
+			// The chosen corporation's credits stand on the board while the cards are chosen; going back to the corporations undoes it.
+			ECorporationType first = ChooseCorporation( frontend, ECorporationType.Beginner );
+			Assert.Equal( starting( first ), onBoard() );
+			frontend.Execute( "press CardSelectionScreen.OnCorporationSelectionSelected" );
+			ECorporationType chosen = ChooseCorporation( frontend, ECorporationType.Beginner, first );
+			Assert.Equal( starting( chosen ), onBoard() );
 			List< int > bought = Board( Human ).AvailableCards.Take( 2 ).ToList();
+			string third = "press CardSelectionScreen.ToggleSelectedCard " + Board( Human ).AvailableCards.ElementAt( 2 );
 			bought.ForEach( id => frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + id ) );
-			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			Assert.True( DoneEnabled );
+			// Credits short of a third card (as a cheat sets them): refused until it is put back.
+			Board( Human ).ResourceBank[ EResourceType.MegaCredit ].SetQuantityValue( 3 * Game.GameData.CardPurchaseCost - 1 );
+			frontend.Execute( third );
+			Assert.False( DoneEnabled );
+			frontend.Execute( third );
+			ConfirmCards( frontend );
 			frontend.Execute( "press GenericPopup.DefaultYesButton" );
 			PlayHumanUntil( frontend, () => Phase == EStateMachine.Action );
 
-			Assert.Equal( chosen.CorporationType, Board( Human ).Corporation );
+			Assert.Equal( chosen, Board( Human ).Corporation );
 			Assert.Equal( bought, Board( Human ).HandCards );
+			// The corporation applied once: its credits less the two cards.
+			Assert.Equal( starting( chosen ) - 2 * Game.GameData.CardPurchaseCost, onBoard() );
 			Assert.All( Game.GameInfo.GetPlayersLocalIDs(), id => Assert.NotEqual( ECorporationType.None, Board( id ).Corporation ) );
 
 			PlayHumanUntil( frontend, () => Phase == EStateMachine.Research && Shown( "CardSelectionScreen" ) );
 			int credits = Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity;
 			int card = Board( Human ).AvailableCards.First();
 			frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + card );
-			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			ConfirmCards( frontend );
 			frontend.Execute( "press GenericPopup.DefaultYesButton" );
 			PlayHumanUntil( frontend, () => Board( Human ).HandCards.Contains( card ) );
 			Assert.Equal( credits - Game.GameData.CardPurchaseCost, Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity );
@@ -479,11 +512,9 @@ namespace Tests
 		public void Milestone_IsClaimedOnceMet_AndAnAwardIsFunded()
 		{
 			Frontend frontend = StartGame( 0 );
-			var popup = (CorporationSelectionPopup)Frontend.ShownScreens().First( s => s is CorporationSelectionPopup );
-			popup.CorporationCards.First( c => c.CorporationType != ECorporationType.Beginner ).SelectCorporation();
-			EngineLoop.RunUntil( () => Shown( "CardSelectionScreen" ), 30f );
+			ChooseCorporation( frontend, ECorporationType.Beginner );
 			Board( Human ).AvailableCards.ToList().ForEach( id => frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + id ) );
-			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			ConfirmCards( frontend );
 			frontend.Execute( "press GenericPopup.DefaultYesButton" );
 			PlayHumanUntil( frontend, () => HumanToAct );
 			TM_PlayerResourceDataBank bank = Board( Human ).ResourceBank;
@@ -507,7 +538,7 @@ namespace Tests
 			// Four research cards more make the planner's hand: claimed.
 			PlayHumanUntil( frontend, () => Phase == EStateMachine.Research && Shown( "CardSelectionScreen" ) );
 			Board( Human ).AvailableCards.ToList().ForEach( id => frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + id ) );
-			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			ConfirmCards( frontend );
 			frontend.Execute( "press GenericPopup.DefaultYesButton" );
 			PlayHumanUntil( frontend, () => HumanToAct );
 			Assert.True( Board( Human ).HandCards.Count >= 14 );
@@ -594,7 +625,7 @@ namespace Tests
 			List< int > drawn = Frontend.ShownScreens().OfType< CardSelectionScreen >().Single().GetComponentsInChildren< CardPreview >().Select( c => c.CardId ).ToList();
 			Assert.Equal( 3, drawn.Count );
 			frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + drawn[ 0 ] );
-			frontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
+			ConfirmCards( frontend );
 			PlayHumanUntil( frontend, () => Board( Human ).HandCards.Contains( drawn[ 0 ] ) && HumanToAct );
 			Assert.Empty( drawn.Skip( 1 ).Intersect( Board( Human ).HandCards ) );
 			int credits = bank[ EResourceType.MegaCredit ].Quantity;

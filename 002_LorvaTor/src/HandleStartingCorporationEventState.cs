@@ -22,8 +22,9 @@ public class HandleStartingCorporationEventState : HandleEventState<StartingCorp
 
         SetupStartingCorporation(aEventToHandle.Corporation, aEventToHandle.PlayerLocalID, lFromState);
 
-        // Thorgate gets +1 MegaCredit production on top of its data-set starting effects.
-        if(aEventToHandle.Corporation == (int)ECorporationType.Thorgate)
+        // Thorgate gets +1 MegaCredit production on top of its data-set starting effects, once: a
+        // custom game's board, which is not reset, also sees the corporation handled on its own.
+        if(lFromState && aEventToHandle.Corporation == (int)ECorporationType.Thorgate)
         {
             TM_PlayerBoardData lCurrentPlayerBoardData = _GameData.GetPlayerBoardData(aEventToHandle.PlayerLocalID);
             lCurrentPlayerBoardData.ResourceBank.MegaCredits.IncrementProductionQuantityValue(1);

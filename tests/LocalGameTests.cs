@@ -198,11 +198,11 @@ namespace Tests
 			return frontend;
 		}
 
-		/// <summary>Picks the first corporation offered but those given, then waits for the starting cards.</summary>
-		private static ECorporationType ChooseCorporation( Frontend aFrontend, params ECorporationType[] aNot )
+		/// <summary>Picks the first corporation offered but the beginner's, another than the one given where one is offered, then waits for the starting cards.</summary>
+		private static ECorporationType ChooseCorporation( Frontend aFrontend, ECorporationType aOther = ECorporationType.None )
 		{
 			EngineLoop.RunUntil( () => Shown( "CorporationSelectionPopup" ), 30f );
-			ECorporationType lType = Frontend.ShownScreens().OfType< CorporationSelectionPopup >().Single().CorporationCards.First( c => !aNot.Contains( c.CorporationType ) ).CorporationType;
+			ECorporationType lType = Frontend.ShownScreens().OfType< CorporationSelectionPopup >().Single().CorporationCards.OrderBy( c => c.CorporationType == aOther ).First( c => c.CorporationType != ECorporationType.Beginner ).CorporationType;
 			aFrontend.Execute( "press CorporationCard[CorporationType=" + lType + "].SelectCorporation" );
 			EngineLoop.RunUntil( () => Shown( "CardSelectionScreen" ), 30f );
 			return lType;
@@ -266,10 +266,10 @@ namespace Tests
 			Func< int > onBoard = () => Board( Human ).ResourceBank[ EResourceType.MegaCredit ].Quantity;
 			Func< ECorporationType, int > starting = type => GameManager.Instance.DataSet.CorporationDataSet.GetDataInfoByCorporationType( type ).StartingEffects.OfType< IncreaseResourceEffect >().Single( e => e.ResourceType == EResourceType.MegaCredit && !e.IsResourceProduction ).Value;
 			// The chosen corporation's credits stand on the board while the cards are chosen; going back to the corporations undoes it.
-			ECorporationType first = ChooseCorporation( frontend, ECorporationType.Beginner );
+			ECorporationType first = ChooseCorporation( frontend );
 			Assert.Equal( starting( first ), onBoard() );
 			frontend.Execute( "press CardSelectionScreen.OnCorporationSelectionSelected" );
-			ECorporationType chosen = ChooseCorporation( frontend, ECorporationType.Beginner, first );
+			ECorporationType chosen = ChooseCorporation( frontend, first );
 			Assert.Equal( starting( chosen ), onBoard() );
 			List< int > bought = Board( Human ).AvailableCards.Take( 2 ).ToList();
 			string third = "press CardSelectionScreen.ToggleSelectedCard " + Board( Human ).AvailableCards.ElementAt( 2 );
@@ -512,7 +512,7 @@ namespace Tests
 		public void Milestone_IsClaimedOnceMet_AndAnAwardIsFunded()
 		{
 			Frontend frontend = StartGame( 0 );
-			ChooseCorporation( frontend, ECorporationType.Beginner );
+			ChooseCorporation( frontend );
 			Board( Human ).AvailableCards.ToList().ForEach( id => frontend.Execute( "press CardSelectionScreen.ToggleSelectedCard " + id ) );
 			ConfirmCards( frontend );
 			frontend.Execute( "press GenericPopup.DefaultYesButton" );

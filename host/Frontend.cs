@@ -232,7 +232,7 @@ namespace Host
 					if ( lValue != null || lSelectable is Button )
 					{
 						m_Out.WriteLine( "  " + lSelectable.GetType().Name.ToLowerInvariant() + " " + PathOf( lScreen, lSelectable ) +
-							( lValue != null ? " = " + lValue : "" ) + ( lSelectable.interactable ? "" : " (disabled)" ) );
+							( lValue != null ? " = " + lValue : "" ) + ( lSelectable.IsInteractable() ? "" : " (disabled)" ) );
 					}
 				}
 			}

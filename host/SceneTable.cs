@@ -134,6 +134,32 @@ namespace Host
 			new[] { "CardCostDecreaseController.m_ResourceConversionPanels", "ResourceConversionPanel", "m_ResourceType", "Steel,Titanium,Heat" },
 		};
 
+		/// <summary>
+		/// The buttons the prefabs marked for the lessons' steps (a TutorialButton of a type): the part (its class,
+		/// or class[key] in a keyed list), the field of its button (or of the object or canvas group a button sat
+		/// on; empty: the part's own object; no such field: its child of that name) and the type.
+		/// </summary>
+		private static readonly string[][] TUTORIAL_BUTTONS =
+		{
+			new[] { "HUD_TopActionButton[StandardProject]", "ActionButton", "StandardProjectTopButton" },
+			new[] { "HUD_TopActionButton[Milestone]", "ActionButton", "MilestoneTopButton" },
+			new[] { "HUD_TopActionButton[Award]", "ActionButton", "AwardTopButton" },
+			new[] { "StandardProjectElement[City]", "UseButton", "CityStandardProject" },
+			new[] { "StandardProjectElement[SellPatents]", "UseButton", "SellPatentStandardProject" },
+			new[] { "MilestoneElement[Terraformer]", "UseButton", "TerraformerMilestone" },
+			new[] { "AwardElement[Landlord]", "UseButton", "LandlordAward" },
+			new[] { "HUD_TogglePopupButton[CardActionsPopup]", "OpenButton", "P_Tray_AvailableActions" },
+			new[] { "HUD_PlayerTray", "PlantConversion", "P_Tray_PlantConvertion" },
+			new[] { "HUD_PlayerTray", "HeatConversion", "P_Tray_HeatConvertion" },
+			new[] { "HUD_PlayerTray", "CardHand", "P_Tray_PlayerCards" },
+			new[] { "HUD_EndTurnPanel", "", "PlayerTabSkipTurnButton" },
+			new[] { "CardSelectionScreen", "DoneButton", "BuyCards" },
+			new[] { "CorporationCard", "m_BtnSelect", "SelectCorporation" },
+			new[] { "BigCardPreview", "m_BtnUse", "UseCard" },
+			new[] { "CardActionElement", "m_ActiveButton", "SelectBlueAction" },
+			new[] { "Scoreboard", "DoneButton", "ScoreboardDone" },
+		};
+
 		/// <summary>Component fields whose object carries a subclass of the field's class, and object fields whose object carries a class.</summary>
 		private static readonly Dictionary<string, string> FIELD_CLASSES = new Dictionary<string, string>
 		{
@@ -223,6 +249,7 @@ namespace Host
 					Component lPart = TemplateBuilder.AddFilled( TemplateBuilder.Child( aOwner.gameObject, lPartKey ), lPartType, 1 );
 					FieldInfo lKeyField = GameTypes.Field( lPartType, lKeyedList[ 2 ] );
 					lKeyField.SetValue( lPart, System.Enum.Parse( lKeyField.FieldType, lPartKey ) );
+					TutorialButtons( lPart, lPartType.Name + "[" + lPartKey + "]" );
 					lParts.Add( lPart );
 				}
 				aValue = lParts;
@@ -313,6 +340,7 @@ namespace Host
 				// A result row's parts fade as a group.
 				aComponent.gameObject.AddComponent<CanvasGroup>();
 			}
+			TutorialButtons( aComponent, aComponent.GetType().Name );
 			switch ( aComponent.GetType().Name )
 			{
 				case "BackgroundScreen":
@@ -387,14 +415,42 @@ namespace Host
 					// The winner's title and the categories fade as groups.
 					( (Component)GameTypes.GetValue( aComponent, "TxtWinnerTitle" ) ).gameObject.AddComponent<CanvasGroup>();
 					( (Component)GameTypes.GetValue( aComponent, "CategoryLayoutGroup" ) ).gameObject.AddComponent<CanvasGroup>();
+					// The scores race in the rules' order, each category in under two seconds.
+					var lOrder = (IList)GameTypes.GetValue( aComponent, "AnimationOrder" );
+					foreach ( string lScore in new[] { "TerraFormingScore", "MilestonesScore", "AwardsScore", "GreeneriesScore", "CitiesScore", "VictoryPoints" } )
+					{
+						lOrder.Add( GameTypes.Enum( "EScoreType", lScore ) );
+					}
+					GameTypes.Set( aComponent, "AnimationDelay", 0.5f );
+					GameTypes.Set( aComponent, "AnimationDuration", 0.75f );
+					GameTypes.Set( aComponent, "AnimationInterval", 0.25f );
+					break;
+				case "ActionPanelBase":
+				case "MilestonesPanel":
+				case "AwardsPanel":
+					// The list's scrollbar, marked for the lessons' steps that scroll it.
+					GameObject lBar = TemplateBuilder.Child( aComponent.gameObject, "Scrollbar" );
+					lBar.AddComponent<Scrollbar>();
+					GameTypes.Set( lBar.AddComponent( GameTypes.Get( "TutorialScrollbar" ) ), "ScrollbarType", GameTypes.Enum( "ETutorialScrollbarType", aComponent.GetType().Name == "ActionPanelBase" ? "StandardProject" : aComponent.GetType().Name.Replace( "Panel", "" ) ) );
 					break;
 				case "SellPatentPopupScreen":
 					// The price a card sits in a row, shown for a sale and hidden for a discard.
 					( (Component)GameTypes.GetValue( aComponent, "CostEachText" ) ).transform.SetParent( TemplateBuilder.Child( aComponent.gameObject, "CostEach" ).transform, false );
 					goto case "ViewPlayerCardsScreen";
 				case "ViewPlayerCardsScreen":
-					// Eight cards a page of the hand (on sale) or of the played cards.
+					// Eight cards a page of the hand (on sale) or of the played cards, the pages of the view snapping.
 					GameTypes.Set( aComponent, "NumCardsPerPage", 8 );
+					if ( GameTypes.GetValue( aComponent, "ScrollRect" ) is ScrollRect lPages )
+					{
+						lPages.content = ( (Transform)GameTypes.GetValue( aComponent, "ScrollContainer" ) ).GetComponent<RectTransform>();
+						lPages.gameObject.AddComponent( GameTypes.Get( "ScrollSnapRect" ) );
+					}
+					break;
+				case "ExpandPlayerCardsScreen":
+					// The cards are the pages of its snapping rect, each page it rests on the card shown.
+					var lSnap = (Component)GameTypes.GetValue( aComponent, "ScrollSnapRect" );
+					lSnap.GetComponent<ScrollRect>().content = ( (Transform)GameTypes.GetValue( aComponent, "ScrollContainer" ) ).GetComponent<RectTransform>();
+					Event( lSnap, "OnPageChanged" ).AddPersistentListener( aComponent, "HandleOnCardChange" );
 					break;
 				case "HUD_PlayerTabResource":
 					// A resource of the tray shows its tooltip when touched.
@@ -476,6 +532,25 @@ namespace Host
 				lPopups.Add( lEntry );
 			}
 			GameTypes.Set( aScreen, "m_Popups", lPopups );
+		}
+
+		/// <summary>Marks the part's buttons that the lessons' steps name (TutorialButton), a button added where the prefab's sat on an object or group.</summary>
+		private static void TutorialButtons( Component aPart, string aKey )
+		{
+			foreach ( string[] lEntry in TUTORIAL_BUTTONS.Where( e => e[ 0 ] == aKey ) )
+			{
+				// A button no field holds is a child of that name.
+				object lValue = lEntry[ 1 ].Length == 0 ? aPart : GameTypes.Field( aPart.GetType(), lEntry[ 1 ] ) == null ? TemplateBuilder.Child( aPart.gameObject, lEntry[ 1 ] ) : GameTypes.GetValue( aPart, lEntry[ 1 ] );
+				GameObject lObj = lValue as GameObject ?? ( (Component)lValue ).gameObject;
+				if ( lObj.GetComponent<Button>() == null )
+				{
+					lObj.AddComponent<Button>();
+				}
+				Component lMark = lObj.AddComponent( GameTypes.Get( "TutorialButton" ) );
+				GameTypes.Set( lMark, "ButtonType", GameTypes.Enum( "ETutorialButtonType", lEntry[ 2 ] ) );
+				// Its group keeps it locked while a step allows another, whatever the game sets on the button.
+				GameTypes.Set( lMark, "CanvasGroup", lObj.GetComponent<CanvasGroup>() ?? lObj.AddComponent<CanvasGroup>() );
+			}
 		}
 
 		/// <summary>The UnityEvent field of that name on the component.</summary>

@@ -137,23 +137,24 @@ namespace Host
 		/// <summary>
 		/// The buttons the prefabs marked for the lessons' steps (a TutorialButton of a type): the part (its class,
 		/// or class[key] in a keyed list), the field of its button (or of the object or canvas group a button sat
-		/// on; empty: the part's own object; no such field: its child of that name) and the type.
+		/// on; empty: the part's own object; no such field: its child of that name), the type and the tutorial
+		/// arrow pointing at it, if any.
 		/// </summary>
 		private static readonly string[][] TUTORIAL_BUTTONS =
 		{
-			new[] { "HUD_TopActionButton[StandardProject]", "ActionButton", "StandardProjectTopButton" },
-			new[] { "HUD_TopActionButton[Milestone]", "ActionButton", "MilestoneTopButton" },
-			new[] { "HUD_TopActionButton[Award]", "ActionButton", "AwardTopButton" },
-			new[] { "StandardProjectElement[City]", "UseButton", "CityStandardProject" },
-			new[] { "StandardProjectElement[SellPatents]", "UseButton", "SellPatentStandardProject" },
-			new[] { "MilestoneElement[Terraformer]", "UseButton", "TerraformerMilestone" },
+			new[] { "HUD_TopActionButton[StandardProject]", "ActionButton", "StandardProjectTopButton", "StandardProject" },
+			new[] { "HUD_TopActionButton[Milestone]", "ActionButton", "MilestoneTopButton", "Milestones" },
+			new[] { "HUD_TopActionButton[Award]", "ActionButton", "AwardTopButton", "Awards" },
+			new[] { "StandardProjectElement[City]", "UseButton", "CityStandardProject", "StandardProjectCity" },
+			new[] { "StandardProjectElement[SellPatents]", "UseButton", "SellPatentStandardProject", "StandardProjectSellPatent" },
+			new[] { "MilestoneElement[Terraformer]", "UseButton", "TerraformerMilestone", "MilestonesTerraformer" },
 			new[] { "AwardElement[Landlord]", "UseButton", "LandlordAward" },
-			new[] { "HUD_TogglePopupButton[CardActionsPopup]", "OpenButton", "P_Tray_AvailableActions" },
-			new[] { "HUD_PlayerTray", "PlantConversion", "P_Tray_PlantConvertion" },
-			new[] { "HUD_PlayerTray", "HeatConversion", "P_Tray_HeatConvertion" },
-			new[] { "HUD_PlayerTray", "CardHand", "P_Tray_PlayerCards" },
-			new[] { "HUD_EndTurnPanel", "", "PlayerTabSkipTurnButton" },
-			new[] { "CardSelectionScreen", "DoneButton", "BuyCards" },
+			new[] { "HUD_TogglePopupButton[CardActionsPopup]", "OpenButton", "P_Tray_AvailableActions", "PlayerBoardAction" },
+			new[] { "HUD_PlayerTray", "PlantConversion", "P_Tray_PlantConvertion", "PlantConversion" },
+			new[] { "HUD_PlayerTray", "HeatConversion", "P_Tray_HeatConvertion", "HeatConversion" },
+			new[] { "HUD_PlayerTray", "CardHand", "P_Tray_PlayerCards", "SelectHandDeck" },
+			new[] { "HUD_EndTurnPanel", "", "PlayerTabSkipTurnButton", "PlayerTabButton" },
+			new[] { "CardSelectionScreen", "DoneButton", "BuyCards", "ResearchPhaseBuy" },
 			new[] { "CorporationCard", "m_BtnSelect", "SelectCorporation" },
 			new[] { "BigCardPreview", "m_BtnUse", "UseCard" },
 			new[] { "CardActionElement", "m_ActiveButton", "SelectBlueAction" },
@@ -409,6 +410,8 @@ namespace Host
 					break;
 				case "HUD_PlayerTab":
 					aComponent.gameObject.AddComponent<LayoutElement>();
+					// Its tutorial arrow points at the tab.
+					GameTypes.Set( ( (GameObject)GameTypes.GetValue( aComponent, "TutorialArrow" ) ).GetComponent( GameTypes.Get( "TutorialArrow" ) ), "ArrowType", GameTypes.Enum( "ETutorialArrow", "PlayerTab" ) );
 					break;
 				case "HorseRace":
 				case "HorseRaceMobile":
@@ -487,8 +490,9 @@ namespace Host
 					Listener( aComponent, "TutorialStepChangedEvent", "OnTutorialStepChange" );
 					break;
 				case "TutorialArrow":
-					Listener( aComponent, "TutorialStepStartEvent", "OnTutorialStepStart", "ResponseSender" );
-					Listener( aComponent, "TutorialStepEndEvent", "OnTutorialStepEnd" );
+					// It hides itself between the steps it points in: its listeners sit beside it.
+					Listener( aComponent, "TutorialStepStartEvent", "OnTutorialStepStart", "ResponseSender", aComponent.transform.parent.gameObject );
+					Listener( aComponent, "TutorialStepEndEvent", "OnTutorialStepEnd", aHolder: aComponent.transform.parent.gameObject );
 					break;
 				case "ConsoleScreen":
 					// Each change of the line updates the suggestions and the instances.
@@ -507,12 +511,12 @@ namespace Host
 		#region Parts
 
 		/// <summary>
-		/// A child listening to the game event (an asset) that calls the target's handler with the
-		/// event's sender and arguments.
+		/// A child (of the holder given, else of the target) listening to the game event (an asset) that
+		/// calls the target's handler with the event's sender and arguments.
 		/// </summary>
-		public static void Listener( Component aTarget, string aEvent, string aMethod, string aResponse = "ResponseSenderArgs" )
+		public static void Listener( Component aTarget, string aEvent, string aMethod, string aResponse = "ResponseSenderArgs", GameObject aHolder = null )
 		{
-			GameObject lObj = TemplateBuilder.Child( aTarget.gameObject, aEvent + "Listener" );
+			GameObject lObj = TemplateBuilder.Child( aHolder ?? aTarget.gameObject, aEvent + "Listener" );
 			Component lListener = TemplateBuilder.AddFilled( lObj, GameTypes.Get( "LorvaTor.Events.GameEventListener" ), 1 );
 			GameTypes.Set( lListener, "Event", Assets[ aEvent ] );
 			Event( lListener, aResponse ).AddPersistentListener( aTarget, aMethod );
@@ -550,6 +554,11 @@ namespace Host
 				GameTypes.Set( lMark, "ButtonType", GameTypes.Enum( "ETutorialButtonType", lEntry[ 2 ] ) );
 				// Its group keeps it locked while a step allows another, whatever the game sets on the button.
 				GameTypes.Set( lMark, "CanvasGroup", lObj.GetComponent<CanvasGroup>() ?? lObj.AddComponent<CanvasGroup>() );
+				if ( lEntry.Length > 3 )
+				{
+					Component lArrow = TemplateBuilder.AddFilled( TemplateBuilder.Child( lObj, "TutorialArrow" ), GameTypes.Get( "TutorialArrow" ), 1 );
+					GameTypes.Set( lArrow, "ArrowType", GameTypes.Enum( "ETutorialArrow", lEntry[ 3 ] ) );
+				}
 			}
 		}
 
@@ -575,10 +584,10 @@ namespace Host
 			Event( lTutorial, "TutorialStepChangeEvent" ).AddPersistentListener( Assets[ "TutorialStepChangedEvent" ], "Raise" );
 			Event( lStep, "TutorialStepStartEvent" ).AddPersistentListener( lJump, "OnTutorialStepStart" );
 			Event( lStep, "TutorialStepStartEvent" ).AddPersistentListener( Assets[ "TutorialStepStartEvent" ], "Raise" );
-			// The jumps let go of the ending step before the tutorial moves to the next.
+			// The jumps and the other prefabs (arrows) let go of the ending step before the tutorial moves to the next.
 			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lJump, "OnTutorialStepEnd" );
-			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepEnd" );
 			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( Assets[ "TutorialStepEndEvent" ], "Raise" );
+			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepEnd" );
 			Event( lJump, "TutorialStepJumpSatisfiedEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepJumpIsSatisfied" );
 		}
 

@@ -91,6 +91,7 @@ namespace Tests
 			Until( "Lesson2.Parameters" );
 			Do( "press TutorialPopup.m_BtnOk" );
 			Until( "Lesson2.Open", () => HumanToAct );
+			Assert.Equal( ETutorialArrow.StandardProject, TM_TutorialManager.Instance.TutorialScreen.ArrowContainer.GetComponentsInChildren< TutorialArrow >().Single().ArrowType );
 			Assert.False( Usable< HUD_TopActionButton >( b => b.GetActionType() == EActionType.Award, "ActionButton" ) );
 			Do( "press HUD_TopActionButton[ActionType=StandardProject].OnClick" );
 

@@ -134,6 +134,33 @@ namespace Host
 			new[] { "CardCostDecreaseController.m_ResourceConversionPanels", "ResourceConversionPanel", "m_ResourceType", "Steel,Titanium,Heat" },
 		};
 
+		/// <summary>
+		/// The buttons the prefabs marked for the lessons' steps (a TutorialButton of a type): the part (its class,
+		/// or class[key] in a keyed list), the field of its button (or of the object or canvas group a button sat
+		/// on; empty: the part's own object; no such field: its child of that name), the type and the tutorial
+		/// arrow pointing at it, if any.
+		/// </summary>
+		private static readonly string[][] TUTORIAL_BUTTONS =
+		{
+			new[] { "HUD_TopActionButton[StandardProject]", "ActionButton", "StandardProjectTopButton", "StandardProject" },
+			new[] { "HUD_TopActionButton[Milestone]", "ActionButton", "MilestoneTopButton", "Milestones" },
+			new[] { "HUD_TopActionButton[Award]", "ActionButton", "AwardTopButton", "Awards" },
+			new[] { "StandardProjectElement[City]", "UseButton", "CityStandardProject", "StandardProjectCity" },
+			new[] { "StandardProjectElement[SellPatents]", "UseButton", "SellPatentStandardProject", "StandardProjectSellPatent" },
+			new[] { "MilestoneElement[Terraformer]", "UseButton", "TerraformerMilestone", "MilestonesTerraformer" },
+			new[] { "AwardElement[Landlord]", "UseButton", "LandlordAward" },
+			new[] { "HUD_TogglePopupButton[CardActionsPopup]", "OpenButton", "P_Tray_AvailableActions", "PlayerBoardAction" },
+			new[] { "HUD_PlayerTray", "PlantConversion", "P_Tray_PlantConvertion", "PlantConversion" },
+			new[] { "HUD_PlayerTray", "HeatConversion", "P_Tray_HeatConvertion", "HeatConversion" },
+			new[] { "HUD_PlayerTray", "CardHand", "P_Tray_PlayerCards", "SelectHandDeck" },
+			new[] { "HUD_EndTurnPanel", "", "PlayerTabSkipTurnButton", "PlayerTabButton" },
+			new[] { "CardSelectionScreen", "DoneButton", "BuyCards", "ResearchPhaseBuy" },
+			new[] { "CorporationCard", "m_BtnSelect", "SelectCorporation" },
+			new[] { "BigCardPreview", "m_BtnUse", "UseCard" },
+			new[] { "CardActionElement", "m_ActiveButton", "SelectBlueAction" },
+			new[] { "Scoreboard", "DoneButton", "ScoreboardDone" },
+		};
+
 		/// <summary>Component fields whose object carries a subclass of the field's class, and object fields whose object carries a class.</summary>
 		private static readonly Dictionary<string, string> FIELD_CLASSES = new Dictionary<string, string>
 		{
@@ -223,6 +250,7 @@ namespace Host
 					Component lPart = TemplateBuilder.AddFilled( TemplateBuilder.Child( aOwner.gameObject, lPartKey ), lPartType, 1 );
 					FieldInfo lKeyField = GameTypes.Field( lPartType, lKeyedList[ 2 ] );
 					lKeyField.SetValue( lPart, System.Enum.Parse( lKeyField.FieldType, lPartKey ) );
+					TutorialButtons( lPart, lPartType.Name + "[" + lPartKey + "]" );
 					lParts.Add( lPart );
 				}
 				aValue = lParts;
@@ -313,6 +341,7 @@ namespace Host
 				// A result row's parts fade as a group.
 				aComponent.gameObject.AddComponent<CanvasGroup>();
 			}
+			TutorialButtons( aComponent, aComponent.GetType().Name );
 			switch ( aComponent.GetType().Name )
 			{
 				case "BackgroundScreen":
@@ -386,6 +415,8 @@ namespace Host
 					break;
 				case "HUD_PlayerTab":
 					aComponent.gameObject.AddComponent<LayoutElement>();
+					// Its tutorial arrow points at the tab.
+					GameTypes.Set( ( (GameObject)GameTypes.GetValue( aComponent, "TutorialArrow" ) ).GetComponent( GameTypes.Get( "TutorialArrow" ) ), "ArrowType", GameTypes.Enum( "ETutorialArrow", "PlayerTab" ) );
 					break;
 				case "HUD_GlobalParameterBar":
 					// The slider and its gain highlight span their parameter's range in the game data, as the prefabs' did.
@@ -402,14 +433,42 @@ namespace Host
 					// The winner's title and the categories fade as groups.
 					( (Component)GameTypes.GetValue( aComponent, "TxtWinnerTitle" ) ).gameObject.AddComponent<CanvasGroup>();
 					( (Component)GameTypes.GetValue( aComponent, "CategoryLayoutGroup" ) ).gameObject.AddComponent<CanvasGroup>();
+					// The scores race in the rules' order, each category in under two seconds.
+					var lOrder = (IList)GameTypes.GetValue( aComponent, "AnimationOrder" );
+					foreach ( string lScore in new[] { "TerraFormingScore", "MilestonesScore", "AwardsScore", "GreeneriesScore", "CitiesScore", "VictoryPoints" } )
+					{
+						lOrder.Add( GameTypes.Enum( "EScoreType", lScore ) );
+					}
+					GameTypes.Set( aComponent, "AnimationDelay", 0.5f );
+					GameTypes.Set( aComponent, "AnimationDuration", 0.75f );
+					GameTypes.Set( aComponent, "AnimationInterval", 0.25f );
+					break;
+				case "ActionPanelBase":
+				case "MilestonesPanel":
+				case "AwardsPanel":
+					// The list's scrollbar, marked for the lessons' steps that scroll it.
+					GameObject lBar = TemplateBuilder.Child( aComponent.gameObject, "Scrollbar" );
+					lBar.AddComponent<Scrollbar>();
+					GameTypes.Set( lBar.AddComponent( GameTypes.Get( "TutorialScrollbar" ) ), "ScrollbarType", GameTypes.Enum( "ETutorialScrollbarType", aComponent.GetType().Name == "ActionPanelBase" ? "StandardProject" : aComponent.GetType().Name.Replace( "Panel", "" ) ) );
 					break;
 				case "SellPatentPopupScreen":
 					// The price a card sits in a row, shown for a sale and hidden for a discard.
 					( (Component)GameTypes.GetValue( aComponent, "CostEachText" ) ).transform.SetParent( TemplateBuilder.Child( aComponent.gameObject, "CostEach" ).transform, false );
 					goto case "ViewPlayerCardsScreen";
 				case "ViewPlayerCardsScreen":
-					// Eight cards a page of the hand (on sale) or of the played cards.
+					// Eight cards a page of the hand (on sale) or of the played cards, the pages of the view snapping.
 					GameTypes.Set( aComponent, "NumCardsPerPage", 8 );
+					if ( GameTypes.GetValue( aComponent, "ScrollRect" ) is ScrollRect lPages )
+					{
+						lPages.content = ( (Transform)GameTypes.GetValue( aComponent, "ScrollContainer" ) ).GetComponent<RectTransform>();
+						lPages.gameObject.AddComponent( GameTypes.Get( "ScrollSnapRect" ) );
+					}
+					break;
+				case "ExpandPlayerCardsScreen":
+					// The cards are the pages of its snapping rect, each page it rests on the card shown.
+					var lSnap = (Component)GameTypes.GetValue( aComponent, "ScrollSnapRect" );
+					lSnap.GetComponent<ScrollRect>().content = ( (Transform)GameTypes.GetValue( aComponent, "ScrollContainer" ) ).GetComponent<RectTransform>();
+					Event( lSnap, "OnPageChanged" ).AddPersistentListener( aComponent, "HandleOnCardChange" );
 					break;
 				case "HUD_PlayerTabResource":
 					// A resource of the tray shows its tooltip when touched.
@@ -451,8 +510,9 @@ namespace Host
 					}
 					break;
 				case "TutorialArrow":
-					Listener( aComponent, "TutorialStepStartEvent", "OnTutorialStepStart", "ResponseSender" );
-					Listener( aComponent, "TutorialStepEndEvent", "OnTutorialStepEnd" );
+					// It hides itself between the steps it points in: its listeners sit beside it.
+					Listener( aComponent, "TutorialStepStartEvent", "OnTutorialStepStart", "ResponseSender", aComponent.transform.parent.gameObject );
+					Listener( aComponent, "TutorialStepEndEvent", "OnTutorialStepEnd", aHolder: aComponent.transform.parent.gameObject );
 					break;
 				case "ConsoleScreen":
 					// Each change of the line updates the suggestions and the instances.
@@ -471,12 +531,12 @@ namespace Host
 		#region Parts
 
 		/// <summary>
-		/// A child listening to the game event (an asset) that calls the target's handler with the
-		/// event's sender and arguments.
+		/// A child (of the holder given, else of the target) listening to the game event (an asset) that
+		/// calls the target's handler with the event's sender and arguments.
 		/// </summary>
-		public static void Listener( Component aTarget, string aEvent, string aMethod, string aResponse = "ResponseSenderArgs" )
+		public static void Listener( Component aTarget, string aEvent, string aMethod, string aResponse = "ResponseSenderArgs", GameObject aHolder = null )
 		{
-			GameObject lObj = TemplateBuilder.Child( aTarget.gameObject, aEvent + "Listener" );
+			GameObject lObj = TemplateBuilder.Child( aHolder ?? aTarget.gameObject, aEvent + "Listener" );
 			Component lListener = TemplateBuilder.AddFilled( lObj, GameTypes.Get( "LorvaTor.Events.GameEventListener" ), 1 );
 			GameTypes.Set( lListener, "Event", Assets[ aEvent ] );
 			Event( lListener, aResponse ).AddPersistentListener( aTarget, aMethod );
@@ -496,6 +556,30 @@ namespace Host
 				lPopups.Add( lEntry );
 			}
 			GameTypes.Set( aScreen, "m_Popups", lPopups );
+		}
+
+		/// <summary>Marks the part's buttons that the lessons' steps name (TutorialButton), a button added where the prefab's sat on an object or group.</summary>
+		private static void TutorialButtons( Component aPart, string aKey )
+		{
+			foreach ( string[] lEntry in TUTORIAL_BUTTONS.Where( e => e[ 0 ] == aKey ) )
+			{
+				// A button no field holds is a child of that name.
+				object lValue = lEntry[ 1 ].Length == 0 ? aPart : GameTypes.Field( aPart.GetType(), lEntry[ 1 ] ) == null ? TemplateBuilder.Child( aPart.gameObject, lEntry[ 1 ] ) : GameTypes.GetValue( aPart, lEntry[ 1 ] );
+				GameObject lObj = lValue as GameObject ?? ( (Component)lValue ).gameObject;
+				if ( lObj.GetComponent<Button>() == null )
+				{
+					lObj.AddComponent<Button>();
+				}
+				Component lMark = lObj.AddComponent( GameTypes.Get( "TutorialButton" ) );
+				GameTypes.Set( lMark, "ButtonType", GameTypes.Enum( "ETutorialButtonType", lEntry[ 2 ] ) );
+				// Its group keeps it locked while a step allows another, whatever the game sets on the button.
+				GameTypes.Set( lMark, "CanvasGroup", lObj.GetComponent<CanvasGroup>() ?? lObj.AddComponent<CanvasGroup>() );
+				if ( lEntry.Length > 3 )
+				{
+					Component lArrow = TemplateBuilder.AddFilled( TemplateBuilder.Child( lObj, "TutorialArrow" ), GameTypes.Get( "TutorialArrow" ), 1 );
+					GameTypes.Set( lArrow, "ArrowType", GameTypes.Enum( "ETutorialArrow", lEntry[ 3 ] ) );
+				}
+			}
 		}
 
 		/// <summary>The UnityEvent field of that name on the component.</summary>
@@ -520,10 +604,10 @@ namespace Host
 			Event( lTutorial, "TutorialStepChangeEvent" ).AddPersistentListener( Assets[ "TutorialStepChangedEvent" ], "Raise" );
 			Event( lStep, "TutorialStepStartEvent" ).AddPersistentListener( lJump, "OnTutorialStepStart" );
 			Event( lStep, "TutorialStepStartEvent" ).AddPersistentListener( Assets[ "TutorialStepStartEvent" ], "Raise" );
-			// The jumps let go of the ending step before the tutorial moves to the next.
+			// The jumps and the other prefabs (arrows) let go of the ending step before the tutorial moves to the next.
 			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lJump, "OnTutorialStepEnd" );
-			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepEnd" );
 			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( Assets[ "TutorialStepEndEvent" ], "Raise" );
+			Event( lStep, "TutorialStepEndEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepEnd" );
 			Event( lJump, "TutorialStepJumpSatisfiedEvent" ).AddPersistentListener( lTutorial, "OnTutorialStepJumpIsSatisfied" );
 		}
 

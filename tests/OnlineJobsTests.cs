@@ -168,6 +168,37 @@ namespace Tests
 		}
 
 		[ Fact ]
+		public void Invitation_ToTwoFriends_BringsEachOneWhoAccepts_IntoTheGameOfThree()
+		{
+			var friends = new Servers.Accounts( new List< Servers.Account > { Alice().ById( 7 ), AliceAndBob().ById( 8 ),
+				new Servers.Account { UserId = 9, LoginName = "carol", Password = "carol-pass", Email = "carol@example.org" } } );
+			friends.ById( 7 ).Buddies.AddRange( new[] { 8, 9 } );
+			WithServices( friends, ( frontend, accounts ) =>
+			{
+				using var bob = new SecondClient( "bob", "bob-pass" );
+				using var carol = new SecondClient( "carol", "carol-pass" );
+				SignIn( frontend );
+				frontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+				frontend.Execute( "press OnlineGameScreen.OnCreatePrivateGameClick" );
+				foreach ( string friend in new[] { "bob", "carol" } )
+				{
+					frontend.Execute( "press GameCreationScreen.AddPlayerClick" );
+					WaitFor( frontend, () => UnityEngine.Object.FindObjectOfType< AddFriendItem >() != null );
+					frontend.Execute( "press AddFriendItem[m_NameText=" + friend + "].OnAddFriendClick" );
+				}
+				frontend.Execute( "press GameCreationScreen.CreateGame" );
+				Assert.True( bob.Until( "InvitePopupScreen" ) );
+				bob.Do( "press InvitePopupScreen.OnAcceptInvitation" );
+				Assert.True( carol.Until( "InvitePopupScreen" ) );
+				carol.Do( "press InvitePopupScreen.OnAcceptInvitation" );
+				WaitFor( frontend, () => Connection.IsInGameStarted );
+				Assert.Equal( new[] { "alice", "bob", "carol" }, Connection.Persistence.CurrentGameDetails.players.Select( p => p.name ) );
+				Assert.True( carol.Until( "HUDScreen" ) );
+				Assert.True( bob.Until( "HUDScreen" ) );
+			} );
+		}
+
+		[ Fact ]
 		public void OnlineGame_IsPlayedToItsEnd_TurnsRelayedAndCommitted_WithClocksAndReadyMessages_ItsResultCounted()
 		{
 			Boot.DebugBuild = true;

@@ -413,16 +413,16 @@ namespace Servers
 					}
 					else
 					{
-						// Once all accepted, the game waits (Ready) for its players in its private
-						// lobby; their reports say so before the answer comes.
+						// A seat that accepted waits (Ready) in the game's private lobby, and the game
+						// does once all accepted; their reports say so before the answer comes.
 						lGame.Report.invitation.confirmation.First(c => c.player_id == lSeat.id).accepted = true;
 						if (lGame.Report.invitation.confirmation.All(c => c.accepted))
 						{
 							lGame.Report.status = GameStatus.Ready;
-							foreach (Client lSeated in SeatedClients(lGame))
-							{
-								SendReports(lSeated);
-							}
+						}
+						foreach (Client lSeated in SeatedClients(lGame))
+						{
+							SendReports(lSeated);
 						}
 					}
 					// A refusal cancels the game for the others; an acceptance comes back to its sender too.
@@ -591,7 +591,7 @@ namespace Servers
 
 		/// <summary>
 		/// The reports of the games aClient's account sits at, other than those still filling in the
-		/// main lobby, with whose turn it is.
+		/// main lobby, with whose turn it is; an invitation its seat accepted reads Ready.
 		/// </summary>
 		private void SendReports(Client aClient)
 		{
@@ -607,7 +607,7 @@ namespace Servers
 				lReports.reports.Add(new StatusReport
 				{
 					game_id = lReport.game_id, configuration = lReport.configuration, players = lReport.players, turn_index = lReport.turn_index, turn_id = lReport.turn_id,
-					status = lReport.status,
+					status = lReport.status == GameStatus.Invitation && lReport.invitation.confirmation.Any(c => c.player_id == lSeat.id && c.accepted) ? GameStatus.Ready : lReport.status,
 					next_player_ids = lReport.next_player_ids, forfeiters = lReport.forfeiters, data = lReport.data, invitation = lReport.invitation, game_created_at = lReport.game_created_at,
 				});
 			}

@@ -198,8 +198,10 @@ namespace Tests
 			} );
 		}
 
-		[ Fact ]
-		public void OnlineGame_IsPlayedToItsEnd_TurnsRelayedAndCommitted_WithClocksAndReadyMessages_ItsResultCounted()
+		[ Theory ]
+		[ InlineData( false ) ]
+		[ InlineData( true ) ]
+		public void OnlineGame_BothActAndProduceGenerationAfterGeneration_ToItsEnd_WithClocksAndReadyMessages_ItsResultCounted( bool aDraft )
 		{
 			Boot.DebugBuild = true;
 			try
@@ -207,12 +209,17 @@ namespace Tests
 				WithServices( AliceAndBob(), ( frontend, accounts ) =>
 				{
 					using var bob = new SecondClient( "bob", "bob-pass", "--debug" );
-					JoinBobsGame( frontend, bob );
-					// Bob: his set-up, a pass, his research, the cheat that ends the game, a pass, his final conversion.
+					JoinBobsGame( frontend, bob, aDraft );
+					// Bob: his set-up, a power plant and the end of his turn, a pass, his draft's picks, his research, the
+					// cheat that ends the game, a pass, his final conversion.
+					string[] act = { "until Action 1/2", "press StandardProject.OnClick", "press PowerPlant.OnUseButtonPressed", "press GenericPopup.DefaultYesButton",
+						"until Action 2/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" };
 					string[] pass = { "until Action 1/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" };
+					string[] pick = { "until CardSelectionScreen", "press CardPreview[m_TxtBtnSelect=Select].OnSelectCard", "press CardSelectionScreen.OnConfirmSelected" };
 					string[] research = { "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected", "press GenericPopup.DefaultYesButton" };
 					string[] conversion = { "until greenery", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" };
-					foreach ( string command in SetUp.Concat( pass ).Concat( research ).Concat( InstantWin ).Concat( pass ).Concat( conversion ) )
+					IEnumerable< string > draft = aDraft ? pick.Concat( pick ).Concat( pick ) : new string[ 0 ];
+					foreach ( string command in SetUp.Concat( act ).Concat( pass ).Concat( draft ).Concat( research ).Concat( InstantWin ).Concat( pass ).Concat( conversion ) )
 					{
 						bob.Do( command );
 					}
@@ -223,6 +230,10 @@ namespace Tests
 						return Frontend.ShownScreens().Any( s => s is ResultScreen );
 					} );
 					Assert.True( bob.Until( "ResultScreen" ) );
+					// Both power plants are in alice's game, which produced for two generations.
+					Assert.Equal( new[] { 1, 2 }, Connection.GameInfo.GameState.Base.Events.OfType< RentaBex.PlayReal.Game.Domain.GameState.Events.GameActionEvent >()
+						.Where( e => e.StandardProjectType == (int)EStandardProject.PowerPlant ).Select( e => e.PlayerLocalID ).OrderBy( id => id ) );
+					Assert.Equal( 2, GameManager.Instance.Game.GameData.GenerationLevel );
 					// Bob's research reached alice as a ready message; his clock ran during his turns.
 					Assert.True( bobReady );
 					Assert.InRange( Connection.GameInfo.GetPlayerWithLocalId( 1 ).Clock.remaining, 1, Connection.Persistence.CurrentGameDetails.configuration.timeout * 1000L - 1 );
@@ -278,9 +289,9 @@ namespace Tests
 			"press DebugTriggerElement[TitleText=Instant Win].OnDebugElementTrigger", "press DebugScreen.OnDebugButtonTriggered" };
 
 		/// <summary>Bob creates a public game of two, and alice (this client, signed in) joins it by quick play: it starts on both.</summary>
-		private static void JoinBobsGame( Frontend aFrontend, SecondClient aBob )
+		private static void JoinBobsGame( Frontend aFrontend, SecondClient aBob, bool aDraft = false )
 		{
-			CreatePublicGame( aBob );
+			CreatePublicGame( aBob, aDraft );
 			SignIn( aFrontend );
 			foreach ( string command in FastAnimations )
 			{
@@ -294,13 +305,14 @@ namespace Tests
 
 		/// <summary>
 		/// Plays alice's side of an online game as a hand would until the condition holds: the first
-		/// corporation, the cards as offered, yes to each question and a pass at each of her turns,
-		/// the debug menu's instant win first at her turn of the second generation (five minutes at
-		/// most: the other client's turns take what they take).
+		/// corporation, the cards as offered (the first one offered at each pick of a draft), yes to
+		/// each question, a power plant at her first turn and a pass at each other turn, the debug
+		/// menu's instant win first at her turn of the second generation (five minutes at most: the
+		/// other client's turns take what they take).
 		/// </summary>
 		private static void PlayOnlineUntil( Frontend aFrontend, Func< bool > aDone )
 		{
-			bool cheated = false;
+			bool acted = false, cheated = false;
 			for ( int i = 0; i < 1500 && !aDone(); i++ )
 			{
 				aFrontend.Execute( "wait 0.2" );
@@ -319,11 +331,23 @@ namespace Tests
 				}
 				else if ( Frontend.ShownScreens().Any( s => s is CardSelectionScreen ) )
 				{
+					if ( game.GameFlow.CurrentPhase == EStateMachine.DraftResearch )
+					{
+						aFrontend.Execute( "press CardPreview[m_TxtBtnSelect=Select].OnSelectCard" );
+					}
 					aFrontend.Execute( "press CardSelectionScreen.OnConfirmSelected" );
 				}
 				else if ( game.GameInfo.AmIAllowedToPlay() && UnityEngine.Object.FindObjectOfType< HUD_EndTurnPanel >() != null
 					&& ( game.GameFlow.CurrentPhase == EStateMachine.Action || game.GameFlow.CurrentPhase == EStateMachine.FinalPlantConversion ) )
 				{
+					if ( !acted )
+					{
+						acted = true;
+						aFrontend.Execute( "press StandardProject.OnClick" );
+						aFrontend.Execute( "press PowerPlant.OnUseButtonPressed" );
+						aFrontend.Execute( "press GenericPopup.DefaultYesButton" );
+						continue;
+					}
 					if ( !cheated && game.GameData.GenerationLevel > 1 )
 					{
 						cheated = true;
@@ -363,12 +387,15 @@ namespace Tests
 			}
 		}
 
-		/// <summary>The second client creates a public game of two, without the draft, from its online screen.</summary>
-		private static void CreatePublicGame( SecondClient aClient )
+		/// <summary>The second client creates a public game of two, without the draft unless asked, from its online screen.</summary>
+		private static void CreatePublicGame( SecondClient aClient, bool aDraft = false )
 		{
 			aClient.Do( "press OnlineGameScreen.OnCreatePublicGameClick" );
 			Assert.True( aClient.Until( "GameCreationScreen" ) );
-			aClient.Do( "press GameSettingsPanel.OnToggleDraft" );
+			if ( !aDraft )
+			{
+				aClient.Do( "press GameSettingsPanel.OnToggleDraft" );
+			}
 			aClient.Do( "press GameCreationScreen.AddPlayerClick" );
 			aClient.Do( "press GameCreationScreen.CreateGame" );
 		}

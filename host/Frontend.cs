@@ -70,6 +70,12 @@ namespace Host
 				EngineLoop.RunSeconds( aSeconds );
 				return;
 			}
+			RealTime( aSeconds, () => false );
+		}
+
+		/// <summary>Runs frames at the pace of real time until the condition holds, that many seconds at most.</summary>
+		private static void RealTime( float aSeconds, Func<bool> aDone )
+		{
 			var lClock = System.Diagnostics.Stopwatch.StartNew();
 			float lStart = Time.unscaledTime;
 			EngineLoop.RunUntil( () =>
@@ -79,7 +85,7 @@ namespace Host
 				{
 					System.Threading.Thread.Sleep( lAhead );
 				}
-				return false;
+				return aDone();
 			}, aSeconds );
 		}
 
@@ -102,12 +108,29 @@ namespace Host
 			m_Out.WriteLine( ( lShown() ? "shown: " : "not shown: " ) + aText );
 		}
 
-		/// <summary>Reads and runs the commands until the input ends or the game quits.</summary>
+		/// <summary>
+		/// Reads and runs the commands until the input ends or the game quits. While no command has
+		/// come (a person thinking, another client's turn), the frames go on at the pace of real time,
+		/// as the engine's do: an online game takes in what the others did meanwhile.
+		/// </summary>
 		public void Run( TextReader aIn )
 		{
-			string lLine;
-			while ( !EngineLoop.QuitRequested && ( lLine = aIn.ReadLine() ) != null )
+			var lLines = new System.Collections.Concurrent.BlockingCollection<string>();
+			new System.Threading.Thread( () =>
 			{
+				for ( string lRead; ( lRead = aIn.ReadLine() ) != null; )
+				{
+					lLines.Add( lRead );
+				}
+				lLines.CompleteAdding();
+			} ) { IsBackground = true }.Start();
+			while ( !EngineLoop.QuitRequested && !lLines.IsCompleted )
+			{
+				if ( !lLines.TryTake( out string lLine ) )
+				{
+					RealTime( UNTIL_SECONDS, () => lLines.Count > 0 || lLines.IsAddingCompleted || EngineLoop.QuitRequested );
+					continue;
+				}
 				lLine = lLine.Trim();
 				if ( lLine.Length == 0 || lLine.StartsWith( "#" ) )
 				{

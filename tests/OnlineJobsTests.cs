@@ -219,13 +219,22 @@ namespace Tests
 					string[] research = { "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected", "press GenericPopup.DefaultYesButton" };
 					string[] conversion = { "until greenery", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" };
 					IEnumerable< string > draft = aDraft ? pick.Concat( pick ).Concat( pick ) : new string[ 0 ];
-					foreach ( string command in SetUp.Concat( act ).Concat( pass ).Concat( draft ).Concat( research ).Concat( InstantWin ).Concat( pass ).Concat( conversion ) )
+					foreach ( string command in SetUp.Concat( act ).Concat( pass ).Concat( draft ).Concat( research ) )
 					{
 						bob.Do( command );
 					}
-					bool bobReady = false;
+					bool bobReady = false, bobGoesOn = false;
 					PlayOnlineUntil( frontend, () =>
 					{
+						// Bob's hand waits after his research, no command given: his client goes on meanwhile, to his turn.
+						if ( !bobGoesOn && GameManager.Instance.Game?.GameData.GenerationLevel == 2 && GameManager.Instance.Game.GameFlow.CurrentPhase == EStateMachine.Action
+							&& GameManager.Instance.Game.GameInfo.CurrentPlayerLocalId == 1 )
+						{
+							bobGoesOn = true;
+							WaitFor( frontend, () => bob.Shows( "Action 1/2" ) );
+							Assert.True( bob.Shows( "Action 1/2" ) );
+							InstantWin.Concat( pass ).Concat( conversion ).ToList().ForEach( bob.Do );
+						}
 						bobReady |= UnityEngine.Object.FindObjectsOfType< HUD_PlayerTab >().Any( t => ( (TM_Player)GameTypes.GetValue( t, "m_Player" ) )?.LocalID == 1 && t.GetStatus() == HUD_PlayerTab.EPlayerTabStatus.Ready );
 						return Frontend.ShownScreens().Any( s => s is ResultScreen );
 					} );
@@ -493,6 +502,23 @@ namespace Tests
 					}
 				}
 				return false;
+			}
+
+			/// <summary>Whether its screens show that text now (the host's screens, which runs no frame).</summary>
+			public bool Shows( string aText )
+			{
+				Do( "screens" );
+				Do( "wait 0" );
+				string line = null;
+				while ( m_Lines.TryTake( out line, TimeSpan.FromMinutes( 2 ) ) && line != "> screens" )
+				{
+				}
+				bool shown = false;
+				while ( m_Lines.TryTake( out line, TimeSpan.FromMinutes( 2 ) ) && line != "> wait 0" )
+				{
+					shown |= line.Contains( aText );
+				}
+				return shown;
 			}
 
 			/// <summary>The client goes away (its connection closes).</summary>

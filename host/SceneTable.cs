@@ -422,10 +422,11 @@ namespace Host
 					// The slider and its gain highlight span their parameter's range in the game data, as the prefabs' did.
 					var lDataSet = (TM_GameDataSet)AssetLoader.Load( "TM_GameDataSet", "Data/GameDataSet.json" );
 					LorvaTor.TM_GlobalResourceData lRange = aComponent.name == "OxygenBar" ? lDataSet.OxygenData : lDataSet.TemperatureData;
-					foreach ( string lSlider in new[] { "GlobalParameterSlider", "GainHighlightSlider" } )
+					foreach ( string lField in new[] { "GlobalParameterSlider", "GainHighlightSlider" } )
 					{
-						( (UnityEngine.UI.Slider)GameTypes.GetValue( aComponent, lSlider ) ).minValue = lRange.MinValue;
-						( (UnityEngine.UI.Slider)GameTypes.GetValue( aComponent, lSlider ) ).maxValue = lRange.MaxValue;
+						var lSlider = (UnityEngine.UI.Slider)GameTypes.GetValue( aComponent, lField );
+						lSlider.minValue = lRange.MinValue;
+						lSlider.maxValue = lRange.MaxValue;
 					}
 					break;
 				case "HorseRace":

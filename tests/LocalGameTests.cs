@@ -959,7 +959,7 @@ namespace Tests
 			// The loading screen fades out: the back button asks to skip the lesson.
 			EngineLoop.RunUntil( () => !Shown( "LoadingScreen" ), 30f );
 			frontend.Execute( "key Escape" );
-			Assert.Equal( LorvaTor.Localization.LocalizationInterface.GetLocalizedText( "Menus/SkipTutorial" ), ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), "Message" ) ).text );
+			Assert.Equal( LorvaTor.Localization.LocalizationInterface.GetLocalizedText( "Menus/SkipTutorial" ), PopupText( "Message" ) );
 			Assert.False( Shown( "MainMenuScreen" ) );
 		}
 

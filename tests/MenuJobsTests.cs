@@ -49,9 +49,6 @@ namespace Tests
 
 		private string ConfigurationFile => Path.Combine( m_DataPath, "BaseConfiguration", "Configuration.json" );
 
-		/// <summary>A text of the generic popup shown (its Title or Message).</summary>
-		private static string PopupText( string aField ) => ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), aField ) ).text;
-
 		private static string TopScreen => Frontend.ShownScreens().Select( s => s.GetType().Name ).First( n => n != "TransitionScreen" && n != "DebugScreen" );
 
 		[ Fact ]

@@ -212,8 +212,7 @@ namespace Tests
 					JoinBobsGame( frontend, bob, aDraft );
 					// Bob: his set-up, a power plant and the end of his turn, a pass, his draft's picks, his research, the
 					// cheat that ends the game, a pass, his final conversion.
-					string[] act = { "until Action 1/2", "press StandardProject.OnClick", "press PowerPlant.OnUseButtonPressed", "press GenericPopup.DefaultYesButton",
-						"until Action 2/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" };
+					IEnumerable< string > act = new[] { "until Action 1/2" }.Concat( PowerPlant ).Concat( new[] { "until Action 2/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" } );
 					string[] pass = { "until Action 1/2", "press HUD_EndTurnPanel.OnEndTurnSelected", "press GenericPopup.DefaultYesButton" };
 					string[] pick = { "until CardSelectionScreen", "press CardPreview[m_TxtBtnSelect=Select].OnSelectCard", "press CardSelectionScreen.OnConfirmSelected" };
 					string[] research = { "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected", "press GenericPopup.DefaultYesButton" };
@@ -297,6 +296,9 @@ namespace Tests
 		private static readonly string[] InstantWin = { "press DebugScreen.OnDebugButtonTriggered", "press DebugScreen.OnRightCategoryButtonTriggered",
 			"press DebugTriggerElement[TitleText=Instant Win].OnDebugElementTrigger", "press DebugScreen.OnDebugButtonTriggered" };
 
+		/// <summary>A power plant bought from the standard projects.</summary>
+		private static readonly string[] PowerPlant = { "press StandardProject.OnClick", "press PowerPlant.OnUseButtonPressed", "press GenericPopup.DefaultYesButton" };
+
 		/// <summary>Bob creates a public game of two, and alice (this client, signed in) joins it by quick play: it starts on both.</summary>
 		private static void JoinBobsGame( Frontend aFrontend, SecondClient aBob, bool aDraft = false )
 		{
@@ -352,9 +354,10 @@ namespace Tests
 					if ( !acted )
 					{
 						acted = true;
-						aFrontend.Execute( "press StandardProject.OnClick" );
-						aFrontend.Execute( "press PowerPlant.OnUseButtonPressed" );
-						aFrontend.Execute( "press GenericPopup.DefaultYesButton" );
+						foreach ( string command in PowerPlant )
+						{
+							aFrontend.Execute( command );
+						}
 						continue;
 					}
 					if ( !cheated && game.GameData.GenerationLevel > 1 )

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+
+using Host;
 
 using UnityEngine;
 using Xunit;
@@ -19,6 +22,9 @@ namespace Tests
 		/// <summary>The settings' fastest animations, from the main menu and back (the commands of a hand).</summary>
 		protected static readonly string[] FastAnimations = { "press MainMenuScreen.OnOptionButtonTrigger", "press OptionScreen.OnSettingButtonTriggered",
 			"press AnimationSpeed.OnAnimationSpeedNextClick", "press AnimationSpeed.OnAnimationSpeedNextClick", "key Escape", "key Escape" };
+
+		/// <summary>A text of the generic popup shown (its Title or Message).</summary>
+		protected static string PopupText( string aField ) => ( (TMPro.TMP_Text)GameTypes.GetValue( Frontend.ShownScreens().OfType< LorvaTor.ScreenModule.GenericPopup >().Single(), aField ) ).text;
 
 		protected EngineTest()
 		{

@@ -452,6 +452,10 @@ namespace Host
 					lBar.AddComponent<Scrollbar>();
 					GameTypes.Set( lBar.AddComponent( GameTypes.Get( "TutorialScrollbar" ) ), "ScrollbarType", GameTypes.Enum( "ETutorialScrollbarType", aComponent.GetType().Name == "ActionPanelBase" ? "StandardProject" : aComponent.GetType().Name.Replace( "Panel", "" ) ) );
 					break;
+				case "ChatController":
+					// The chat's list keeps its newest line in view through its vertical scrollbar.
+					( (ScrollRect)GameTypes.GetValue( aComponent, "ChatScrollRect" ) ).verticalScrollbar = TemplateBuilder.Child( aComponent.gameObject, "Scrollbar" ).AddComponent<Scrollbar>();
+					break;
 				case "SellPatentPopupScreen":
 					// The price a card sits in a row, shown for a sale and hidden for a discard.
 					( (Component)GameTypes.GetValue( aComponent, "CostEachText" ) ).transform.SetParent( TemplateBuilder.Child( aComponent.gameObject, "CostEach" ).transform, false );

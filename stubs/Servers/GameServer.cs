@@ -57,6 +57,7 @@ namespace Servers
 		private readonly Dictionary<int, Client> m_Clients = new Dictionary<int, Client>();
 		private readonly List<ChatHistoryEntry> m_LobbyChat = new List<ChatHistoryEntry>();
 		private readonly Dictionary<long, Game> m_Games = new Dictionary<long, Game>();
+		private readonly List<TcpClient> m_Connections = new List<TcpClient>();
 		private long m_LastGameId;
 
 		#endregion
@@ -74,9 +75,14 @@ namespace Servers
 			lThread.Start();
 		}
 
+		/// <summary>Stops listening and drops every connection, so no thread of the server goes on.</summary>
 		public void Stop()
 		{
 			m_Listener.Stop();
+			lock (m_Lock)
+			{
+				m_Connections.ForEach(c => c.Close());
+			}
 		}
 
 		private void Accept()
@@ -91,6 +97,10 @@ namespace Servers
 				catch (Exception)
 				{
 					return;
+				}
+				lock (m_Lock)
+				{
+					m_Connections.Add(lClient);
 				}
 				Thread lThread = new Thread(() => Serve(lClient)) { IsBackground = true, Name = "GameServer client" };
 				lThread.Start();
@@ -123,6 +133,7 @@ namespace Servers
 			}
 			lock (m_Lock)
 			{
+				m_Connections.Remove(aClient);
 				Client lCurrent;
 				if (lClient.Account != null && m_Clients.TryGetValue(lClient.Account.UserId, out lCurrent) && lCurrent == lClient)
 				{

@@ -25,7 +25,7 @@ namespace Host
 		public const float STEP_SECONDS = 1f;
 
 		/// <summary>The longest an until command waits.</summary>
-		public const float UNTIL_SECONDS = 60f;
+		public const float UNTIL_SECONDS = 300f;
 
 		/// <summary>The longest the boot may take before the commands are read.</summary>
 		public const float BOOT_SECONDS = 30f;

@@ -154,12 +154,13 @@ namespace Tests
 
 		/// <summary>
 		/// Deals cards to the human as the game's card cheat does (the deck is shuffled), with the
-		/// credits and steel to pay for them.
+		/// credits and steel to pay for them; the cards leave the deck, so that none is drawn again.
 		/// </summary>
 		private static void Deal( int aCredits, int aSteel, params int[] aCards )
 		{
 			Board( Human ).ResourceBank[ EResourceType.MegaCredit ].SetQuantityValue( aCredits );
 			Board( Human ).ResourceBank[ EResourceType.Steel ].SetQuantityValue( aSteel );
+			Game.GameData.ActionCardsDeck = new Stack< int >( Game.GameData.ActionCardsDeck.Where( c => !aCards.Contains( c ) ).Reverse() );
 			Board( Human ).AddCardsToHand( aCards.ToList() );
 		}
 

@@ -406,6 +406,11 @@ namespace Host
 					var lTooltip = (GameObject)GameTypes.GetValue( aComponent, "m_tooltipEffectsPanel" );
 					Localized( TemplateBuilder.Child( lTooltip, "Title" ), "Tooltip/Card_Effect_title" );
 					Localized( TemplateBuilder.Child( lTooltip, "Text" ), "Tooltip/Card_Effect" );
+					// Hidden until the effects are pointed at: their trigger shows it, over the card view's black overlay.
+					lTooltip.SetActive( false );
+					Component lTrigger = TemplateBuilder.AddFilled( (GameObject)GameTypes.GetValue( aComponent, "m_EffectsPanel" ), GameTypes.Get( "TooltipTrigger" ), 1 );
+					GameTypes.Set( lTrigger, "TooltipPanel", lTooltip );
+					GameTypes.Set( lTrigger, "bypassBlackOverlay", true );
 					// The flavor text sits in a panel hidden with it.
 					( (Component)GameTypes.GetValue( aComponent, "m_TxtFlavorText" ) ).transform.SetParent( TemplateBuilder.Child( aComponent.gameObject, "Flavor" ).transform, false );
 					break;
@@ -443,6 +448,15 @@ namespace Host
 					GameTypes.Set( aComponent, "AnimationDelay", 0.5f );
 					GameTypes.Set( aComponent, "AnimationDuration", 0.75f );
 					GameTypes.Set( aComponent, "AnimationInterval", 0.25f );
+					break;
+				case "ActionPopup":
+					// Each panel's animator sits on the panel: its Close clip ends in the panel's ClosePanel, which hides the popup.
+					foreach ( string[] lPanel in new[] { new[] { "StandardProjects", "StandardProject" }, new[] { "Milestones", "Milestones" }, new[] { "Awards", "Awards" } } )
+					{
+						var lAnimator = ( (Component)GameTypes.GetValue( aComponent, lPanel[ 0 ] ) ).gameObject.AddComponent<Animator>();
+						lAnimator.runtimeAnimatorController = new RuntimeAnimatorController( new AnimationClip( "Close", 0.5f, new AnimationEvent( 0.5f, "ClosePanel" ) ) );
+						GameTypes.Set( aComponent, "m_Animator" + lPanel[ 1 ], lAnimator );
+					}
 					break;
 				case "ActionPanelBase":
 				case "MilestonesPanel":

@@ -436,7 +436,7 @@ namespace Tests
 		}
 
 		[ Fact ]
-		public void Terms_TheScreensName_ShowTheirTexts_TheLegalPages_TheDraftsKeep_AndABigCardsEffectTooltip()
+		public void Terms_TheScreensName_ShowTheirTexts_TheLegalPages_AndTheDraftsKeep()
 		{
 			void ShowsTexts( Frontend aFrontend, params string[] aTerms )
 			{
@@ -451,8 +451,6 @@ namespace Tests
 			Frontend frontend = StartGame( true, 2 );
 			PlayHumanUntil( frontend, () => Phase == EStateMachine.DraftResearch && Shown( "CardSelectionScreen" ) );
 			ShowsTexts( frontend, "Menus/Keep" );
-			frontend.Execute( "press CardPreview.CloseViewCards" );
-			ShowsTexts( frontend, "Tooltip/Card_Effect_title", "Tooltip/Card_Effect" );
 
 			Boot.Relaunch();
 			frontend = new Frontend( m_Out );
@@ -559,7 +557,9 @@ namespace Tests
 			Func< bool > plannerOffered = () => ( (UnityEngine.UI.Button)GameTypes.GetValue( UnityEngine.Object.FindObjectsOfType< MilestoneElement >().Single( m => m.name == "Planner" ), "UseButton" ) ).gameObject.activeInHierarchy;
 			Assert.False( plannerOffered() );
 
-			frontend.Execute( "press ActionPopup.OnCloseButtonClick" );
+			// The back key closes the popup as its close button does (the panel's close clip hides it).
+			frontend.Execute( "key Escape" );
+			Assert.False( Shown( "ActionPopup" ) );
 			frontend.Execute( "press Award.OnClick" );
 			Use( frontend, "Landlord" );
 			PlayHumanUntil( frontend, () => Game.GameData.AwardsData.GetAchievements().Any( a => a != null ) );
@@ -735,7 +735,16 @@ namespace Tests
 			Assert.Equal( sorted.OrderByDescending( c => c ), sorted );
 			frontend.Execute( "press ViewPlayerCardsScreen.SortCardsByCost" );
 			Assert.Equal( Enumerable.Reverse( sorted ), costs( shownCards( "ViewPlayerCardsScreen" ) ) );
-			frontend.Execute( "press ViewPlayerCardsScreen.CloseScreen" );
+
+			// A big card of the hand: its effects' tooltip shows once they are pointed at, and a touch hides it.
+			frontend.Execute( "press CardPreview.CloseViewCards" );
+			Func< bool > effectsTooltip = () => UnityEngine.Object.FindObjectsOfType< TooltipTrigger >().Any( t => t.name == "m_EffectsPanel" && t.TooltipPanel.activeInHierarchy );
+			Assert.False( effectsTooltip() );
+			frontend.Execute( "press m_EffectsPanel.OnPointerEnter" );
+			Assert.True( effectsTooltip() );
+			frontend.Execute( "tap " + UnityEngine.Object.FindObjectsOfType< HexagonalBoardTile >().First().BoardTileID );
+			Assert.False( effectsTooltip() );
+			frontend.Execute( "key Escape" );
 
 			// The played cards, the corporation, the tray's popups.
 			frontend.Execute( "press HUD_PlayerTray.OpenPlayerUsedCardsView" );

@@ -221,15 +221,16 @@ namespace UnityEngine
 			return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 		}
 
+		/// <summary>The object asked is always searched, whatever its state; below it, the objects active under it unless inactive ones are asked for.</summary>
 		private void CollectInChildren(Type aType, bool aIncludeInactive, List<Component> aResult)
 		{
-			if (aIncludeInactive || activeInHierarchy)
-			{
-				aResult.AddRange(GetComponents(aType));
-			}
+			aResult.AddRange(GetComponents(aType));
 			foreach (Transform lChild in m_Transform.m_Children.ToArray())
 			{
-				lChild.gameObject.CollectInChildren(aType, aIncludeInactive, aResult);
+				if (aIncludeInactive || lChild.gameObject.activeSelf)
+				{
+					lChild.gameObject.CollectInChildren(aType, aIncludeInactive, aResult);
+				}
 			}
 		}
 

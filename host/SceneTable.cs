@@ -365,6 +365,10 @@ namespace Host
 					( (Animator)GameTypes.GetValue( aComponent, "m_RawImageAnimator" ) ).runtimeAnimatorController = new RuntimeAnimatorController(
 						new AnimationClip( "FadeOut", 0.5f, new AnimationEvent( 0.5f, "OnFadeComplete" ) ) );
 					break;
+				case "GameCreationScreen":
+					// A lost connection of an online game's creation hides this screen for the main menu.
+					GameTypes.Set( (Component)GameTypes.GetValue( aComponent, "changeToMainMenuOnDisconnect" ), "screenToHide", aComponent );
+					break;
 				case "SettingScreen":
 					SettingPanels( aComponent.gameObject );
 					break;

@@ -133,6 +133,23 @@ namespace Tests
 		}
 
 		[ Fact ]
+		public void GameCreation_OfAnOnlineGame_GoesBackToTheMainMenu_WhenTheConnectionIsLost()
+		{
+			WithServices( Alice(), ( frontend, accounts ) =>
+			{
+				SignIn( frontend );
+				frontend.Execute( "press MainMenuScreen.OnOnlineButtonTriggerWhenLoggedIn" );
+				frontend.Execute( "press OnlineGameScreen.OnCreatePublicGameClick" );
+				Assert.Equal( "GameCreationScreen", TopScreen );
+				m_StopServices();
+				Func< string[] > shown = () => Frontend.ShownScreens().Select( s => s.GetType().Name ).ToArray();
+				WaitFor( frontend, () => shown().Contains( "MainMenuScreen" ) );
+				Assert.Contains( "MainMenuScreen", shown() );
+				Assert.DoesNotContain( "GameCreationScreen", shown() );
+			} );
+		}
+
+		[ Fact ]
 		public void Invitation_ToAFriend_IsDeclined_ThenAccepted_AndTheGameStartsForBoth()
 		{
 			Servers.Accounts friends = AliceAndBob();

@@ -40,6 +40,14 @@ namespace Host
 			new[] { "AnimationSpeedEvent", "OnAnimationSpeedChange" },
 		};
 
+		/// <summary>The events the prefabs raised for the analytics manager (the more-games view's opening and closing, the contact button) and the handler each one calls.</summary>
+		public static readonly string[][] ANALYTICS_EVENTS =
+		{
+			new[] { "CrossPromoOpenedEvent", "LogCrossPromoOpened" },
+			new[] { "CrossPromoClosedEvent", "LogCrossPromoClosed" },
+			new[] { "CustomerSupportEvent", "LogCustomerSupportDisplayed" },
+		};
+
 		/// <summary>The tutorial's step events, raised as game events for the listeners of other prefabs.</summary>
 		private static readonly string[] TUTORIAL_EVENTS = { "TutorialStepChangedEvent", "TutorialStepStartEvent", "TutorialStepEndEvent" };
 
@@ -178,7 +186,7 @@ namespace Host
 		/// <summary>The data sets under 002_LorvaTor/Assets the boot needs, and the settings events.</summary>
 		private static void LoadAssets()
 		{
-			foreach ( string lEvent in SETTING_EVENTS.Select( e => e[ 0 ] ).Concat( TUTORIAL_EVENTS ) )
+			foreach ( string lEvent in SETTING_EVENTS.Concat( ANALYTICS_EVENTS ).Select( e => e[ 0 ] ).Concat( TUTORIAL_EVENTS ) )
 			{
 				SceneTable.Assets[ lEvent ] = TemplateBuilder.Asset( "LorvaTor.Events.GameEvent", lEvent );
 			}

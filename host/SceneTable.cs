@@ -513,6 +513,21 @@ namespace Host
 					{
 						Listener( aComponent, lEvent[ 0 ], lEvent[ 1 ] );
 					}
+					foreach ( string[] lEvent in Boot.ANALYTICS_EVENTS )
+					{
+						Listener( aComponent, lEvent[ 0 ], lEvent[ 1 ], "Response" );
+					}
+					break;
+				case "CrossPromoView":
+					// The more-games page's opening and closing, logged by the analytics manager.
+					Event( aComponent, "OpenShowcasePage" ).AddPersistentListener( Assets[ "CrossPromoOpenedEvent" ], "Raise" );
+					Event( aComponent, "CloseShowcase" ).AddPersistentListener( Assets[ "CrossPromoClosedEvent" ], "Raise" );
+					break;
+				case "OptionScreen":
+					// The contact button opens the support's questions, logged by the analytics manager.
+					Button lSupport = TemplateBuilder.Child( aComponent.gameObject, "SupportButton" ).AddComponent<Button>();
+					lSupport.onClick.AddPersistentListener( aComponent, "OnSupportButtonTriggered" );
+					lSupport.onClick.AddPersistentListener( Assets[ "CustomerSupportEvent" ], "Raise" );
 					break;
 				case "TutorialArrow":
 					// It hides itself between the steps it points in: its listeners sit beside it.

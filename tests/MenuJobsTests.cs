@@ -382,7 +382,7 @@ namespace Tests
 					Assert.Equal( "CrossPromoView", TopScreen );
 					frontend.Execute( "key Escape" );
 					frontend.Execute( "press MainMenuScreen.OnOptionButtonTrigger" );
-					frontend.Execute( "press OptionScreen.OnSupportButtonTriggered" );
+					frontend.Execute( "press OptionScreen.SupportButton" );
 					Assert.Contains( "Helpshift: would show the FAQs.", logged );
 					frontend.Execute( "key Escape" );
 					OpenLogin( frontend );
@@ -407,6 +407,9 @@ namespace Tests
 			// The analytics went to the local log: the boot, the screens shown with their attributes.
 			var events = File.ReadAllLines( Path.Combine( m_DataPath, "analytics.log" ) ).Select( Newtonsoft.Json.Linq.JObject.Parse ).ToList();
 			Assert.Contains( events, e => (string)e[ "event" ] == "APP_BOOT" );
+			// The more-games view opened and closed, the contact button pressed.
+			Assert.Equal( new[] { "CROSSPROMO_OPENED", "CROSSPROMO_CLOSED", "CUSTOMER_SUPPORT_DISPLAYED" },
+				events.Select( e => (string)e[ "event" ] ).Where( e => e.StartsWith( "CROSSPROMO" ) || e.StartsWith( "CUSTOMER" ) ) );
 			Assert.Contains( events, e => (string)e[ "event" ] == "SCREEN_DISPLAY" && (string)e[ "attributes" ][ "screen_current" ] == "OptionScreen"
 				&& (string)e[ "attributes" ][ "context" ] == "outgame" );
 			Func< string, string > change = setting => string.Join( " ", events.Where( e => (string)e[ "event" ] == "SETTING_CHANGE" && (string)e[ "attributes" ][ "setting" ] == setting )

@@ -135,10 +135,10 @@ namespace Host
 		};
 
 		/// <summary>
-		/// The buttons the prefabs marked for the lessons' steps (a TutorialButton of a type): the part (its class,
-		/// or class[key] in a keyed list), the field of its button (or of the object or canvas group a button sat
-		/// on; empty: the part's own object; no such field: its child of that name), the type and the tutorial
-		/// arrow pointing at it, if any.
+		/// The buttons the prefabs marked for the lessons' steps (a TutorialButton of a type), and the parts their
+		/// arrows point at: the part (its class, or class[key] in a keyed list), the field of its button (or of the
+		/// object or canvas group a button sat on; empty: the part's own object; no such field: its child of that
+		/// name), the type (empty: no button, an arrow alone) and the tutorial arrow pointing at it, if any.
 		/// </summary>
 		private static readonly string[][] TUTORIAL_BUTTONS =
 		{
@@ -148,16 +148,28 @@ namespace Host
 			new[] { "StandardProjectElement[City]", "UseButton", "CityStandardProject", "StandardProjectCity" },
 			new[] { "StandardProjectElement[SellPatents]", "UseButton", "SellPatentStandardProject", "StandardProjectSellPatent" },
 			new[] { "MilestoneElement[Terraformer]", "UseButton", "TerraformerMilestone", "MilestonesTerraformer" },
-			new[] { "AwardElement[Landlord]", "UseButton", "LandlordAward" },
+			new[] { "AwardElement[Landlord]", "UseButton", "LandlordAward", "LandlordAward" },
 			new[] { "HUD_TogglePopupButton[CardActionsPopup]", "OpenButton", "P_Tray_AvailableActions", "PlayerBoardAction" },
-			new[] { "HUD_PlayerTray", "PlantConversion", "P_Tray_PlantConvertion", "PlantConversion" },
-			new[] { "HUD_PlayerTray", "HeatConversion", "P_Tray_HeatConvertion", "HeatConversion" },
-			new[] { "HUD_PlayerTray", "CardHand", "P_Tray_PlayerCards", "SelectHandDeck" },
-			new[] { "HUD_EndTurnPanel", "", "PlayerTabSkipTurnButton", "PlayerTabButton" },
+			new[] { "HUD_PlayerTray", "PlantConversion", "P_Tray_PlantConvertion" },
+			new[] { "HUD_PlayerTray", "HeatConversion", "P_Tray_HeatConvertion" },
+			new[] { "HUD_PlayerTray", "CardHand", "P_Tray_PlayerCards" },
+			// The tray's arrows sit on the tray: the game hides its buttons while the human is not to act, as a step starts.
+			new[] { "HUD_PlayerTray", "", "", "PlayerBoard" },
+			new[] { "HUD_PlayerTray", "", "", "PlantConversion" },
+			new[] { "HUD_PlayerTray", "", "", "HeatConversion" },
+			new[] { "HUD_PlayerTray", "", "", "SelectHandDeck" },
+			new[] { "HUD_PlayerTabResource[MegaCredit]", "", "", "PlayerBoardMC" },
+			new[] { "HUD_GlobalParameters", "", "", "GlobalParameters" },
+			new[] { "HUD_EndTurnPanel", "", "PlayerTabSkipTurnButton" },
 			new[] { "CardSelectionScreen", "DoneButton", "BuyCards", "ResearchPhaseBuy" },
 			new[] { "CorporationCard", "m_BtnSelect", "SelectCorporation" },
-			new[] { "BigCardPreview", "m_BtnUse", "UseCard" },
+			new[] { "CorporationCard", "TutorialArrows", "", "BeginnnerCorporation" },
+			new[] { "CardPreview", "TutorialArrow", "", "HandCard" },
+			new[] { "ScrollSnapRect", "NextButton", "NextCardArrow", "CardArrowRight" },
+			new[] { "BigCardPreview", "m_BtnUse", "UseCard", "UseCard" },
 			new[] { "CardActionElement", "m_ActiveButton", "SelectBlueAction" },
+			// At the first of the card actions listed.
+			new[] { "CardActionsPopup", "", "", "FirstAction" },
 			new[] { "Scoreboard", "DoneButton", "ScoreboardDone" },
 		};
 
@@ -266,6 +278,10 @@ namespace Host
 					return true;
 				case "MultiTabScreen.m_AvailableTabs":
 					aValue = Tabs( aOwner, aField.FieldType.GetElementType() );
+					return true;
+				case "CardPreview.TutorialArrow":
+					// What a lesson's marked card shows, the others hide: the holder of its arrow (TUTORIAL_BUTTONS).
+					aValue = TemplateBuilder.Child( aOwner.gameObject, aField.Name );
 					return true;
 				case "TESTCorporationsLoader.ScrollContainerPrefab":
 					// Named as a prefab, it is the container the cards are laid out in.
@@ -415,8 +431,13 @@ namespace Host
 					break;
 				case "HUD_PlayerTab":
 					aComponent.gameObject.AddComponent<LayoutElement>();
-					// Its tutorial arrow points at the tab.
+					// Its tutorial arrows point at the tab and at its button.
 					GameTypes.Set( ( (GameObject)GameTypes.GetValue( aComponent, "TutorialArrow" ) ).GetComponent( GameTypes.Get( "TutorialArrow" ) ), "ArrowType", GameTypes.Enum( "ETutorialArrow", "PlayerTab" ) );
+					GameTypes.Set( TemplateBuilder.AddFilled( (GameObject)GameTypes.GetValue( aComponent, "TutorialArrow2" ), GameTypes.Get( "TutorialArrow" ), 1 ), "ArrowType", GameTypes.Enum( "ETutorialArrow", "PlayerTabButton" ) );
+					break;
+				case "CorporationCard":
+					// Its arrows wait hidden: the card shows them on the beginner corporation in a lesson.
+					( (GameObject)GameTypes.GetValue( aComponent, "TutorialArrows" ) ).SetActive( false );
 					break;
 				case "HUD_GlobalParameterBar":
 					// The slider and its gain highlight span their parameter's range in the game data, as the prefabs' did.
@@ -515,9 +536,10 @@ namespace Host
 					}
 					break;
 				case "TutorialArrow":
-					// It hides itself between the steps it points in: its listeners sit beside it.
+					// It hides itself between the steps it points in: the start's listener sits beside it; the end's goes with
+					// it, as it shows in the tutorial's arrow container after the part it points at may have been hidden.
 					Listener( aComponent, "TutorialStepStartEvent", "OnTutorialStepStart", "ResponseSender", aComponent.transform.parent.gameObject );
-					Listener( aComponent, "TutorialStepEndEvent", "OnTutorialStepEnd", aHolder: aComponent.transform.parent.gameObject );
+					Listener( aComponent, "TutorialStepEndEvent", "OnTutorialStepEnd" );
 					break;
 				case "ConsoleScreen":
 					// Each change of the line updates the suggestions and the instances.
@@ -571,6 +593,16 @@ namespace Host
 				// A button no field holds is a child of that name.
 				object lValue = lEntry[ 1 ].Length == 0 ? aPart : GameTypes.Field( aPart.GetType(), lEntry[ 1 ] ) == null ? TemplateBuilder.Child( aPart.gameObject, lEntry[ 1 ] ) : GameTypes.GetValue( aPart, lEntry[ 1 ] );
 				GameObject lObj = lValue as GameObject ?? ( (Component)lValue ).gameObject;
+				if ( lEntry.Length > 3 )
+				{
+					Component lArrow = TemplateBuilder.AddFilled( TemplateBuilder.Child( lObj, "TutorialArrow" ), GameTypes.Get( "TutorialArrow" ), 1 );
+					GameTypes.Set( lArrow, "ArrowType", GameTypes.Enum( "ETutorialArrow", lEntry[ 3 ] ) );
+				}
+				// A part an arrow points at, no button.
+				if ( lEntry[ 2 ].Length == 0 )
+				{
+					continue;
+				}
 				if ( lObj.GetComponent<Button>() == null )
 				{
 					lObj.AddComponent<Button>();
@@ -579,11 +611,6 @@ namespace Host
 				GameTypes.Set( lMark, "ButtonType", GameTypes.Enum( "ETutorialButtonType", lEntry[ 2 ] ) );
 				// Its group keeps it locked while a step allows another, whatever the game sets on the button.
 				GameTypes.Set( lMark, "CanvasGroup", lObj.GetComponent<CanvasGroup>() ?? lObj.AddComponent<CanvasGroup>() );
-				if ( lEntry.Length > 3 )
-				{
-					Component lArrow = TemplateBuilder.AddFilled( TemplateBuilder.Child( lObj, "TutorialArrow" ), GameTypes.Get( "TutorialArrow" ), 1 );
-					GameTypes.Set( lArrow, "ArrowType", GameTypes.Enum( "ETutorialArrow", lEntry[ 3 ] ) );
-				}
 			}
 		}
 

@@ -13,7 +13,7 @@ namespace Tests
 {
 	/// <summary>
 	/// Job 25: lessons 2 to 5, each from the selection screen to its end, the forced actions done as
-	/// the steps ask and another choice refused while the step waits.
+	/// the steps ask and another choice refused while the step waits, each step's arrow shown alone.
 	/// </summary>
 	public class TutorialLessonTests : EngineTest
 	{
@@ -36,6 +36,9 @@ namespace Tests
 			var lButton = ( (Component)GameTypes.GetValue( UnityEngine.Object.FindObjectsOfType< T >().Single( aWhich ), aButton ) ).GetComponent< Button >();
 			return lButton.gameObject.activeInHierarchy && lButton.IsInteractable();
 		}
+
+		/// <summary>Asserts the lessons' arrows shown are those (by their types).</summary>
+		private static void Marked( params ETutorialArrow[] aArrows ) => Assert.Equal( aArrows, UnityEngine.Object.FindObjectsOfType< TutorialArrow >().Select( a => a.ArrowType ).ToArray() );
 
 		private static int[] Highlighted => UnityEngine.Object.FindObjectsOfType< HexagonalBoardTile >().Where( t => t.IsHighlighted() ).Select( t => t.BoardTileID ).ToArray();
 
@@ -89,9 +92,10 @@ namespace Tests
 		{
 			StartLesson( 2 );
 			Until( "Lesson2.Parameters" );
+			Marked( ETutorialArrow.GlobalParameters );
 			Do( "press TutorialPopup.m_BtnOk" );
 			Until( "Lesson2.Open", () => HumanToAct );
-			Assert.Equal( ETutorialArrow.StandardProject, TM_TutorialManager.Instance.TutorialScreen.ArrowContainer.GetComponentsInChildren< TutorialArrow >().Single().ArrowType );
+			Marked( ETutorialArrow.StandardProject );
 			Assert.False( Usable< HUD_TopActionButton >( b => b.GetActionType() == EActionType.Award, "ActionButton" ) );
 			Do( "press HUD_TopActionButton[ActionType=StandardProject].OnClick" );
 
@@ -113,6 +117,7 @@ namespace Tests
 			Assert.Equal( new[] { 59 }, Game.GameData.GetPlayerBoardData( 1 ).HandCards );
 			Do( "press HUD_EndTurnPanel.OnEndTurnSelected" );
 			Until( "Lesson2.End" );
+			Marked();
 			Finish( EAchievementList.TutorialStandradProjects );
 		}
 
@@ -121,8 +126,10 @@ namespace Tests
 		{
 			StartLesson( 3 );
 			Until( "Lesson3.Corporation", () => Shown( "CorporationSelectionPopup" ) );
+			Marked( ETutorialArrow.BeginnnerCorporation );
 			Do( "press CorporationCard[CorporationType=Beginner].SelectCorporation" );
 			Until( "Lesson3.Board", () => !Shown( "CardSelectionScreen" ) );
+			Marked( ETutorialArrow.PlayerBoardMC );
 			Do( "press TutorialPopup.m_BtnOk" );
 
 			// The card choice comes back with the lesson's cards alone.
@@ -135,17 +142,21 @@ namespace Tests
 			Assert.False( Usable< HUD_TopActionButton >( b => b.GetActionType() == EActionType.StandardProject, "ActionButton" ) );
 			Do( "press HUD_PlayerTray.OpenPlayerDeckView" );
 			Until( "Lesson3.Expand" );
+			Marked( ETutorialArrow.HandCard );
 			Do( "press CardPreview[CardId=71].CloseViewCards" );
 			Assert.True( Shown( "ViewPlayerCardsScreen" ) );
 			Do( "press CardPreview[CardId=50].CloseViewCards" );
 			Until( "Lesson3.Next", () => Shown( "ExpandPlayerCardsScreen" ) );
+			Marked( ETutorialArrow.CardArrowRight );
 			Do( "press ScrollSnapRect.NextScreen" );
 
 			Until( "Lesson3.Use" );
+			Marked( ETutorialArrow.UseCard );
 			Assert.False( Usable< BigCardPreview >( c => c.CardId == 71, "m_BtnUse" ) );
 			Do( "press BigCardPreview[CardId=71].OnConfirmPressed" );
 			Do( "press BigCardPreview[CardId=50].OnConfirmPressed" );
 			Until( "Lesson3.End" );
+			Marked();
 			Assert.Equal( new[] { 71, 62 }, Game.GameData.GetPlayerBoardData( 1 ).HandCards );
 			Finish( EAchievementList.TutorialCards );
 		}
@@ -155,6 +166,7 @@ namespace Tests
 		{
 			StartLesson( 4 );
 			Until( "Lesson4.Board" );
+			Marked( ETutorialArrow.PlayerBoard );
 			// The board shown over the lesson's blocker, which a touch closes.
 			Assert.Equal( TM_TutorialManager.Instance.TutorialScreen.ContentPanel, Game.HUD.PlayerTray.transform.parent );
 			Assert.True( ( (GameObject)GameTypes.GetValue( TM_TutorialManager.Instance.TutorialScreen, "m_Blocker" ) ).activeInHierarchy );
@@ -164,6 +176,7 @@ namespace Tests
 
 			// Only the marked card's action: the other one draws no card.
 			Until( "Lesson4.Use" );
+			Marked( ETutorialArrow.FirstAction );
 			TM_PlayerResourceDataBank bank = Game.GameData.GetPlayerBoardData( 1 ).ResourceBank;
 			int credits = bank[ EResourceType.MegaCredit ].Quantity;
 			Do( "press CardActionElement[CardId=14].OnActionButtonTriggered" );
@@ -171,6 +184,7 @@ namespace Tests
 			Do( "press CardActionElement[CardId=13].OnActionButtonTriggered" );
 
 			Until( "Lesson4.Plants", () => HumanToAct );
+			Marked( ETutorialArrow.PlantConversion );
 			Assert.Equal( credits + 5, bank[ EResourceType.MegaCredit ].Quantity );
 			Assert.False( Usable< HUD_PlayerTray >( t => true, "HeatConversion" ) );
 			Do( "press HUD_PlayerTray.OnPlantConversion" );
@@ -194,13 +208,16 @@ namespace Tests
 			Until( "Lesson5.Awards", () => HumanToAct );
 			Do( "press HUD_TopActionButton[ActionType=Award].OnClick" );
 			Until( "Lesson5.Fund" );
+			Marked( ETutorialArrow.LandlordAward );
 			Assert.False( Usable< AwardElement >( e => e.name == "Banker", "UseButton" ) );
 			Do( "press AwardElement[AwardType=Landlord].OnUseButtonPressed" );
 			Until( "Lesson5.Heat", () => HumanToAct );
+			Marked( ETutorialArrow.HeatConversion );
 			Do( "press HUD_PlayerTray.OnHeatConversion" );
 
 			// The last global parameter is done: the generation's end is the game's.
 			Until( "Lesson5.Pass", () => HumanToAct );
+			Marked( ETutorialArrow.PlayerTabButton );
 			Do( "press HUD_EndTurnPanel.OnEndTurnSelected" );
 			EngineLoop.RunUntil( () => Game.GameInfo.CurrentPlayerLocalId == 2, 60f );
 			Until( "Lesson5.Pass", () => HumanToAct );

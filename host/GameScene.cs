@@ -3,10 +3,11 @@ using UnityEngine;
 namespace Host
 {
 	/// <summary>
-	/// What the game scene held: the camera, the game object (TM_Game) with its board and camera
-	/// controller, and one board tile a slot of the board's data set, each with the collider a tap
-	/// hits; in a pass-and-play game, the popup asking to pass the device. Art is blank. The
-	/// templates are made with the others at the boot; each load of the scene copies them.
+	/// What the game scene held: the camera, the game object (TM_Game) with its board, camera
+	/// controller and synchronizer with the game server, and one board tile a slot of the board's
+	/// data set, each with the collider a tap hits; in a pass-and-play game, the popup asking to
+	/// pass the device. Art is blank. The templates are made with the others at the boot; each load
+	/// of the scene copies them.
 	/// </summary>
 	public static class GameScene
 	{
@@ -32,6 +33,8 @@ namespace Host
 			Component lLook = TemplateBuilder.AddFilled( lContainer.gameObject, GameTypes.Get( "VisualTileController" ), 1 );
 			// The planet's mesh is blank: one vertex, whose colour the tiles' changes fade.
 			( (MeshFilter)GameTypes.GetValue( lLook, "planetMeshFilter" ) ).sharedMesh = new Mesh { vertices = new Vector3[ 1 ], colors32 = new Color32[ 1 ] };
+			// The game's synchronizer with the game server (a lost connection quits the game; offline it removes itself).
+			GameTypes.Set( lGame.gameObject.AddComponent<OnlineGameSynchronizer>(), "game", lGame );
 			Component lTile = TemplateBuilder.Build( "HexTile", "HexagonalBoardTile" );
 			lTile.gameObject.AddComponent<MeshRenderer>();
 			lTile.gameObject.AddComponent<Collider>().radius = TILE_SPACING / 2f;

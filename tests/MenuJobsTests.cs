@@ -456,6 +456,9 @@ namespace Tests
 			} );
 		}
 
+		/// <summary>Stops the servers' stand-in of the job that WithServices runs (their connections drop).</summary>
+		private Action m_StopServices;
+
 		/// <summary>Runs the job from the main menu with the servers' stand-in (on this machine) serving those accounts.</summary>
 		private void WithServices( Servers.Accounts accounts, Action< Frontend, Servers.Accounts > aJob )
 		{
@@ -464,6 +467,7 @@ namespace Tests
 			var game = new Servers.GameServer( accounts, gamePort );
 			rest.Start();
 			game.Start();
+			m_StopServices = () => { rest.Stop(); game.Stop(); };
 			Environment.SetEnvironmentVariable( NetworkParameters.REST_PORT_SETTING, restPort.ToString() );
 			Environment.SetEnvironmentVariable( NetworkParameters.GAME_PORT_SETTING, gamePort.ToString() );
 			try
@@ -474,8 +478,7 @@ namespace Tests
 			{
 				Environment.SetEnvironmentVariable( NetworkParameters.REST_PORT_SETTING, null );
 				Environment.SetEnvironmentVariable( NetworkParameters.GAME_PORT_SETTING, null );
-				rest.Stop();
-				game.Stop();
+				m_StopServices();
 			}
 		}
 

@@ -289,6 +289,24 @@ namespace Tests
 			} );
 		}
 
+		[ Fact ]
+		public void OnlineGame_WhoseServersAreLost_QuitsToTheMenu_WithTheNotice()
+		{
+			WithServices( AliceAndBob(), ( frontend, accounts ) =>
+			{
+				using var bob = new SecondClient( "bob", "bob-pass" );
+				JoinBobsGame( frontend, bob );
+				frontend.Execute( "until HUDScreen" );
+				m_StopServices();
+				string notice = LocalizationInterface.GetLocalizedText( "ErrorMsg/loginOut_Menu" );
+				frontend.Execute( "until " + notice );
+				Assert.Null( GameManager.Instance.Game );
+				Assert.Equal( notice, PopupText( "Message" ) );
+				frontend.Execute( "press GenericPopup.DefaultOkButton" );
+				Assert.Equal( "MainMenuScreen", TopScreen );
+			} );
+		}
+
 		/// <summary>A player's set-up: the first corporation offered, the cards as offered.</summary>
 		private static readonly string[] SetUp = { "until CorporationSelectionPopup", "press CorporationCard.SelectCorporation", "until CardSelectionScreen", "press CardSelectionScreen.OnConfirmSelected" };
 

@@ -73,11 +73,14 @@ public class AchievementScreen : LorvaTor.ScreenModule.BaseScreen
 	public void OnPanelSelected(AchievementPanel aPanel)
 	{
 		// The first pick starts from the default enum value; if that achievement was hidden it has
-		// no panel, and this lookup throws.
+		// no panel, and there is no previous highlight to clear.
 		if (m_CurrentPanelID != aPanel.AchievementID)
 		{
 			// Asking the previous panel to compare itself with the new one clears its highlight.
-			m_PanelDictionary[m_CurrentPanelID].OnPanelSelected(aPanel);
+			if (m_PanelDictionary.TryGetValue(m_CurrentPanelID, out AchievementPanel aPreviousPanel))
+			{
+				aPreviousPanel.OnPanelSelected(aPanel);
+			}
 			m_CurrentPanelID = aPanel.AchievementID;
 		}
 

@@ -46,7 +46,7 @@ public class ActivateOnPhase : MonoBehaviour
 		bool isActive = m_PhaseStateMachineID == aPhaseStateMachineID;
 
 		// The call is made only when the state differs, to avoid redundant SetActive calls.
-		if (isActive != gameObject.activeInHierarchy)
+		if (isActive != gameObject.activeSelf)
 		{
 			gameObject.SetActive(isActive);
 		}

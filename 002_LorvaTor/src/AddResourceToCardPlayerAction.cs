@@ -48,9 +48,9 @@ public class AddResourceToCardPlayerAction: PlayerAction
 		}
 		else if (m_CardResourceTarget == ECardResourceTarget.AnotherOfYourCards)
 		{
-			foreach (Tuple<EResourceType, int> cardResource in MonoSingleton<GameManager>.Instance.Game.GameData.GetPlayerBoardData(PlayerID).ResourcesOnCards.Values)
+			foreach (KeyValuePair<int, Tuple<EResourceType, int>> cardResource in MonoSingleton<GameManager>.Instance.Game.GameData.GetPlayerBoardData(PlayerID).ResourcesOnCards)
 			{
-				if (cardResource.Item1 == m_ResourceType)
+				if (cardResource.Key != m_CardID && cardResource.Value.Item1 == m_ResourceType)
 				{
 					return true;
 				}

@@ -37,7 +37,10 @@ public class AnimatorSpeedModifier : MonoBehaviour
 
     private void OnDisable()
     {
-        RevertSpeedModifier();
+        if (AnimatorToModify != null)
+        {
+            AnimatorToModify.speed /= m_SpeedFactor;
+        }
     }
     public void ApplySpeedModifier()
     {

@@ -107,7 +107,14 @@ public class CameraController : MonoBehaviour
     {
       // The board moves opposite to the finger delta so it follows the drag; drags over UI are
       // ignored.
-      BoardMovementControllerProxy.MoveBoard(-aInputData.DeltaPosition);
+      if (BoardMovementControllerProxy == null)
+      {
+        BoardMovementControllerProxy = FindObjectOfType<BoardMovementController>();
+      }
+      if (BoardMovementControllerProxy != null)
+      {
+        BoardMovementControllerProxy.MoveBoard(-aInputData.DeltaPosition);
+      }
     }
   }
 

@@ -67,6 +67,11 @@ public class CardInfoTooltipPanel : TogglePanel
             m_CardOutline.color = GameManager.Instance.DataSet.ColorBank.GetCardColorDefinition(m_cardData.Color).HighlightColor;
         }
 
+        if (m_VictoryPointElement != null)
+        {
+            m_VictoryPointElement.SetActive(false);
+        }
+
         switch (aMode)
         {
             case ECardInfoTooltipMode.Action:

@@ -123,7 +123,7 @@ public class CardResourceElement : MonoBehaviour, IPointerEnterHandler, IPointer
 
         if (aHighlight)
         {
-            if (aQuantityAdded < 0 && m_DefaultAmount < aQuantityAdded)
+            if (aQuantityAdded < 0 && m_DefaultAmount < -aQuantityAdded)
             {
                 m_TxtResourceAmount.text = "0";
                 SetQuantityAdded(-m_DefaultAmount);
@@ -234,6 +234,10 @@ public class CardResourceElement : MonoBehaviour, IPointerEnterHandler, IPointer
                 {
                     UpdateSelection(false);
                 }
+            }
+            else
+            {
+                UpdateSelection(false);
             }
         }
     }

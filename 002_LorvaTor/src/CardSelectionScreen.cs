@@ -214,13 +214,11 @@ public class CardSelectionScreen : BaseScreen
         m_NumCardsToSelect = m_AvailableCards.Count;
 
         m_RequestedAgent.SelectedCardIDs = aSelectedCards;
-        // A non-empty forced selection locks the cards that are not selected, even though the
-        // selection list is cleared just below.
+        // A non-empty forced selection locks the cards that are not selected.
         if(aSelectedCards.Count > 0)
         {
             m_DisableUnselectedCards = true;
         }
-        m_RequestedAgent.SelectedCardIDs.Clear();
 
         ConfigureVisuals();
     }

@@ -407,6 +407,12 @@ public class ChatScreen : BaseScreen
 		{
 			RemoveChatUser(aPlayerRemoved);
 		}
+		else
+		{
+			ChatUser chatUser = m_ChatUsers.Find(c => c.Player.DowPlayer.w_w_w_id == aPlayerRemoved.DowPlayer.w_w_w_id);
+			if (chatUser != null)
+				VerifyChatUsersBasedOnFilter(chatUser);
+		}
 
 		// "remove" is logged whenever the player is no longer a friend, which includes the end of
 		// a block for a player who was never a friend.

@@ -7,7 +7,8 @@ public class DebugOnly : MonoBehaviour
 {
     private void Awake()
     {
-        // The object is removed as soon as it wakes, so it is never used.
-        Destroy(gameObject);
+        // Outside a debug build the object is removed as soon as it wakes, so it is never used.
+        if (!Debug.isDebugBuild)
+            Destroy(gameObject);
     }
 }

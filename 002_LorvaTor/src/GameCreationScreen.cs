@@ -843,11 +843,14 @@ public class GameCreationScreen : BaseScreen
     }
 
     /// <summary>
-    /// The list is replaced without destroying existing items, so items created earlier stay in
-    /// FriendListContainer.
+    /// The items created earlier are destroyed and the list is rebuilt from the server friend list.
     /// </summary>
     private void UpdateFriendList()
     {
+        for (int i = 0; i < m_FriendsToAdd.Count; i++)
+        {
+            Destroy(m_FriendsToAdd[i].gameObject);
+        }
         m_FriendsToAdd = new List<AddFriendItem>();
         for (int i = 0; i < TM_NordadexManager.Instance.ServerConnection.FriendList.Count; ++i)
         {

@@ -47,7 +47,7 @@ public class GameInfoUI : MonoBehaviour {
 		bool foundFriend = false;
 		// Stops at the first seated friend; an empty player list leaves the icon hidden.
 		for (int i = 0; i < aGameDetails.players.Count; ++i) {
-			if (!NordadexManager.Instance.ServerConnection.IsFriend(aGameDetails.players[i].w_w_w_id)) {
+			if (aGameDetails.players[i] == null || !NordadexManager.Instance.ServerConnection.IsFriend(aGameDetails.players[i].w_w_w_id)) {
 				continue;
 			}
 			foundFriend = true;

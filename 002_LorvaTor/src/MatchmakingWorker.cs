@@ -124,7 +124,7 @@ public class MatchmakingWorker : MonoBehaviour
         // Disallow multiple games created by the same player, as it can happend on NoATM/No bundle version and result in games where only the creator plays
         if (MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.ConnectedPlayer != null)
         {
-            if (aGameDetails.players.Exists(p => p.w_w_w_id == MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.ConnectedPlayer.w_w_w_id))
+            if (aGameDetails.players.Exists(p => p != null && p.w_w_w_id == MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.ConnectedPlayer.w_w_w_id))
             {
                 return false;
             }

@@ -109,10 +109,13 @@ public class GameSettingsPanel : MonoBehaviour
 
     void OnEnable()
     {
-        // Rules and draft are read even offline, but the karma, time, ranked and AI values below
+        // Rules, draft, time, ranked and AI are read even offline, but the karma values below
         // only load for online games.
         m_CurrentRules = (int)ApplicationManager.Instance.Configuration.OnlineGameParameters.GameVariant;
         m_DraftVariant = ApplicationManager.Instance.Configuration.OnlineGameParameters.IsDraftVariantGame;
+        m_CurrentTime = ApplicationManager.Instance.Configuration.OnlineGameParameters.GameTime;
+        m_Ranked = ApplicationManager.Instance.Configuration.OnlineGameParameters.IsRankedGame;
+        m_UseBotSwap = ApplicationManager.Instance.Configuration.OnlineGameParameters.UseBotSwap;
 
         if (!TM_NordadexManager.Instance.ServerConnection.GameInfo.IsOnline)
             return;
@@ -121,9 +124,6 @@ public class GameSettingsPanel : MonoBehaviour
         // 3, capped at 5.
         m_Karma = Mathf.Min(5, ApplicationManager.Instance.Configuration.OnlineGameParameters.MinimumKarma/20 + 1);
         m_MaxKarma = GetPlayerKarma();
-        m_CurrentTime = ApplicationManager.Instance.Configuration.OnlineGameParameters.GameTime;
-        m_Ranked = ApplicationManager.Instance.Configuration.OnlineGameParameters.IsRankedGame;
-        m_UseBotSwap = ApplicationManager.Instance.Configuration.OnlineGameParameters.UseBotSwap;
 
         LorvaTor.LoggerModule.Logger.Log("Game Settings for Game ID:" + TM_NordadexManager.Instance.ServerConnection.GameInfo.GameID, ELogType.OnlineDebug);
 
@@ -176,7 +176,7 @@ public class GameSettingsPanel : MonoBehaviour
     private void EnableAllButtons(bool aEnable)
     {
         // This hides the buttons rather than just disabling them.
-        List<Button> buttonList = GetComponentsInChildren<Button>().ToList();
+        List<Button> buttonList = GetComponentsInChildren<Button>(true).ToList();
 
         foreach (Button b in buttonList)
         {

@@ -142,8 +142,14 @@ public class HUD_PlayerTab : MonoBehaviour
 		}
 		EndTurnPanel.Initialize();
 		HidePlayerTurnIndicator();
-		TutorialArrow.SetActive(value: false);
-		TutorialArrow2.SetActive(value: false);
+		if (TutorialArrow != null)
+		{
+			TutorialArrow.SetActive(value: false);
+		}
+		if (TutorialArrow2 != null)
+		{
+			TutorialArrow2.SetActive(value: false);
+		}
 		PlayerNameDebug.gameObject.SetActive(value: false);
 		m_TimeLeftTimer = 5f;
 	}

@@ -48,7 +48,7 @@ public class HexagonalGrid<T> where T : BaseData
     {
         // Positions are not range-checked here; a coordinate outside ±RoofCeilingSize throws.
         Vector3 lArrayPosition = aIsArrayPosition ? aGridPosition : ConvertGridPositionToArrayPosition(aGridPosition);
-        Grid[(int)lArrayPosition.x, (int)lArrayPosition.y, (int)lArrayPosition.z] = (T)Convert.ChangeType(aTObject, typeof(T));
+        Grid[(int)lArrayPosition.x, (int)lArrayPosition.y, (int)lArrayPosition.z] = aTObject;
     }
 
     public Vector3 ConvertGridPositionToArrayPosition(Vector3 aGridVector)

@@ -24,7 +24,9 @@ public class HorseRaceMobile : HorseRace
 
         //set bar color
         var data = MonoSingleton<GameManager>.Instance.Game.GameData;
-        // In solo mode m_Winners can be empty, and then this index would throw.
+        // In solo mode m_Winners can be empty, and then the bar color is left as is.
+        if (m_Winners.Count == 0)
+            return;
         var playerBoardData = data.GetPlayerBoardData(m_Winners[0].Item2.PlayerLocalId);
         var playerColorDef = MonoSingleton<GameManager>.Instance.DataSet.ColorBank.GetPlayerColorDefinition(playerBoardData.PlayerColor);
 

@@ -114,6 +114,11 @@ public class LeaderboardPlayerInfo : MonoBehaviour
 
 	private void	OnFriendListReceived()
 	{
+		if ( m_UserRankInfo == null )
+		{
+			return;
+		}
+
 		// The connected player is never marked as a friend, and a missing connected player counts
 		// as someone else.
 		bool isConnectedPlayer = MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.ConnectedPlayer != null && MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.ConnectedPlayer.w_w_w_id == m_UserRankInfo.Id;

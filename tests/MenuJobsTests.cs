@@ -357,6 +357,10 @@ namespace Tests
 				var rows = UnityEngine.Object.FindObjectsOfType< LeaderboardPlayerInfo >().Select( row => text( row, "LeaderboardRankTxt" ) + " " + text( row, "PlayerNameTxt" ) ).OrderBy( row => row );
 				// The signed-in player stands in the box of their own.
 				Assert.Equal( new[] { "#1 bob", "#2 alice", "#3 carol" }, rows );
+				// Once the rows show, the loading row is hidden.
+				var leaderboard = Frontend.ShownScreens().OfType< LeaderboardScreen >().Single();
+				WaitFor( frontend, () => GameTypes.GetValue( leaderboard, "m_LeaderboardInstantiationCoroutine" ) == null );
+				Assert.False( ( (GameObject)GameTypes.GetValue( leaderboard, "LoadingLeaderboardInfo" ) ).activeSelf );
 			} );
 		}
 

@@ -121,13 +121,15 @@ public class LeaderboardScreen : BaseScreen {
 			yield return waitEndOfFrame;
 		}
 
-		// Taken from the child count rather than m_MaxShowed, so the loading and empty-message
-		// children and the skipped current player shift the next start index.
-		m_CurrentlyShowed = LeaderboardPlayerInfoContainer.transform.childCount;
+		// Taken from m_MaxShowed, so the loading and empty-message children and the skipped
+		// current player do not shift the next start index.
+		m_CurrentlyShowed = m_MaxShowed;
 
 		foreach (GameObject go in createdGameObjects) {
 			go.SetActive (true);
 		}
+
+		LoadingLeaderboardInfo.SetActive (false);
 
 		// Cleared last so InstantiateNextIteration refuses new batches until this one is fully
 		// shown.

@@ -86,11 +86,11 @@ public class LobbyScreen : BaseScreen
 
     private LobbyPlayerUI GetPlayerSlot(int aPlayerId)
     {
-        for (int i = 0; i < m_PlayerSlots.Count; ++i)
+        for (int i = 0; m_PlayerSlots != null && i < m_PlayerSlots.Count; ++i)
         {
             // Returns the first empty slot or the slot already holding this id, whichever comes
             // first in slot order.
-            if (m_PlayerSlots[i].GetPlayer() == null || m_PlayerSlots[i].GetPlayer().DowPlayer.id == aPlayerId)
+            if (m_PlayerSlots[i].GetPlayer() == null || (m_PlayerSlots[i].GetPlayer().DowPlayer != null && m_PlayerSlots[i].GetPlayer().DowPlayer.id == aPlayerId))
             {
                 return m_PlayerSlots[i];
             }
@@ -103,12 +103,15 @@ public class LobbyScreen : BaseScreen
         Logger.Log("Player Joined Lobby : " + aDowPlayer.name, ELogType.Online);
         LobbyPlayerUI lui = GetPlayerSlot(aDowPlayer.id);
         TM_Player tmPlayer = TM_NordadexManager.Instance.ServerConnection.GameInfo.GetPlayerWithWwwId(aDowPlayer.w_w_w_id) as TM_Player;
-        lui.SetPlayer(tmPlayer);
+        if (lui != null)
+        {
+            lui.SetPlayer(tmPlayer);
+        }
     }
 
     private void PlayerLeavedEvent(com.zenmerix.Player aDowPlayer)
     {
-        for (int i = 0; i < m_PlayerSlots.Count; ++i)
+        for (int i = 0; m_PlayerSlots != null && i < m_PlayerSlots.Count; ++i)
         {
             // Matches by player object reference, not by id.
             if (m_PlayerSlots[i].GetPlayer() != null && m_PlayerSlots[i].GetPlayer().DowPlayer == aDowPlayer)

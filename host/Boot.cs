@@ -56,7 +56,7 @@ namespace Host
 		#region Properties
 
 		/// <summary>A debug build (Host.exe --debug): the modules used in debug only start too.</summary>
-		public static bool DebugBuild { get; set; }
+		public static bool DebugBuild { get { return Debug.isDebugBuild; } set { Debug.isDebugBuild = value; } }
 
 		/// <summary>The launcher object (destroyed by the game once the boot is done).</summary>
 		public static GameObject Launcher { get; private set; }
@@ -273,11 +273,11 @@ namespace Host
 					// The log viewer, as the debug screen: in a debug build only.
 					Component lReporter = TemplateBuilder.Build( "ReporterPrefab", "Reporter" );
 					Resources.Register( "ReporterPrefab", lReporter.gameObject );
-					GameTypes.Set( aModule, "UseInDebugOnly", !DebugBuild );
+					GameTypes.Set( aModule, "UseInDebugOnly", true );
 					break;
 				case "DebugModule":
 					// A release build leaves the debug screen out; a debug build keeps it.
-					GameTypes.Set( aModule, "UseInDebugOnly", !DebugBuild );
+					GameTypes.Set( aModule, "UseInDebugOnly", true );
 					break;
 			}
 		}

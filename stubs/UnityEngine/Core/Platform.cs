@@ -59,6 +59,9 @@ namespace UnityEngine
 	/// <summary>Writes to standard error with a prefix, and raises Application.logMessageReceived.</summary>
 	public static class Debug
 	{
+		/// <summary>A development build: the host sets it for a debug build (Host.exe --debug).</summary>
+		public static bool isDebugBuild { get; set; }
+
 		public static void Log(object message) { Write(LogType.Log, message); }
 		public static void Log(object message, Object context) { Write(LogType.Log, message); }
 		public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }

@@ -79,7 +79,7 @@ namespace LorvaTor.App
 
 			foreach ( BaseModule module in AppConfig.Modules )
 			{
-				if ( !module.UseInDebugOnly )
+				if ( !module.UseInDebugOnly || Debug.isDebugBuild )
 				{
 					module.GlobalInit( modulesParentObj.transform );
 				}

@@ -62,7 +62,7 @@ namespace LorvaTor
         {
             Type type = typeof(TEnum);
             int max = GetMaxFlagInt(type);
-            for (int i = 1; i <= max; i *= 2)
+            for (int i = 1; i > 0 && i <= max; i *= 2)
             {
                 if (!HasFlags(aBitMask, i))
                     continue;

@@ -142,6 +142,11 @@ namespace LorvaTor.Console
         
         myString += aFieldInfo.Name;
       }
+      else
+      {
+        this.m_CurrentMethod = null;
+        this.m_CurrentField = null;
+      }
 
       if (aUpdateInputField)
       {
@@ -177,9 +182,12 @@ namespace LorvaTor.Console
         return;
 
       this.OutputText.text  = string.Empty;
-      // Text before the first dot is looked up as a type. Text after it filters the member
-      // suggestions.
-      string[] splits       = this.InputField.text.Split('.');
+      // Text before the last dot ahead of any '(' or '=' is looked up as a type. Text after it
+      // filters the member suggestions.
+      string myText         = this.InputField.text;
+      int memberEnd         = myText.IndexOfAny(new[] { '(', '=' });
+      int typeEnd           = myText.Substring(0, memberEnd < 0 ? myText.Length : memberEnd).LastIndexOf('.');
+      string[] splits       = typeEnd < 0 ? new[] { myText } : new[] { myText.Substring(0, typeEnd), myText.Substring(typeEnd + 1) };
       string myType         = splits[0];
       
       this.UpdateTypeSuggestion(myType);

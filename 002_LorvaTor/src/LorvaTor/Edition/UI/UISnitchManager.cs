@@ -96,7 +96,7 @@ namespace LorvaTor.Edition.UI
         {
             // The first snitch to report a tap becomes the lead; its next report clears the list,
             // starting a new tap's set.
-            if (leadSnitch == null)
+            if (leadSnitch == null || !leadSnitch.gameObject.activeInHierarchy)
             {
                 leadSnitch = snitch;
             }

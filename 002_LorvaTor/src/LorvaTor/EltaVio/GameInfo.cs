@@ -201,10 +201,13 @@ namespace LorvaTor.EltaVio
         /// </summary>
         private int GetOnlineProxyForCurrentPlayer()
         {
-            var nextLocalDifferentPlayer = this._Players.Keys.FirstOrDefault(
-                playerID => playerID != this.CurrentPlayerLocalId
-                            && this._Players[playerID].Presence == EPlayerPresence.InGame
-                            && !this.m_PlayersToReplace.Contains(playerID));
+            var nextLocalDifferentPlayer = this._Players.Values
+                .Where(player => player.DowPlayer != null
+                            && player.DowPlayer.id != this.CurrentPlayerLocalId
+                            && player.Presence == EPlayerPresence.InGame
+                            && !this.m_PlayersToReplace.Contains(player.DowPlayer.id))
+                .Select(player => player.DowPlayer.id)
+                .FirstOrDefault();
 
             return nextLocalDifferentPlayer > 0 ? nextLocalDifferentPlayer : FORBIDDEN_PLAYER_ID;
         }

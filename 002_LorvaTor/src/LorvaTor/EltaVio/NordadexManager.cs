@@ -235,7 +235,12 @@ namespace LorvaTor.EltaVio
                 return;
             }
 
-            // Unlike the other Player overload, this one does not check that avatar is non-null.
+            // Like the other Player overload, this one returns when avatar is null.
+            if (aPlayer.avatar == null)
+            {
+                return;
+            }
+
             FetchPlayerAvatar(aPlayer.avatar.image, aPlayer.w_w_w_id, aDownloadedImageCallback);
         }
 
@@ -247,6 +252,12 @@ namespace LorvaTor.EltaVio
         {
             var www = new WWW(image);
             yield return www;
+
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                www.Dispose();
+                yield break;
+            }
 
             // The format is taken from the downloaded bytes, so the aIsGif flag from the file name
             // is never read.

@@ -698,7 +698,7 @@ namespace LorvaTor.EltaVio
                     // accepted and our own has not been accepted. For example, confirmations
                     // {1:accepted, 2:not accepted} with our local id 2 give true. If we already
                     // accepted, the result is false.
-                    if (confirmation.accepted && confirmation.player_id != localId) continue;
+                    if (confirmation.player_id == localId ? !confirmation.accepted : confirmation.accepted) continue;
 
                     isFinalInvite = false;
                     break;
@@ -1188,11 +1188,10 @@ namespace LorvaTor.EltaVio
 		
 		public virtual void ReceiveMessage(ClientDataRequest aRequest)
 		{
-			// This dereferences CurrentGameDetails without a null check, so data that arrives
-			// while no game is set throws here rather than being dropped. The game_id test
+			// Data that arrives while no game is set is dropped. The game_id test
 			// discards data meant for other games the account is part of.
 			if(aRequest.data == null || aRequest.data.Length == 0 ||
-			   aRequest.game_id != Persistence.CurrentGameDetails.game_id) return;
+			   IsRequestForAnotherGame(aRequest.game_id)) return;
 
 			IMessage deserializeData = DeserializeProtoBufData<IMessage>(aRequest.data);
 
@@ -1240,9 +1239,9 @@ namespace LorvaTor.EltaVio
 
         private void OnGameOutcome(GameOutcomeRequest aRequest)
         {
-            // As in ReceiveMessage, this assumes a current game is set. The confirmation below is
+            // As in ReceiveMessage, this is ignored when no game is set. The confirmation below is
             // only sent for the game currently open.
-            if (aRequest.game_id != Persistence.CurrentGameDetails.game_id) return;
+            if (IsRequestForAnotherGame(aRequest.game_id)) return;
 
             if (OnGameOutcomeReceived != null)
                 OnGameOutcomeReceived();

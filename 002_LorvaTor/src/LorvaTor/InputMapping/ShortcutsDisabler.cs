@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -24,12 +25,20 @@ namespace LorvaTor.InputMapping
         {
             if (m_DoDisableOnEnable)
             {
-                DisableShortcuts();
+                StartCoroutine(DisableShortcutsAfterStart());
             }
+        }
+
+        private IEnumerator DisableShortcutsAfterStart()
+        {
+            // Wait one frame so the manager's Start has run.
+            yield return null;
+            DisableShortcuts();
         }
 
         private void OnDisable()
         {
+            StopAllCoroutines();
             RevertDisableShortcuts();
         }
 

@@ -44,8 +44,10 @@ namespace LorvaTor.LoggerModule
         {
             if (BitMaskHelper.HasFlags((int)LogMask, (int)aLogType))
             {
-                // Throws KeyNotFoundException when a type passes the mask but has no colour entry.
-                Log(aStrToLog, LogTypeColors[aLogType]);
+                // A type that passes the mask but has no colour entry is logged in the default colour.
+                Color color;
+                LogTypeColors.TryGetValue(aLogType, out color);
+                Log(aStrToLog, color);
             }
         }
     }

@@ -394,7 +394,11 @@ namespace LorvaTor.ScreenModule
 				// beneath it.
 				if (m_FocusedScreen.Count >= 2 && indexToRemove == m_FocusedScreen.Count - 1)
 				{
-					StartCoroutine(UpdateFocus(indexToRemove, null));
+					StartCoroutine(UpdateFocus(-1, null));
+				}
+				if (indexToRemove >= 0)
+				{
+					m_FocusedScreen.RemoveAt(indexToRemove);
 				}
 			}
 			if (aAddToHistory)

@@ -28,6 +28,7 @@ namespace LorvaTor.TutorialModule
 
 		public override void Cease()
 		{
+			MonoSingleton<ScreenManager>.Instance.OnScreenShown -= OnScreenShown;
 		}
 
 		private void OnScreenShown(EScreen aScreen, string aNavAction)

@@ -13,7 +13,7 @@ namespace LorvaTor.TutorialModule
 		/// </summary>
 		protected override void Initialize()
 		{
-			m_BoardData = MonoSingleton<GameManager>.Instance.Game.GameData.GetPlayerBoardData(MonoSingleton<GameManager>.Instance.Game.GameInfo.CurrentPlayerLocalId);
+			m_BoardData = MonoSingleton<GameManager>.Instance.Game.GameData.GetPlayerBoardData(PlayerLocalID);
 			m_BoardData.OnCorporationSet += OnCorporationSet;
 		}
 

@@ -47,7 +47,7 @@ namespace LorvaTor.TutorialModule
             }
             // Cleared here because MoveToStep only ever sets it to true.
             Data.IsCompleted = false;
-            MoveToStep(0);
+            MoveToStep(aTutorialStartStep);
 
             if (TutorialStartEvent != null)
             {

@@ -52,7 +52,7 @@ namespace LorvaTor.VersionModule
                 // Resources.
                 versionFile = Resources.Load(VERSION_FILE_NAME) as TextAsset;
             }
-            return versionFile.text;
+            return versionFile != null ? versionFile.text : DEFAULT_VALUE;
         }
 
         public void SaveVersionNumber()

@@ -20,7 +20,7 @@ public class MatchmakingWorker : MonoBehaviour
 
     public void Initialize(float aTimeWaitPerReset)
     {
-        m_TimeWaitPerReset = aTimeWaitPerReset * 1000;
+        m_TimeWaitPerReset = aTimeWaitPerReset;
         MonoSingleton<NordadexManager>.Instance.ServerConnection.GameListReceivedEvent += GameListReceived;
         MonoSingleton<NordadexManager>.Instance.ServerConnection.GameInfo.Reset();
         MonoSingleton<NordadexManager>.Instance.ServerConnection.GameStartEvent += OnGameStarted;
@@ -105,6 +105,7 @@ public class MatchmakingWorker : MonoBehaviour
         Logger.Log("Join Game Denied " + aDeniedRequest.cause.ToString(), ELogType.Online);
         MonoSingleton<NordadexManager>.Instance.ServerConnection.LeaveGame(true);
         m_JoinedGame = false;
+        m_FoundGame = null;
     }
 
     private bool CanJoinGame(GameDetails aGameDetails)

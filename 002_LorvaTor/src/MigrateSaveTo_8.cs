@@ -6,8 +6,8 @@ public class MigrateSaveTo_8 : MigrateSaveTo_Abstract
 {
 	public override void TryMigrateSave(ref LocalGameSave aSaveGame)
 	{
-		// This migration records save version 7, not 8.
-		aSaveGame.SaveVersion = 7;
+		// This migration records save version 8.
+		aSaveGame.SaveVersion = 8;
 		IEventHelper.ForEachGameActionEventRecursive(aSaveGame.GameState.Base.Events, MigrateDrawAndSelectCardsEvent);
 	}
 

@@ -120,7 +120,7 @@ public static class NavMeshUtil
             }
 
             float pathLength = GetNavMeshPathLength(path);
-            if (pathLength >= shortestLength)
+            if (pathLength < 0f || pathLength >= shortestLength)
             {
                 continue;
             }

@@ -124,8 +124,8 @@ public abstract class PlayerAction : IDisposable
 
         ChildActions.Add(aChildAction);
         // The child's ActionID is its index in ChildActions, and that index forms one part of the
-        // dotted path ID. Removing an earlier child shifts the later ones without renumbering
-        // them, so their IDs stop matching their positions.
+        // dotted path ID. Removing an earlier child shifts the later ones and renumbers them, so
+        // their IDs keep matching their positions.
         aChildAction.SetParentAction(this, ChildActions.Count - 1);
     }
 
@@ -162,6 +162,8 @@ public abstract class PlayerAction : IDisposable
         // root.
         aChildAction.SetParentAction(null, 0);
         ChildActions.Remove(aChildAction);
+        for (int i = 0; i < ChildActions.Count; i++)
+            ChildActions[i].ActionID = i;
     }
 
     public void GetChildActions<TPlayerAction>(List<TPlayerAction> aPlayerActions) where TPlayerAction : PlayerAction

@@ -129,6 +129,8 @@ public class PlayerActionBank : BaseData
         AvailableActions.Clear();
         RemovedActions.Clear();
         AllActions.Clear();
+        AllActions.AddRange(PassiveEffectActions);
+        AllActions.AddRange(ForcedActions);
     }
 
     public void ResetAllActionCachedValues()

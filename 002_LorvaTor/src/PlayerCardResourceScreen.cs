@@ -160,13 +160,12 @@ using UnityEngine;
                 m_CardResourceElements.Add(cardResourceElement);
 
                 // Only the first match is highlighted. In choose mode, this is the first card of
-                // the right type, even if it is below the minimum or not interactable, so it can
-                // still become the confirmed result.
+                // the right type that is also selectable.
                 if (m_SelectedCardID == -1)
                 {
                     // && binds tighter than ||, so this reads as (fixed mode and the target card)
-                    // or (choose mode and the type matches).
-                    if (!m_ChooseCard && pair.Key == aCardIDToHighlight || m_ChooseCard && pair.Value.Item1 == resourceType)
+                    // or (choose mode and the card is selectable).
+                    if (!m_ChooseCard && pair.Key == aCardIDToHighlight || m_ChooseCard && cardResourceElement.IsInteractable())
                     {
                         cardResourceElement.HighlightWithQuantity(true, m_AmountToAdd);
                         m_SelectedCardID = pair.Key;

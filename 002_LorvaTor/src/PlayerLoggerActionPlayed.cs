@@ -146,6 +146,11 @@ public class PlayerLoggerActionPlayed : MonoBehaviour
             return;
         }
 
+        if (cardData == null)
+        {
+            return;
+        }
+
         // Blue-player actions go to the blue effect panel together with passive effects; every
         // other action is shown with the immediate effects.
         List<TM_CardAction> nonBluePlayerActions = new List<TM_CardAction>();

@@ -60,10 +60,11 @@ public class ResourceConversionController : MonoBehaviour
     /// <param name="aCallback">The method which will be fired when the WYSIWYG will be confirmed.</param>
     public void Initialize(EResourceType aResourceType, int aTotalPlayerResources, Action<int> aCallback = null)
     {
-        // Starts at 1, the minimum, so the down button starts hidden. The up button is not changed
+        // Starts at 1, the minimum, so the down button starts hidden. The up button is shown
         // here, so it shows even when the player holds only 1.
         Amount = 1;
         m_BtnDown.gameObject.SetActive(false);
+        m_BtnUp.gameObject.SetActive(true);
         m_TotalAmount = aTotalPlayerResources;
         m_ImgResource.sprite = m_CardResourceDataSet.GetResourceSpriteByResourceType(aResourceType);
         m_Callback = aCallback;

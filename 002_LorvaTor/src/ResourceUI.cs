@@ -35,7 +35,8 @@ public class ResourceUI : BaseResourceUI
     {
         m_TxtAmount.gameObject.SetActive(false);
         m_TxtMinus.gameObject.SetActive(false);
-        m_TxtAmountMegaCredits.gameObject.SetActive(false);
+        if (m_TxtAmountMegaCredits)
+            m_TxtAmountMegaCredits.gameObject.SetActive(false);
         m_NumberContainer.gameObject.SetActive(false);
     }
 

@@ -84,7 +84,7 @@ public class ResumeGamesScreen : BaseScreen
 				continue;
 			}
 
-			if (m_GameInfos.Exists(g => g.StatusReport.game_id == statusReport.game_id))
+			if (m_GameInfos.Exists(g => g.StatusReport.game_id == statusReport.game_id) || MonoSingleton<ApplicationManager>.Instance.Configuration.GameToIgnore.Contains(statusReport.game_id))
 			{
 				continue;
 			}

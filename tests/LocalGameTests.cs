@@ -341,7 +341,11 @@ namespace Tests
 		public void LastGeneration_ConvertsPlants_ScoresEveryone_AndShowsTheResult()
 		{
 			Frontend frontend = StartGame( 2 );
+			// The opponent's card points (on card 32, which no deck deals), enough for an achievement, are not the human's.
+			int opponent = Game.GameInfo.GetPlayersLocalIDs().First( id => id != Human );
+			Board( opponent ).VictoryPointBank.AddVictoryPointEffect( new IncreaseVictoryPointEffect { VPEffect = ECardVPEffect.Static, Value = 15 }, 32 );
 			PlayHumanUntil( frontend, () => Shown( "ResultScreen" ), 3000f );
+			Assert.False( AchievementManager.Instance.IsAchievementActivated( EAchievementList.WinnerWinnerTerraformer ) );
 
 			Assert.Equal( Game.GameData.OceanLevel.MaxValue, Game.GameData.OceanLevel.Value );
 			Assert.Equal( Game.GameData.OxygenLevel.MaxValue, Game.GameData.OxygenLevel.Value );

@@ -180,7 +180,7 @@ public class ScoreManager
         }
 
         // Unlocks when exactly three awards are each worth 5 points for this player.
-        if (playerScore.AwardsScore.Count(award => award.Item2 == 5) == 3)
+        if (!m_GameInfo.GetPlayerWithLocalId(aPlayerBoardData.PlayerLocalID).IsOpponent() && playerScore.AwardsScore.Count(award => award.Item2 == 5) == 3)
             AchievementManager.Instance.ActivateAchievement(EAchievementList.BiggestReward);
 
         // Cards PP score
@@ -191,7 +191,7 @@ public class ScoreManager
         playerScore.FinalScore                  = runningScore;
 
         // This threshold uses card victory points alone, not the final total.
-        if (cardsPPScore >= 15)
+        if (!m_GameInfo.GetPlayerWithLocalId(aPlayerBoardData.PlayerLocalID).IsOpponent() && cardsPPScore >= 15)
             AchievementManager.Instance.ActivateAchievement(EAchievementList.WinnerWinnerTerraformer);
 
         return playerScore;

@@ -114,6 +114,7 @@ public class ServerBrowserFilterScreen : BaseScreen
         if (m_Filter == null)
         {
             m_Filter = new OnlineGameParameters();
+            ApplicationManager.Instance.Configuration.OnlineFilter = m_Filter;
         }
 
         UpdateRules();
@@ -135,7 +136,7 @@ public class ServerBrowserFilterScreen : BaseScreen
 
     public void OnPreviousRules()
     {
-        ApplicationManager.Instance.Configuration.OnlineFilter.GameVariant = --m_Filter.GameVariant;
+        m_Filter.GameVariant--;
         if (m_Filter.GameVariant < EGameVariant.Any)
         {
             m_Filter.GameVariant = EGameVariant.CorporateEra;

@@ -61,10 +61,10 @@ public class TM_AmplitudeManager : MonoSingleton<TM_AmplitudeManager>
 			}
 			else
 			{
-				// Saves the lobby time counted up to the focus loss. LogLobbyStopEvent adds it to
+				// Adds the lobby time counted up to the focus loss. LogLobbyStopEvent adds it to
 				// the time since focus came back. Example: focus at 10 s, lost at 70 s, stored 60;
 				// regained at 100 s, stop at 130 s gives 30 + 60 = 90.
-				m_LobbyTotalTime = Time.time - m_GainedFocusStartTime;
+				m_LobbyTotalTime += Time.time - m_GainedFocusStartTime;
 			}
 		}
 	}

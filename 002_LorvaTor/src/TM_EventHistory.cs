@@ -113,9 +113,13 @@ public class TM_EventHistory
 		// Without an entry for the previous generation the slice starts at 0, which may also take
 		// in older generations.
 		int eventStartIndex = HistoryLastIndexPerGenerations.ContainsKey(previousHistoryIndex) ? HistoryLastIndexPerGenerations[previousHistoryIndex] : 0;
-		// Throws KeyNotFoundException if the generation never registered an event while the
+		// Returns an empty list if the generation never registered an event while the
 		// history is not empty.
-		int historyLastIndex = HistoryLastIndexPerGenerations[aGenerationNumber];
+		int historyLastIndex;
+		if (!HistoryLastIndexPerGenerations.TryGetValue(aGenerationNumber, out historyLastIndex))
+		{
+			return new List<IEvent>();
+		}
 
 		List<IEvent> events = new List<IEvent>(historyLastIndex - eventStartIndex);
 		for (int i = eventStartIndex; i < historyLastIndex; i++)
@@ -141,7 +145,11 @@ public class TM_EventHistory
 		int previousHistoryIndex = aGenerationNumber - 1;
 		// Same slice rules as the status overload.
 		int eventStartIndex = HistoryLastIndexPerGenerations.ContainsKey(previousHistoryIndex) ? HistoryLastIndexPerGenerations[previousHistoryIndex] : 0;
-		int historyLastIndex = HistoryLastIndexPerGenerations[aGenerationNumber];
+		int historyLastIndex;
+		if (!HistoryLastIndexPerGenerations.TryGetValue(aGenerationNumber, out historyLastIndex))
+		{
+			return new List<TEvent>();
+		}
 
 		List<TEvent> events = new List<TEvent>(historyLastIndex - eventStartIndex);
 		for (int i = eventStartIndex; i < historyLastIndex; i++)

@@ -48,12 +48,11 @@ public class TM_GameAchievementsData<T> : BaseData
 	public int PurchasedAchievements { get; protected set; }
 
 	/// <summary>
-	/// CopyAchievements writes into the default 3-slot array by source length, so a source with
-	/// more slots would overflow it.
+	/// CopyAchievements writes into a target array sized to the source array length.
 	/// </summary>
 	protected override BaseData Copy()
 	{
-		TM_GameAchievementsData<T> copy = new TM_GameAchievementsData<T>();
+		TM_GameAchievementsData<T> copy = new TM_GameAchievementsData<T>(Achievements.Length);
 
 		CopyAchievements(this, copy);
 

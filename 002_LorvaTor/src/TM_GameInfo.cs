@@ -417,6 +417,7 @@ public class TM_GameInfo : GameInfo
     /// <returns>AI level</returns>
     public string GetHighestAILevel()
     {
+        if (GetPlayerCountAI() == 0) return string.Empty;
         return _Players.Where(p => p.Value.Agent is AiAgent).Max(p => ((TM_AIAgent) p.Value.Agent).AILevel).ToString().ToLower();
     }
 }

@@ -7,8 +7,9 @@ using UnityEngine;
 public class TilePlacementBonusEffect : TM_CardEffect
 {
     /// <summary>
-    /// Not marked Serializable, so Unity keeps no TP_Bonuses entries when the asset is saved.
+    /// Marked Serializable, so Unity keeps TP_Bonuses entries when the asset is saved.
     /// </summary>
+    [Serializable]
     public class TilePlacementBonusValue
     {
        

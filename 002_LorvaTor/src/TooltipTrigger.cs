@@ -151,7 +151,7 @@ public class TooltipTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         {
             DisableTooltip();
         }
-        else if (inputData.TouchedGameObjects.Contains(gameObject) && CanOpenTooltip())
+        else if (!hasToClick && inputData.TouchedGameObjects.Contains(gameObject) && CanOpenTooltip())
         {
             EnableTooltip();
         }

@@ -340,12 +340,14 @@ public class ViewPlayerCardsScreen : LorvaTor.ScreenModule.BaseScreen
 		{
 			m_CurrentSortingMethod = playerData.CardSortingMethod;
 			m_CardSorter.InitializeSort(ref m_Cards, playerData.CardSortingMethod, playerData.CardSortingModifier);
+			ReorderCards();
 			UpdateSortStates();
 		}
 		else if (playerData.PlayedCardSortingMethod != ESortingMethod.None)
 		{
 			m_CurrentSortingMethod = playerData.PlayedCardSortingMethod;
 			m_CardSorter.InitializeSort(ref m_Cards, playerData.PlayedCardSortingMethod, playerData.PlayedCardSortingModifier);
+			ReorderCards();
 			UpdateSortStates();
 		}
 	}

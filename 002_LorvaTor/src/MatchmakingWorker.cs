@@ -20,7 +20,7 @@ public class MatchmakingWorker : MonoBehaviour
 
     public void Initialize(float aTimeWaitPerReset)
     {
-        m_TimeWaitPerReset = aTimeWaitPerReset * 1000;
+        m_TimeWaitPerReset = aTimeWaitPerReset;
         MonoSingleton<NordadexManager>.Instance.ServerConnection.GameListReceivedEvent += GameListReceived;
         MonoSingleton<NordadexManager>.Instance.ServerConnection.GameInfo.Reset();
         MonoSingleton<NordadexManager>.Instance.ServerConnection.GameStartEvent += OnGameStarted;
@@ -105,6 +105,7 @@ public class MatchmakingWorker : MonoBehaviour
         Logger.Log("Join Game Denied " + aDeniedRequest.cause.ToString(), ELogType.Online);
         MonoSingleton<NordadexManager>.Instance.ServerConnection.LeaveGame(true);
         m_JoinedGame = false;
+        m_FoundGame = null;
     }
 
     private bool CanJoinGame(GameDetails aGameDetails)
@@ -124,7 +125,7 @@ public class MatchmakingWorker : MonoBehaviour
         // Disallow multiple games created by the same player, as it can happend on NoATM/No bundle version and result in games where only the creator plays
         if (MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.ConnectedPlayer != null)
         {
-            if (aGameDetails.players.Exists(p => p.w_w_w_id == MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.ConnectedPlayer.w_w_w_id))
+            if (aGameDetails.players.Exists(p => p != null && p.w_w_w_id == MonoSingleton<NordadexManager>.Instance.ServerConnection.Persistence.ConnectedPlayer.w_w_w_id))
             {
                 return false;
             }

@@ -39,7 +39,7 @@ public class ActivateOnPhase : MonoBehaviour
 		}
 	}
 
-	private void UpdateGameObjectActiveState(EStateMachine aPhaseStateMachineID)
+	protected virtual void UpdateGameObjectActiveState(EStateMachine aPhaseStateMachineID)
 	{
 		// Active only while the given phase is the configured one, so any other phase hides the
 		// object.

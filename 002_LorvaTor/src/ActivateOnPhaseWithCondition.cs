@@ -33,13 +33,13 @@ public class ActivateOnPhaseWithCondition<TCondition> : ActivateOnPhase where TC
     /// <summary>
     /// Activate or hide base on the condition.
     /// </summary>
-    /// <param name="aPhase"></param>
-    protected override void UpdateGameObjectActiveState(TM_Phase aPhase)
+    /// <param name="aPhaseStateMachineID"></param>
+    protected override void UpdateGameObjectActiveState(EStateMachine aPhaseStateMachineID)
     {
         // With m_IsSatisfied false, the object is shown only while the condition is not satisfied.
         if(m_Condition.IsSatisfied() == m_IsSatisfied)
         {
-            base.UpdateGameObjectActiveState(aPhase);
+            base.UpdateGameObjectActiveState(aPhaseStateMachineID);
         }
     }
 }

@@ -184,6 +184,9 @@ public class HUD_CheckGameStateToggle : MonoBehaviour
             // back.
             hudScreenManager.HideScreen(m_CheckGameStateToggleScreen, true);
 
+            // The callout on screen is hidden first, so the board-view message shows at once and is
+            // the one that turning the view off hides.
+            hudCallout.Hide();
             hudCallout.Show(LocalizationInterface.GetLocalizedText("GameMessage/CheckGameStateActive"), false);
         }
         else

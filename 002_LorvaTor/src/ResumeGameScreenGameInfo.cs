@@ -65,8 +65,8 @@ public class ResumeGameScreenGameInfo : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This overload leaves StatusReport null, so play, forfeit and info on such a row reach
-	/// StatusReport members.
+	/// This overload leaves StatusReport null: play and forfeit on such a row take the game id from
+	/// the details, and info passes no report.
 	/// </summary>
 	public void Initialize(ResumeGamesScreen aResumeGameScreen, IGameDetails aGameDetails)
 	{
@@ -171,7 +171,7 @@ public class ResumeGameScreenGameInfo : MonoBehaviour
 		}
 		else
 		{
-			if (StatusReport.configuration.@private && StatusReport.status == GameStatus.WAITING)
+			if (StatusReport != null && StatusReport.configuration.@private && StatusReport.status == GameStatus.WAITING)
 			{
 				TM_NordadexManager.Instance.ServerConnection.JoinPrivateLobby(StatusReport.game_id);
 			}
@@ -180,7 +180,7 @@ public class ResumeGameScreenGameInfo : MonoBehaviour
 				// Subscribe to the event
 				MonoSingleton<NordadexManager>.Instance.ServerConnection.GameStartEvent += OnGameStarted;
 
-				MonoSingleton<NordadexManager>.Instance.ServerConnection.JoinGame(StatusReport.game_id);
+				MonoSingleton<NordadexManager>.Instance.ServerConnection.JoinGame((StatusReport ?? m_GameDetails).game_id);
 			}
 		}
 
@@ -200,10 +200,10 @@ public class ResumeGameScreenGameInfo : MonoBehaviour
 			}
 			else
 			{
-				MonoSingleton<NordadexManager>.Instance.ServerConnection.ForfeitGame(StatusReport.game_id);
+				MonoSingleton<NordadexManager>.Instance.ServerConnection.ForfeitGame((StatusReport ?? m_GameDetails).game_id);
 				// Forfeited games are ignored until the server list stops reporting them, so the
 				// row does not come back before the forfeit is processed.
-				m_ResumGameScreen.AddIgnoreGame(StatusReport.game_id);
+				m_ResumGameScreen.AddIgnoreGame((StatusReport ?? m_GameDetails).game_id);
 			}
 
 			m_ResumGameScreen.UpdateGameList();

@@ -37,9 +37,8 @@ public class TM_AwardsData : TM_GameAchievementsData<EAwardType>
 
 	protected override BaseData Copy()
 	{
-		// The default constructor leaves a 3-slot array. CopyAchievements then copies only the
-		// source's slots, so the source must not have more than 3.
-		TM_AwardsData copy = new TM_AwardsData();
+		// The copy gets as many slots as the source, which CopyAchievements fills.
+		TM_AwardsData copy = new TM_AwardsData(Achievements.Length, FirstScoreValue, SecondScoreValue);
 
 		CopyAchievements(this, copy);
 		

@@ -55,14 +55,14 @@ public class TextCycle : MonoBehaviour
     /// </summary>
     public void StartAnimation(bool aReset = true)
     {
+        // Activating the object can run OnEnable, which starts a cycle when none is running; it
+        // is stopped below, so the restart stays single.
+        gameObject.SetActive(true);
+
         if (_isStarted && _cycleRoutine != null)
         {
             StopCoroutine(_cycleRoutine);
         }
-
-        // Activating the object can run OnEnable, which only starts a cycle when none is running,
-        // so the restart stays single.
-        gameObject.SetActive(true);
 
         if (_textMesh != null)
         {

@@ -37,8 +37,8 @@ public class TM_AwardsData : TM_GameAchievementsData<EAwardType>
 
 	protected override BaseData Copy()
 	{
-		// The copy gets as many slots as the source, which CopyAchievements fills.
-		TM_AwardsData copy = new TM_AwardsData(Achievements.Length, FirstScoreValue, SecondScoreValue);
+		// CopyAchievements gives the copy as many slots as the source.
+		TM_AwardsData copy = new TM_AwardsData();
 
 		CopyAchievements(this, copy);
 		

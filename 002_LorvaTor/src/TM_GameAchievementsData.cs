@@ -66,7 +66,8 @@ public class TM_GameAchievementsData<T> : BaseData
 	/// <param name="aTarget">The destination data</param>
 	protected static void CopyAchievements(TM_GameAchievementsData<T> aSource, TM_GameAchievementsData<T> aTarget)
 	{
-		// Tuples are copied by reference into the target's slots.
+		// The target gets as many slots as the source; tuples are copied by reference into them.
+		aTarget.Achievements = new Tuple<T, int>[aSource.Achievements.Length];
 		for (int i = 0; i < aSource.Achievements.Length; i++)
 		{
 			aTarget.Achievements[i] = aSource.Achievements[i];

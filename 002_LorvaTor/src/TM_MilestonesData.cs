@@ -19,7 +19,7 @@ public class TM_MilestonesData : TM_GameAchievementsData<EMilestoneType>
 
     protected override BaseData Copy()
     {
-        TM_MilestonesData copiedMilestoneData = new TM_MilestonesData(Achievements.Length, ScoreValue, m_Requirements);
+        TM_MilestonesData copiedMilestoneData = new TM_MilestonesData();
         
         CopyAchievements(this, copiedMilestoneData);
         
